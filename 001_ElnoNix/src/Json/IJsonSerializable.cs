@@ -1,0 +1,16 @@
+namespace ElnoNix.Json {
+	/// <summary>
+	/// Interface for serializing classes to a JSON.
+	/// </summary>
+	[global::Android.Runtime.Register ("com/elnonix/json/JsonSerializable", "", "ElnoNix.Json.IJsonSerializableInvoker")]
+	public interface IJsonSerializable : global::Android.Runtime.IJavaObject, global::System.IDisposable, global::Java.Interop.IJavaPeerable
+	{
+
+		/// <summary>
+		/// Writes the object as a {@code JsonValue}.
+		/// </summary>
+		/// <returns>The class as a JSON.</returns>
+		[global::Android.Runtime.Register ("toJsonValue", "()Lcom/elnonix/json/JsonValue;", "GetToJsonValueHandler:ElnoNix.Json.IJsonSerializableInvoker, AirshipBindings.Android.Core")]
+		global::ElnoNix.Json.JsonValue ToJsonValue ();
+	}
+}

@@ -1,0 +1,23 @@
+namespace ElnoNix.Push {
+	/// <summary>
+	/// Carries both arguments of an internal notification response to managed subscribers; either
+	/// may be null.
+	/// </summary>
+	public class InternalNotificationEventArgs : global::System.EventArgs {
+
+		public InternalNotificationEventArgs (global::ElnoNix.Push.NotificationInfo? p0, global::ElnoNix.Push.NotificationActionButtonInfo? p1) :
+			base ()
+		{
+			this.p0 = p0;
+			this.p1 = p1;
+		}
+		global::ElnoNix.Push.NotificationInfo? p0;
+		public global::ElnoNix.Push.NotificationInfo? P0 {
+			get { return p0; }
+		}
+		global::ElnoNix.Push.NotificationActionButtonInfo? p1;
+		public global::ElnoNix.Push.NotificationActionButtonInfo? P1 {
+			get { return p1; }
+		}
+	}
+}

@@ -1,0 +1,17 @@
+namespace ElnoNix.Push {
+	/// <summary>
+	/// Arguments of a posted-notification callback; the notification may be null.
+	/// </summary>
+	public class NotificationPostedEventArgs : global::System.EventArgs {
+
+		public NotificationPostedEventArgs (global::ElnoNix.Push.NotificationInfo? p0) :
+			base ()
+		{
+			this.p0 = p0;
+		}
+		global::ElnoNix.Push.NotificationInfo? p0;
+		public global::ElnoNix.Push.NotificationInfo? P0 {
+			get { return p0; }
+		}
+	}
+}

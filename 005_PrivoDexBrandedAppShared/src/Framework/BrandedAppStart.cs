@@ -1,0 +1,35 @@
+using PrivoDex.Core.ApiLib.Logging;
+using PrivoDex.Core.Framework;
+using PrivoDex.Core.Messaging;
+using PrivoDex.Core.Messaging.Messages;
+using PrivoDex.Core.ViewModels;
+using MvvmCross.Navigation;
+using MvvmCross.ViewModels;
+using System.Threading.Tasks;
+
+namespace PrivoDex.BrandedApp.Shared.Framework
+{
+    public class BrandedAppStart : CoreAppStart
+    {
+        private volatile bool _isFirstRequest = true;
+
+        public BrandedAppStart(IMvxApplication application, IMvxNavigationService navigationService, IMessageBroker messageBroker, ILogManager logManager)
+            : base(application, navigationService, messageBroker, logManager)
+        { }
+
+        protected override Task<bool> RequestMainUIPresentationMessage_Handler(RequestMainUIPresentationMessage message)
+        {
+            // Only the first request navigates to the tabs; later requests just report success, so
+            // repeated requests never stack a second main screen.
+            if (_isFirstRequest)
+            {
+                _isFirstRequest = false;
+
+                Logger.Debug("Navigated to main page. UI is ready!");
+                return NavigationService.Navigate<TabNavigationViewModel>();
+            }
+
+            return Task.FromResult(true);
+        }
+    }
+}

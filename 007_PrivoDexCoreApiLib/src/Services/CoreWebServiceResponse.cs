@@ -1,0 +1,7 @@
+namespace PrivoDex.Core.ApiLib.Services
+{
+    public class CoreWebServiceResponse<TData>
+    {
+        public TData Data { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * Minimal web service configuration that exposes only the API base URL.
+ */
+namespace PrivoDex.Core.ApiLib.Services
+{
+	public interface ICoreWebServiceConfiguration
+	{
+	    string ApiBaseUrl { get; }
+	}
+}

@@ -1,0 +1,11 @@
+using PrivoDex.Core.ApiLib.Network;
+using MvvmCross.ViewModels;
+
+namespace PrivoDex.Core.ApiLib.ViewModels
+{
+    public interface INetworkStatusMonitoringViewModel : IMvxViewModel
+    {
+        NetworkStatus CurrentNetworkStatus { get; }
+    }
+
+}

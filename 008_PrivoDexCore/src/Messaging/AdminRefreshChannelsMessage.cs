@@ -1,0 +1,6 @@
+namespace PrivoDex.Core.Messaging
+{
+    public class AdminRefreshChannelsMessage
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace PrivoDex.Core.Messaging.Messages
+{
+    public class AwsAuthenticationPageDismissMessage
+    {
+        public AwsAuthenticationPageDismissMessage(bool authWizardCompleted)
+        {
+            AuthWizardCompleted = authWizardCompleted;
+        }
+
+        public bool AuthWizardCompleted { get; }
+    }
+}

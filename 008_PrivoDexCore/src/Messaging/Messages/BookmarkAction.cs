@@ -1,0 +1,11 @@
+/*
+ * An enum for setting or removing a bookmark.
+ */
+namespace PrivoDex.Core.Messaging.Messages
+{
+    public enum BookmarkAction
+    {
+        SetBookmark,
+        RemoveBookmark
+    }
+}

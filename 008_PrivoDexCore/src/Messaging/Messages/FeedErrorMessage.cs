@@ -1,0 +1,11 @@
+namespace PrivoDex.Core.Messaging.Messages
+{
+    public class FeedErrorMessage
+    {
+        public string Message { get; }
+        public FeedErrorMessage(string message)
+        {
+            Message = message;
+        }
+    }
+}

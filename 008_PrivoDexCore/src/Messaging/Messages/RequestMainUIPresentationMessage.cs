@@ -1,0 +1,12 @@
+namespace PrivoDex.Core.Messaging.Messages
+{
+    public class RequestMainUIPresentationMessage
+    {
+        public RequestMainUIPresentationMessage(bool ignoreRequest)
+        {
+            IgnoreRequest = ignoreRequest;
+        }
+
+        public bool IgnoreRequest { get; }
+    }
+}

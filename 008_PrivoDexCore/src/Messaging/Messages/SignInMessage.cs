@@ -1,0 +1,9 @@
+namespace PrivoDex.Core.Messaging.Messages
+{
+    public class SignInMessage
+    {
+        public SignInMessage()
+        {
+        }
+    }
+}

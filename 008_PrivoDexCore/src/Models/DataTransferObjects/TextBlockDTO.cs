@@ -1,0 +1,7 @@
+namespace PrivoDex.Core.Models.DataTransferObjects
+{
+    public class TextBlockDTO
+    {
+        public string Text { get; set; }
+    }
+}

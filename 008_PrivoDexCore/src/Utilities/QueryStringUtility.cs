@@ -1,0 +1,27 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace PrivoDex.Core.Utilities
+{
+    public static class QueryStringUtility
+    {
+        public static void  SplitQueryString(string querystring, out Dictionary<string, string> dictionary)
+        {         
+            querystring = querystring.StartsWith("?") ? querystring.Substring(1) : querystring;
+
+            dictionary =  querystring.Split('&').ToDictionary(c => c.Split('=')[0],
+                                                              c => Uri.UnescapeDataString(c.Substring(c.IndexOf('=') + 1)));
+        }
+
+        public static void SplitQueryString(string querystring, out JObject jObject)
+        {
+            SplitQueryString(querystring, out Dictionary<string, string> dictionary);
+
+            jObject = JObject.Parse(JsonConvert.SerializeObject(dictionary));
+        }
+
+     }
+}

@@ -1,0 +1,11 @@
+using MvvmCross.ViewModels;
+
+namespace PrivoDex.Core.ViewModels
+{
+    public class AccountSwitchingViewModel : MvxViewModel
+    {
+        public AccountSwitchingViewModel()
+        {
+        }
+    }
+}
