@@ -2503,6 +2503,15 @@ namespace PrivoDex.Core.ApiLib.Localization {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Scan the QR code to get this app.
+        /// </summary>
+        public static string ShareThisAppScanQRGuidanceLabel {
+            get {
+                return ResourceManager.GetString("ShareThisAppScanQRGuidanceLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Share community link.
         /// </summary>
         public static string ShareThisAppShareButtonGuidanceLabel {
@@ -2715,6 +2724,15 @@ namespace PrivoDex.Core.ApiLib.Localization {
         public static string UnableUpdateContentErrorMessage {
             get {
                 return ResourceManager.GetString("UnableUpdateContentErrorMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unique users.
+        /// </summary>
+        public static string UniqueUsersReportSubtitle {
+            get {
+                return ResourceManager.GetString("UniqueUsersReportSubtitle", resourceCulture);
             }
         }
         

@@ -7,6 +7,8 @@ namespace PrivoDex.Core.ApiLib.Network
     {
         Offline,
         Slow,
-        Fast
+        Fast,
+        Unavailable = Offline,
+        Online = Fast
     }
 }

@@ -9,6 +9,10 @@ namespace PrivoDex.Core.ApiLib.Services
         Authenticating,
         Authenticated,
         Failed,
-        Cancelled
+        Cancelled,
+        None = NotAuthenticated,
+        AuthenticationSuccessful = Authenticated,
+        Granted = Authenticated,
+        Canceled = Cancelled
     }
 }

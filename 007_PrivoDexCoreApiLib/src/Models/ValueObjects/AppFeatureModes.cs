@@ -8,6 +8,7 @@ namespace PrivoDex.Core.ApiLib.Models.ValueObjects
     {
         Default = 0,
         IsLoyaltyApp = 1,
-        IsSGNApp = 2
+        IsSGNApp = 2,
+        LoyaltyCard = IsLoyaltyApp
     }
 }

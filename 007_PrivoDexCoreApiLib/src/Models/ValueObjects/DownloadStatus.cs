@@ -10,6 +10,12 @@ namespace PrivoDex.Core.ApiLib.Models.ValueObjects
 		InProgress,
 		Complete,
 		PendingRemove,
-		Failed
+		Failed,
+		Unknown,
+		New = NotStarted,
+		Start = NotStarted,
+		Downloading = InProgress,
+		Downloaded = Complete,
+		Removing = PendingRemove
 	}
 }

@@ -6,6 +6,8 @@ namespace PrivoDex.Core.ApiLib.Models.ValueObjects
     public enum FeedCardSize
     {
         Default,
-        Large
+        Large,
+        Normal = Default,
+        Small = Default
     }
 }

@@ -42,6 +42,8 @@ namespace PrivoDex.Core.ApiLib.Models.ValueObjects
 
         string CustomFontName { get; }
 
+        AppFeatureModes AppMode { get; }
+
         /// <summary>
         /// Unlike the members above, this and the five members after it have setters, so these
         /// values can change after the config is created.

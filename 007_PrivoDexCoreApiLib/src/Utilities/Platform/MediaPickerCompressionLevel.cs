@@ -1,5 +1,5 @@
 /*
- * Compression levels for picked media: low, medium or high.
+ * Compression levels for picked media: low, medium, high or none (no compression).
  */
 namespace PrivoDex.Core.ApiLib.Utilities.Platform
 {
@@ -8,5 +8,6 @@ namespace PrivoDex.Core.ApiLib.Utilities.Platform
 		     Low,
     Medium,
     High,
+		None,
 	}
 }

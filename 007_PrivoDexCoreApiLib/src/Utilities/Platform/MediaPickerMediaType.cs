@@ -8,5 +8,7 @@ namespace PrivoDex.Core.ApiLib.Utilities.Platform
 		Photo = 0,
 
         Video = 1,
+
+		Image = Photo,
 	}
 }

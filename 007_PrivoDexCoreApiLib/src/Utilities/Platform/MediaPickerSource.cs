@@ -7,6 +7,10 @@ namespace PrivoDex.Core.ApiLib.Utilities.Platform
 	{
 		Camera,
 
-		Library
+		Library,
+
+		Gallery = Library,
+
+		PhotoLibrary = Library
 	}
 }
