@@ -11,6 +11,45 @@ namespace PrivoDex.BrandedApp.Droid {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		
+		/// <summary>
+		///  Hands these ids and the part's Resources folder to the Android resource table when the
+		///  assembly is first used, so layout_splashscreen inflates.
+		/// </summary>
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void RegisterResources()
+		{
+			global::Android.Views.ResourceIdRegistry.Register(typeof(Resource), "004_PrivoDexBrandedApp/Resources");
+		}
+		
+		public partial class Id {
+			
+			// aapt resource value: 0x7f0b0050
+			public const int FrameLayout = 2131427408;
+			
+			// aapt resource value: 0x7f0b004f
+			public const int fragment_detail_top = 2131427407;
+			
+			static Id() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Id() {
+			}
+		}
+		
+		public partial class Layout {
+			
+			// aapt resource value: 0x7f0c0037
+			public const int layout_splashscreen = 2131492919;
+			
+			static Layout() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout() {
+			}
+		}
+		
 		public partial class Styleable {
 			
 			private Styleable() {

@@ -11,7 +11,7 @@ namespace PrivoDex.Core.ApiLib.Extensions
 {
 	public static class IDialogProviderExtensions
 	{
-		public static Task<IDialog> CreateBusyAlertOnMainThread(this IDialogProvider dialogProvider, string message)
+		public static Task<IDialog> CreateBusyAlertOnMainThread(this IDialogProvider dialogProvider, string message = null)
 		{
 			var invocationManager = Mvx.IoCProvider.Resolve<IInvocationManager>();
 

@@ -7,7 +7,7 @@ namespace PrivoDex.Core.ApiLib.Utilities
 {
     public static class FFImageLoadingUtility
     {
-		public static TaskParameter GetImageLoader(string imagePath, TimeSpan? cacheDuration = null)
+		public static TaskParameter GetImageLoader(this string imagePath, TimeSpan? cacheDuration = null)
 		{
 			var imageSourceBinding = GetImageSourceBinding(imagePath);
 

@@ -400,7 +400,7 @@ namespace PrivoDex.Core.Controllers
             try
             {
                 Task<bool> task;
-                if (message.Action == BookmarkMessage.BookmarkAction.Add)
+                if (message.Action == BookmarkAction.Add)
                 {
                     task = _channelFeedService.SetBookmark(message.Item);
                 }

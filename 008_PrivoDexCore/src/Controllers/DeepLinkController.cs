@@ -124,7 +124,7 @@ namespace PrivoDex.Core.Controllers
                         if (!isOpenAccessContent)
                         {
                             var dummyToken = new AuthenticationToken();
-                            _ = await _authenticationService.GetAuthenticationToken(dummyToken);
+                            await _authenticationService.GetAuthenticationToken(dummyToken);
 
                             if (dummyToken.State != ApiLib.Services.AuthenticationTokenState.Authenticated)
                             {
@@ -147,7 +147,7 @@ namespace PrivoDex.Core.Controllers
                             _openDetailPageCommand.Execute(existingItemHandled);
                         }
 
-                        _ = await _channelFeedController.RefreshItemsById(itemIds.Item1, itemIds.Item2, true, cancellationTokenSource.Token);
+                        await _channelFeedController.RefreshItemsById(itemIds.Item1, itemIds.Item2, true, cancellationTokenSource.Token);
 
                         if (existingItemHandled != null) return;
 

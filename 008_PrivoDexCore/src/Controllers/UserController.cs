@@ -78,21 +78,21 @@ namespace PrivoDex.Core.Controllers
         private async void RefreshUserMessageHandler(RefreshUserMessage message)
         {
             var user = AppConfigManager.Current.IsOpenAccessMode ?
-                await _userService.GetOpenAccessUser(message.UserId) :
-                await _userService.GetUser(message.UserId);
+                await _userService.GetOpenAccessUser(message.UserId, CancellationToken.None) :
+                await _userService.GetUser(message.UserId, CancellationToken.None);
             AddOrUpdateUserInPersistentStore(user);
         }
         private async void FollowUserMessageHandler(FollowUserMessage message)
         {
             var user =  message.Action == FollowUserAction.Follow ?
-                await _userService.FollowUser(message.UserId) :
-                await _userService.UnfollowUser(message.UserId);
+                await _userService.FollowUser(message.UserId, CancellationToken.None) :
+                await _userService.UnfollowUser(message.UserId, CancellationToken.None);
             AddOrUpdateUserInPersistentStore(user);
         }
 
         private async Task<bool> RefreshUserListMessageHandler(RefreshUserListMessage message)
         {
-            var users = await _userService.GetUsers(message.IsHighPriorityRefresh);
+            var users = await _userService.GetUsers(message.IsHighPriorityRefresh, CancellationToken.None);
 
             if (users == null) return false;
 
@@ -209,12 +209,12 @@ namespace PrivoDex.Core.Controllers
 
         private Task<bool> BlockUserMessageHandler(BlockUserMessage message)
         {
-            return _userService.BlockUser(message.User);
+            return _userService.BlockUser(message.User, CancellationToken.None);
         }
 
         private Task<UserExists> CheckConfirmedUserExistsMessageHandler(CheckConfirmedUserExistsMessage message)
         {
-            return _userService.CheckConfirmedUserExists(message.Email);
+            return _userService.CheckConfirmedUserExists(message.Email, CancellationToken.None);
         }
 
         private Task<bool> DeleteUserMessageHandler(DeleteUserMessage message)

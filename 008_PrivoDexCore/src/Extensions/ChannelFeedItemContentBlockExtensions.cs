@@ -32,5 +32,8 @@ namespace PrivoDex.Core.Extensions
 
         public static ISimplePostContentBlockDataContext<TContentBlock> ToSimplePostContentBlockDataContext<TContentBlock>(this TContentBlock contentBlock, ISimplePostDataViewModel viewModel) where TContentBlock: ChannelFeedItemContentBlock =>
             new SimplePostContentBlockDataContext<TContentBlock>(viewModel, contentBlock);
+
+        public static IAdvancedPostContentBlockDataContext<TContentBlock> ToAdvancedPostContentBlockDataContext<TContentBlock>(this TContentBlock contentBlock, IAdvancedPostToolkitViewModel viewModel) where TContentBlock: ChannelFeedItemContentBlock =>
+            new AdvancedPostContentBlockDataContext<TContentBlock>(viewModel, contentBlock);
     }
 }

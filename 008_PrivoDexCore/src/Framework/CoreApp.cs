@@ -78,6 +78,7 @@ namespace PrivoDex.Core.Framework
             Mvx.IoCProvider.RegisterType<IMoreMenuModel, MoreMenuModel>();
 
             Mvx.IoCProvider.RegisterType<ISimplePostModel, SimplePostModel>();
+            Mvx.IoCProvider.RegisterType<IAdvancedPostModel, AdvancedPostModel>();
 
             Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IAccountsModel, AccountsModel>();
 
@@ -133,8 +134,8 @@ namespace PrivoDex.Core.Framework
             Mvx.IoCProvider.RegisterType<DocummentTappedCommandFactory, DocummentTappedCommandFactory>();
             Mvx.IoCProvider.RegisterType<OpenUserFeedPageCommandFactory, OpenUserFeedPageCommandFactory>();
             
-            AppSpecificInitialize();
             RegisterCustomAppStart<CoreAppStart>();
+            AppSpecificInitialize();
         }
         
         protected virtual void AppSpecificInitialize() {}
@@ -162,7 +163,7 @@ namespace PrivoDex.Core.Framework
             return Task.CompletedTask;
         }
 
-        private async Task<bool> RequestMainUIPresentationMessage_Handler(RequestMainUIPresentationMessage message)
+        protected virtual async Task<bool> RequestMainUIPresentationMessage_Handler(RequestMainUIPresentationMessage message)
         {
             if (message.IgnoreRequest)
             {

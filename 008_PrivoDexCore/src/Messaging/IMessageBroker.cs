@@ -22,6 +22,8 @@ namespace PrivoDex.Core.Messaging
 
         void RegisterResponder<TRequest, TResponse>(Responder<TRequest, TResponse> responder);
 
+        void RegisterResponder<TRequest, TResponse>(Responder<TRequest, TResponse>.HandlerDelegate handler);
+
         void DeRegisterResponder<TRequest, TResponse>(Responder<TRequest, TResponse> responder);
     }
 }

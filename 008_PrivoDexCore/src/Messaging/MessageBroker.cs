@@ -139,6 +139,9 @@ namespace PrivoDex.Core.Messaging
 
         }
 
+        public void RegisterResponder<TRequest, TResponse>(Responder<TRequest, TResponse>.HandlerDelegate handler) =>
+            RegisterResponder(new Responder<TRequest, TResponse>(handler));
+
         public void DeRegisterResponder<TRequest, TResponse>(Responder<TRequest, TResponse> responder)
         {
             lock (LockObject)

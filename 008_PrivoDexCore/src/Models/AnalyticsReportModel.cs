@@ -12,6 +12,7 @@ using MvvmCross.ViewModels;
 using Realms;
 using SkiaSharp;
 using Xamarin.Essentials;
+using ColorExtensions = PrivoDex.Core.Extensions.ColorExtensions;
 
 namespace PrivoDex.Core.Models
 {
@@ -35,7 +36,7 @@ namespace PrivoDex.Core.Models
         {
             _primaryReportColor = configManager.RemoteConfig.Colors.AppCaptionContrastColor;
             _configManager = configManager;
-            _logger = logManager.GetLog(GetType());
+            _logger = logManager.GetLog(GetType().FullName);
         }
 
         public DateTime LastUpdated

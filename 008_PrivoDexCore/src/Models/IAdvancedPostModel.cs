@@ -8,7 +8,7 @@ namespace PrivoDex.Core.Models
     /// Editable post content the editor binds to; Title is raised as changed whenever the title
     /// block's text changes.
     /// </summary>
-    public interface IAdvancedPostModel : IMvxNotifyPropertyChanged
+    public interface IAdvancedPostModel : IMvxNotifyPropertyChanged, ISimplePostModel
     {
         string Title { get; }
         MvxObservableCollection<ChannelFeedItemContentBlock> ContentBlocks { get; }

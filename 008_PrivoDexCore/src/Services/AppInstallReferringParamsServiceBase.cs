@@ -86,7 +86,7 @@ namespace PrivoDex.Core.Services
 
         private Guid GetAccountIdFromLink(Uri referringUri)
         {
-            QueryStringUtility.SplitQueryString(referringUri.Query.ToString(),out var paramsDictionary);
+            QueryStringUtility.SplitQueryString(referringUri.Query.ToString(),out System.Collections.Generic.Dictionary<string, string> paramsDictionary);
             
             if (paramsDictionary == null)
                 return Guid.Empty;

@@ -31,7 +31,7 @@ namespace PrivoDex.Core.Utilities
         /// </summary>
         /// <param name="input">The string to remove HTML tags from.</param>
         /// <returns>The string with all HTML tags removed.</returns>
-        public static string StripHtmlTags(string input)
+        public static string StripHtmlTags(this string input)
         {
             if (string.IsNullOrEmpty(input))
             {

@@ -47,7 +47,7 @@ namespace PrivoDex.Core.ViewModels
         protected override Task PostContent()
         {
             var viewModelParams =
-                new PostShareOptionsViewModelParams(AdvancedPostModel, PostContentComplete_Handler);
+                new PostShareOptionsViewModelParams(null, _advancedPostModel, PostContentComplete_Handler);
 
             return NavigationService.Navigate<PostShareOptionsViewModel, PostShareOptionsViewModelParams>(viewModelParams);
         }

@@ -143,7 +143,7 @@ namespace PrivoDex.Core.ViewModels
 
                 if (file == null) return;
 
-                IconAttachment = new MediaAttachmentViewModel(file);
+                IconAttachment = new MediaAttachmentViewModel(file, _ => IconAttachment = null);
 
                 var message = new UploadMediaAttachmentMessage(IconAttachment);
                 await MessageBroker.PublishAsync(message);

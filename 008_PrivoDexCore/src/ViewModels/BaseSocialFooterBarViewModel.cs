@@ -20,6 +20,7 @@ using Xamarin.Essentials;
 
 using PrivoDex.Core.ApiLib.Models.ValueObjects;
 using PrivoDex.Core.ApiLib.Utilities.Platform;
+using MediaPickerOptions = PrivoDex.Core.ApiLib.Models.ValueObjects.MediaPickerOptions;
 
 namespace PrivoDex.Core.ViewModels
 {

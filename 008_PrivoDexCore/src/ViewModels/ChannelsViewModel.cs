@@ -88,7 +88,7 @@ namespace PrivoDex.Core.ViewModels
 
         public IMvxAsyncCommand OpenNotificationsCommand => new MvxAsyncCommand(async () =>
         {
-            var parameters = new HomeViewModelParams(null, "Notification Centre", item => item.PublishedWithNotification);
+            var parameters = new HomeViewModelParams(null, "Notification Centre", item => item.PublishedWithNotification, false);
 
             await _navigationService.Navigate<HomeViewModel, HomeViewModelParams>(parameters);
         });

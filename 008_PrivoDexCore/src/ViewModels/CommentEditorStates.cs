@@ -20,6 +20,11 @@ namespace PrivoDex.Core.ViewModels
         /// <summary>
         /// No comment editor available
         /// </summary>
-        Hidden
+        Hidden,
+        /// <summary>
+        /// Editor shown and ready for input; the same state as Ready.
+        /// </summary>
+        Visible = Ready,
+        VisibleEnabled = Ready
     }
 }

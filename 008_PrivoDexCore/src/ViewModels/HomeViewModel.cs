@@ -140,7 +140,7 @@ namespace PrivoDex.Core.ViewModels
 
         private void ChannelModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(IChannelModel.UserCanPublish)))
+            if (e.PropertyName.Equals(nameof(UserCanPublish)))
             {
                 RaisePropertyChanged(nameof(UserCanPublish));
             }

@@ -29,6 +29,8 @@ namespace PrivoDex.Core.ViewModels
             _moreMenuModel.MenuItems.CollectionChanged -= MenuItems_CollectionChanged;
         }
 
+        public string Title { get; private set; }
+
         public IReadOnlyCollection<ItemsGroup<IMoreMenuItem>> MenuItems { get; private set; }
 
         public ICommand SelectMenuItemCommand => new MvxCommand<IMoreMenuItem>(item => item.Command?.Execute(null));

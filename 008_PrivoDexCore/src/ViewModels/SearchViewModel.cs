@@ -74,7 +74,7 @@ namespace PrivoDex.Core.ViewModels
             _trackEventManager.TrackContentEvent("Search Initiated");
 
             Action searchAction = SearchHandler;
-            var message = new ConnectivityAwareActionMessage(searchAction, showNoNetworkAlert: true);
+            var message = new ConnectivityAwareActionMessage(searchAction);
             _messageBroker.SendRequest<ConnectivityAwareActionMessage, bool>(message);
         });
 

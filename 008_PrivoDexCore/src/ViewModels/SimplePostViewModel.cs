@@ -83,7 +83,7 @@ namespace PrivoDex.Core.ViewModels
                 }
 
    
-                var connectivityAwareMessage = new ConnectivityAwareActionMessage(PostContentAction, showNoNetworkAlert: true);
+                var connectivityAwareMessage = new ConnectivityAwareActionMessage(PostContentAction);
                 _messageBroker.SendRequest<ConnectivityAwareActionMessage, bool>(connectivityAwareMessage);
             }
         }

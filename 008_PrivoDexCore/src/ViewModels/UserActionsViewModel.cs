@@ -71,7 +71,7 @@ namespace PrivoDex.Core.ViewModels
                     if (!result) return;
                     _navigationService.Close(this, true);
 
-                }, isCancelable: true);
+                });
                 _messageBroker.SendRequest<ConnectivityAwareActionMessage, bool>(connectivityAwareActionMessage);
             });
         }

@@ -193,7 +193,7 @@ namespace PrivoDex.Core.ViewModels
                 var connectivityAwareActionMessage = new ConnectivityAwareActionMessage(() =>
                 {
                     _messageBroker.PublishAsync(message);
-                }, isCancelable: true);
+                });
                 _ = _messageBroker.SendRequest<ConnectivityAwareActionMessage, bool>(connectivityAwareActionMessage);
             });
         }

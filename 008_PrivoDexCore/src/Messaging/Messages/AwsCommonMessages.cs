@@ -9,13 +9,16 @@ namespace PrivoDex.Core.Messaging.Messages
     public enum AwsSignUpAction
     {
         CreateAccount,
-        ConfirmAccount
+        ConfirmAccount,
+        SignUp = CreateAccount,
+        ConfirmSignUp = ConfirmAccount
     }
 
     public enum AwsConfirmationCodeReason
     {
         VerifyEmailForPasswordReset,
         VerifyEmailForNewAccount,
-        None
+        None,
+        ResetPassoword = VerifyEmailForPasswordReset
     }
 }

@@ -6,6 +6,8 @@ namespace PrivoDex.Core.Messaging.Messages
     public enum BookmarkAction
     {
         SetBookmark,
-        RemoveBookmark
+        RemoveBookmark,
+        Add = SetBookmark,
+        Remove = RemoveBookmark
     }
 }

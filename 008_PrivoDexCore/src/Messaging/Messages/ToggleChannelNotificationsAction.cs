@@ -6,6 +6,8 @@ namespace PrivoDex.Core.Messaging.Messages
     public enum ToggleChannelNotificationsAction
     {
         OptIn,
-        OptOut
+        OptOut,
+        Enable = OptIn,
+        Disable = OptOut
     }
 }

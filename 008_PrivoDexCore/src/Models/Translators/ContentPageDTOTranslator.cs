@@ -35,7 +35,7 @@ namespace PrivoDex.Core.Models.Translators
             });
         }
 
-        public static ChannelFeedSearchResult TranslateChannelFeedSearchResult(IList<ContentPageDTO> contentPageDTOs, IList<Channel> channels)
+        public static ChannelFeedSearchResult TranslateChannelFeedSearchResult(this IList<ContentPageDTO> contentPageDTOs, IList<Channel> channels)
         {
             Dictionary<Guid, Channel> channelsWithIds = channels.ToDictionary(c => c.Id, c => c);
             List<ChannelFeedItem> tempChannelFeedItems = new List<ChannelFeedItem>();
@@ -156,7 +156,7 @@ namespace PrivoDex.Core.Models.Translators
             else if (block is ChannelFeedItemImageBlock imageBlock)
             {
                 blockDTO.Type = BlockType.Image;
-                blockDTO.ImageBlock = new ImageBlockDTO();
+                blockDTO.ImageBlock = new ImageBlockDTO { CaptionText = imageBlock.CaptionText, HyperlinkUrl = imageBlock.HyperlinkUrl };
                 if (!imageBlock.ImageSourceId.Equals(Guid.Empty))
                 {
                     blockDTO.ImageBlock.ImageSource = new ImageSourceDTO
@@ -168,7 +168,7 @@ namespace PrivoDex.Core.Models.Translators
             else if (block is ChannelFeedItemMediaBlock mediaBlock)
             {
                 blockDTO.Type = BlockType.Media;
-                blockDTO.MediaBlock = new MediaBlockDTO();
+                blockDTO.MediaBlock = new MediaBlockDTO { CaptionText = mediaBlock.CaptionText };
                 if (!mediaBlock.MediaSourceId.Equals(Guid.Empty))
                 {
                     blockDTO.MediaBlock.MediaSource = new MediaBlockSourceDTO
@@ -274,7 +274,10 @@ namespace PrivoDex.Core.Models.Translators
                     content.Blocks.Add(new ChannelFeedItemImageBlock(item.Id, item.OrderIndex)
                     {
                         ImageSourceId = imageBlock.ImageSource.Id,
-                        ImageSourceUrl = imageUrl
+                        ImageSourceUrl = imageUrl,
+                        CaptionText = imageBlock.CaptionText,
+                        HasCaption = !string.IsNullOrEmpty(imageBlock.CaptionText),
+                        HyperlinkUrl = imageBlock.HyperlinkUrl
                     });
                     return;
                 case BlockType.Media:
@@ -291,7 +294,9 @@ namespace PrivoDex.Core.Models.Translators
                         MediaSourceId = mediaBlock.MediaSource.Id,
                         MediaSourceUrl = mediaSourceStream.Url,
                         MediaSourceDuration = mediaBlock.MediaSource.Duration,
-                        MediaSourceFormat = mediaBlock.MediaSource.Format
+                        MediaSourceFormat = mediaBlock.MediaSource.Format,
+                        CaptionText = mediaBlock.CaptionText,
+                        HasCaption = !string.IsNullOrEmpty(mediaBlock.CaptionText)
                     });
                     return;
                 case BlockType.Divider:

@@ -11,5 +11,15 @@ namespace PrivoDex.Core.Models.ValueObjects
         public Guid ImageSourceId { get; set; }
 
         public string ImageSourceUrl { get; set; }
+
+        public string Alignment { get; set; }
+
+        public string CaptionAlignment { get; set; }
+
+        public string CaptionText { get; set; }
+
+        public bool HasCaption { get; set; }
+
+        public string HyperlinkUrl { get; set; }
     }
 }

@@ -19,5 +19,11 @@ namespace PrivoDex.Core.Models.ValueObjects
         public int MediaSourceDuration { get; set; }
 
         public string MediaSourceFormat { get; set; }
+
+        public string CaptionAlignment { get; set; }
+
+        public string CaptionText { get; set; }
+
+        public bool HasCaption { get; set; }
     }
 }

@@ -1,0 +1,7 @@
+namespace PrivoDex.Core.Models.DataTransferObjects
+{
+    public enum AnalyticsSessionType
+    {
+        Publish
+    }
+}

@@ -1,0 +1,9 @@
+namespace PrivoDex.Core.Models.DataTransferObjects
+{
+    public enum OperatingSystemType
+    {
+        Unknown,
+        iOS,
+        Android
+    }
+}

@@ -1,0 +1,11 @@
+namespace PrivoDex.Core.Models.DataTransferObjects
+{
+    public enum PostToFeedType
+    {
+        Default,
+        Text,
+        Image,
+        Video,
+        Document
+    }
+}

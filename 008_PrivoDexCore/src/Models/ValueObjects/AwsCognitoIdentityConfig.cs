@@ -1,0 +1,16 @@
+using PrivoDex.Core.ApiLib.Services;
+
+namespace PrivoDex.Core.Models.ValueObjects
+{
+    internal class AwsCognitoIdentityConfig : IAwsCognitoIdentityServiceConfig
+    {
+        public string UserPoolId { get; set; }
+        public string ClientId { get; set; }
+        public string Region { get; set; }
+        public string AppDomain { get; set; }
+        public string OAuthSignInCallBackUrl { get; set; }
+        public string OAuthScope { get; set; }
+        public string OAuthResponseType { get; set; }
+        public string IdentityPoolId { get; set; }
+    }
+}

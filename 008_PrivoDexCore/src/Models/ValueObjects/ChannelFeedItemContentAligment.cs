@@ -1,0 +1,9 @@
+namespace PrivoDex.Core.Models.ValueObjects
+{
+    public enum ChannelFeedItemContentAligment
+    {
+        Left,
+        Center,
+        Right
+    }
+}

@@ -1,0 +1,11 @@
+namespace PrivoDex.Core.Models.ValueObjects
+{
+    public enum ChannelFeedItemOfflineState
+    {
+        Online,
+        Downloading,
+        Offline,
+        Removing,
+        Unknown
+    }
+}

@@ -1,0 +1,7 @@
+namespace PrivoDex.Core.PersistentStore
+{
+    public interface IAppRuntimeFlagsState
+    {
+        bool IsInitialPushNotificationsSetupRequired { get; set; }
+    }
+}

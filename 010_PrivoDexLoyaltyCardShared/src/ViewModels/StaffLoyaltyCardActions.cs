@@ -1,0 +1,8 @@
+namespace PrivoDex.LoyaltyCard.Shared.ViewModels
+{
+    public enum StaffLoyaltyCardActions
+    {
+        Redeem,
+        Stamp
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for android.content.res.AssetManager (Mono.Android binding): opens files from an
+// "Assets" folder next to the app.
+using System;
+using System.IO;
+using Android.Runtime;
+
+namespace Android.Content.Res
+{
+	[Register("android/content/res/AssetManager", DoNotGenerateAcw = true)]
+	public sealed class AssetManager : Java.Lang.Object
+	{
+		/// <summary>The folder assets are read from.</summary>
+		public static string AssetsFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Assets");
+
+		internal AssetManager() { }
+
+		public Stream Open(string fileName) => File.OpenRead(Path.Combine(AssetsFolder, fileName));
+		public string[] List(string path)
+		{
+			var dir = Path.Combine(AssetsFolder, path ?? string.Empty);
+			return Directory.Exists(dir) ? Array.ConvertAll(Directory.GetFileSystemEntries(dir), Path.GetFileName) : Array.Empty<string>();
+		}
+	}
+}

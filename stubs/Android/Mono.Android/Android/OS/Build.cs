@@ -1,0 +1,65 @@
+// Stand-in for android.os.Build, BuildVersionCodes, IBinder and PowerManager (Mono.Android
+// binding), describing the stand-in phone: a generic emulator image on a recent Android.
+using System;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Android.OS
+{
+	public enum BuildVersionCodes
+	{
+		Lollipop = 21, LollipopMr1 = 22, M = 23, N = 24, NMr1 = 25, O = 26, OMr1 = 27, P = 28, Q = 29, R = 30, S = 31, SV2 = 32, Tiramisu = 33, UpsideDownCake = 34,
+	}
+
+	public static class Build
+	{
+		public static string Model { get; set; } = "PrivoDex stand-in phone";
+		public static string Manufacturer { get; set; } = "Generic";
+		public static string Brand { get; set; } = "generic";
+		public static string Device { get; set; } = "standin";
+		public static string Product { get; set; } = "sdk_phone";
+		public static string Hardware { get; set; } = "ranchu";
+		public static string Fingerprint { get; set; } = "generic/sdk_phone/standin:14/UE1A/1:userdebug/test-keys";
+
+		public static class VERSION
+		{
+			public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.UpsideDownCake;
+			public static string Sdk => ((int)SdkInt).ToString();
+			public static string Release { get; set; } = "14";
+		}
+	}
+
+	[Register("android/os/IBinder", "", "Android.OS.IBinderInvoker")]
+	public interface IBinder : IJavaObject, IJavaPeerable
+	{
+	}
+
+	[Register("android/os/Binder", DoNotGenerateAcw = true)]
+	public class Binder : Java.Lang.Object, IBinder
+	{
+	}
+
+	[Flags]
+	public enum WakeLockFlags { Partial = 1, ScreenDim = 6, ScreenBright = 10, Full = 26, AcquireCausesWakeup = 268435456, OnAfterRelease = 536870912 }
+
+	[Register("android/os/PowerManager", DoNotGenerateAcw = true)]
+	public sealed class PowerManager : Java.Lang.Object
+	{
+		internal static readonly PowerManager Instance = new PowerManager();
+		PowerManager() { }
+
+		public bool IsInteractive => true;
+		public bool IsPowerSaveMode => false;
+		public WakeLock NewWakeLock(WakeLockFlags levelAndFlags, string tag) => new WakeLock();
+
+		[Register("android/os/PowerManager$WakeLock", DoNotGenerateAcw = true)]
+		public sealed class WakeLock : Java.Lang.Object
+		{
+			internal WakeLock() { }
+			public bool IsHeld { get; private set; }
+			public void Acquire() => IsHeld = true;
+			public void Acquire(long timeout) => IsHeld = true;
+			public void Release() => IsHeld = false;
+		}
+	}
+}

@@ -1,0 +1,350 @@
+// Stand-in for Android's android.view.View (Mono.Android binding): a plain object that keeps its
+// state (id, tag, visibility, enabled, alpha, layout params, parent, focus, listeners). Nothing is drawn.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Runtime;
+using Android.Util;
+
+namespace Android.Views
+{
+    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+
+    public interface IViewParent
+    {
+        IViewParent Parent { get; }
+    }
+
+    [Register("android/view/View")]
+    public partial class View : Java.Lang.Object
+    {
+        static int _nextGeneratedId = 1;
+        readonly Dictionary<int, Java.Lang.Object> _keyedTags = new Dictionary<int, Java.Lang.Object>();
+        ViewStates _visibility = ViewStates.Visible;
+        bool _enabled = true;
+        bool _focused;
+        IOnClickListener _clickListener;
+        IOnLongClickListener _longClickListener;
+        IOnTouchListener _touchListener;
+
+        public View(Context context) { Context = context; }
+        public View(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
+        public View(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs, defStyleAttr, 0) { }
+        public View(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes)
+        {
+            Context = context;
+            if (attrs != null)
+                ReadAttributes(attrs);
+        }
+        protected View(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        /// <summary>Applies the layout XML attributes this view understands; subclasses add theirs.</summary>
+        internal virtual void ReadAttributes(IAttributeSet attrs)
+        {
+            var id = attrs.IdAttribute;
+            if (!string.IsNullOrEmpty(id))
+                Id = ResourceIdRegistry.ResolveReference(id, attrs);
+            var visibility = XmlAttributeSet.Get(attrs, "visibility");
+            if (visibility != null)
+                Visibility = visibility == "gone" ? ViewStates.Gone : visibility == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
+            var enabled = XmlAttributeSet.Get(attrs, "enabled");
+            if (enabled != null)
+                Enabled = enabled != "false";
+            var tag = XmlAttributeSet.Get(attrs, "tag");
+            if (tag != null)
+                Tag = new Java.Lang.String(tag);
+            var alpha = XmlAttributeSet.Get(attrs, "alpha");
+            if (alpha != null && float.TryParse(alpha, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var a))
+                Alpha = a;
+            var description = XmlAttributeSet.Get(attrs, "contentDescription");
+            if (description != null)
+                ContentDescription = description;
+            var background = XmlAttributeSet.Get(attrs, "background");
+            if (background != null && background.StartsWith("#"))
+                Background = new ColorDrawable(Color.ParseColor(background));
+            var clickable = XmlAttributeSet.Get(attrs, "clickable");
+            if (clickable != null)
+                Clickable = clickable == "true";
+        }
+
+        public Context Context { get; private set; }
+        public virtual Android.Content.Res.Resources Resources => Context?.Resources;
+
+        public virtual int Id { get; set; } = -1;
+        public virtual Java.Lang.Object Tag { get; set; }
+        public Java.Lang.Object GetTag(int key) => _keyedTags.TryGetValue(key, out var v) ? v : null;
+        public void SetTag(int key, Java.Lang.Object tag) => _keyedTags[key] = tag;
+
+        public virtual ViewStates Visibility
+        {
+            get => _visibility;
+            set
+            {
+                if (_visibility == value) return;
+                _visibility = value;
+                OnVisibilityChanged(this, value);
+            }
+        }
+        protected virtual void OnVisibilityChanged(View changedView, ViewStates visibility) { }
+
+        public virtual bool Enabled
+        {
+            get => _enabled;
+            set => _enabled = value;
+        }
+        public virtual bool Clickable { get; set; }
+        public virtual bool LongClickable { get; set; }
+        public virtual bool Focusable { get; set; }
+        public virtual bool FocusableInTouchMode { get; set; }
+        public virtual bool Selected { get; set; }
+        public virtual bool Activated { get; set; }
+        public bool KeepScreenOn { get; set; }
+        public bool IsShown
+        {
+            get
+            {
+                for (View v = this; v != null; v = v.Parent as View)
+                    if (v.Visibility != ViewStates.Visible) return false;
+                return true;
+            }
+        }
+
+        public virtual float Alpha { get; set; } = 1f;
+        public virtual float ScaleX { get; set; } = 1f;
+        public virtual float ScaleY { get; set; } = 1f;
+        public virtual float TranslationX { get; set; }
+        public virtual float TranslationY { get; set; }
+        public virtual float Rotation { get; set; }
+        public virtual float Elevation { get; set; }
+        public virtual bool ClipToOutline { get; set; }
+        public Android.Animation.StateListAnimator StateListAnimator { get; set; }
+        public Java.Lang.ICharSequence ContentDescriptionFormatted { get; set; }
+        public string ContentDescription
+        {
+            get => ContentDescriptionFormatted?.ToString();
+            set => ContentDescriptionFormatted = value == null ? null : new Java.Lang.String(value);
+        }
+
+        public virtual Drawable Background { get; set; }
+        public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
+        public virtual void SetBackgroundResource(int resid) => Background = resid == 0 ? null : new Drawable { ResourceId = resid };
+        public void SetBackgroundDrawable(Drawable d) => Background = d;
+        public Android.Content.Res.ColorStateList BackgroundTintList { get; set; }
+
+        public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
+        public IViewParent Parent { get; internal set; }
+        public View RootView
+        {
+            get
+            {
+                var v = this;
+                while (v.Parent is View p) v = p;
+                return v;
+            }
+        }
+
+        // Layout: no layout pass runs, so sizes stay as last set by Layout/Measure.
+        public int Left { get; private set; }
+        public int Top { get; private set; }
+        public int Right { get; private set; }
+        public int Bottom { get; private set; }
+        public int Width => Right - Left;
+        public int Height => Bottom - Top;
+        public int MeasuredWidth { get; private set; }
+        public int MeasuredHeight { get; private set; }
+        public int MinimumWidth { get; private set; }
+        public int MinimumHeight { get; private set; }
+        public void SetMinimumWidth(int w) => MinimumWidth = w;
+        public void SetMinimumHeight(int h) => MinimumHeight = h;
+        public int PaddingLeft { get; private set; }
+        public int PaddingTop { get; private set; }
+        public int PaddingRight { get; private set; }
+        public int PaddingBottom { get; private set; }
+        public virtual void SetPadding(int left, int top, int right, int bottom)
+        {
+            PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
+        }
+
+        public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
+        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) =>
+            SetMeasuredDimension(MeasureSpec.GetSize(widthMeasureSpec), MeasureSpec.GetSize(heightMeasureSpec));
+        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight)
+        {
+            MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight;
+        }
+        public virtual void Layout(int l, int t, int r, int b)
+        {
+            var changed = l != Left || t != Top || r != Right || b != Bottom;
+            int ow = Width, oh = Height;
+            Left = l; Top = t; Right = r; Bottom = b;
+            if (changed && (ow != Width || oh != Height))
+                OnSizeChanged(Width, Height, ow, oh);
+            OnLayout(changed, l, t, r, b);
+        }
+        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
+        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
+        public void GetDrawingRect(Rect outRect) => outRect.Set(0, 0, Width, Height);
+        public void GetHitRect(Rect outRect) => outRect.Set(Left, Top, Right, Bottom);
+        public virtual void Invalidate() { }
+        public virtual void RequestLayout() { }
+        public virtual void Draw(Canvas canvas) => OnDraw(canvas);
+        protected virtual void OnDraw(Canvas canvas) { }
+
+        /// <summary>Called by LayoutInflater once all children of this view were inflated.</summary>
+        protected internal virtual void OnFinishInflate() { }
+        protected internal virtual void OnAttachedToWindow() { }
+        protected internal virtual void OnDetachedFromWindow() { }
+
+        public static int GenerateViewId() => System.Threading.Interlocked.Increment(ref _nextGeneratedId) + 0x00100000;
+
+        // Finding views
+        public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
+        public View FindViewById(int id) => id == -1 ? null : FindViewTraversal(v => v.Id == id);
+        public View FindViewWithTag(Java.Lang.Object tag) =>
+            tag == null ? null : FindViewTraversal(v => v.Tag != null && (v.Tag.Equals(tag) || v.Tag.ToString() == tag.ToString()));
+        internal virtual View FindViewTraversal(Func<View, bool> match) => match(this) ? this : null;
+
+        // Focus
+        public bool IsFocused => _focused;
+        public virtual bool HasFocus => _focused;
+        public event EventHandler<FocusChangeEventArgs> FocusChange;
+        public IOnFocusChangeListener OnFocusChangeListener { get; set; }
+        public virtual bool RequestFocus()
+        {
+            if (Visibility != ViewStates.Visible) return false;
+            if (!Focusable && !FocusableInTouchMode) return RequestChildFocus();
+            if (_focused) return true;
+            RootView.FindFocus()?.ClearFocus();
+            SetFocused(true);
+            return true;
+        }
+        internal virtual bool RequestChildFocus() => false;
+        public virtual void ClearFocus()
+        {
+            if (_focused) SetFocused(false);
+        }
+        void SetFocused(bool focused)
+        {
+            _focused = focused;
+            OnFocusChanged(focused, FocusSearchDirection.Forward, null);
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(focused));
+            OnFocusChangeListener?.OnFocusChange(this, focused);
+        }
+        protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Rect previouslyFocusedRect) { }
+        public View FindFocus() => FindViewTraversal(v => v._focused);
+
+        public Android.OS.IBinder WindowToken => null;
+        public Android.OS.IBinder ApplicationWindowToken => null;
+        public bool IsAttachedToWindow => false;
+
+        // Posting to the UI thread
+        public bool Post(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);
+        public bool PostDelayed(Action action, long delayMillis) => new Android.OS.Handler(Android.OS.Looper.MainLooper).PostDelayed(action, delayMillis);
+        public bool RemoveCallbacks(Action action) => false;
+
+        public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
+
+        // Click, long click and touch
+        public event EventHandler Click;
+        public event EventHandler<LongClickEventArgs> LongClick;
+        public event EventHandler<TouchEventArgs> Touch;
+        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
+
+        public void SetOnClickListener(IOnClickListener l)
+        {
+            _clickListener = l;
+            if (l != null) Clickable = true;
+        }
+        public void SetOnLongClickListener(IOnLongClickListener l)
+        {
+            _longClickListener = l;
+            if (l != null) LongClickable = true;
+        }
+        public void SetOnTouchListener(IOnTouchListener l) => _touchListener = l;
+        public bool HasOnClickListeners => _clickListener != null || Click != null;
+
+        /// <summary>Raises the click listeners as a tap would; returns false when nothing listens.</summary>
+        public virtual bool PerformClick()
+        {
+            var handled = false;
+            if (_clickListener != null) { _clickListener.OnClick(this); handled = true; }
+            if (Click != null) { Click(this, EventArgs.Empty); handled = true; }
+            return handled;
+        }
+
+        public virtual bool PerformLongClick()
+        {
+            var handled = false;
+            if (_longClickListener != null) handled = _longClickListener.OnLongClick(this);
+            if (LongClick != null)
+            {
+                var e = new LongClickEventArgs(true);
+                LongClick(this, e);
+                handled |= e.Handled;
+            }
+            return handled;
+        }
+
+        public virtual bool DispatchTouchEvent(MotionEvent e)
+        {
+            if (_touchListener != null && _touchListener.OnTouch(this, e)) return true;
+            if (Touch != null)
+            {
+                var args = new TouchEventArgs(true, e);
+                Touch(this, args);
+                if (args.Handled) return true;
+            }
+            return OnTouchEvent(e);
+        }
+        public virtual bool OnTouchEvent(MotionEvent e)
+        {
+            if (!Enabled) return Clickable;
+            if (e.Action == MotionEventActions.Up && (Clickable || HasOnClickListeners)) return PerformClick();
+            return false;
+        }
+
+        internal void RaiseLayoutChange() =>
+            LayoutChange?.Invoke(this, new LayoutChangeEventArgs(Left, Top, Right, Bottom, Left, Top, Right, Bottom));
+
+        public interface IOnClickListener { void OnClick(View v); }
+        public interface IOnLongClickListener { bool OnLongClick(View v); }
+        public interface IOnTouchListener { bool OnTouch(View v, MotionEvent e); }
+        public interface IOnFocusChangeListener { void OnFocusChange(View v, bool hasFocus); }
+
+        public class LongClickEventArgs : EventArgs
+        {
+            public LongClickEventArgs(bool handled) { Handled = handled; }
+            public bool Handled { get; set; }
+        }
+        public class TouchEventArgs : EventArgs
+        {
+            public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; }
+            public bool Handled { get; set; }
+            public MotionEvent Event { get; }
+        }
+        public class FocusChangeEventArgs : EventArgs
+        {
+            public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
+            public bool HasFocus { get; }
+        }
+        public class LayoutChangeEventArgs : EventArgs
+        {
+            public LayoutChangeEventArgs(int l, int t, int r, int b, int ol, int ot, int or, int ob)
+            { Left = l; Top = t; Right = r; Bottom = b; OldLeft = ol; OldTop = ot; OldRight = or; OldBottom = ob; }
+            public int Left { get; } public int Top { get; } public int Right { get; } public int Bottom { get; }
+            public int OldLeft { get; } public int OldTop { get; } public int OldRight { get; } public int OldBottom { get; }
+        }
+
+        public static class MeasureSpec
+        {
+            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;
+            public static int GetSize(int measureSpec) => measureSpec & 0x3FFFFFFF;
+            public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & unchecked((int)0xC0000000));
+        }
+    }
+
+    public enum MeasureSpecMode { Unspecified = 0, Exactly = 0x40000000, AtMost = unchecked((int)0x80000000) }
+    public enum FocusSearchDirection { Backward = 1, Forward = 2, Left = 17, Up = 33, Right = 66, Down = 130 }
+}

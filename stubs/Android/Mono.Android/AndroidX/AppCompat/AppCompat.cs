@@ -1,0 +1,235 @@
+// Stand-in for AndroidX AppCompat: AppCompatActivity and the AppCompat widgets (Toolbar with a real
+// menu, SearchView holding its inner search_src_text EditText, SwitchCompat and the AppCompat
+// variants of the framework widgets).
+using System;
+using Android.Content;
+using Android.Content.Res;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+
+namespace AndroidX.AppCompat.App
+{
+    [Register("androidx/appcompat/app/AppCompatActivity")]
+    public class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity
+    {
+        public AppCompatActivity() { }
+        protected AppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public AndroidX.AppCompat.Widget.Toolbar SupportToolbar { get; private set; }
+        public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) => SupportToolbar = toolbar;
+        public virtual bool OnSupportNavigateUp() { OnBackPressed(); return true; }
+    }
+}
+
+namespace AndroidX.AppCompat.Widget
+{
+    [Register("androidx/appcompat/widget/Toolbar")]
+    public class Toolbar : ViewGroup
+    {
+        readonly MenuImpl _menu = new MenuImpl();
+        IOnMenuItemClickListener _menuItemClickListener;
+
+        public Toolbar(Context context) : this(context, null) { }
+        public Toolbar(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
+        public Toolbar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
+        {
+            _menu.ItemSelected = OnMenuItemSelected;
+            if (attrs != null && XmlAttributeSet.Get(attrs, "title") is string title) Title = title;
+        }
+        protected Toolbar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { _menu.ItemSelected = OnMenuItemSelected; }
+
+        public event EventHandler<NavigationClickEventArgs> NavigationClick;
+        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
+
+        public string Title { get; set; }
+        public string Subtitle { get; set; }
+        public void SetTitle(int resId) => Title = Context?.GetString(resId);
+        public Color TitleTextColor { get; private set; }
+        public Color SubtitleTextColor { get; private set; }
+        public void SetTitleTextColor(Color color) => TitleTextColor = color;
+        public void SetSubtitleTextColor(Color color) => SubtitleTextColor = color;
+        public Drawable Logo { get; set; }
+        public void SetLogo(int resId) => Logo = resId == 0 ? null : new Drawable { ResourceId = resId };
+        public Drawable NavigationIcon { get; set; }
+        public void SetNavigationIcon(int resId) => NavigationIcon = resId == 0 ? null : new Drawable { ResourceId = resId };
+        public string NavigationContentDescription { get; set; }
+        public int ContentInsetStartWithNavigation { get; set; }
+        public void SetContentInsetsAbsolute(int contentInsetLeft, int contentInsetRight) { }
+        public IMenu Menu => _menu;
+        public void InflateMenu(int resId) { }
+        public void SetOnMenuItemClickListener(IOnMenuItemClickListener listener) => _menuItemClickListener = listener;
+
+        /// <summary>Taps the navigation (back/close) button; false when no icon is shown.</summary>
+        public bool PerformNavigationClick()
+        {
+            if (NavigationIcon == null) return false;
+            NavigationClick?.Invoke(this, new NavigationClickEventArgs(this));
+            return true;
+        }
+
+        bool OnMenuItemSelected(IMenuItem item)
+        {
+            var handled = _menuItemClickListener?.OnMenuItemClick(item) ?? false;
+            if (MenuItemClick != null)
+            {
+                MenuItemClick(this, new MenuItemClickEventArgs(true, item));
+                handled = true;
+            }
+            return handled;
+        }
+
+        [Register("androidx/appcompat/widget/Toolbar$OnMenuItemClickListener", DoNotGenerateAcw = true)]
+        public interface IOnMenuItemClickListener { bool OnMenuItemClick(IMenuItem item); }
+
+        public class NavigationClickEventArgs : EventArgs
+        {
+            public NavigationClickEventArgs(View v) { View = v; }
+            public View View { get; }
+        }
+
+        public class MenuItemClickEventArgs : EventArgs
+        {
+            public MenuItemClickEventArgs(bool handled, IMenuItem item) { Handled = handled; Item = item; }
+            public bool Handled { get; set; }
+            public IMenuItem Item { get; }
+        }
+    }
+
+    /// <summary>A search box: typing into its inner EditText (id name search_src_text) raises QueryTextChange.</summary>
+    [Register("androidx/appcompat/widget/SearchView")]
+    public class SearchView : LinearLayout
+    {
+        readonly EditText _searchSrcText;
+
+        public SearchView(Context context) : this(context, null) { }
+        public SearchView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
+        public SearchView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
+        {
+            _searchSrcText = new EditText(context) { Id = ResourceIdRegistry.ResolveReference("@+id/search_src_text") };
+            _searchSrcText.TextChanged += (s, e) =>
+            {
+                var args = new QueryTextChangeEventArgs(false, Query);
+                QueryTextChange?.Invoke(this, args);
+            };
+            AddView(_searchSrcText);
+            if (attrs != null && XmlAttributeSet.Get(attrs, "queryHint") is string hint) QueryHint = hint;
+        }
+        protected SearchView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
+        public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
+        public event EventHandler<CloseEventArgs> Close;
+
+        public string Query => _searchSrcText?.Text ?? string.Empty;
+        public string QueryHint
+        {
+            get => _searchSrcText?.Hint;
+            set { if (_searchSrcText != null) _searchSrcText.Hint = value; }
+        }
+        public bool Iconified { get; set; }
+        public void SetIconifiedByDefault(bool iconified) => Iconified = iconified;
+        public bool SubmitButtonEnabled { get; set; }
+        public int MaxWidth { get; set; }
+
+        /// <summary>Sets the query text and, when submit is true, submits it as the keyboard's search key would.</summary>
+        public void SetQuery(string query, bool submit)
+        {
+            _searchSrcText.Text = query;
+            if (submit) QueryTextSubmit?.Invoke(this, new QueryTextSubmitEventArgs(false, Query));
+        }
+
+        public override bool RequestFocus() => _searchSrcText.RequestFocus();
+
+        public class QueryTextChangeEventArgs : EventArgs
+        {
+            public QueryTextChangeEventArgs(bool handled, string newText) { Handled = handled; NewText = newText; }
+            public bool Handled { get; set; }
+            public string NewText { get; }
+        }
+
+        public class QueryTextSubmitEventArgs : EventArgs
+        {
+            public QueryTextSubmitEventArgs(bool handled, string query) { Handled = handled; Query = query; }
+            public bool Handled { get; set; }
+            public string Query { get; }
+        }
+
+        public class CloseEventArgs : EventArgs
+        {
+            public CloseEventArgs(bool handled) { Handled = handled; }
+            public bool Handled { get; set; }
+        }
+    }
+
+    [Register("androidx/appcompat/widget/ContentFrameLayout")]
+    public class ContentFrameLayout : FrameLayout
+    {
+        public ContentFrameLayout(Context context) : base(context) { }
+        public ContentFrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected ContentFrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    [Register("androidx/appcompat/widget/AppCompatTextView")]
+    public class AppCompatTextView : TextView
+    {
+        public AppCompatTextView(Context context) : base(context) { }
+        public AppCompatTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatTextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected AppCompatTextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    [Register("androidx/appcompat/widget/AppCompatEditText")]
+    public class AppCompatEditText : EditText
+    {
+        public AppCompatEditText(Context context) : base(context) { }
+        public AppCompatEditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatEditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected AppCompatEditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    [Register("androidx/appcompat/widget/AppCompatButton")]
+    public class AppCompatButton : Button
+    {
+        public AppCompatButton(Context context) : base(context) { }
+        public AppCompatButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected AppCompatButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    [Register("androidx/appcompat/widget/AppCompatImageView")]
+    public class AppCompatImageView : ImageView
+    {
+        public AppCompatImageView(Context context) : base(context) { }
+        public AppCompatImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected AppCompatImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    [Register("androidx/appcompat/widget/AppCompatImageButton")]
+    public class AppCompatImageButton : ImageButton
+    {
+        public AppCompatImageButton(Context context) : base(context) { }
+        public AppCompatImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected AppCompatImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    [Register("androidx/appcompat/widget/SwitchCompat")]
+    public class SwitchCompat : CompoundButton
+    {
+        public SwitchCompat(Context context) : base(context) { }
+        public SwitchCompat(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public SwitchCompat(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        protected SwitchCompat(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public string TextOn { get; set; }
+        public string TextOff { get; set; }
+        public ColorStateList ThumbTintList { get; set; }
+        public ColorStateList TrackTintList { get; set; }
+        public Drawable ThumbDrawable { get; set; }
+        public Drawable TrackDrawable { get; set; }
+    }
+}

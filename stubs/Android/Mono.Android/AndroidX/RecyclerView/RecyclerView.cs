@@ -1,0 +1,451 @@
+// Stand-in for AndroidX RecyclerView: keeps its adapter and, whenever the adapter reports a change,
+// creates (recycling by view type) and binds one holder per item, so every item view is a child.
+// Scrolling moves a window of VisibleItemCount items that the layout manager reports as visible.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace AndroidX.RecyclerView.Widget
+{
+    [Register("androidx/recyclerview/widget/RecyclerView")]
+    public class RecyclerView : ViewGroup
+    {
+        public const int NoPosition = -1;
+        public const int Horizontal = 0;
+        public const int Vertical = 1;
+        public const int ScrollStateIdle = 0, ScrollStateDragging = 1, ScrollStateSettling = 2;
+
+        /// <summary>How many items the stand-in screen shows at once (for visible-position queries).</summary>
+        public static int VisibleItemCount { get; set; } = 10;
+
+        Adapter _adapter;
+        LayoutManager _layoutManager;
+        readonly List<ItemDecoration> _decorations = new List<ItemDecoration>();
+        readonly List<OnScrollListener> _scrollListeners = new List<OnScrollListener>();
+        readonly List<ViewHolder> _holders = new List<ViewHolder>();
+        readonly Observer _observer;
+        bool _rebuilding, _dirty;
+        int _firstVisible;
+
+        public RecyclerView(Context context) : this(context, null) { }
+        public RecyclerView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
+        public RecyclerView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { _observer = new Observer(this); }
+        protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { _observer = new Observer(this); }
+
+        public Adapter GetAdapter() => _adapter;
+        public virtual void SetAdapter(Adapter adapter) => SwapAdapter(adapter, true);
+        public virtual void SwapAdapter(Adapter adapter, bool removeAndRecycleExistingViews)
+        {
+            if (_adapter == adapter) return;
+            ClearHolders(recycle: _adapter != null);
+            if (_adapter != null)
+            {
+                _adapter.UnregisterAdapterDataObserver(_observer);
+                _adapter.OnDetachedFromRecyclerView(this);
+            }
+            _adapter = adapter;
+            if (adapter != null)
+            {
+                adapter.RegisterAdapterDataObserver(_observer);
+                adapter.OnAttachedToRecyclerView(this);
+            }
+            Rebuild();
+        }
+
+        public LayoutManager GetLayoutManager() => _layoutManager;
+        public virtual void SetLayoutManager(LayoutManager layout)
+        {
+            _layoutManager = layout;
+            if (layout != null) layout.RecyclerView = this;
+        }
+
+        public bool HasFixedSize { get; private set; }
+        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
+        public bool NestedScrollingEnabled { get; set; } = true;
+        public ItemAnimator GetItemAnimator() => _itemAnimator;
+        public void SetItemAnimator(ItemAnimator animator) => _itemAnimator = animator;
+        ItemAnimator _itemAnimator;
+        public int ScrollState { get; private set; }
+
+        public void AddItemDecoration(ItemDecoration decor) => _decorations.Add(decor);
+        public void AddItemDecoration(ItemDecoration decor, int index) => _decorations.Insert(index < 0 ? _decorations.Count : index, decor);
+        public void RemoveItemDecoration(ItemDecoration decor) => _decorations.Remove(decor);
+        public int ItemDecorationCount => _decorations.Count;
+        public ItemDecoration GetItemDecorationAt(int index) => _decorations[index];
+
+        public void AddOnScrollListener(OnScrollListener listener) => _scrollListeners.Add(listener);
+        public void RemoveOnScrollListener(OnScrollListener listener) => _scrollListeners.Remove(listener);
+        public void ClearOnScrollListeners() => _scrollListeners.Clear();
+
+        internal int ItemCount => _adapter?.ItemCount ?? 0;
+        internal int FirstVisible => ItemCount == 0 ? NoPosition : Math.Min(_firstVisible, ItemCount - 1);
+        internal int LastVisible => ItemCount == 0 ? NoPosition : Math.Min(ItemCount, FirstVisible + VisibleItemCount) - 1;
+
+        /// <summary>Moves the visible window so the item is in it, then reports a scroll.</summary>
+        public virtual void ScrollToPosition(int position)
+        {
+            var count = ItemCount;
+            if (count == 0) return;
+            var old = _firstVisible;
+            position = Math.Max(0, Math.Min(count - 1, position));
+            if (position < _firstVisible) _firstVisible = position;
+            else if (position > _firstVisible + VisibleItemCount - 1) _firstVisible = position - VisibleItemCount + 1;
+            if (old != _firstVisible) DispatchScrolled(0, _firstVisible - old);
+        }
+        public virtual void SmoothScrollToPosition(int position) => ScrollToPosition(position);
+        public void ScrollBy(int x, int y) => ScrollToPosition(y > 0 ? LastVisible + 1 : FirstVisible - 1);
+        public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
+
+        void DispatchScrolled(int dx, int dy)
+        {
+            foreach (var l in _scrollListeners.ToArray()) l.OnScrolled(this, dx, dy);
+        }
+
+        public ViewHolder GetChildViewHolder(View child) => _holders.FirstOrDefault(h => h.ItemView == child);
+        public int GetChildAdapterPosition(View child) => GetChildViewHolder(child)?.AdapterPosition ?? NoPosition;
+        public int GetChildLayoutPosition(View child) => GetChildViewHolder(child)?.LayoutPosition ?? NoPosition;
+        public ViewHolder FindViewHolderForAdapterPosition(int position) => _holders.FirstOrDefault(h => h.AdapterPosition == position);
+        public ViewHolder FindViewHolderForLayoutPosition(int position) => FindViewHolderForAdapterPosition(position);
+        public ViewHolder FindContainingViewHolder(View view)
+        {
+            for (var v = view; v != null; v = v.Parent as View)
+                if (v.Parent == this) return GetChildViewHolder(v);
+            return null;
+        }
+
+        protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
+        public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
+        protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => new LayoutParams(p);
+        protected override bool CheckLayoutParams(ViewGroup.LayoutParams p) => p is LayoutParams;
+
+        void ClearHolders(bool recycle)
+        {
+            foreach (var holder in _holders)
+            {
+                if (holder.ItemView.Parent == this) RemoveView(holder.ItemView);
+                _adapter?.OnViewDetachedFromWindow(holder);
+                if (recycle) _adapter?.OnViewRecycled(holder);
+                holder.Position = NoPosition;
+            }
+            _holders.Clear();
+        }
+
+        /// <summary>Re-creates the item views: old holders are recycled and reused by view type, then every position is bound.</summary>
+        void Rebuild()
+        {
+            if (_rebuilding) { _dirty = true; return; }
+            _rebuilding = true;
+            try
+            {
+                do
+                {
+                    _dirty = false;
+                    var pool = new List<ViewHolder>(_holders);
+                    ClearHolders(recycle: true);
+                    var count = ItemCount;
+                    for (int position = 0; position < count; position++)
+                    {
+                        var viewType = _adapter.GetItemViewType(position);
+                        var holder = pool.FirstOrDefault(h => h.ItemViewType == viewType && h.IsRecyclable);
+                        if (holder != null) pool.Remove(holder);
+                        else
+                        {
+                            holder = _adapter.OnCreateViewHolder(this, viewType);
+                            holder.ItemViewType = viewType;
+                        }
+                        Bind(holder, position);
+                        _holders.Add(holder);
+                        if (holder.ItemView.Parent is ViewGroup oldParent) oldParent.RemoveView(holder.ItemView);
+                        AddView(holder.ItemView);
+                        _adapter.OnViewAttachedToWindow(holder);
+                    }
+                    if (_firstVisible > Math.Max(0, count - 1)) _firstVisible = Math.Max(0, count - 1);
+                }
+                while (_dirty);
+            }
+            finally
+            {
+                _rebuilding = false;
+            }
+            DispatchScrolled(0, 0);
+        }
+
+        void Bind(ViewHolder holder, int position)
+        {
+            holder.Owner = this;
+            holder.Position = position;
+            holder.ItemId = _adapter.HasStableIds ? _adapter.GetItemId(position) : NoPosition;
+            _adapter.OnBindViewHolder(holder, position, new List<Java.Lang.Object>());
+        }
+
+        void OnItemsChanged(int start, int count)
+        {
+            if (_rebuilding) { _dirty = true; return; }
+            for (int p = start; p < start + count; p++)
+            {
+                var holder = FindViewHolderForAdapterPosition(p);
+                if (holder == null || p >= ItemCount || _adapter.GetItemViewType(p) != holder.ItemViewType) { Rebuild(); return; }
+                Bind(holder, p);
+            }
+        }
+
+        void OnItemMoved(int from, int to)
+        {
+            if (_rebuilding) { _dirty = true; return; }
+            if (from < 0 || to < 0 || from >= _holders.Count || to >= _holders.Count) { Rebuild(); return; }
+            var holder = _holders[from];
+            _holders.RemoveAt(from);
+            _holders.Insert(to, holder);
+            RemoveView(holder.ItemView);
+            AddView(holder.ItemView, to);
+            for (int i = 0; i < _holders.Count; i++) _holders[i].Position = i;
+        }
+
+        sealed class Observer : AdapterDataObserver
+        {
+            readonly RecyclerView _owner;
+            public Observer(RecyclerView owner) { _owner = owner; }
+            public override void OnChanged() => _owner.Rebuild();
+            public override void OnItemRangeChanged(int positionStart, int itemCount) => _owner.OnItemsChanged(positionStart, itemCount);
+            public override void OnItemRangeInserted(int positionStart, int itemCount) => _owner.Rebuild();
+            public override void OnItemRangeRemoved(int positionStart, int itemCount) => _owner.Rebuild();
+            public override void OnItemRangeMoved(int fromPosition, int toPosition, int itemCount) => _owner.OnItemMoved(fromPosition, toPosition);
+        }
+
+        [Register("androidx/recyclerview/widget/RecyclerView$Adapter")]
+        public abstract class Adapter : Java.Lang.Object
+        {
+            readonly List<AdapterDataObserver> _observers = new List<AdapterDataObserver>();
+            protected Adapter() { }
+            protected Adapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+            public abstract int ItemCount { get; }
+            public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
+            public abstract void OnBindViewHolder(ViewHolder holder, int position);
+            public virtual void OnBindViewHolder(ViewHolder holder, int position, IList<Java.Lang.Object> payloads) => OnBindViewHolder(holder, position);
+            public virtual int GetItemViewType(int position) => 0;
+            public virtual long GetItemId(int position) => NoPosition;
+            public bool HasStableIds { get; set; }
+            public virtual void OnViewRecycled(Java.Lang.Object holder) { }
+            public virtual void OnViewAttachedToWindow(Java.Lang.Object holder) { }
+            public virtual void OnViewDetachedFromWindow(Java.Lang.Object holder) { }
+            public virtual bool OnFailedToRecycleView(Java.Lang.Object holder) => false;
+            public virtual void OnAttachedToRecyclerView(RecyclerView recyclerView) { }
+            public virtual void OnDetachedFromRecyclerView(RecyclerView recyclerView) { }
+
+            public bool HasObservers => _observers.Count > 0;
+            public virtual void RegisterAdapterDataObserver(AdapterDataObserver observer) { if (!_observers.Contains(observer)) _observers.Add(observer); }
+            public virtual void UnregisterAdapterDataObserver(AdapterDataObserver observer) => _observers.Remove(observer);
+
+            void Notify(Action<AdapterDataObserver> action)
+            {
+                foreach (var o in _observers.ToArray()) action(o);
+            }
+            public void NotifyDataSetChanged() => Notify(o => o.OnChanged());
+            public void NotifyItemChanged(int position) => Notify(o => o.OnItemRangeChanged(position, 1));
+            public void NotifyItemChanged(int position, Java.Lang.Object payload) => Notify(o => o.OnItemRangeChanged(position, 1));
+            public void NotifyItemRangeChanged(int positionStart, int itemCount) => Notify(o => o.OnItemRangeChanged(positionStart, itemCount));
+            public void NotifyItemRangeChanged(int positionStart, int itemCount, Java.Lang.Object payload) => Notify(o => o.OnItemRangeChanged(positionStart, itemCount));
+            public void NotifyItemInserted(int position) => Notify(o => o.OnItemRangeInserted(position, 1));
+            public void NotifyItemRangeInserted(int positionStart, int itemCount) => Notify(o => o.OnItemRangeInserted(positionStart, itemCount));
+            public void NotifyItemRemoved(int position) => Notify(o => o.OnItemRangeRemoved(position, 1));
+            public void NotifyItemRangeRemoved(int positionStart, int itemCount) => Notify(o => o.OnItemRangeRemoved(positionStart, itemCount));
+            public void NotifyItemMoved(int fromPosition, int toPosition) => Notify(o => o.OnItemRangeMoved(fromPosition, toPosition, 1));
+        }
+
+        [Register("androidx/recyclerview/widget/RecyclerView$AdapterDataObserver")]
+        public abstract class AdapterDataObserver : Java.Lang.Object
+        {
+            public virtual void OnChanged() { }
+            public virtual void OnItemRangeChanged(int positionStart, int itemCount) { }
+            public virtual void OnItemRangeInserted(int positionStart, int itemCount) { }
+            public virtual void OnItemRangeRemoved(int positionStart, int itemCount) { }
+            public virtual void OnItemRangeMoved(int fromPosition, int toPosition, int itemCount) { }
+        }
+
+        [Register("androidx/recyclerview/widget/RecyclerView$ViewHolder")]
+        public abstract class ViewHolder : Java.Lang.Object
+        {
+            protected ViewHolder(View itemView) { ItemView = itemView ?? throw new ArgumentNullException(nameof(itemView)); }
+            protected ViewHolder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+            public View ItemView { get; }
+            internal RecyclerView Owner { get; set; }
+            internal int Position { get; set; } = NoPosition;
+            public int AdapterPosition => Position;
+            public int BindingAdapterPosition => Position;
+            public int AbsoluteAdapterPosition => Position;
+            public int LayoutPosition => Position;
+            public int OldPosition => NoPosition;
+            public long ItemId { get; internal set; } = NoPosition;
+            public int ItemViewType { get; internal set; }
+            public bool IsRecyclable { get; private set; } = true;
+            public void SetIsRecyclable(bool recyclable) => IsRecyclable = recyclable;
+            public override string ToString() => $"ViewHolder{{position={Position} type={ItemViewType}}}";
+        }
+
+        [Register("androidx/recyclerview/widget/RecyclerView$LayoutManager")]
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+            protected LayoutManager() { }
+            protected LayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+            internal RecyclerView RecyclerView { get; set; }
+            public int ItemCount => RecyclerView?.ItemCount ?? 0;
+            public int ChildCount => RecyclerView?.ChildCount ?? 0;
+            public View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
+            public View FindViewByPosition(int position) => RecyclerView?.FindViewHolderForAdapterPosition(position)?.ItemView;
+            public virtual void ScrollToPosition(int position) => RecyclerView?.ScrollToPosition(position);
+            public virtual bool CanScrollVertically() => false;
+            public virtual bool CanScrollHorizontally() => false;
+        }
+
+        [Register("androidx/recyclerview/widget/RecyclerView$State")]
+        public class State : Java.Lang.Object
+        {
+            public int ItemCount { get; internal set; }
+        }
+
+        [Register("androidx/recyclerview/widget/RecyclerView$ItemDecoration")]
+        public abstract class ItemDecoration : Java.Lang.Object
+        {
+            protected ItemDecoration() { }
+            protected ItemDecoration(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+            public virtual void OnDraw(Canvas c, RecyclerView parent, State state) { }
+            public virtual void OnDrawOver(Canvas c, RecyclerView parent, State state) { }
+            public virtual void GetItemOffsets(Rect outRect, View view, RecyclerView parent, State state) => outRect.Set(0, 0, 0, 0);
+        }
+
+        [Register("androidx/recyclerview/widget/RecyclerView$OnScrollListener")]
+        public abstract class OnScrollListener : Java.Lang.Object
+        {
+            protected OnScrollListener() { }
+            protected OnScrollListener(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
+            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
+        }
+
+        [Register("androidx/recyclerview/widget/RecyclerView$ItemAnimator")]
+        public abstract class ItemAnimator : Java.Lang.Object
+        {
+            public long ChangeDuration { get; set; }
+            public long MoveDuration { get; set; }
+        }
+
+        [Register("androidx/recyclerview/widget/RecyclerView$LayoutParams")]
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
+            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
+            protected LayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        }
+    }
+
+    [Register("androidx/recyclerview/widget/LinearLayoutManager")]
+    public class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Horizontal = 0, Vertical = 1;
+
+        public LinearLayoutManager(Context context) : this(context, Vertical, false) { }
+        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { Orientation = orientation; ReverseLayout = reverseLayout; }
+        public LinearLayoutManager(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context) { }
+        protected LinearLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public int Orientation { get; set; }
+        public bool ReverseLayout { get; set; }
+        public bool StackFromEnd { get; set; }
+        public override bool CanScrollVertically() => Orientation == Vertical;
+        public override bool CanScrollHorizontally() => Orientation == Horizontal;
+        public int FindFirstVisibleItemPosition() => RecyclerView?.FirstVisible ?? RecyclerView.NoPosition;
+        public int FindLastVisibleItemPosition() => RecyclerView?.LastVisible ?? RecyclerView.NoPosition;
+        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
+        public int FindLastCompletelyVisibleItemPosition() => FindLastVisibleItemPosition();
+        public void ScrollToPositionWithOffset(int position, int offset) => ScrollToPosition(position);
+    }
+
+    [Register("androidx/recyclerview/widget/GridLayoutManager")]
+    public class GridLayoutManager : LinearLayoutManager
+    {
+        public GridLayoutManager(Context context, int spanCount) : base(context) { SpanCount = spanCount; }
+        public GridLayoutManager(Context context, int spanCount, int orientation, bool reverseLayout) : base(context, orientation, reverseLayout) { SpanCount = spanCount; }
+        protected GridLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public int SpanCount { get; set; }
+    }
+
+    [Register("androidx/recyclerview/widget/DividerItemDecoration")]
+    public class DividerItemDecoration : RecyclerView.ItemDecoration
+    {
+        public const int Horizontal = 0, Vertical = 1;
+        public DividerItemDecoration(Context context, int orientation) { Orientation = orientation; }
+        protected DividerItemDecoration(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public int Orientation { get; set; }
+        public Drawable Drawable { get; set; }
+        public void SetDrawable(Drawable drawable) => Drawable = drawable;
+    }
+
+    /// <summary>Drag and swipe support; <see cref="Drag"/> and <see cref="Swipe"/> act as a finger would.</summary>
+    [Register("androidx/recyclerview/widget/ItemTouchHelper")]
+    public class ItemTouchHelper : RecyclerView.ItemDecoration
+    {
+        public const int Up = 1, Down = 2, Left = 4, Right = 8, Start = 16, End = 32;
+        readonly Callback _callback;
+        RecyclerView _recyclerView;
+
+        public ItemTouchHelper(Callback callback) { _callback = callback; }
+        public void AttachToRecyclerView(RecyclerView recyclerView) => _recyclerView = recyclerView;
+        public void StartDrag(RecyclerView.ViewHolder viewHolder) { }
+        public void StartSwipe(RecyclerView.ViewHolder viewHolder) { }
+
+        /// <summary>Drags the item at one position onto another, asking the callback as a drag would.</summary>
+        public bool Drag(int fromPosition, int toPosition)
+        {
+            var source = _recyclerView?.FindViewHolderForAdapterPosition(fromPosition);
+            var target = _recyclerView?.FindViewHolderForAdapterPosition(toPosition);
+            if (source == null || target == null) return false;
+            if (!_callback.OnMove(_recyclerView, source, target)) return false;
+            _callback.OnMoved(_recyclerView, source, fromPosition, target, toPosition, 0, 0);
+            _callback.ClearView(_recyclerView, source);
+            return true;
+        }
+
+        public void Swipe(int position, int direction)
+        {
+            var holder = _recyclerView?.FindViewHolderForAdapterPosition(position);
+            if (holder != null) _callback.OnSwiped(holder, direction);
+        }
+
+        [Register("androidx/recyclerview/widget/ItemTouchHelper$Callback")]
+        public abstract class Callback : Java.Lang.Object
+        {
+            protected Callback() { }
+            protected Callback(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+            public abstract int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder);
+            public abstract bool OnMove(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, RecyclerView.ViewHolder target);
+            public abstract void OnSwiped(RecyclerView.ViewHolder viewHolder, int direction);
+            public virtual void OnMoved(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, int fromPos, RecyclerView.ViewHolder target, int toPos, int x, int y) { }
+            public virtual void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) { }
+            public virtual void OnSelectedChanged(RecyclerView.ViewHolder viewHolder, int actionState) { }
+            public virtual bool IsLongPressDragEnabled => true;
+            public virtual bool IsItemViewSwipeEnabled => true;
+            public static int MakeMovementFlags(int dragFlags, int swipeFlags) => (swipeFlags << 8) | (dragFlags << 16);
+        }
+
+        [Register("androidx/recyclerview/widget/ItemTouchHelper$SimpleCallback")]
+        public abstract class SimpleCallback : Callback
+        {
+            readonly int _dragDirs, _swipeDirs;
+            protected SimpleCallback(int dragDirs, int swipeDirs) { _dragDirs = dragDirs; _swipeDirs = swipeDirs; }
+            protected SimpleCallback(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+            public virtual int GetDragDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => _dragDirs;
+            public virtual int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => _swipeDirs;
+            public override int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) =>
+                MakeMovementFlags(GetDragDirs(recyclerView, viewHolder), GetSwipeDirs(recyclerView, viewHolder));
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Java.Interop.IJavaPeerable: a managed object paired with a (fake) Java object.
+using System;
+
+namespace Java.Interop
+{
+	public interface IJavaPeerable : IDisposable
+	{
+		JniObjectReference PeerReference { get; }
+		JniPeerMembers JniPeerMembers { get; }
+	}
+}

@@ -1,0 +1,134 @@
+// Stand-in for Java.Interop.JniPeerMembers, the per-class table through which generated bindings
+// call Java. There is no Java VM here: constructors get a fresh fake handle, method calls return
+// the type's default value, and instance fields keep what was last written to them.
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Threading;
+
+namespace Java.Interop
+{
+	/// <summary>Source of fake Java handles (unique non-zero counters).</summary>
+	static class FakeJni
+	{
+		static long _next = 0x1000;
+		public static IntPtr NewHandle() => new IntPtr(Interlocked.Increment(ref _next));
+	}
+
+	public sealed class JniType
+	{
+		public JniType(string name) { Name = name; PeerReference = new JniObjectReference(FakeJni.NewHandle(), JniObjectReferenceType.Global); }
+		public string Name { get; }
+		public JniObjectReference PeerReference { get; }
+	}
+
+	public class JniPeerMembers
+	{
+		readonly Lazy<JniType> _type;
+
+		public JniPeerMembers(string jniPeerTypeName, Type managedPeerType)
+		{
+			JniPeerTypeName = jniPeerTypeName;
+			ManagedPeerType = managedPeerType;
+			_type = new Lazy<JniType>(() => new JniType(jniPeerTypeName));
+			InstanceMethods = new JniInstanceMethods(this);
+			StaticMethods = new JniStaticMethods();
+			InstanceFields = new JniInstanceFields();
+			StaticFields = new JniStaticFields();
+		}
+
+		public string JniPeerTypeName { get; }
+		public Type ManagedPeerType { get; }
+		public JniType JniPeerType => _type.Value;
+		public JniInstanceMethods InstanceMethods { get; }
+		public JniStaticMethods StaticMethods { get; }
+		public JniInstanceFields InstanceFields { get; }
+		public JniStaticFields StaticFields { get; }
+
+		public sealed unsafe class JniInstanceMethods
+		{
+			readonly JniPeerMembers _members;
+			internal JniInstanceMethods(JniPeerMembers members) { _members = members; }
+
+			public JniObjectReference StartCreateInstance(string constructorSignature, Type declaringType, JniArgumentValue* parameters)
+				=> new JniObjectReference(FakeJni.NewHandle());
+			public void FinishCreateInstance(string constructorSignature, IJavaPeerable self, JniArgumentValue* parameters) { }
+
+			public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
+			public bool InvokeVirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
+			public sbyte InvokeVirtualSByteMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public char InvokeVirtualCharMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => '\0';
+			public short InvokeVirtualInt16Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public long InvokeVirtualInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public float InvokeVirtualSingleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public double InvokeVirtualDoubleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
+
+			public void InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
+			public bool InvokeNonvirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
+			public int InvokeNonvirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public long InvokeNonvirtualInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
+
+			public void InvokeAbstractVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
+			public bool InvokeAbstractBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
+			public int InvokeAbstractInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public long InvokeAbstractInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
+			public JniObjectReference InvokeAbstractObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
+		}
+
+		public sealed unsafe class JniStaticMethods
+		{
+			public void InvokeVoidMethod(string encodedMember, JniArgumentValue* parameters) { }
+			public bool InvokeBooleanMethod(string encodedMember, JniArgumentValue* parameters) => false;
+			public int InvokeInt32Method(string encodedMember, JniArgumentValue* parameters) => 0;
+			public long InvokeInt64Method(string encodedMember, JniArgumentValue* parameters) => 0;
+			public float InvokeSingleMethod(string encodedMember, JniArgumentValue* parameters) => 0;
+			public double InvokeDoubleMethod(string encodedMember, JniArgumentValue* parameters) => 0;
+			public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* parameters) => default;
+		}
+
+		/// <summary>Instance fields keep their values per object, keyed by "name.signature".</summary>
+		public sealed class JniInstanceFields
+		{
+			readonly ConditionalWeakTable<IJavaPeerable, Dictionary<string, object>> _values = new ConditionalWeakTable<IJavaPeerable, Dictionary<string, object>>();
+
+			T Get<T>(string encodedMember, IJavaPeerable self)
+			{
+				var values = _values.GetOrCreateValue(self);
+				lock (values)
+					return values.TryGetValue(encodedMember, out var v) ? (T)v : default;
+			}
+
+			void Set(string encodedMember, IJavaPeerable self, object value)
+			{
+				var values = _values.GetOrCreateValue(self);
+				lock (values)
+					values[encodedMember] = value;
+			}
+
+			public bool GetBooleanValue(string encodedMember, IJavaPeerable self) => Get<bool>(encodedMember, self);
+			public int GetInt32Value(string encodedMember, IJavaPeerable self) => Get<int>(encodedMember, self);
+			public long GetInt64Value(string encodedMember, IJavaPeerable self) => Get<long>(encodedMember, self);
+			public float GetSingleValue(string encodedMember, IJavaPeerable self) => Get<float>(encodedMember, self);
+			public double GetDoubleValue(string encodedMember, IJavaPeerable self) => Get<double>(encodedMember, self);
+			public JniObjectReference GetObjectValue(string encodedMember, IJavaPeerable self) => Get<JniObjectReference>(encodedMember, self);
+
+			public void SetValue(string encodedMember, IJavaPeerable self, bool value) => Set(encodedMember, self, value);
+			public void SetValue(string encodedMember, IJavaPeerable self, int value) => Set(encodedMember, self, value);
+			public void SetValue(string encodedMember, IJavaPeerable self, long value) => Set(encodedMember, self, value);
+			public void SetValue(string encodedMember, IJavaPeerable self, float value) => Set(encodedMember, self, value);
+			public void SetValue(string encodedMember, IJavaPeerable self, double value) => Set(encodedMember, self, value);
+			public void SetValue(string encodedMember, IJavaPeerable self, JniObjectReference value) => Set(encodedMember, self, value);
+		}
+
+		public sealed class JniStaticFields
+		{
+			public bool GetBooleanValue(string encodedMember) => false;
+			public int GetInt32Value(string encodedMember) => 0;
+			public long GetInt64Value(string encodedMember) => 0;
+			public JniObjectReference GetObjectValue(string encodedMember) => default;
+		}
+	}
+}

@@ -1,0 +1,60 @@
+// Stand-in for java.lang.CharSequence / java.lang.String as bound by Mono.Android.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Android.Runtime;
+using Java.Interop;
+
+namespace Java.Lang
+{
+	[Register("java/lang/CharSequence", "", "Java.Lang.ICharSequenceInvoker")]
+	public interface ICharSequence : IJavaObject, IJavaPeerable, IEnumerable<char>
+	{
+		char CharAt(int index);
+		int Length();
+		ICharSequence SubSequenceFormatted(int start, int end);
+		string ToString();
+	}
+
+	public static class ICharSequenceExtensions
+	{
+		public static string SubSequence(this ICharSequence self, int start, int end) => self.SubSequenceFormatted(start, end)?.ToString();
+		public static string[] ToStringArray(this ICharSequence[] sequences)
+			=> sequences == null ? null : Array.ConvertAll(sequences, s => s?.ToString());
+	}
+
+	[Register("java/lang/String", DoNotGenerateAcw = true)]
+	public sealed class String : Object, ICharSequence, IComparable
+	{
+		readonly string _value;
+
+		public String() : this(string.Empty) { }
+		public String(string value) { _value = value ?? string.Empty; }
+		public String(char[] value) : this(new string(value)) { }
+
+		public char CharAt(int index) => _value[index];
+		public int Length() => _value.Length;
+		public ICharSequence SubSequenceFormatted(int start, int end) => new String(_value.Substring(start, end - start));
+		public override string ToString() => _value;
+		public override bool Equals(object obj) => obj is String s ? s._value == _value : obj is string t && t == _value;
+		public override int GetHashCode() => _value.GetHashCode();
+		public int CompareTo(object obj) => string.CompareOrdinal(_value, obj?.ToString());
+		public IEnumerator<char> GetEnumerator() => _value.GetEnumerator();
+		IEnumerator IEnumerable.GetEnumerator() => _value.GetEnumerator();
+	}
+}
+
+namespace Android.Runtime
+{
+	/// <summary>Conversions between .NET strings and Java char sequences.</summary>
+	public static class CharSequence
+	{
+		public static Java.Lang.ICharSequence[] ArrayFromStringArray(string[] val)
+			=> val == null ? null : Array.ConvertAll(val, s => s == null ? null : (Java.Lang.ICharSequence)new Java.Lang.String(s));
+	}
+
+	public static class StringExtensions
+	{
+		public static Java.Lang.ICharSequence ToJavaString(this string self) => self == null ? null : new Java.Lang.String(self);
+	}
+}

@@ -1,0 +1,20 @@
+// Stand-in for org.xml.sax.Attributes as bound by Mono.Android: the attribute list of an XML
+// start tag.
+using Android.Runtime;
+using Java.Interop;
+
+namespace Org.Xml.Sax
+{
+	[Register("org/xml/sax/Attributes", "", "Org.Xml.Sax.IAttributesInvoker")]
+	public interface IAttributes : IJavaObject, IJavaPeerable
+	{
+		int Length { get; }
+		int GetIndex(string qName);
+		string GetLocalName(int index);
+		string GetQName(int index);
+		string GetType(int index);
+		string GetURI(int index);
+		string GetValue(int index);
+		string GetValue(string qName);
+	}
+}

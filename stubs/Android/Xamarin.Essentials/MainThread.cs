@@ -1,0 +1,64 @@
+// Stand-in for Xamarin.Essentials (platform-neutral part): MainThread. Work goes through Dispatcher
+// (the phone stand-in plugs in its UI thread, together with IsMainThreadCheck); without one it runs inline.
+using System;
+using System.Threading.Tasks;
+
+namespace Xamarin.Essentials
+{
+    public static class MainThread
+    {
+        /// <summary>Queues an action on the UI thread; null runs actions inline.</summary>
+        public static Action<Action> Dispatcher { get; set; }
+
+        /// <summary>Tells whether the calling thread is the UI thread; null means "yes" when no dispatcher is set.</summary>
+        public static Func<bool> IsMainThreadCheck { get; set; }
+
+        public static bool IsMainThread => IsMainThreadCheck?.Invoke() ?? Dispatcher == null;
+
+        public static void BeginInvokeOnMainThread(Action action)
+        {
+            if (IsMainThread || Dispatcher == null) action();
+            else Dispatcher(action);
+        }
+
+        public static Task InvokeOnMainThreadAsync(Action action) =>
+            InvokeOnMainThreadAsync(() =>
+            {
+                action();
+                return true;
+            });
+
+        public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func)
+        {
+            if (IsMainThread || Dispatcher == null)
+            {
+                try
+                {
+                    return Task.FromResult(func());
+                }
+                catch (Exception e)
+                {
+                    return Task.FromException<T>(e);
+                }
+            }
+
+            var tcs = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
+            Dispatcher(() =>
+            {
+                try
+                {
+                    tcs.TrySetResult(func());
+                }
+                catch (Exception e)
+                {
+                    tcs.TrySetException(e);
+                }
+            });
+            return tcs.Task;
+        }
+
+        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => InvokeOnMainThreadAsync<Task>(funcTask).Unwrap();
+
+        public static Task<T> InvokeOnMainThreadAsync<T>(Func<Task<T>> funcTask) => InvokeOnMainThreadAsync<Task<T>>(funcTask).Unwrap();
+    }
+}

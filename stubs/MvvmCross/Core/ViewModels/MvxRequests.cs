@@ -1,0 +1,77 @@
+// Stand-in for MvvmCross.ViewModels navigation data: IMvxBundle/MvxBundle, MvxPresentationHint,
+// MvxClosePresentationHint, MvxViewModelRequest and MvxViewModelInstanceRequest.
+using System;
+using System.Collections.Generic;
+
+namespace MvvmCross.ViewModels
+{
+    public interface IMvxBundle
+    {
+        IDictionary<string, string> Data { get; }
+    }
+
+    public class MvxBundle : IMvxBundle
+    {
+        public MvxBundle() : this(new Dictionary<string, string>()) { }
+
+        public MvxBundle(IDictionary<string, string> data)
+        {
+            Data = data ?? new Dictionary<string, string>();
+        }
+
+        public IDictionary<string, string> Data { get; }
+    }
+
+    public abstract class MvxPresentationHint
+    {
+        protected MvxPresentationHint() : this(new MvxBundle()) { }
+
+        protected MvxPresentationHint(MvxBundle body)
+        {
+            Body = body ?? new MvxBundle();
+        }
+
+        protected MvxPresentationHint(IDictionary<string, string> hints) : this(new MvxBundle(hints)) { }
+
+        public MvxBundle Body { get; private set; }
+    }
+
+    public class MvxClosePresentationHint : MvxPresentationHint
+    {
+        public MvxClosePresentationHint(IMvxViewModel viewModelToClose) { ViewModelToClose = viewModelToClose; }
+
+        public IMvxViewModel ViewModelToClose { get; }
+    }
+
+    public class MvxViewModelRequest
+    {
+        public MvxViewModelRequest() { }
+
+        public MvxViewModelRequest(Type viewModelType) { ViewModelType = viewModelType; }
+
+        public MvxViewModelRequest(Type viewModelType, IMvxBundle parameterBundle, IMvxBundle presentationBundle)
+        {
+            ViewModelType = viewModelType;
+            ParameterValues = parameterBundle?.Data ?? new Dictionary<string, string>();
+            PresentationValues = presentationBundle?.Data ?? new Dictionary<string, string>();
+        }
+
+        public Type ViewModelType { get; set; }
+
+        public IDictionary<string, string> ParameterValues { get; set; } = new Dictionary<string, string>();
+
+        public IDictionary<string, string> PresentationValues { get; set; } = new Dictionary<string, string>();
+    }
+
+    public class MvxViewModelInstanceRequest : MvxViewModelRequest
+    {
+        public MvxViewModelInstanceRequest(Type viewModelType) : base(viewModelType) { }
+
+        public MvxViewModelInstanceRequest(IMvxViewModel viewModelInstance) : base(viewModelInstance.GetType())
+        {
+            ViewModelInstance = viewModelInstance;
+        }
+
+        public IMvxViewModel ViewModelInstance { get; set; }
+    }
+}

@@ -1,0 +1,93 @@
+// Stand-in for MvvmCross.WeakSubscription: WeakSubscribe extensions for named events,
+// INotifyPropertyChanged, INotifyCollectionChanged and ICommand.CanExecuteChanged. The handler's
+// target is held weakly; disposing the returned token unsubscribes.
+using System;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows.Input;
+
+namespace MvvmCross.WeakSubscription
+{
+    public class MvxWeakEventSubscription<TSource, TEventArgs> : IDisposable where TSource : class
+    {
+        readonly WeakReference<TSource> _source;
+        readonly WeakReference _target;
+        readonly MethodInfo _method;
+        readonly Delegate _handler;
+        readonly EventInfo _event;
+        bool _subscribed;
+
+        public MvxWeakEventSubscription(TSource source, string eventName, Delegate targetEventHandler)
+            : this(source, FindEvent(source, eventName), targetEventHandler)
+        {
+        }
+
+        protected MvxWeakEventSubscription(TSource source, EventInfo sourceEvent, Delegate targetEventHandler)
+        {
+            _source = new WeakReference<TSource>(source);
+            _event = sourceEvent;
+            _target = targetEventHandler.Target == null ? null : new WeakReference(targetEventHandler.Target);
+            _method = targetEventHandler.Method;
+            _handler = Delegate.CreateDelegate(_event.EventHandlerType, this,
+                GetType().GetMethod(nameof(OnSourceEvent), BindingFlags.Instance | BindingFlags.NonPublic));
+            _event.AddEventHandler(source, _handler);
+            _subscribed = true;
+        }
+
+        static EventInfo FindEvent(TSource source, string eventName)
+        {
+            var type = source?.GetType() ?? throw new ArgumentNullException(nameof(source));
+            var found = type.GetEvent(eventName) ?? typeof(TSource).GetEvent(eventName);
+            if (found != null) return found;
+            foreach (var iface in type.GetInterfaces())
+            {
+                found = iface.GetEvent(eventName);
+                if (found != null) return found;
+            }
+            throw new ArgumentException($"Event {eventName} not found on {type}");
+        }
+
+        protected void OnSourceEvent(object sender, TEventArgs e)
+        {
+            object target = null;
+            if (_target != null)
+            {
+                target = _target.Target;
+                if (target == null) { Dispose(); return; }
+            }
+            _method.Invoke(target, new[] { sender, (object)e });
+        }
+
+        public void Dispose()
+        {
+            if (!_subscribed) return;
+            _subscribed = false;
+            if (_source.TryGetTarget(out var source)) _event.RemoveEventHandler(source, _handler);
+        }
+    }
+
+    public class MvxWeakEventSubscription<TSource> : MvxWeakEventSubscription<TSource, EventArgs> where TSource : class
+    {
+        public MvxWeakEventSubscription(TSource source, string eventName, EventHandler targetEventHandler)
+            : base(source, eventName, targetEventHandler) { }
+    }
+
+    public static class MvxWeakSubscriptionExtensions
+    {
+        public static MvxWeakEventSubscription<TSource> WeakSubscribe<TSource>(this TSource source, string eventName, EventHandler eventHandler) where TSource : class
+            => new MvxWeakEventSubscription<TSource>(source, eventName, eventHandler);
+
+        public static MvxWeakEventSubscription<TSource, TEventArgs> WeakSubscribe<TSource, TEventArgs>(this TSource source, string eventName, EventHandler<TEventArgs> eventHandler) where TSource : class
+            => new MvxWeakEventSubscription<TSource, TEventArgs>(source, eventName, eventHandler);
+
+        public static IDisposable WeakSubscribe(this INotifyPropertyChanged source, EventHandler<PropertyChangedEventArgs> eventHandler)
+            => new MvxWeakEventSubscription<INotifyPropertyChanged, PropertyChangedEventArgs>(source, nameof(INotifyPropertyChanged.PropertyChanged), eventHandler);
+
+        public static IDisposable WeakSubscribe(this INotifyCollectionChanged source, EventHandler<NotifyCollectionChangedEventArgs> eventHandler)
+            => new MvxWeakEventSubscription<INotifyCollectionChanged, NotifyCollectionChangedEventArgs>(source, nameof(INotifyCollectionChanged.CollectionChanged), eventHandler);
+
+        public static IDisposable WeakSubscribe(this ICommand source, EventHandler<EventArgs> eventHandler)
+            => new MvxWeakEventSubscription<ICommand, EventArgs>(source, nameof(ICommand.CanExecuteChanged), eventHandler);
+    }
+}

@@ -1,0 +1,81 @@
+// Stand-in for MvvmCross.Platforms.Android.Views.ViewPager: MvxViewPagerFragmentInfo (one page:
+// title, tag, fragment type and view-model request) and MvxCachingFragmentStatePagerAdapter, which
+// creates each page's fragment once, gives it the request's view model and keeps it for the page.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Runtime;
+using AndroidX.Fragment.App;
+using MvvmCross.ViewModels;
+using AndroidViewPager = AndroidX.ViewPager.Widget;
+
+namespace MvvmCross.Platforms.Android.Views.ViewPager
+{
+    public class MvxViewPagerFragmentInfo
+    {
+        public MvxViewPagerFragmentInfo(string title, string tag, Type fragmentType, MvxViewModelRequest request)
+        {
+            Title = title;
+            Tag = tag;
+            FragmentType = fragmentType;
+            Request = request;
+        }
+
+        public string Title { get; set; }
+        public string Tag { get; }
+        public Type FragmentType { get; }
+        public MvxViewModelRequest Request { get; }
+
+        /// <summary>The fragment made for this page, once the pager asked for it.</summary>
+        public Fragment CachedFragment { get; internal set; }
+    }
+
+    public class MvxCachingFragmentStatePagerAdapter : FragmentStatePagerAdapter
+    {
+        public MvxCachingFragmentStatePagerAdapter(Context context, FragmentManager fragmentManager, List<MvxViewPagerFragmentInfo> fragmentsInfo)
+            : base(fragmentManager)
+        {
+            Context = context;
+            FragmentsInfo = fragmentsInfo ?? new List<MvxViewPagerFragmentInfo>();
+        }
+
+        protected MvxCachingFragmentStatePagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+            FragmentsInfo = new List<MvxViewPagerFragmentInfo>();
+        }
+
+        protected Context Context { get; }
+
+        public List<MvxViewPagerFragmentInfo> FragmentsInfo { get; }
+
+        public override int Count => FragmentsInfo.Count;
+
+        public override Fragment GetItem(int position)
+        {
+            var info = FragmentsInfo[position];
+            if (info.CachedFragment != null) return info.CachedFragment;
+            var fragment = (Fragment)Activator.CreateInstance(info.FragmentType, true);
+            if (fragment is IMvxFragmentView view)
+            {
+                if (info.Request is MvxViewModelInstanceRequest instanceRequest && instanceRequest.ViewModelInstance != null)
+                    view.ViewModel = instanceRequest.ViewModelInstance;
+                else if (info.Request != null)
+                    view.LoadViewModelFrom(info.Request);
+            }
+            return info.CachedFragment = fragment;
+        }
+
+        /// <summary>A page keeps its place while its info is listed; otherwise the pager drops it.</summary>
+        public override int GetItemPosition(Java.Lang.Object @object)
+        {
+            var index = FragmentsInfo.FindIndex(info => info.CachedFragment == @object);
+            return index < 0 ? AndroidViewPager.PagerAdapter.PositionNone : index;
+        }
+
+        public override Java.Lang.ICharSequence GetPageTitleFormatted(int position)
+        {
+            var title = position >= 0 && position < FragmentsInfo.Count ? FragmentsInfo[position].Title : null;
+            return title == null ? null : new Java.Lang.String(title);
+        }
+    }
+}

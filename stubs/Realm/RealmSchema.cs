@@ -1,0 +1,32 @@
+// Stand-in for the Realm .NET SDK: Realms.Schema.RealmSchema (registration of the default types).
+using System;
+using System.Collections.Generic;
+
+namespace Realms.Schema
+{
+    public class RealmSchema
+    {
+        private static readonly List<Type> Defaults = new List<Type>();
+
+        /// <summary>Types registered for the default schema. The store accepts any RealmObject type
+        /// anyway; this list is kept for inspection.</summary>
+        public static IReadOnlyList<Type> DefaultTypes
+        {
+            get { lock (Defaults) return Defaults.ToArray(); }
+        }
+
+        public static void AddDefaultTypes(IEnumerable<Type> types)
+        {
+            if (types == null) throw new ArgumentNullException(nameof(types));
+            lock (Defaults)
+            {
+                foreach (var type in types)
+                {
+                    if (type == null || !typeof(RealmObject).IsAssignableFrom(type))
+                        throw new ArgumentException($"{type} does not derive from RealmObject.", nameof(types));
+                    if (!Defaults.Contains(type)) Defaults.Add(type);
+                }
+            }
+        }
+    }
+}

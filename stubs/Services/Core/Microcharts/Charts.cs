@@ -1,0 +1,129 @@
+// Stand-in for Microcharts (platform-neutral part): chart descriptions. Nothing is drawn; a chart
+// raises PropertyChanged when a setting changes so a view can redraw.
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using SkiaSharp;
+
+namespace Microcharts
+{
+    public enum Orientation
+    {
+        Default = 0,
+        Horizontal = 1,
+        Vertical = 2,
+    }
+
+    public enum LabelMode
+    {
+        None = 0,
+        LeftOnly = 1,
+        RightOnly = 2,
+        LeftAndRight = 3,
+    }
+
+    public class ChartEntry
+    {
+        public ChartEntry(float? value)
+        {
+            Value = value;
+        }
+
+        public float? Value { get; }
+
+        public string Label { get; set; }
+
+        public string ValueLabel { get; set; }
+
+        public SKColor Color { get; set; } = SKColors.Black;
+
+        public SKColor TextColor { get; set; } = SKColors.Gray;
+
+        public SKColor ValueLabelColor { get; set; } = SKColors.Black;
+    }
+
+    public abstract class Chart : INotifyPropertyChanged
+    {
+        private IEnumerable<ChartEntry> _entries = Enumerable.Empty<ChartEntry>();
+        private float _labelTextSize = 16;
+        private float _margin = 20;
+        private SKColor _backgroundColor = SKColors.White;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public IEnumerable<ChartEntry> Entries
+        {
+            get => _entries;
+            set => Set(ref _entries, value ?? Enumerable.Empty<ChartEntry>());
+        }
+
+        public float LabelTextSize
+        {
+            get => _labelTextSize;
+            set => Set(ref _labelTextSize, value);
+        }
+
+        public float Margin
+        {
+            get => _margin;
+            set => Set(ref _margin, value);
+        }
+
+        public SKColor BackgroundColor
+        {
+            get => _backgroundColor;
+            set => Set(ref _backgroundColor, value);
+        }
+
+        protected void Set<T>(ref T field, T value, [CallerMemberName] string property = null)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value)) return;
+            field = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(property));
+        }
+    }
+
+    public class LineChart : Chart
+    {
+        private Orientation _labelOrientation = Orientation.Default;
+        private Orientation _valueLabelOrientation = Orientation.Default;
+        private float _lineSize = 3;
+
+        public Orientation LabelOrientation
+        {
+            get => _labelOrientation;
+            set => Set(ref _labelOrientation, value);
+        }
+
+        public Orientation ValueLabelOrientation
+        {
+            get => _valueLabelOrientation;
+            set => Set(ref _valueLabelOrientation, value);
+        }
+
+        public float LineSize
+        {
+            get => _lineSize;
+            set => Set(ref _lineSize, value);
+        }
+    }
+
+    public class DonutChart : Chart
+    {
+        private float _holeRadius = 0.5f;
+        private LabelMode _labelMode = LabelMode.LeftAndRight;
+
+        public float HoleRadius
+        {
+            get => _holeRadius;
+            set => Set(ref _holeRadius, value);
+        }
+
+        public LabelMode LabelMode
+        {
+            get => _labelMode;
+            set => Set(ref _labelMode, value);
+        }
+    }
+}
