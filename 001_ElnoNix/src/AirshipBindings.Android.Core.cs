@@ -49,7 +49,7 @@ namespace ElnoNix {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.elnonix']/class[@name='AirshipExecutors']/constructor[@name='AirshipExecutors' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public AirshipExecutors () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe AirshipExecutors () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A non-zero handle here means a subclass or the runtime already attached a Java peer,
 			// so creating a second Java object would orphan it.
@@ -127,7 +127,7 @@ namespace ElnoNix {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.elnonix']/class[@name='AirshipLoopers']/constructor[@name='AirshipLoopers' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public AirshipLoopers () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe AirshipLoopers () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			if (Handle != IntPtr.Zero)
 				return;
@@ -305,7 +305,7 @@ namespace ElnoNix {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.elnonix']/class[@name='Autopilot']/constructor[@name='Autopilot' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public Autopilot () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe Autopilot () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			if (Handle != IntPtr.Zero)
 				return;
@@ -528,7 +528,7 @@ namespace ElnoNix {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.elnonix']/class[@name='BuildConfig']/constructor[@name='BuildConfig' and count(parameter)=0]"
 		[Register (".ctor", "()V", "")]
-		public BuildConfig () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe BuildConfig () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			if (Handle != IntPtr.Zero)
 				return;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace ElnoNix.RemoteData {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.elnonix.remotedata']/class[@name='RemoteData']"
 	[Register ("com/elnonix/remotedata/RemoteData", DoNotGenerateAcw=true)]
-	public partial class RemoteData : global::ElnoNix.Component.AirshipComponent {
+	public partial class RemoteData : global::ElnoNix.AirshipComponent {
 		/// <summary>
 		/// One peer-members table per class caches the Java class and method IDs; every member
 		/// below resolves through it by JNI name and signature, so a renamed Java method fails only

@@ -40,6 +40,7 @@ using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding;
 using ZXing;
 using ZXing.Mobile;
+using Xamarin.Essentials;
 using Color = Android.Graphics.Color;
 
 namespace PrivoDex.LoyaltyCard.Android.Views

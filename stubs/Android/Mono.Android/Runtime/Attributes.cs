@@ -40,3 +40,13 @@ namespace Android.Runtime
 		IntPtr Handle { get; }
 	}
 }
+
+namespace Android.Runtime
+{
+	/// <summary>Called by generated Resource classes; resource ids are fixed at build time here, so
+	/// there is nothing to update.</summary>
+	public static class ResourceIdManager
+	{
+		public static void UpdateIdValues() { }
+	}
+}

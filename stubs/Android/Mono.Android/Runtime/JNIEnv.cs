@@ -3,7 +3,6 @@
 // and GetString reads back strings made by NewString.
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using Java.Interop;
 
 namespace Android.Runtime
@@ -40,8 +39,6 @@ namespace Android.Runtime
 		// Strings handed to "Java" by NewString, so GetString can read them back.
 		static readonly ConcurrentDictionary<IntPtr, string> Strings = new ConcurrentDictionary<IntPtr, string>();
 
-		public static IntPtr Handle => IntPtr.Zero;
-
 		public static IntPtr NewString(string text)
 		{
 			if (text == null)
@@ -50,8 +47,6 @@ namespace Android.Runtime
 			Strings[handle] = text;
 			return handle;
 		}
-
-		public static IntPtr NewString(Java.Lang.ICharSequence text) => NewString(text?.ToString());
 
 		public static string GetString(IntPtr value, JniHandleOwnership transfer)
 		{
@@ -63,58 +58,29 @@ namespace Android.Runtime
 		}
 
 		public static IntPtr ToLocalJniHandle(IJavaObject value) => value == null ? IntPtr.Zero : value.Handle;
-		public static IntPtr ToJniHandle(IJavaObject value) => ToLocalJniHandle(value);
 
 		public static void DeleteLocalRef(IntPtr handle) => Strings.TryRemove(handle, out _);
 		public static void DeleteGlobalRef(IntPtr handle) { }
-		public static void DeleteWeakGlobalRef(IntPtr handle) { }
 		public static IntPtr NewGlobalRef(IntPtr handle) => handle;
-		public static IntPtr NewLocalRef(IntPtr handle) => handle;
 
-		public static IntPtr FindClass(string classname) => FakeJni.NewHandle();
-		public static IntPtr FindClass(Type type) => FakeJni.NewHandle();
 		public static IntPtr GetObjectClass(IntPtr jobject) => FakeJni.NewHandle();
 		public static bool IsInstanceOf(IntPtr obj, IntPtr clazz) => true;
-		public static bool IsSameObject(IntPtr ref1, IntPtr ref2) => ref1 == ref2;
 		public static string GetClassNameFromInstance(IntPtr jobject)
 			=> Java.Lang.Object.GetObject<Java.Lang.Object>(jobject, JniHandleOwnership.DoNotTransfer)?.GetType().FullName ?? "java.lang.Object";
 
 		public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => FakeJni.NewHandle();
-		public static IntPtr GetStaticMethodID(IntPtr kls, string name, string signature) => FakeJni.NewHandle();
-		public static IntPtr GetFieldID(IntPtr kls, string name, string signature) => FakeJni.NewHandle();
-		public static IntPtr GetStaticFieldID(IntPtr kls, string name, string signature) => FakeJni.NewHandle();
 
-		public static IntPtr StartCreateInstance(IntPtr jclass, IntPtr constructorId, JValue* constructorParameters) => FakeJni.NewHandle();
-		public static IntPtr StartCreateInstance(IntPtr jclass, IntPtr constructorId, params JValue[] constructorParameters) => FakeJni.NewHandle();
 		public static IntPtr StartCreateInstance(string jniClassName, string signature, JValue* constructorParameters) => FakeJni.NewHandle();
 		public static IntPtr StartCreateInstance(string jniClassName, string signature, params JValue[] constructorParameters) => FakeJni.NewHandle();
-		public static IntPtr StartCreateInstance(Type type, string jniCtorSignature, JValue* constructorParameters) => FakeJni.NewHandle();
 		public static void FinishCreateInstance(IntPtr instance, string jniCtorSignature, JValue* constructorParameters) { }
 		public static void FinishCreateInstance(IntPtr instance, string jniCtorSignature, params JValue[] constructorParameters) { }
-		public static void FinishCreateInstance(IntPtr instance, IntPtr jclass, IntPtr constructorId, JValue* constructorParameters) { }
 
-		public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod) { }
 		public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) { }
-		public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) { }
 		public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod) => IntPtr.Zero;
 		public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => IntPtr.Zero;
-		public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => IntPtr.Zero;
 		public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod) => false;
 		public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => false;
-		public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod, params JValue[] parms) => false;
 		public static int CallIntMethod(IntPtr jobject, IntPtr jmethod) => 0;
-		public static int CallIntMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => 0;
-		public static long CallLongMethod(IntPtr jobject, IntPtr jmethod) => 0;
-		public static long CallLongMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => 0;
-		public static float CallFloatMethod(IntPtr jobject, IntPtr jmethod) => 0;
-		public static float CallFloatMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => 0;
-		public static double CallDoubleMethod(IntPtr jobject, IntPtr jmethod) => 0;
-		public static double CallDoubleMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => 0;
-		public static void CallStaticVoidMethod(IntPtr jclass, IntPtr jmethod, JValue* parms) { }
-		public static IntPtr CallStaticObjectMethod(IntPtr jclass, IntPtr jmethod, JValue* parms) => IntPtr.Zero;
-		public static void CallNonvirtualVoidMethod(IntPtr jobject, IntPtr jclass, IntPtr jmethod, JValue* parms) { }
-		public static IntPtr CallNonvirtualObjectMethod(IntPtr jobject, IntPtr jclass, IntPtr jmethod, JValue* parms) => IntPtr.Zero;
-		public static bool CallNonvirtualBooleanMethod(IntPtr jobject, IntPtr jclass, IntPtr jmethod, JValue* parms) => false;
 
 		// Arrays: only managed arrays made by NewArray can be read back.
 		static readonly ConcurrentDictionary<IntPtr, Array> Arrays = new ConcurrentDictionary<IntPtr, Array>();
@@ -127,9 +93,6 @@ namespace Android.Runtime
 			Arrays[handle] = (T[])array.Clone();
 			return handle;
 		}
-
-		public static T[] GetArray<T>(IntPtr array_ptr)
-			=> array_ptr != IntPtr.Zero && Arrays.TryGetValue(array_ptr, out var a) && a is T[] t ? (T[])t.Clone() : null;
 
 		public static Array GetArray(IntPtr array_ptr, JniHandleOwnership transfer, Type element_type)
 			=> array_ptr != IntPtr.Zero && Arrays.TryGetValue(array_ptr, out var a) ? (Array)a.Clone() : null;
@@ -145,8 +108,5 @@ namespace Android.Runtime
 			if (src != null && dest != IntPtr.Zero && Arrays.TryGetValue(dest, out var a) && a is T[] t)
 				Array.Copy(src, t, Math.Min(t.Length, src.Length));
 		}
-
-		public static int GetArrayLength(IntPtr array_ptr)
-			=> array_ptr != IntPtr.Zero && Arrays.TryGetValue(array_ptr, out var a) ? a.Length : 0;
 	}
 }

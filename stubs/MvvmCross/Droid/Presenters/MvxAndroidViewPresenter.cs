@@ -14,7 +14,6 @@ using AndroidX.Fragment.App;
 using MvvmCross.Logging;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Platforms.Android.Views;
-using MvvmCross.Platforms.Android.Views.Fragments;
 using MvvmCross.Platforms.Android.Views.ViewPager;
 using MvvmCross.Presenters;
 using MvvmCross.Presenters.Attributes;
@@ -331,7 +330,7 @@ namespace MvvmCross.Platforms.Android.Presenters
             return (null, null);
         }
 
-        static (FragmentManager, Fragment) FindFragment(FragmentManager manager, Func<Fragment, bool> match)
+        static (FragmentManager Manager, Fragment Fragment) FindFragment(FragmentManager manager, Func<Fragment, bool> match)
         {
             var fragments = manager.Fragments.Reverse().ToList();
             foreach (var fragment in fragments)
@@ -339,7 +338,7 @@ namespace MvvmCross.Platforms.Android.Presenters
             foreach (var fragment in fragments)
             {
                 var found = FindFragment(fragment.ChildFragmentManager, match);
-                if (found.Item2 != null) return found;
+                if (found.Fragment != null) return found;
             }
             return (null, null);
         }

@@ -1,5 +1,5 @@
-// Stand-in for MvvmCross's Android fragments: IMvxFragmentView(<TViewModel>) and LoadViewModelFrom
-// (MvvmCross.Platforms.Android.Views), MvxFragment(<TViewModel>) and Type.FragmentJavaName()
+// Stand-in for MvvmCross's Android fragments: IMvxFragmentView(<TViewModel>), LoadViewModelFrom and
+// Type.FragmentJavaName() (MvvmCross.Platforms.Android.Views), MvxFragment(<TViewModel>)
 // (MvvmCross.Platforms.Android.Views.Fragments). A fragment's view model is its binding context's
 // DataContext and follows the fragment's lifecycle.
 using System;
@@ -28,17 +28,14 @@ namespace MvvmCross.Platforms.Android.Views
         /// <summary>Loads (builds and prepares) the request's view model through the IoC view-model loader.</summary>
         public static void LoadViewModelFrom(this IMvxFragmentView view, MvxViewModelRequest request, IMvxBundle savedState = null)
             => view.ViewModel = Mvx.IoCProvider.Resolve<IMvxViewModelLoader>().LoadViewModel(request, savedState);
+
+        /// <summary>The Java class name of a fragment type, as fragment factories and tags use it.</summary>
+        public static string FragmentJavaName(this Type fragmentType) => Java.Lang.Class.FromType(fragmentType).Name;
     }
 }
 
 namespace MvvmCross.Platforms.Android.Views.Fragments
 {
-    public static class MvxFragmentExtensions
-    {
-        /// <summary>The Java class name of a fragment type, as fragment factories and tags use it.</summary>
-        public static string FragmentJavaName(this Type fragmentType) => Java.Lang.Class.FromType(fragmentType).Name;
-    }
-
     public class MvxFragment : Fragment, IMvxFragmentView
     {
         public MvxFragment() { BindingContext = new MvxAndroidBindingContext(null, null); }

@@ -85,7 +85,8 @@ namespace Android.Content
 
 		public string GetString(int resId) => Resources.GetString(resId);
 		public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
-		public Java.Lang.ICharSequence GetText(int resId) => Resources.GetText(resId);
+		public string GetText(int resId) => Resources.GetText(resId);
+		public Java.Lang.ICharSequence GetTextFormatted(int resId) => Resources.GetTextFormatted(resId);
 		public Drawable GetDrawable(int id) => Resources.GetDrawable(id, Theme);
 		public Color GetColor(int id) => Resources.GetColor(id, Theme);
 		public ColorStateList GetColorStateList(int id) => Resources.GetColorStateList(id, Theme);

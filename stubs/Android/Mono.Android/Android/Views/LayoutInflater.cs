@@ -122,13 +122,12 @@ namespace Android.Views
 
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
-            var path = ResourceIdRegistry.GetLayoutPath(resource);
+            var (path, owner) = ResourceIdRegistry.FindResource(resource, "layout");
             if (path == null)
                 throw new InflateException($"Layout resource 0x{resource:x} ({ResourceIdRegistry.GetName(resource) ?? "unknown"}) not found in any registered Resources folder");
             XDocument doc;
             try { doc = XDocument.Load(path, LoadOptions.SetLineInfo); }
             catch (Exception ex) { throw new InflateException($"Cannot read layout {path}", ex); }
-            var owner = ResourceIdRegistry.OwnerOf(resource);
             var element = doc.Root;
             var attrs = new XmlAttributeSet(element, path, owner);
 

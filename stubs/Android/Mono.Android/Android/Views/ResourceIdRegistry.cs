@@ -27,7 +27,7 @@ namespace Android.Views
 
         static readonly object _lock = new object();
         static readonly List<Registration> _registrations = new List<Registration>();
-        static readonly Dictionary<int, (string Type, string Name, Registration Owner)> _byId = new Dictionary<int, (string, string, Registration)>();
+        static readonly Dictionary<int, List<(string Type, string Name, Registration Owner)>> _byId = new Dictionary<int, List<(string, string, Registration)>>();
         static readonly Dictionary<string, int> _generatedIds = new Dictionary<string, int>();
         static int _nextGeneratedId = 0x7e000000;
 
@@ -71,8 +71,9 @@ namespace Android.Views
                         if (field.FieldType != typeof(int)) continue;
                         var id = (int)field.GetValue(null);
                         names[field.Name] = id;
-                        if (type != "styleable" && !_byId.ContainsKey(id))
-                            _byId[id] = (type, field.Name, reg);
+                        if (type == "styleable") continue;
+                        if (!_byId.TryGetValue(id, out var entries)) _byId[id] = entries = new List<(string, string, Registration)>();
+                        entries.Add((type, field.Name, reg));
                     }
                     reg.Ids[type] = names;
                 }
@@ -114,7 +115,7 @@ namespace Android.Views
         {
             lock (_lock)
             {
-                if (_byId.TryGetValue(id, out var e)) return e.Name;
+                if (_byId.TryGetValue(id, out var e)) return e[0].Name;
                 foreach (var kv in _generatedIds)
                     if (kv.Value == id) return kv.Key;
                 return null;
@@ -125,36 +126,37 @@ namespace Android.Views
         public static string GetTypeName(int id)
         {
             lock (_lock)
-                return _byId.TryGetValue(id, out var e) ? e.Type : _generatedIds.ContainsValue(id) ? "id" : null;
+                return _byId.TryGetValue(id, out var e) ? e[0].Type : _generatedIds.ContainsValue(id) ? "id" : null;
         }
 
         /// <summary>The XML file of a layout id, or null when no registered folder holds it.</summary>
         public static string GetLayoutPath(int layoutId) => GetResourcePath(layoutId, "layout");
 
         /// <summary>The file of a resource id of the given folder type (layout, menu, xml...), or null.</summary>
-        public static string GetResourcePath(int id, string folderType)
+        public static string GetResourcePath(int id, string folderType) => FindResource(id, folderType).Path;
+
+        /// <summary>The first registration declaring this id under the folder type whose folder holds the file.</summary>
+        internal static (string Path, Registration Owner) FindResource(int id, string folderType)
         {
-            Registration owner;
-            string name;
+            List<(string Type, string Name, Registration Owner)> entries;
             lock (_lock)
             {
-                if (!_byId.TryGetValue(id, out var e) || e.Type != folderType) return null;
-                owner = e.Owner;
-                name = e.Name;
+                if (!_byId.TryGetValue(id, out var e)) return (null, null);
+                entries = e.Where(x => x.Type == folderType).ToList();
             }
-            var regs = new[] { owner }.Concat(_registrations.Where(r => r != owner && r.Find(folderType, name) == id));
-            foreach (var reg in regs)
+            foreach (var (_, name, owner) in entries)
             {
-                var path = FindFile(reg.Folder, folderType, name);
-                if (path != null) return path;
+                var path = FindFile(owner.Folder, folderType, name);
+                if (path != null) return (path, owner);
             }
-            return null;
+            return (null, null);
         }
 
+        /// <summary>The Resource class registration that declares an id (the first one when several do).</summary>
         internal static Registration OwnerOf(int id)
         {
             lock (_lock)
-                return _byId.TryGetValue(id, out var e) ? e.Owner : null;
+                return _byId.TryGetValue(id, out var e) ? e[0].Owner : null;
         }
 
         static string FindFile(string folder, string folderType, string name)

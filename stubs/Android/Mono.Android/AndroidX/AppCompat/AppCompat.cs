@@ -87,8 +87,8 @@ namespace AndroidX.AppCompat.Widget
 
         public class NavigationClickEventArgs : EventArgs
         {
-            public NavigationClickEventArgs(View v) { View = v; }
-            public View View { get; }
+            public NavigationClickEventArgs(global::Android.Views.View v) { View = v; }
+            public global::Android.Views.View View { get; }
         }
 
         public class MenuItemClickEventArgs : EventArgs
@@ -231,5 +231,15 @@ namespace AndroidX.AppCompat.Widget
         public ColorStateList TrackTintList { get; set; }
         public Drawable ThumbDrawable { get; set; }
         public Drawable TrackDrawable { get; set; }
+    }
+}
+
+namespace AndroidX.AppCompat.View.Menu
+{
+    /// <summary>AppCompat's menu implementation; the stand-in's menus are plain MenuImpl menus.</summary>
+    [Register("androidx/appcompat/view/menu/MenuBuilder")]
+    public class MenuBuilder : MenuImpl
+    {
+        public MenuBuilder(Context context) { }
     }
 }

@@ -173,7 +173,7 @@ namespace AndroidX.RecyclerView.Widget
             {
                 _rebuilding = false;
             }
-            DispatchScrolled(0, 0);
+            if (_layoutManager != null) DispatchScrolled(0, 0);
         }
 
         void Bind(ViewHolder holder, int position)

@@ -56,36 +56,20 @@ namespace Java.Interop
 
 			public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
 			public bool InvokeVirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
-			public sbyte InvokeVirtualSByteMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-			public char InvokeVirtualCharMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => '\0';
-			public short InvokeVirtualInt16Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 			public int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 			public long InvokeVirtualInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 			public float InvokeVirtualSingleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-			public double InvokeVirtualDoubleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 			public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
 
-			public void InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
 			public bool InvokeNonvirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
-			public int InvokeNonvirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-			public long InvokeNonvirtualInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 			public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
 
-			public void InvokeAbstractVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
-			public bool InvokeAbstractBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
-			public int InvokeAbstractInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-			public long InvokeAbstractInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-			public JniObjectReference InvokeAbstractObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
 		}
 
 		public sealed unsafe class JniStaticMethods
 		{
 			public void InvokeVoidMethod(string encodedMember, JniArgumentValue* parameters) { }
 			public bool InvokeBooleanMethod(string encodedMember, JniArgumentValue* parameters) => false;
-			public int InvokeInt32Method(string encodedMember, JniArgumentValue* parameters) => 0;
-			public long InvokeInt64Method(string encodedMember, JniArgumentValue* parameters) => 0;
-			public float InvokeSingleMethod(string encodedMember, JniArgumentValue* parameters) => 0;
-			public double InvokeDoubleMethod(string encodedMember, JniArgumentValue* parameters) => 0;
 			public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* parameters) => default;
 		}
 
@@ -108,26 +92,15 @@ namespace Java.Interop
 					values[encodedMember] = value;
 			}
 
-			public bool GetBooleanValue(string encodedMember, IJavaPeerable self) => Get<bool>(encodedMember, self);
 			public int GetInt32Value(string encodedMember, IJavaPeerable self) => Get<int>(encodedMember, self);
-			public long GetInt64Value(string encodedMember, IJavaPeerable self) => Get<long>(encodedMember, self);
 			public float GetSingleValue(string encodedMember, IJavaPeerable self) => Get<float>(encodedMember, self);
-			public double GetDoubleValue(string encodedMember, IJavaPeerable self) => Get<double>(encodedMember, self);
-			public JniObjectReference GetObjectValue(string encodedMember, IJavaPeerable self) => Get<JniObjectReference>(encodedMember, self);
 
-			public void SetValue(string encodedMember, IJavaPeerable self, bool value) => Set(encodedMember, self, value);
 			public void SetValue(string encodedMember, IJavaPeerable self, int value) => Set(encodedMember, self, value);
-			public void SetValue(string encodedMember, IJavaPeerable self, long value) => Set(encodedMember, self, value);
 			public void SetValue(string encodedMember, IJavaPeerable self, float value) => Set(encodedMember, self, value);
-			public void SetValue(string encodedMember, IJavaPeerable self, double value) => Set(encodedMember, self, value);
-			public void SetValue(string encodedMember, IJavaPeerable self, JniObjectReference value) => Set(encodedMember, self, value);
 		}
 
 		public sealed class JniStaticFields
 		{
-			public bool GetBooleanValue(string encodedMember) => false;
-			public int GetInt32Value(string encodedMember) => 0;
-			public long GetInt64Value(string encodedMember) => 0;
 			public JniObjectReference GetObjectValue(string encodedMember) => default;
 		}
 	}

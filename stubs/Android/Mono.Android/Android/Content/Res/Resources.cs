@@ -124,7 +124,8 @@ namespace Android.Content.Res
 				return formatArgs != null && index < formatArgs.Length ? formatArgs[index]?.ToString() : m.Value;
 			});
 		}
-		public virtual Java.Lang.ICharSequence GetText(int id) => new Java.Lang.String(GetString(id));
+		public virtual string GetText(int id) => GetString(id);
+		public virtual Java.Lang.ICharSequence GetTextFormatted(int id) => new Java.Lang.String(GetString(id));
 
 		static string Unescape(string s) => s.Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\n", "\n").Trim('"');
 
@@ -227,7 +228,8 @@ namespace Android.Content.Res
 			return v;
 		}
 
-		public Java.Lang.ICharSequence GetText(int index) => GetString(index) is string s ? new Java.Lang.String(s) : null;
+		public string GetText(int index) => GetString(index);
+		public Java.Lang.ICharSequence GetTextFormatted(int index) => GetString(index) is string s ? new Java.Lang.String(s) : null;
 		public bool GetBoolean(int index, bool defValue) => Get(index) is string v ? v == "true" : defValue;
 		public int GetInt(int index, int defValue) => int.TryParse(Get(index), NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defValue;
 		public int GetInteger(int index, int defValue) => GetInt(index, defValue);
@@ -257,14 +259,11 @@ namespace Android.Content.Res
 		public void Recycle() { }
 	}
 
-	public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2 }
-
 	[Register("android/content/res/Configuration", DoNotGenerateAcw = true)]
 	public sealed class Configuration : Java.Lang.Object
 	{
 		public Configuration() { }
-		public Configuration(Configuration other) { Orientation = other.Orientation; Locale = other.Locale; }
-		public Orientation Orientation { get; set; } = Orientation.Portrait;
+		public Configuration(Configuration other) { Locale = other.Locale; ScreenWidthDp = other.ScreenWidthDp; ScreenHeightDp = other.ScreenHeightDp; FontScale = other.FontScale; }
 		public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
 		public int ScreenWidthDp { get; set; } = 411;
 		public int ScreenHeightDp { get; set; } = 731;
