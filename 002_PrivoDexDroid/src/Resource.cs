@@ -61,6 +61,7 @@ namespace PrivoDex.Droid
             public const int ChannelFeedItemHorizontalSpacing = 0x7f070007;
             public const int channelstabicon25 = 0x7f070008;
             public const int checkcircleblack24 = 0x7f070009;
+            public const int closebutton = 0x7f070030;
             public const int CommentsListSeparator = 0x7f07000a;
             public const int connectivitywarningcloseicon = 0x7f07000b;
             public const int defaultchannelicon104 = 0x7f07000c;
@@ -106,6 +107,7 @@ namespace PrivoDex.Droid
             public const int AdminSelectorMenuItemTitle = 0x7f0b0002;
             public const int AdminsListView = 0x7f0b0003;
             public const int AdvancedPostTextBlockToolbarFrameLayout = 0x7f0b0004;
+            public const int AttachButton = 0x7f0b00b8;
             public const int AttachmentsCollection = 0x7f0b0005;
             public const int AuthorAvatar = 0x7f0b0006;
             public const int AuthorContainer = 0x7f0b0007;
@@ -116,9 +118,11 @@ namespace PrivoDex.Droid
             public const int BioTextView = 0x7f0b000c;
             public const int BlockUserButton = 0x7f0b000d;
             public const int BookmarkBadge = 0x7f0b000e;
+            public const int BookmarkButton = 0x7f0b00b9;
             public const int BottomNavigationView = 0x7f0b000f;
             public const int BrandImageView = 0x7f0b0010;
             public const int BubbleBackground = 0x7f0b0011;
+            public const int CancelReplyButton = 0x7f0b00ba;
             public const int Caption = 0x7f0b0013;
             public const int CaptionContainer = 0x7f0b0014;
             public const int ChangePasswordButton = 0x7f0b0015;
@@ -137,6 +141,7 @@ namespace PrivoDex.Droid
             public const int CheckBox = 0x7f0b0022;
             public const int CloseButton = 0x7f0b0024;
             public const int CodeEditText = 0x7f0b0025;
+            public const int CommentEditText = 0x7f0b00bb;
             public const int CommentsContainerView = 0x7f0b0026;
             public const int CommentText = 0x7f0b0027;
             public const int ConfirmationPasswordEditText = 0x7f0b0028;
@@ -157,6 +162,7 @@ namespace PrivoDex.Droid
             public const int DescriptionLabel = 0x7f0b0037;
             public const int DescriptionLabelStack = 0x7f0b0038;
             public const int Divider = 0x7f0b0039;
+            public const int DoneButton = 0x7f0b00be;
             public const int DropDownListButton = 0x7f0b003a;
             public const int EditChannelModeBanner = 0x7f0b003b;
             public const int EditChannelModeLabel = 0x7f0b003c;
@@ -192,6 +198,7 @@ namespace PrivoDex.Droid
             public const int LanviVelLogoImageView = 0x7f0b005c;
             public const int LikeButton = 0x7f0b005d;
             public const int LikeResponsesListView = 0x7f0b005e;
+            public const int LinkEditText = 0x7f0b00bf;
             public const int ListView = 0x7f0b005f;
             public const int Message = 0x7f0b0061;
             public const int MessageLabel = 0x7f0b0062;
@@ -204,6 +211,7 @@ namespace PrivoDex.Droid
             public const int NextButton = 0x7f0b0069;
             public const int noResponseLabel = 0x7f0b006a;
             public const int NoResultsFound = 0x7f0b006b;
+            public const int OfflineButton = 0x7f0b00bc;
             public const int OverlayView = 0x7f0b006d;
             public const int ParticipantsListView = 0x7f0b006e;
             public const int PasswordEditText = 0x7f0b006f;
@@ -231,6 +239,7 @@ namespace PrivoDex.Droid
             public const int RegisteredUsersChartView = 0x7f0b0089;
             public const int RegisteredUsersSubtitleLabel = 0x7f0b008a;
             public const int ReplyButton = 0x7f0b008b;
+            public const int ReplyingToLabel = 0x7f0b00bd;
             public const int SaveButton = 0x7f0b008c;
             public const int ScanQRGuidanceTextView = 0x7f0b008d;
             public const int ScrollView = 0x7f0b008e;

@@ -171,7 +171,7 @@ namespace PrivoDex.Droid.Controls
 			public override void OnClick(View widget)
 			{
 				Mvx.IoCProvider.Resolve<ITrackEventManager>().TrackContentEvent("Link Opened");
-				Mvx.IoCProvider.Resolve<IPlatformServices>().OpenLink(_url);
+				Mvx.IoCProvider.Resolve<IPlatformServices>().OpenLink(_url, new BrowserOptions());
 			}
 		}
 	}

@@ -39,6 +39,7 @@ using MvvmCross.IoC;
 using MvvmCross.Platforms.Android.Binding.Target;
 using MvvmCross.Platforms.Android.Core;
 using MvvmCross.Platforms.Android.Presenters;
+using MvvmCross.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -2,6 +2,7 @@ using PrivoDex.Core.ApiLib.Logging;
 using NLog;
 using Plugin.CurrentActivity;
 using SimpleSyslog;
+using ILogger = PrivoDex.Core.ApiLib.Logging.ILogger;
 
 namespace PrivoDex.Droid.Logging
 {

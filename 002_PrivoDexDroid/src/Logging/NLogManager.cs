@@ -5,6 +5,7 @@ using PrivoDex.Core.Utilities;
 using NLog;
 using NLog.Config;
 using NLog.Targets;
+using ILogger = PrivoDex.Core.ApiLib.Logging.ILogger;
 
 namespace PrivoDex.Droid.Logging
 {

@@ -143,8 +143,11 @@ namespace PrivoDex.Droid.Services
 
 		private TransferUtility GetTransferUtility(IAwsAuthenticationSession session)
 		{
-			var credentials =
-				new AmazonS3Client(Config.TempUploadUserId, Config.TempUploadUserSecret, RegionEndpoint.GetBySystemName(Config.Region));
+			// A configured service URL points the client at an S3-compatible endpoint, addressed
+			// by path, instead of Amazon's regional one.
+			var credentials = string.IsNullOrEmpty(Config.ServiceUrl)
+				? new AmazonS3Client(Config.TempUploadUserId, Config.TempUploadUserSecret, RegionEndpoint.GetBySystemName(Config.Region))
+				: new AmazonS3Client(Config.TempUploadUserId, Config.TempUploadUserSecret, new AmazonS3Config { ServiceURL = Config.ServiceUrl, ForcePathStyle = true, AuthenticationRegion = Config.Region });
 
 			return new TransferUtility(credentials);
 		}

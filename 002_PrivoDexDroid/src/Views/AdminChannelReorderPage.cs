@@ -96,7 +96,7 @@ namespace PrivoDex.Droid.Views
 
         private void SetBindings()
         {
-            var bindingSet = CreateBindingSet<AdminChannelReorderPage, AdminChannelReorderViewModel>();
+            var bindingSet = MvvmCross.Binding.BindingContext.MvxBindingContextOwnerExtensions.CreateBindingSet<AdminChannelReorderPage, AdminChannelReorderViewModel>(this);
             bindingSet.Bind(this).For(page => page.DismissCommand).To(vm => vm.DismissViewCommand);
             bindingSet.Bind(this).For(page => page.BackButtonCommand).To(vm => vm.DoneCommand);
             bindingSet.Apply();

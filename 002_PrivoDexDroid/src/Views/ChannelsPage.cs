@@ -104,7 +104,7 @@ namespace PrivoDex.Droid.Views
 
         private void SetBindings()
         {
-            var bindingSet = CreateBindingSet<ChannelsPage, ChannelsViewModel>();
+            var bindingSet = MvvmCross.Binding.BindingContext.MvxBindingContextOwnerExtensions.CreateBindingSet<ChannelsPage, ChannelsViewModel>(this);
             bindingSet.Bind(_channelManagementToolbarItem)
                 .For(toolbarItem => toolbarItem.Command)
                 .To(vm => vm.OpenChannelManagementCommand);

@@ -117,7 +117,7 @@ namespace PrivoDex.Droid.Views
             // Unsubscribes before closing so the dismissal caused by CloseCommand does not run
             // CloseCommand a second time.
             PageSheetFragment.DismissEvent -= PageSheetFragment_DismissEvent;
-            ViewModel.CloseCommand.Execute();
+            ViewModel.CloseCommand.Execute(null);
 
             // Returning true means the back press is handled here and is not passed on.
             return true;
@@ -144,7 +144,7 @@ namespace PrivoDex.Droid.Views
         // Event handling.
         private void PageSheetFragment_DismissEvent(object sender, System.EventArgs e)
         {
-            ViewModel.CloseCommand.Execute();
+            ViewModel.CloseCommand.Execute(null);
         }
     }
 }

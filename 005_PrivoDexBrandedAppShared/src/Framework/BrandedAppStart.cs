@@ -2,7 +2,11 @@ using PrivoDex.Core.ApiLib.Logging;
 using PrivoDex.Core.Framework;
 using PrivoDex.Core.Messaging;
 using PrivoDex.Core.Messaging.Messages;
+using PrivoDex.Core.Models;
+using PrivoDex.Core.Models.ValueObjects;
+using PrivoDex.Core.ApiLib.Utilities;
 using PrivoDex.Core.ViewModels;
+using MvvmCross;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using System.Threading.Tasks;
@@ -16,6 +20,15 @@ namespace PrivoDex.BrandedApp.Shared.Framework
         public BrandedAppStart(IMvxApplication application, IMvxNavigationService navigationService, IMessageBroker messageBroker, ILogManager logManager)
             : base(application, navigationService, messageBroker, logManager)
         { }
+
+        protected override Task NavigateToFirstViewModel(object hint = null)
+        {
+            // The branded app has one account, the organisation's own library, and it is the home
+            // account; the feed refresh and sign-in read it as the selected account.
+            var accountId = Mvx.IoCProvider.Resolve<IAppConfigManager>().StaticConfig.OrganisationAccountId;
+            Mvx.IoCProvider.Resolve<IAccountsModel>().SelectedAccount = new Account(accountId) { Name = Xamarin.Essentials.AppInfo.Name, IsHomeAccount = true };
+            return base.NavigateToFirstViewModel(hint);
+        }
 
         protected override Task<bool> RequestMainUIPresentationMessage_Handler(RequestMainUIPresentationMessage message)
         {

@@ -1,5 +1,6 @@
 /*
- * Amazon S3 bucket and region, plus the credentials of the temporary upload user.
+ * Amazon S3 bucket and region, plus the credentials of the temporary upload user and, for an
+ * S3-compatible service, its endpoint.
  */
 namespace PrivoDex.Core.ApiLib.Services
 {
@@ -12,5 +13,10 @@ namespace PrivoDex.Core.ApiLib.Services
         string BucketName { get; }
 
         string Region { get; }
+
+        /// <summary>
+        /// Endpoint of an S3-compatible service to use instead of Amazon's; null for Amazon S3.
+        /// </summary>
+        string ServiceUrl { get; }
     }
 }

@@ -134,6 +134,15 @@ namespace PrivoDex.Core.Framework
             Mvx.IoCProvider.RegisterType<DocummentTappedCommandFactory, DocummentTappedCommandFactory>();
             Mvx.IoCProvider.RegisterType<OpenUserFeedPageCommandFactory, OpenUserFeedPageCommandFactory>();
             
+            // The loyalty-card module (its services, refresh and tabs) belongs only to loyalty-card apps.
+            if (AppConfigManager.Current.StaticConfig.AppMode == PrivoDex.Core.ApiLib.Models.ValueObjects.AppFeatureModes.LoyaltyCard)
+            {
+                var loyaltyCardModule = new PrivoDex.LoyaltyCard.Shared.LoyaltyCardModule();
+                loyaltyCardModule.Initialize();
+                Mvx.IoCProvider.RegisterSingleton(loyaltyCardModule);
+                ((List<IChildModule>)ChildModules).Add(loyaltyCardModule);
+            }
+
             RegisterCustomAppStart<CoreAppStart>();
             AppSpecificInitialize();
         }

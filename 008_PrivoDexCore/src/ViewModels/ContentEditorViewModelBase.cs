@@ -20,7 +20,7 @@ using PrivoDex.Core.Models.ValueObjects;
 
 namespace PrivoDex.Core.ViewModels
 {
-  public abstract class ContentEditorViewModelBase : BaseNetworkStatusMonitoringViewModel, ISimplePostDataViewModel
+  public abstract class ContentEditorViewModelBase : BaseNetworkStatusMonitoringViewModel, ISimplePostDataViewModel, IAdvancedPostToolkitViewModel
   {
     private MediaPickerMediaType? _selectedMediaType;
 
@@ -75,6 +75,12 @@ namespace PrivoDex.Core.ViewModels
       get { return new MvxAsyncCommand(AddMediaBlockCommand_Handler); }
     }
 
+    // Only the advanced post model has button blocks.
+    public ICommand AddButtonBlockCommand
+    {
+      get { return new MvxAsyncCommand(AddButtonBlockCommand_Handler, () => SimplePostModel is IAdvancedPostModel); }
+    }
+
     public ICommand RemoveContentBlockCommand
     {
       get { return new MvxAsyncCommand<ChannelFeedItemContentBlock>(RemoveContentBlockCommand_Handler); }
@@ -106,6 +112,12 @@ namespace PrivoDex.Core.ViewModels
     protected virtual Task AddTextBlockCommand_Handler()
     {
       SimplePostModel.AddTextBlock();
+      return Task.CompletedTask;
+    }
+
+    protected virtual Task AddButtonBlockCommand_Handler()
+    {
+      (SimplePostModel as IAdvancedPostModel)?.AddButtonBlock();
       return Task.CompletedTask;
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using PrivoDex.Core.ApiLib.Controllers;
 using PrivoDex.Core.ApiLib.Localization;
@@ -85,6 +86,11 @@ namespace PrivoDex.Core.ViewModels
 
         public ICommand DoPostCommand => new MvxCommand(CreateNewPost_Handler);
 
+        // Admins manage the channel whose feed this is; not offered for feeds with no channel.
+        public bool IsChannelManagementEnabled => _currentChannel != null && _userModel.IsCurrentUserAdmin;
+
+        public ICommand OpenChannelManagementCommand => new MvxAsyncCommand(OpenChannelManagementCommand_Handler);
+
         public override void Prepare(HomeViewModelParams parameter)
         {
             CanShowPromotedItem = parameter.CanShowPromotedItem;
@@ -135,6 +141,7 @@ namespace PrivoDex.Core.ViewModels
             if (e.PropertyName.Equals(nameof(IUserModel.IsCurrentUserAdmin)))
             {
                 RaisePropertyChanged(nameof(UserCanPublish));
+                RaisePropertyChanged(nameof(IsChannelManagementEnabled));
             }
         }
 
@@ -143,6 +150,21 @@ namespace PrivoDex.Core.ViewModels
             if (e.PropertyName.Equals(nameof(UserCanPublish)))
             {
                 RaisePropertyChanged(nameof(UserCanPublish));
+            }
+        }
+
+        private async Task OpenChannelManagementCommand_Handler()
+        {
+            var selectedOption = await _platformServices.DialogProvider.DisplayActionSheet(
+                LocalizationResources.ChannelManagementOptionsTitle,
+                LocalizationResources.DialogButtonCancel,
+                null,
+                LocalizationResources.StartEditChannelButtonTitle);
+
+            if (selectedOption == LocalizationResources.StartEditChannelButtonTitle)
+            {
+                var parameter = new AdminChannelSettingsViewModelParameter(_currentChannel.Id);
+                await _navigationService.Navigate<AdminChannelSettingsViewModel, AdminChannelSettingsViewModelParameter>(parameter);
             }
         }
 

@@ -32,6 +32,8 @@ namespace PrivoDex.Core.ViewModels
         private PostShareOptionsViewModelParams _viewModelParams;
         private readonly IPlatformServices _platformServices;
         private readonly IAccountsModel _accountsModel;
+        private readonly IChannelModel _channelModel;
+        private readonly IMvxNavigationService _navigationService;
 
         private const string SecureStorageInstagramEnabled = "InstagramSwitchEnabled";
         private const string SecureStorageFacebookEnabled = "FacebookSwitchEnabled";
@@ -48,11 +50,16 @@ namespace PrivoDex.Core.ViewModels
         private bool _facebookSharingEnabled;
         private string _connectToFacebookButtonTitle;
         private string _connectToInstagramButtonTitle;
+        private IList<Channel> _publishChannels = new List<Channel>();
+        private bool _refreshingChannels;
 
         public PostShareOptionsViewModel(INetworkStatusController networkStatusController,
             IMessageBroker messageBroker, IPlatformServices platformServices, ITrackEventManager trackEventManager,
-            IUserModel userModel, IAccountsModel accountsModel) : base(networkStatusController)
+            IUserModel userModel, IAccountsModel accountsModel, IChannelModel channelModel,
+            IMvxNavigationService navigationService) : base(networkStatusController)
         {
+            _channelModel = channelModel;
+            _navigationService = navigationService;
             _messageBroker = messageBroker;
             _platformServices = platformServices;
             _trackEventManager = trackEventManager;
@@ -63,6 +70,7 @@ namespace PrivoDex.Core.ViewModels
         public override void Prepare(PostShareOptionsViewModelParams parameter)
         {
             _viewModelParams = parameter;
+            PublishChannels = _channelModel.GetPublishChannelHierarchy().ToList();
         }
 
         public override async void ViewAppeared()
@@ -89,6 +97,47 @@ namespace PrivoDex.Core.ViewModels
             new MvxAsyncCommand(EnableInstagramShareCommand_Handle);
 
         public IMvxAsyncCommand UnlinkCommand => new MvxAsyncCommand(UnlinkCommand_Handle);
+
+        /// <summary>
+        /// The publish hierarchy: channels the user can publish to, under their parent channels
+        /// (which cannot be posted to and are shown dimmed).
+        /// </summary>
+        public IList<Channel> PublishChannels
+        {
+            get => _publishChannels;
+            private set
+            {
+                _publishChannels = value;
+                RaisePropertyChanged(() => PublishChannels);
+                RaisePropertyChanged(() => ShowEmptyListMessage);
+            }
+        }
+
+        public bool ShowEmptyListMessage => !PublishChannels.Any();
+
+        public bool RefreshingChannels
+        {
+            get => _refreshingChannels;
+            private set
+            {
+                _refreshingChannels = value;
+                RaisePropertyChanged(() => RefreshingChannels);
+            }
+        }
+
+        public IMvxAsyncCommand RefreshPublishCannelsCommand => new MvxAsyncCommand(async () =>
+        {
+            RefreshingChannels = true;
+            await InvocationHelper.InvokeOnBackgroundThreadAsync(() =>
+                _messageBroker.SendRequest<RefreshChannelListMessage, bool>(new RefreshChannelListMessage()));
+            PublishChannels = _channelModel.GetPublishChannelHierarchy().ToList();
+            RefreshingChannels = false;
+        });
+
+        public IMvxAsyncCommand<Channel> PostToChannelCommand =>
+            new MvxAsyncCommand<Channel>(PostToChannel, channel => channel?.UserCanPublish ?? false);
+
+        public IMvxAsyncCommand DismissViewCommand => new MvxAsyncCommand(() => _navigationService.Close(this));
 
         public bool InstagramSharingEnabled
         {
@@ -313,8 +362,17 @@ namespace PrivoDex.Core.ViewModels
                 return;
             }
 
+            await PostToChannel(_viewModelParams.SelectedChannel);
+        }
+
+        /// <summary>
+        /// Asks whether to notify, then publishes the post to the channel and reports the outcome
+        /// to the caller's callback.
+        /// </summary>
+        private async Task PostToChannel(Channel channel)
+        {
             var result = await _platformServices.DialogProvider.DisplayActionSheet(
-                LocalizationResources.DialogTitlePostTo.Replace("{0}", _viewModelParams.SelectedChannel.Name),
+                LocalizationResources.DialogTitlePostTo.Replace("{0}", channel.Name),
                 LocalizationResources.DialogButtonCancel, null,
                 LocalizationResources.DialogPostWithNotification,
                 LocalizationResources.DialogPostSilently);
@@ -331,7 +389,7 @@ namespace PrivoDex.Core.ViewModels
                 {
                     var postToFeedRequestMessage = new PostToFeedMessage(
                         _viewModelParams.PostDataModel,
-                        _viewModelParams.SelectedChannel,
+                        channel,
                         postWithPN);
                     var postSuccess =
                         await _messageBroker.SendRequest<PostToFeedMessage, bool>(postToFeedRequestMessage);

@@ -97,7 +97,7 @@ namespace PrivoDex.Droid.Views.ViewCells
             {
                 case MediaAttachmentType.Video:
                     {
-                        new VideoPlayer() { ContentUrl = attachment.SourceUrl }.StartFullScreenPlayback();
+                        new VideoPlayer() { ContentUrl = attachment.SourceUrl }.StartFullScreenPlayback(null);
                         break;
                     }
                 case MediaAttachmentType.Image:

@@ -8,5 +8,6 @@ namespace PrivoDex.Core.Models.ValueObjects
         public string TempUploadUserSecret { get; set; }
         public string BucketName { get; set; }
         public string Region { get; set; }
+        public string ServiceUrl { get; set; }
     }
 }

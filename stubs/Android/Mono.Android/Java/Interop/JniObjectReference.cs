@@ -36,6 +36,8 @@ namespace Java.Interop
 		public JniArgumentValue(JniObjectReference value) { _bits = (long)value.Handle; }
 		public JniArgumentValue(IJavaPeerable value) { _bits = value == null ? 0 : (long)value.PeerReference.Handle; }
 
+		internal IntPtr Handle => new IntPtr(_bits);
+
 		public override string ToString() => "JniArgumentValue(" + _bits + ")";
 	}
 

@@ -32,7 +32,7 @@ namespace Java.Interop
 			ManagedPeerType = managedPeerType;
 			_type = new Lazy<JniType>(() => new JniType(jniPeerTypeName));
 			InstanceMethods = new JniInstanceMethods(this);
-			StaticMethods = new JniStaticMethods();
+			StaticMethods = new JniStaticMethods(jniPeerTypeName);
 			InstanceFields = new JniInstanceFields();
 			StaticFields = new JniStaticFields();
 		}
@@ -59,7 +59,8 @@ namespace Java.Interop
 			public int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 			public long InvokeVirtualInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 			public float InvokeVirtualSingleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-			public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
+			public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
+				=> JavaLibraries.InvokeObject(_members.JniPeerTypeName, encodedMember, self, parameters);
 
 			public bool InvokeNonvirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
 			public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
@@ -70,7 +71,10 @@ namespace Java.Interop
 		{
 			public void InvokeVoidMethod(string encodedMember, JniArgumentValue* parameters) { }
 			public bool InvokeBooleanMethod(string encodedMember, JniArgumentValue* parameters) => false;
-			public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* parameters) => default;
+			readonly string _typeName;
+			internal JniStaticMethods(string typeName) { _typeName = typeName; }
+			public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* parameters)
+				=> JavaLibraries.InvokeObject(_typeName, encodedMember, null, parameters);
 		}
 
 		/// <summary>Instance fields keep their values per object, keyed by "name.signature".</summary>

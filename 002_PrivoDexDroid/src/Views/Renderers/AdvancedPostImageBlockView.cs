@@ -1,0 +1,62 @@
+/*
+ * Editor of an advanced post's image block: the picked image with its upload progress (the media
+ * attachment cell bound to the block's attachment), a caption and an external link, both bound
+ * two way to the block, and the delete button.
+ */
+using System;
+using Android.Content;
+using Android.Runtime;
+using Android.Views;
+using PrivoDex.Core.ApiLib;
+using PrivoDex.Core.ApiLib.Localization;
+using PrivoDex.Core.Models.ValueObjects;
+using PrivoDex.Core.ViewModels;
+using MvvmCross.Binding.BindingContext;
+using MvvmCross.Platforms.Android.Binding.BindingContext;
+
+namespace PrivoDex.Droid.Views.Renderers
+{
+    public class AdvancedPostImageBlockView : AdvancedPostContentBlockView<AdvancedPostImageBlock>
+    {
+        private readonly IMvxAndroidBindingContext _attachmentBindingContext;
+
+        public AdvancedPostImageBlockView(Context context, IMvxAndroidBindingContext parentBindingContext) : base(context, parentBindingContext)
+        {
+            _attachmentBindingContext = new MvxAndroidBindingContext(context, ((IMvxAndroidBindingContext)BindingContext).LayoutInflaterHolder);
+            _attachmentBindingContext.BindingInflate(Resource.Layout.MediaAttachmentViewCell, this, true);
+            var captionEditText = AddEditText(Resource.Id.Caption, LocalizationResources.AdvancedPostImageBlockCaptionPlaceholder, AppFontSizes.S);
+            AddGuidanceLabel(LocalizationResources.AdvancedPostImageBlockLinkGuidanceLabel);
+            var linkEditText = AddEditText(Resource.Id.LinkEditText, LocalizationResources.AdvancedPostImageBlockLinkPlaceholder, AppFontSizes.S);
+            AddDeleteButton();
+
+            var set = this.CreateBindingSet<AdvancedPostImageBlockView, IAdvancedPostContentBlockDataContext<AdvancedPostImageBlock>>();
+            set.Bind(captionEditText).To(vm => vm.ContentBlock.CaptionText);
+            set.Bind(linkEditText).To(vm => vm.ContentBlock.HyperlinkUrl);
+            set.Apply();
+        }
+
+        protected AdvancedPostImageBlockView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
+        public static AdvancedPostImageBlockView LoadView(ViewGroup parent, IMvxAndroidBindingContext bindingContext)
+        {
+            return new AdvancedPostImageBlockView(parent.Context, bindingContext);
+        }
+
+        protected override void OnDataContextChanged()
+        {
+            _attachmentBindingContext.DataContext = DataContext?.ContentBlock?.MediaAttachment;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _attachmentBindingContext?.ClearAllBindings();
+            }
+
+            base.Dispose(disposing);
+        }
+    }
+}
