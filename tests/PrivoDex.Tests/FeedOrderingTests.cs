@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using MvvmCross;
 using MvvmCross.Base;
+using MvvmCross.IoC;
 using PrivoDex.Core.Collections;
 using PrivoDex.Core.Models.ValueObjects;
 using PrivoDex.Core.Utilities;
@@ -13,7 +14,7 @@ namespace PrivoDex.Tests
     {
         public FeedOrderingTests()
         {
-            Mvx.IoCProvider.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxInlineMainThreadDispatcher());
+            MvxIoCProvider.Initialize().RegisterSingleton<IMvxMainThreadAsyncDispatcher>(new MvxInlineMainThreadDispatcher());
         }
 
         private static ChannelFeedItem Item(string title, int minutesAgo)

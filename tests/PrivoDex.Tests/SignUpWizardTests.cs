@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using MvvmCross.IoC;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
 using PrivoDex.Core.Attributes;
@@ -16,6 +17,7 @@ namespace PrivoDex.Tests
 
         private static AuthWizardModel NewWizard(out IMvxNavigationService navigationService)
         {
+            MvxIoCProvider.Initialize();
             navigationService = new MvxNavigationService(new MvxViewModelLoader());
             return new AuthWizardModel(navigationService);
         }

@@ -25,8 +25,10 @@ namespace PrivoDex.BrandedApp.Shared.Framework
         {
             // The branded app has one account, the organisation's own library, and it is the home
             // account; the feed refresh and sign-in read it as the selected account.
-            var accountId = Mvx.IoCProvider.Resolve<IAppConfigManager>().StaticConfig.OrganisationAccountId;
-            Mvx.IoCProvider.Resolve<IAccountsModel>().SelectedAccount = new Account(accountId) { Name = Xamarin.Essentials.AppInfo.Name, IsHomeAccount = true };
+            var accountsModel = Mvx.IoCProvider.Resolve<IAccountsModel>();
+            var account = new Account(Mvx.IoCProvider.Resolve<IAppConfigManager>().StaticConfig.OrganisationAccountId) { Name = Xamarin.Essentials.AppInfo.Name, IsHomeAccount = true };
+            accountsModel.UpsertAccount(account);
+            accountsModel.SelectedAccount = account;
             return base.NavigateToFirstViewModel(hint);
         }
 

@@ -59,7 +59,7 @@ namespace Plugin.CurrentActivity
             set => _activity.SetTarget(value);
         }
 
-        public Context AppContext => _application ?? (Context)Activity?.Application;
+        public Context AppContext => _application ?? (Context)Activity?.Application ?? Application.Context;
 
         public void Init(Application application)
         {

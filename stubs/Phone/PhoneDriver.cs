@@ -1,0 +1,246 @@
+// Stand-in for the phone's system side (what Android's ActivityThread and the launcher do): starts
+// the server stand-in, gives the app its data folders and UI thread, creates MainApplication and
+// the launcher activity, starts and finishes activities on request, runs input steps on the UI
+// thread and waits until the app is idle before the screen is read.
+using System;
+using System.Collections.Generic;
+using Stopwatch = System.Diagnostics.Stopwatch;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using AndroidX.RecyclerView.Widget;
+using Google.Android.Material.BottomNavigation;
+using Microsoft.AspNetCore.Builder;
+using PrivoDex.BrandedApp.Droid;
+
+namespace PrivoDex.Phone
+{
+    public sealed class PhoneDriver
+    {
+        readonly bool _keepData;
+        readonly List<(Activity Activity, int RequestCode)> _stack = new List<(Activity, int)>();
+        readonly List<string> _notes = new List<string>();
+        readonly Handler _ui = new Handler(Looper.MainLooper);
+        WebApplication _server;
+
+        public PhoneDriver(string dataFolder = null)
+        {
+            _keepData = dataFolder != null;
+            DataFolder = Path.GetFullPath(dataFolder ?? Path.Combine(Path.GetTempPath(), "privodex-phone-" + Guid.NewGuid().ToString("N")));
+        }
+
+        public string DataFolder { get; }
+
+        /// <summary>The activity on top, or null when the app has closed.</summary>
+        public Activity Top => _stack.Count == 0 ? null : _stack[^1].Activity;
+
+        /// <summary>Starts the server and the app; returns the first screen (the splash) as soon as
+        /// the launcher activity has resumed. Starts a UI thread unless one already prepared the
+        /// main looper.</summary>
+        public string Start()
+        {
+            Directory.CreateDirectory(DataFolder);
+            Context.AppDataDirectory = DataFolder;
+            Xamarin.Essentials.FileSystem.Root = DataFolder;
+            Realms.RealmConfiguration.DefaultConfiguration = new Realms.RealmConfiguration(Path.Combine(DataFolder, "files", "default.realm"));
+            // On Android the Personal folder is the app's files folder (MyPictures its Pictures);
+            // .NET on Linux reads both from the XDG user dirs.
+            var files = Directory.CreateDirectory(Path.Combine(DataFolder, "files")).FullName;
+            var pictures = Directory.CreateDirectory(Path.Combine(files, "Pictures")).FullName;
+            var xdg = Directory.CreateDirectory(Path.Combine(DataFolder, "xdg")).FullName;
+            File.WriteAllText(Path.Combine(xdg, "user-dirs.dirs"), $"XDG_DOCUMENTS_DIR=\"{files}\"\nXDG_PICTURES_DIR=\"{pictures}\"\n");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", xdg);
+            Xamarin.Essentials.MainThread.Dispatcher = action => _ui.Post(action);
+            Xamarin.Essentials.MainThread.IsMainThreadCheck = () => Looper.MainLooper.IsCurrentThread;
+            Idle.Watch();
+
+            if (Looper.MainLooper.LoopThread == null)
+            {
+                var started = new ManualResetEventSlim();
+                new Thread(() =>
+                {
+                    Looper.PrepareMainLooper();
+                    started.Set();
+                    Looper.Loop();
+                }) { IsBackground = true, Name = "ui" }.Start();
+                started.Wait();
+            }
+
+            _server = PrivoDex.Server.ServerHost.StartAsync().GetAwaiter().GetResult();
+            Context.ActivityStartRequested += (s, e) => _ui.Post(() => Launch(e.Intent, e.RequestCode));
+            Activity.FinishRequested += (s, e) => _ui.Post(() => Close((Activity)s));
+
+            return OnUi(() =>
+            {
+                // Android creates the application object, then calls its OnCreate, then starts the
+                // launcher activity (MainActivity holds the MAIN/LAUNCHER filter in 004's manifest).
+                new MainApplication().OnCreate();
+                Launch(new Intent(Application.Context, typeof(MainActivity)) { Action = Intent.ActionMain }, -1);
+                return Screen.Render(this);
+            });
+        }
+
+        /// <summary>Runs one input line on the UI thread, waits until the app settles and returns the screen.</summary>
+        public string Step(string line)
+        {
+            var error = OnUi(() =>
+            {
+                try
+                {
+                    return Run(line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries));
+                }
+                catch (Exception e)
+                {
+                    return "error: " + e;
+                }
+            });
+            return error == null ? Settle() : error + Environment.NewLine + Settle();
+        }
+
+        string Run(string[] words)
+        {
+            switch (words[0])
+            {
+                case "back":
+                    var dialog = Dialog.Showing.LastOrDefault();
+                    if (dialog != null) dialog.OnBackPressed();
+                    else Top?.OnBackPressed();
+                    return null;
+                case "tap" when words.Length == 2:
+                    var view = Screen.Find(this, words[1]);
+                    if (view == null) return "no shown view " + words[1];
+                    view.PerformClick();
+                    return null;
+                case "type" when words.Length >= 2:
+                    if (!(Screen.Find(this, words[1]) is TextView text)) return "no shown text view " + words[1];
+                    text.RequestFocus();
+                    text.Text = words.Length == 3 ? words[2] : "";
+                    return null;
+                case "pick" when words.Length == 3 && int.TryParse(words[2], out var n):
+                    var list = Screen.Find(this, words[1]);
+                    if (list is BottomNavigationView tabs && n >= 0 && n < tabs.Menu.Size())
+                        tabs.SelectedItemId = tabs.Menu.GetItem(n).ItemId;
+                    else if (list is RecyclerView recycler && (recycler.FindViewHolderForAdapterPosition(n)?.ItemView ?? recycler.GetChildAt(n)) is View item)
+                        item.PerformClick();
+                    else
+                        return "no item " + n + " in a shown list " + words[1];
+                    return null;
+                default:
+                    return "commands: tap <id>, type <id> <text>, pick <id> <n>, back, quit";
+            }
+        }
+
+        /// <summary>Waits until the UI queue, the thread pool and the app's HTTP calls have been
+        /// quiet and the screen unchanged for half a second (or the timeout passed); returns the screen.</summary>
+        public string Settle(int timeoutMs = 30000)
+        {
+            var clock = Stopwatch.StartNew();
+            string last = null;
+            var quiet = 0;
+            while (true)
+            {
+                Thread.Sleep(50);
+                var (uiIdle, screen) = OnUi(() => (Looper.MainLooper.NextDueIn != 0, Screen.Render(this)));
+                quiet = uiIdle && Idle.IsQuiet && screen == last ? quiet + 1 : 0;
+                last = screen;
+                if (quiet >= 10) return TakeNotes() + screen;
+                if (clock.ElapsedMilliseconds > timeoutMs) return TakeNotes() + screen + Environment.NewLine + "(the app was still busy)";
+            }
+        }
+
+        string TakeNotes()
+        {
+            lock (_notes)
+            {
+                var text = string.Concat(_notes.Select(n => n + Environment.NewLine));
+                _notes.Clear();
+                return text;
+            }
+        }
+
+        /// <summary>Runs a function on the UI thread and returns its result.</summary>
+        public T OnUi<T>(Func<T> func)
+        {
+            if (Looper.MainLooper.IsCurrentThread) return func();
+            var result = default(T);
+            Exception error = null;
+            using var done = new ManualResetEventSlim();
+            _ui.Post(() =>
+            {
+                try { result = func(); }
+                catch (Exception e) { error = e; }
+                finally { done.Set(); }
+            });
+            done.Wait();
+            if (error != null) throw new InvalidOperationException("A call on the UI thread failed", error);
+            return result;
+        }
+
+        public void Stop()
+        {
+            try { _server?.StopAsync().Wait(5000); } catch { }
+            _server = null;
+            if (!_keepData)
+                try { Directory.Delete(DataFolder, true); } catch { }
+        }
+
+        // Activities: one task, started in Android's order; a singleTop/ClearTop start of an activity
+        // already in the stack brings it back with the new intent.
+        void Launch(Intent intent, int requestCode)
+        {
+            var type = intent.Component?.ManagedType;
+            if (type == null || !typeof(Activity).IsAssignableFrom(type))
+            {
+                lock (_notes) _notes.Add($"(intent {intent.Action} {intent.DataString} {intent.GetStringExtra(Intent.ExtraText)})".Replace("  ", " "));
+                return;
+            }
+            var existing = _stack.FindLastIndex(e => e.Activity.GetType() == type);
+            if (existing >= 0 && (existing == _stack.Count - 1 || intent.Flags.HasFlag(ActivityFlags.ClearTop)))
+            {
+                while (_stack.Count - 1 > existing) Destroy(_stack[^1].Activity);
+                var activity = _stack[existing].Activity;
+                activity.Intent = intent;
+                if (activity.IsResumed) activity.PerformPause();
+                activity.PerformNewIntent(intent);
+                if (!activity.IsStarted) activity.PerformRestart();
+                activity.PerformResume();
+                return;
+            }
+            var previous = Top;
+            previous?.PerformPause();
+            var started = (Activity)Activator.CreateInstance(type, true);
+            started.Intent = intent;
+            _stack.Add((started, requestCode));
+            started.PerformCreate(null);
+            started.PerformStart();
+            started.PerformResume();
+            previous?.PerformStop();
+        }
+
+        void Close(Activity activity)
+        {
+            var index = _stack.FindIndex(e => e.Activity == activity);
+            if (index < 0) return;
+            var requestCode = _stack[index].RequestCode;
+            var wasTop = index == _stack.Count - 1;
+            Destroy(activity);
+            if (!wasTop || Top == null) return;
+            if (requestCode >= 0) Top.PerformActivityResult(requestCode, activity.ResultCode, activity.ResultData);
+            Top.PerformRestart();
+            Top.PerformResume();
+        }
+
+        void Destroy(Activity activity)
+        {
+            if (activity.IsResumed) activity.PerformPause();
+            if (activity.IsStarted) activity.PerformStop();
+            activity.PerformDestroy();
+            _stack.RemoveAll(e => e.Activity == activity);
+        }
+    }
+}

@@ -1,0 +1,59 @@
+// Stand-in for the phone itself: the program's main thread is the UI thread running the main
+// looper; input lines are read on another thread and handed to the UI thread by PhoneDriver.
+// Usage: dotnet run --project stubs/Phone [-- --data <folder>]   (--data keeps the app's data there)
+using System;
+using System.Threading;
+using Android.OS;
+
+namespace PrivoDex.Phone
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            var dataFolder = args.Length >= 2 && args[0] == "--data" ? args[1] : null;
+            Looper.PrepareMainLooper();
+            if (Environment.GetEnvironmentVariable("PHONE_TRACE") is string trace) AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.Error.WriteLine("[first chance] " + e.Exception.GetType().Name + ": " + e.Exception.Message + " @ " + (trace == e.Exception.GetType().Name ? Environment.StackTrace : e.Exception.StackTrace?.Split('\n')[0]));
+            var phone = new PhoneDriver(dataFolder);
+            new Thread(() => ReadInput(phone)) { IsBackground = true, Name = "input" }.Start();
+            try
+            {
+                Looper.Loop();
+                return 0;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("The app crashed on the UI thread: " + e);
+                phone.Stop();
+                return 1;
+            }
+        }
+
+        static void ReadInput(PhoneDriver phone)
+        {
+            try
+            {
+                Console.WriteLine(phone.Start());
+                Console.WriteLine(phone.Settle());
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                {
+                    line = line.Trim();
+                    if (line.Length == 0) continue;
+                    if (line == "quit") break;
+                    Console.WriteLine("> " + line);
+                    Console.WriteLine(phone.Step(line));
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("The phone stopped: " + e);
+            }
+            finally
+            {
+                phone.Stop();
+                Looper.MainLooper.Quit();
+            }
+        }
+    }
+}
