@@ -9,11 +9,16 @@ namespace PrivoDex.Phone
 {
     static class Idle
     {
-        static int _httpCalls, _watching;
+        static int _httpCalls, _watching, _baseline;
 
+        /// <summary>Starts counting HTTP calls; pool threads busy before the app starts (a test
+        /// runner's, say) are taken as the baseline.</summary>
         public static void Watch()
         {
             if (Interlocked.Exchange(ref _watching, 1) == 1) return;
+            _baseline = int.MaxValue;
+            for (int i = 0; i < 5; i++, Thread.Sleep(20))
+                _baseline = Math.Min(_baseline, BusyThreads);
             DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
             {
                 if (listener.Name == "HttpHandlerDiagnosticListener")
@@ -25,15 +30,17 @@ namespace PrivoDex.Phone
             }));
         }
 
-        /// <summary>No HTTP call in flight, no queued work and no pool thread busy but the caller.</summary>
-        public static bool IsQuiet
+        /// <summary>No HTTP call in flight, no queued work and no more pool threads busy than the baseline.</summary>
+        public static bool IsQuiet => Volatile.Read(ref _httpCalls) <= 0 && ThreadPool.PendingWorkItemCount == 0 && BusyThreads <= _baseline;
+
+        /// <summary>Pool threads running work, not counting the caller.</summary>
+        static int BusyThreads
         {
             get
             {
                 ThreadPool.GetMaxThreads(out var max, out _);
                 ThreadPool.GetAvailableThreads(out var available, out _);
-                var busy = max - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
-                return Volatile.Read(ref _httpCalls) <= 0 && ThreadPool.PendingWorkItemCount == 0 && busy <= 0;
+                return max - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
             }
         }
 

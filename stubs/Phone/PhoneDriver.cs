@@ -4,7 +4,6 @@
 // thread and waits until the app is idle before the screen is read.
 using System;
 using System.Collections.Generic;
-using Stopwatch = System.Diagnostics.Stopwatch;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -17,6 +16,7 @@ using AndroidX.RecyclerView.Widget;
 using Google.Android.Material.BottomNavigation;
 using Microsoft.AspNetCore.Builder;
 using PrivoDex.BrandedApp.Droid;
+using Stopwatch = System.Diagnostics.Stopwatch;
 
 namespace PrivoDex.Phone
 {
@@ -27,6 +27,9 @@ namespace PrivoDex.Phone
         readonly List<string> _notes = new List<string>();
         readonly Handler _ui = new Handler(Looper.MainLooper);
         WebApplication _server;
+        bool _ownsUiThread;
+        (string Data, string Root, Realms.RealmConfiguration Realm, string Xdg) _restore;
+        int _browsed, _launched;
 
         public PhoneDriver(string dataFolder = null)
         {
@@ -44,13 +47,14 @@ namespace PrivoDex.Phone
         /// main looper.</summary>
         public string Start()
         {
-            Directory.CreateDirectory(DataFolder);
+            _restore = (Context.AppDataDirectory, Xamarin.Essentials.FileSystem.Root, Realms.RealmConfiguration.DefaultConfiguration, Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"));
+            // The app's private folder holds files/ (Realm's default store too) and cache/, as on Android.
+            var files = Directory.CreateDirectory(Path.Combine(DataFolder, "files")).FullName;
             Context.AppDataDirectory = DataFolder;
             Xamarin.Essentials.FileSystem.Root = DataFolder;
-            Realms.RealmConfiguration.DefaultConfiguration = new Realms.RealmConfiguration(Path.Combine(DataFolder, "files", "default.realm"));
+            Realms.RealmConfiguration.DefaultConfiguration = new Realms.RealmConfiguration(Path.Combine(files, "default.realm"));
             // On Android the Personal folder is the app's files folder (MyPictures its Pictures);
             // .NET on Linux reads both from the XDG user dirs.
-            var files = Directory.CreateDirectory(Path.Combine(DataFolder, "files")).FullName;
             var pictures = Directory.CreateDirectory(Path.Combine(files, "Pictures")).FullName;
             var xdg = Directory.CreateDirectory(Path.Combine(DataFolder, "xdg")).FullName;
             File.WriteAllText(Path.Combine(xdg, "user-dirs.dirs"), $"XDG_DOCUMENTS_DIR=\"{files}\"\nXDG_PICTURES_DIR=\"{pictures}\"\n");
@@ -61,12 +65,25 @@ namespace PrivoDex.Phone
 
             if (Looper.MainLooper.LoopThread == null)
             {
+                // No UI thread yet (a test): run one that outlives app exceptions until Stop.
+                _ownsUiThread = true;
                 var started = new ManualResetEventSlim();
                 new Thread(() =>
                 {
                     Looper.PrepareMainLooper();
                     started.Set();
-                    Looper.Loop();
+                    while (true)
+                    {
+                        try
+                        {
+                            Looper.Loop();
+                            return;
+                        }
+                        catch (Exception e)
+                        {
+                            Console.Error.WriteLine("Exception on the UI thread: " + e);
+                        }
+                    }
                 }) { IsBackground = true, Name = "ui" }.Start();
                 started.Wait();
             }
@@ -114,6 +131,7 @@ namespace PrivoDex.Phone
                 case "tap" when words.Length == 2:
                     var view = Screen.Find(this, words[1]);
                     if (view == null) return "no shown view " + words[1];
+                    if (!view.Enabled) return words[1] + " is disabled";
                     view.PerformClick();
                     return null;
                 case "type" when words.Length >= 2:
@@ -155,8 +173,12 @@ namespace PrivoDex.Phone
 
         string TakeNotes()
         {
+            var browsed = Xamarin.Essentials.Browser.OpenedUris;
+            var launched = Xamarin.Essentials.Launcher.OpenedUris;
             lock (_notes)
             {
+                _notes.AddRange(browsed.Skip(_browsed).Concat(launched.Skip(_launched)).Select(uri => $"(opens {uri})"));
+                (_browsed, _launched) = (browsed.Count, launched.Count);
                 var text = string.Concat(_notes.Select(n => n + Environment.NewLine));
                 _notes.Clear();
                 return text;
@@ -185,6 +207,15 @@ namespace PrivoDex.Phone
         {
             try { _server?.StopAsync().Wait(5000); } catch { }
             _server = null;
+            if (_ownsUiThread)
+            {
+                // A test: the UI thread and the folders go back to what they were before Start.
+                Looper.MainLooper.Quit();
+                Xamarin.Essentials.MainThread.Dispatcher = null;
+                Xamarin.Essentials.MainThread.IsMainThreadCheck = null;
+                (Context.AppDataDirectory, Xamarin.Essentials.FileSystem.Root, Realms.RealmConfiguration.DefaultConfiguration) = (_restore.Data, _restore.Root, _restore.Realm);
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _restore.Xdg);
+            }
             if (!_keepData)
                 try { Directory.Delete(DataFolder, true); } catch { }
         }

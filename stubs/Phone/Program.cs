@@ -13,7 +13,15 @@ namespace PrivoDex.Phone
         {
             var dataFolder = args.Length >= 2 && args[0] == "--data" ? args[1] : null;
             Looper.PrepareMainLooper();
-            if (Environment.GetEnvironmentVariable("PHONE_TRACE") is string trace) AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.Error.WriteLine("[first chance] " + e.Exception.GetType().Name + ": " + e.Exception.Message + " @ " + (trace == e.Exception.GetType().Name ? Environment.StackTrace : e.Exception.StackTrace?.Split('\n')[0]));
+            // PHONE_TRACE=1 writes the app's MvvmCross log and every thrown exception to stderr;
+            // PHONE_TRACE=<exception type name> adds the full stack for that type.
+            var trace = Environment.GetEnvironmentVariable("PHONE_TRACE");
+            if (trace != null)
+            {
+                System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener(Console.Error));
+                AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.Error.WriteLine($"[thrown] {e.Exception.GetType().Name}: {e.Exception.Message} @ "
+                    + (trace == e.Exception.GetType().Name ? Environment.StackTrace : e.Exception.StackTrace?.Split('\n')[0]));
+            }
             var phone = new PhoneDriver(dataFolder);
             new Thread(() => ReadInput(phone)) { IsBackground = true, Name = "input" }.Start();
             try

@@ -83,7 +83,11 @@ namespace PrivoDex.Phone
                     break;
                 case BottomNavigationView tabs:
                     for (int i = 0; i < tabs.Menu.Size(); i++)
-                        lines.Add(Indent(depth) + $"[{i}] {tabs.Menu.GetItem(i).TitleFormatted}{(tabs.Menu.GetItem(i).IsChecked ? " *" : "")}");
+                    {
+                        var tab = tabs.Menu.GetItem(i);
+                        var title = string.IsNullOrEmpty(tab.TitleFormatted) ? "(icon " + ResourceIdRegistry.GetName(tab.Icon?.ResourceId ?? 0) + ")" : tab.TitleFormatted;
+                        lines.Add(Indent(depth) + $"[{i}] {title}{(tab.IsChecked ? " *" : "")}");
+                    }
                     break;
                 case ViewPager pager:
                     Print(pager.CurrentPageView, depth, lines, fragments, chain);

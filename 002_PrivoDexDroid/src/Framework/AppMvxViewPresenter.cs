@@ -186,8 +186,8 @@ namespace PrivoDex.Core.Shared
         }
 
         /// <summary>
-        /// A screen whose view model type already has a page in the host's pager selects that
-        /// page; any other becomes a new page. Without a pager id the pager named ViewPager is
+        /// A screen whose view model instance already has a page in the host's pager selects that
+        /// page; any other (a new view model, e.g. a sub-channel list) becomes a new page. Without a pager id the pager named ViewPager is
         /// used, found in any shown screen when no host type is given.
         /// </summary>
         protected override Task<bool> ShowViewPagerFragment(Type view, MvxViewPagerFragmentPresentationAttribute attribute, MvxViewModelRequest request)
@@ -209,7 +209,8 @@ namespace PrivoDex.Core.Shared
             }
 
             var smoothScroll = (attribute as ViewPagerFragmentPresentationAttribute)?.SmoothScroll ?? false;
-            var pageIndex = adapter.FragmentsInfo.FindIndex(info => info.Request?.ViewModelType == request.ViewModelType);
+            var instance = (request as MvxViewModelInstanceRequest)?.ViewModelInstance;
+            var pageIndex = adapter.FragmentsInfo.FindIndex(info => instance != null && (info.Request as MvxViewModelInstanceRequest)?.ViewModelInstance == instance);
             if (pageIndex < 0)
             {
                 adapter.FragmentsInfo.Add(new MvxViewPagerFragmentInfo(attribute.Title, attribute.Tag ?? view.FragmentJavaName(), view, request));

@@ -8,15 +8,16 @@ namespace PrivoDex.Core.Services
         IncorrectUsernameOrPassword,
         PasswordResetRequired,
         UserAlreadyExists,
-        UsernameExistsError,
         SignUpError,
         ResetPasswordError,
         ChangePasswordError,
         OldPasswordDoesntMatch,
-        IncorrectCurrentPasswordError,
         InvalidSession,
         RefreshSessionError,
         RefreshSessionInvalidTokenError,
-        RefreshSessionNotAuthorizedError
+        RefreshSessionNotAuthorizedError,
+        // The user pool service's names and the view models' and controllers' names for one outcome.
+        IncorrectCurrentPasswordError = OldPasswordDoesntMatch,
+        UsernameExistsError = UserAlreadyExists
     }
 }

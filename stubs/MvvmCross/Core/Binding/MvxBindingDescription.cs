@@ -1,9 +1,10 @@
 // Stand-in for MvvmCross.Binding core types: MvxBindingMode, the binding description and a
 // parser for the "Target Source, Converter=Name, ConverterParameter=x, FallbackValue=y,
-// Mode=TwoWay; ..." text used by MvxBind layout attributes.
+// Mode=TwoWay; Target Converter(Source, Parameter); ..." text used by MvxBind layout attributes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using MvvmCross.Converters;
 
@@ -59,6 +60,15 @@ namespace MvvmCross.Binding
                     var equals = clause.IndexOf('=');
                     if (first && equals < 0)
                     {
+                        // "Converter(Path)" or "Converter(Path, Parameter)" names the converter in front of the path.
+                        var open = clause.IndexOf('(');
+                        if (open > 0 && clause.EndsWith(")"))
+                        {
+                            description.ConverterName = clause.Substring(0, open).Trim();
+                            var inner = Split(clause.Substring(open + 1, clause.Length - open - 2), ',').Select(a => a.Trim()).ToList();
+                            clause = inner[0];
+                            if (inner.Count > 1) description.ConverterParameter = ParseValue(inner[1]);
+                        }
                         description.SourcePath = clause == "." ? string.Empty : clause;
                         first = false;
                         continue;
@@ -106,11 +116,14 @@ namespace MvvmCross.Binding
         {
             var current = new StringBuilder();
             char quote = '\0';
+            var depth = 0;
             foreach (var c in text)
             {
                 if (quote != '\0') { if (c == quote) quote = '\0'; }
                 else if (c == '\'' || c == '"') quote = c;
-                else if (c == separator) { yield return current.ToString(); current.Clear(); continue; }
+                else if (c == '(') depth++;
+                else if (c == ')') depth--;
+                else if (c == separator && depth == 0) { yield return current.ToString(); current.Clear(); continue; }
                 current.Append(c);
             }
             yield return current.ToString();

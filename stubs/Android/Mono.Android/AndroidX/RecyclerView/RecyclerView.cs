@@ -1,5 +1,6 @@
-// Stand-in for AndroidX RecyclerView: keeps its adapter and, whenever the adapter reports a change,
-// creates (recycling by view type) and binds one holder per item, so every item view is a child.
+// Stand-in for AndroidX RecyclerView: keeps its adapter and, on the layout pass after the adapter
+// reports a change, creates (recycling by view type) and binds one holder per item, so every item
+// view is a child.
 // Scrolling moves a window of VisibleItemCount items that the layout manager reports as visible.
 using System;
 using System.Collections.Generic;
@@ -30,7 +31,7 @@ namespace AndroidX.RecyclerView.Widget
         readonly List<OnScrollListener> _scrollListeners = new List<OnScrollListener>();
         readonly List<ViewHolder> _holders = new List<ViewHolder>();
         readonly Observer _observer;
-        bool _rebuilding, _dirty;
+        bool _rebuilding, _dirty, _layoutPending;
         int _firstVisible;
 
         public RecyclerView(Context context) : this(context, null) { }
@@ -55,7 +56,25 @@ namespace AndroidX.RecyclerView.Widget
                 adapter.RegisterAdapterDataObserver(_observer);
                 adapter.OnAttachedToRecyclerView(this);
             }
-            Rebuild();
+            RequestRebuild();
+        }
+
+        /// <summary>As on Android, item views are built on the next layout pass (a post to the UI
+        /// loop), not inside the change notification; with no UI loop running, at once.</summary>
+        void RequestRebuild()
+        {
+            if (Android.OS.Looper.MainLooper.LoopThread == null)
+            {
+                Rebuild();
+                return;
+            }
+            if (_layoutPending) return;
+            _layoutPending = true;
+            new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() =>
+            {
+                _layoutPending = false;
+                Rebuild();
+            });
         }
 
         public LayoutManager GetLayoutManager() => _layoutManager;
@@ -186,19 +205,21 @@ namespace AndroidX.RecyclerView.Widget
 
         void OnItemsChanged(int start, int count)
         {
+            if (_layoutPending) return;
             if (_rebuilding) { _dirty = true; return; }
             for (int p = start; p < start + count; p++)
             {
                 var holder = FindViewHolderForAdapterPosition(p);
-                if (holder == null || p >= ItemCount || _adapter.GetItemViewType(p) != holder.ItemViewType) { Rebuild(); return; }
+                if (holder == null || p >= ItemCount || _adapter.GetItemViewType(p) != holder.ItemViewType) { RequestRebuild(); return; }
                 Bind(holder, p);
             }
         }
 
         void OnItemMoved(int from, int to)
         {
+            if (_layoutPending) return;
             if (_rebuilding) { _dirty = true; return; }
-            if (from < 0 || to < 0 || from >= _holders.Count || to >= _holders.Count) { Rebuild(); return; }
+            if (from < 0 || to < 0 || from >= _holders.Count || to >= _holders.Count) { RequestRebuild(); return; }
             var holder = _holders[from];
             _holders.RemoveAt(from);
             _holders.Insert(to, holder);
@@ -211,10 +232,10 @@ namespace AndroidX.RecyclerView.Widget
         {
             readonly RecyclerView _owner;
             public Observer(RecyclerView owner) { _owner = owner; }
-            public override void OnChanged() => _owner.Rebuild();
+            public override void OnChanged() => _owner.RequestRebuild();
             public override void OnItemRangeChanged(int positionStart, int itemCount) => _owner.OnItemsChanged(positionStart, itemCount);
-            public override void OnItemRangeInserted(int positionStart, int itemCount) => _owner.Rebuild();
-            public override void OnItemRangeRemoved(int positionStart, int itemCount) => _owner.Rebuild();
+            public override void OnItemRangeInserted(int positionStart, int itemCount) => _owner.RequestRebuild();
+            public override void OnItemRangeRemoved(int positionStart, int itemCount) => _owner.RequestRebuild();
             public override void OnItemRangeMoved(int fromPosition, int toPosition, int itemCount) => _owner.OnItemMoved(fromPosition, toPosition);
         }
 
