@@ -38,7 +38,7 @@ namespace PrivoDex.Droid.Views
     /// </summary>
     [RootFragmentPresentation(RootPresentationOptions.FormSheet, backStackType: MvxPopBackStack.Inclusive)]
     [Register(nameof(TabNavigationPage))]
-    public class TabNavigationPage : MvxFragment<TabNavigationViewModel>, BottomNavigationView.IOnNavigationItemSelectedListener
+    public class TabNavigationPage : MvxFragment<TabNavigationViewModel>, BottomNavigationView.IOnNavigationItemSelectedListener, PrivoDex.Controls.Droid.Controls.IOnBackPressHandlerFragment
     {
         private BottomNavigationView _bottomNavigationView;
         private ViewPager _viewPager;
@@ -84,6 +84,21 @@ namespace PrivoDex.Droid.Views
             var tabIndex = GetTabIndex(item);
             Mvx.IoCProvider.Resolve<ITrackEventManager>().TrackTabNavigationEvent($"Navigated To {ViewModel.Tabs[tabIndex].Title}");
             return SelectTabAt(tabIndex, true);
+        }
+
+        /// <summary>
+        /// A page pushed past the tabs' pages (a sub-channel list, a channel's feed) closes and the
+        /// page below it, or the selected tab's page, is shown; a tab's own page leaves the back press
+        /// unhandled.
+        /// </summary>
+        public bool OnBackPressed()
+        {
+            var tabPageCount = _tabPageIndexMapping.Count(m => m.Value != -1);
+            var pageIndex = _viewPager.CurrentItem;
+            if (pageIndex < tabPageCount || !((_viewPager.Adapter as AppMvxCachingFragmentStatePagerAdapter)?.FragmentsInfo[pageIndex].CachedFragment is PrivoDex.Controls.Droid.Controls.IOnBackPressHandlerFragment page))
+                return false;
+            _viewPager.SetCurrentItem(pageIndex > tabPageCount ? pageIndex - 1 : _tabPageIndexMapping.GetValueOrDefault(_bottomNavigationView.SelectedItemId - 1), false);
+            return page.OnBackPressed();
         }
 
         /// <summary>

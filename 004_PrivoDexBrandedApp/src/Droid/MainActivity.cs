@@ -97,9 +97,9 @@ namespace PrivoDex.BrandedApp.Droid
             }
 
             var isHandled = false;
-            // Only fragments that implement INavigationFragment can consume the back press; if it
-            // returns false, the default back behaviour still runs.
-            if (topFragment is INavigationFragment navigationFragment)
+            // Only back-press handlers (navigation fragments, the tab page) can consume the back
+            // press; if it returns false, the default back behaviour still runs.
+            if (topFragment is IOnBackPressHandlerFragment navigationFragment)
             {
                 isHandled = navigationFragment.OnBackPressed();
             }
