@@ -81,7 +81,7 @@ namespace PrivoDex.Core.Controllers
 			{
 				_logger.Debug("OnResume");
 
-				if (!State.Equals(AppControllerStates.Started))
+				if (!State.Equals(AppControllerStates.Started) && !State.Equals(AppControllerStates.Resumed))
 					return Task.CompletedTask;
 
 				State = AppControllerStates.Resumed;

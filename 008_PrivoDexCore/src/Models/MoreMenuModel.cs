@@ -207,7 +207,7 @@ namespace PrivoDex.Core.Models
         {
             var appVersionMenuItem = new MoreMenuItem(
                 "infoicon25.png",
-                LocalizationResources.AppVersionText.Replace("{0}", $"{AppInfo.VersionString}.{AppInfo.BuildString}"),
+                LocalizationResources.AppVersionText.Replace("{0}", $"{AppInfo.VersionString}.{AppInfo.BuildString}").Replace(" {1}", ""),
                 null);
 
             var itemsGroup = new ItemsGroup<IMoreMenuItem>
