@@ -172,7 +172,14 @@ namespace PrivoDex.Core.Shared
         protected override Task<bool> CloseFragment(IMvxViewModel viewModel, MvxFragmentPresentationAttribute attribute)
         {
             var (manager, fragment) = FindFragment(f => (f as IMvxView)?.ViewModel == viewModel);
-            if (fragment?.ParentFragment is NavigationModalFragment modal && !IsOnBackStack(manager, fragment.Tag))
+            var modal = fragment?.ParentFragment as NavigationModalFragment;
+            if (fragment == null)
+            {
+                // A root screen covered by screens pushed onto its modal is not shown; the modal still holds its view model.
+                modal = FindFragment(f => ((f as NavigationModalFragment)?.FragmentInfo?.Request as MvxViewModelInstanceRequest)?.ViewModelInstance == viewModel).Fragment as NavigationModalFragment;
+            }
+
+            if (modal != null && (fragment == null || !IsOnBackStack(manager, fragment.Tag)))
             {
                 if (modal.IsAdded && !modal.IsRemoving)
                 {
