@@ -83,6 +83,8 @@ namespace PrivoDex.Tests
 
             var ioc = MvxIoCProvider.Initialize();
             ioc.RegisterSingleton(CoreFake<ILogManager>.Make((n, a) => CoreFake<ILogger>.Make()));
+            // The refresh scheduler takes its static logger on first use, which may be a timer tick after a host is disposed.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(PrivoDex.Core.Controllers.RefreshScheduler).TypeHandle);
             ioc.RegisterSingleton(CoreFake<ITrackEventManager>.Make());
             ioc.RegisterSingleton(CoreFake<PrivoDex.Core.ApiLib.Services.IHttpClientFactory>.Make((n, a) => new HttpClient()));
             ioc.RegisterSingleton(CoreFake<IPushNotificationService>.Make());
