@@ -72,7 +72,6 @@ namespace PrivoDex.Tests
         /// <summary>Dispose (before the host) to stop the scheduled refreshes the start set going.</summary>
         public static async Task<IDisposable> Start(JObject extras = null)
         {
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(RefreshScheduler).TypeHandle);
             var app = CoreHost.Get<IAppController>();
             app.OnStart(extras);
             await Until(() => app.State == AppControllerStates.Started);
