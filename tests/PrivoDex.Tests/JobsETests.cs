@@ -252,7 +252,7 @@ namespace PrivoDex.Tests
             using var app = await EApp.Start();
             var shown = EApp.Shown();
             var settings = EApp.Page<AdminChannelSettingsViewModel>(new AdminChannelSettingsViewModelParameter(EApp.MatchReports));
-            await EApp.Until(() => settings.IsChannelSettingsLoaded);
+            await EApp.Until(() => settings.IsChannelSettingsLoaded && settings.Participants.Count > 0);
             settings.HasPrivateAccess = true;
 
             await EApp.Run(settings.SelectParticipantsCommand);
