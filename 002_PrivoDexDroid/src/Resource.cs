@@ -286,6 +286,7 @@ namespace PrivoDex.Droid
 
         public static class Layout
         {
+            public const int AccountViewCell = 0x7f0c0059;
             public const int AccountSettingsAdminListPage = 0x7f0c0000;
             public const int AccountSettingsAdminUserSelectorPage = 0x7f0c0001;
             public const int AccountSettingsAdminUserSelectorViewCell = 0x7f0c0002;
@@ -363,6 +364,7 @@ namespace PrivoDex.Droid
             public const int StockImagesPage = 0x7f0c0052;
             public const int StockImageViewCell = 0x7f0c0053;
             public const int TabNavigationPage = 0x7f0c0054;
+            public const int UniAppAccountSelectorPage = 0x7f0c005a;
             public const int UniAppWelcomePage = 0x7f0c0055;
             public const int UserActionsPage = 0x7f0c0056;
             public const int UserFeedListHeaderView = 0x7f0c0057;
