@@ -132,6 +132,8 @@ namespace PrivoDex.Phone
                     var view = Screen.Find(this, words[1]);
                     if (view == null) return "no shown view " + words[1];
                     if (!view.Enabled) return words[1] + " is disabled";
+                    // A touch that its view does not handle goes to the nearest parent that does.
+                    while (!view.HasOnClickListeners && view.Parent is View parent) view = parent;
                     view.PerformClick();
                     return null;
                 case "type" when words.Length >= 2:

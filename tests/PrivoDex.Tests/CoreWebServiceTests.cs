@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using MvvmCross;
 using MvvmCross.IoC;
 using MvvmCross.Navigation;
@@ -64,7 +65,7 @@ namespace PrivoDex.Tests
 
         /// <summary><paramref name="restartFrom"/>: the folder of an earlier host, whose data (Realm files,
         /// secure storage) this one starts from, as a restarted process would read it from disk.</summary>
-        public CoreHost(bool server = true, IPlatformServices platform = null, string restartFrom = null)
+        public CoreHost(bool server = true, IPlatformServices platform = null, string restartFrom = null, IPushNotificationService push = null)
         {
             foreach (var file in restartFrom == null ? new string[0] : Directory.GetFiles(restartFrom, "*", SearchOption.AllDirectories))
             {
@@ -87,7 +88,7 @@ namespace PrivoDex.Tests
             System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(PrivoDex.Core.Controllers.RefreshScheduler).TypeHandle);
             ioc.RegisterSingleton(CoreFake<ITrackEventManager>.Make());
             ioc.RegisterSingleton(CoreFake<PrivoDex.Core.ApiLib.Services.IHttpClientFactory>.Make((n, a) => new HttpClient()));
-            ioc.RegisterSingleton(CoreFake<IPushNotificationService>.Make());
+            ioc.RegisterSingleton(push ?? CoreFake<IPushNotificationService>.Make());
             ioc.RegisterSingleton(platform ?? CoreFake<IPlatformServices>.Make());
             ioc.RegisterSingleton(CoreFake<IAwsS3Client>.Make());
             ioc.RegisterSingleton(CoreFake<IAwsCognitoIdentityService>.Make());
@@ -108,6 +109,9 @@ namespace PrivoDex.Tests
         public string Open => Config.NoAuthApiBaseUrl;
 
         public static T Get<T>() where T : class => Mvx.IoCProvider.Resolve<T>();
+
+        /// <summary>The server stand-in's state, for what the app sends and never reads back.</summary>
+        public State Server => _server.Services.GetRequiredService<State>();
 
         public void StartServer() => _server = ServerHost.StartAsync(Port).GetAwaiter().GetResult();
 

@@ -472,6 +472,26 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
+        public async Task J74_NewPushChannelIdRegistersThisAccountsDeviceWithIt()
+        {
+            EventHandler updated = null;
+            var channelId = "pn-1";
+            using var host = new CoreHost(platform: EApp.Platform(), push: CoreFake<IPushNotificationService>.Make((n, a) => n switch
+            {
+                "get_ChannelId" => channelId,
+                "add_ChannelIdUpdated" => updated += (EventHandler)a[0],
+                _ => null,
+            }));
+            EApp.Online();
+            using var app = await EApp.Start();
+            var id = await CoreHost.Get<IAppDeviceRegistrationController>().GetAppDeviceId();
+
+            channelId = "pn-74";
+            updated(this, EventArgs.Empty);
+            await EApp.Until(() => host.Server.Devices.TryGetValue(id, out var device) && device.PnChannel == "pn-74");
+        }
+
+        [Fact]
         public async Task J75_ReceivedPushPrefetchesItsItemForThisAccountOnly()
         {
             using var host = new CoreHost(platform: EApp.Platform());

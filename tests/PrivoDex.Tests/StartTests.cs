@@ -13,7 +13,7 @@ namespace PrivoDex.Tests
     public class StartTests
     {
         [Fact]
-        public void StartShowsSplashThenChannelsTabAndAChannelShowsItsFeed()
+        public void StartShowsTheChannelsTabThenAFeedItsImageFullScreenAndTheAccountSelector()
         {
             var phone = new PhoneDriver();
             try
@@ -31,6 +31,16 @@ namespace PrivoDex.Tests
                 screen = phone.Step("pick ListView 0");
                 Assert.Contains("HomePage", screen);
                 Assert.Contains("Rovers 3 - 1 United", screen);
+
+                // J40: the item's image opens full screen, and back returns to the item.
+                Assert.Contains("ChannelFeedItemDetailPage", phone.Step("pick ListView 0"));
+                Assert.StartsWith("screen: ImagePreviewPage", phone.Step("tap ImageView"));
+                Assert.Contains("The winning goal", phone.Step("back"));
+
+                // J18: the switch-account tab lists this app's club; picking it says the app is already there.
+                phone.Step("back");
+                Assert.Contains("UniAppAccountSelectorPage", phone.Step("pick BottomNavigationView 1"));
+                Assert.Contains("You are already on your registered home account", phone.Step("pick ListView 0"));
             }
             finally
             {
