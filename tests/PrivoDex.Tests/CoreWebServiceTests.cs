@@ -65,7 +65,7 @@ namespace PrivoDex.Tests
 
         /// <summary><paramref name="restartFrom"/>: the folder of an earlier host, whose data (Realm files,
         /// secure storage) this one starts from, as a restarted process would read it from disk.</summary>
-        public CoreHost(bool server = true, IPlatformServices platform = null, string restartFrom = null, IPushNotificationService push = null)
+        public CoreHost(bool server = true, IPlatformServices platform = null, string restartFrom = null, IPushNotificationService push = null, IAwsCognitoIdentityService cognito = null)
         {
             foreach (var file in restartFrom == null ? new string[0] : Directory.GetFiles(restartFrom, "*", SearchOption.AllDirectories))
             {
@@ -91,7 +91,7 @@ namespace PrivoDex.Tests
             ioc.RegisterSingleton(push ?? CoreFake<IPushNotificationService>.Make());
             ioc.RegisterSingleton(platform ?? CoreFake<IPlatformServices>.Make());
             ioc.RegisterSingleton(CoreFake<IAwsS3Client>.Make());
-            ioc.RegisterSingleton(CoreFake<IAwsCognitoIdentityService>.Make());
+            ioc.RegisterSingleton(cognito ?? CoreFake<IAwsCognitoIdentityService>.Make());
             ioc.RegisterSingleton<MvvmCross.Base.IMvxMainThreadAsyncDispatcher>(new MvvmCross.Base.MvxInlineMainThreadDispatcher());
             ioc.RegisterSingleton<IMvxNavigationService>(new MvxNavigationService(new MvxViewModelLoader()));
             var app = new BrandedApp.Shared.Framework.BrandedApp();

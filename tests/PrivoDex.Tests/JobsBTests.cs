@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Amazon.CognitoIdentityProvider;
@@ -50,15 +49,13 @@ namespace PrivoDex.Tests
                 return name == "DisplayAlert" ? Task.FromResult(true) : null;
             });
             var downloader = CoreFake<IAssetDownloader>.Make(); // for the app controller's start (J16)
+            // The host's fake user-pool service hands its calls to 002's real one, made on first use once the host has set the app up.
+            AwsCognitoIdentityService real = null;
             Host = new CoreHost(platform: CoreFake<IPlatformServices>.Make((name, args) =>
-                name == "get_DialogProvider" ? dialog : name == "get_AssetDownloader" ? downloader : null));
+                name == "get_DialogProvider" ? dialog : name == "get_AssetDownloader" ? downloader : null),
+                cognito: CoreFake<IAwsCognitoIdentityService>.Make((name, args) => typeof(IAwsCognitoIdentityService).GetMethod(name).Invoke(real ??= new AwsCognitoIdentityService(), args)));
             Mvx.IoCProvider.RegisterSingleton(CoreFake<INetworkStatusController>.Make((name, args) => name == "get_CurrentStatus" ? NetworkStatus.Online : null));
             AmazonCognitoIdentityProviderConfig.DefaultServiceURL = Server + "/cognito/";
-            // The host's start already built the sign-in controller on the host's fake user-pool service
-            // (web-service factory -> authentication service -> controller), so the fake hands its calls to 002's real one.
-            var real = new AwsCognitoIdentityService();
-            typeof(CoreFake<IAwsCognitoIdentityService>).GetField("_on", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(CoreHost.Get<IAwsCognitoIdentityService>(),
-                (Func<string, object[], object>)((name, args) => typeof(IAwsCognitoIdentityService).GetMethod(name).Invoke(real, args)));
             CoreHost.Get<ISignInController>();
             CoreHost.Get<IUserController>();
             CoreHost.Get<IChannelFeedController>();
