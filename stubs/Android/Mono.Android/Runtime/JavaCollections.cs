@@ -7,14 +7,31 @@ using System.Collections.Generic;
 
 namespace Android.Runtime
 {
-	[Register("java/util/ArrayList", DoNotGenerateAcw = true)]
-	public class JavaList<T> : Java.Lang.Object, IList<T>
+	/// <summary>The collection members that JavaList, JavaSet and JavaCollection forward to their managed items.</summary>
+	public abstract class JavaCollectionBase<T> : Java.Lang.Object, ICollection<T>
 	{
-		readonly List<T> _items;
+		protected readonly ICollection<T> Items;
 
-		public JavaList() { _items = new List<T>(); }
-		public JavaList(IEnumerable<T> items) { _items = new List<T>(items ?? Array.Empty<T>()); }
-		public JavaList(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { _items = new List<T>(); }
+		protected JavaCollectionBase(ICollection<T> items) { Items = items; }
+		protected JavaCollectionBase(IntPtr handle, JniHandleOwnership transfer, ICollection<T> items) : base(handle, transfer) { Items = items; }
+
+		public int Count => Items.Count;
+		public bool IsReadOnly => false;
+		public void Add(T item) => Items.Add(item);
+		public void Clear() => Items.Clear();
+		public bool Contains(T item) => Items.Contains(item);
+		public void CopyTo(T[] array, int arrayIndex) => Items.CopyTo(array, arrayIndex);
+		public bool Remove(T item) => Items.Remove(item);
+		public IEnumerator<T> GetEnumerator() => Items.GetEnumerator();
+		IEnumerator IEnumerable.GetEnumerator() => Items.GetEnumerator();
+	}
+
+	[Register("java/util/ArrayList", DoNotGenerateAcw = true)]
+	public class JavaList<T> : JavaCollectionBase<T>, IList<T>
+	{
+		public JavaList() : base(new List<T>()) { }
+		public JavaList(IEnumerable<T> items) : base(new List<T>(items ?? Array.Empty<T>())) { }
+		public JavaList(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer, new List<T>()) { }
 
 		public static IList<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer)
 			=> GetObject<JavaList<T>>(handle, transfer);
@@ -22,70 +39,39 @@ namespace Android.Runtime
 		public static IntPtr ToLocalJniHandle(IList<T> items)
 			=> items == null ? IntPtr.Zero : (items as JavaList<T> ?? new JavaList<T>(items)).Handle;
 
-		public T this[int index] { get => _items[index]; set => _items[index] = value; }
-		public int Count => _items.Count;
-		public bool IsReadOnly => false;
-		public void Add(T item) => _items.Add(item);
-		public void Clear() => _items.Clear();
-		public bool Contains(T item) => _items.Contains(item);
-		public void CopyTo(T[] array, int arrayIndex) => _items.CopyTo(array, arrayIndex);
-		public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
-		public int IndexOf(T item) => _items.IndexOf(item);
-		public void Insert(int index, T item) => _items.Insert(index, item);
-		public bool Remove(T item) => _items.Remove(item);
-		public void RemoveAt(int index) => _items.RemoveAt(index);
-		IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
+		List<T> List => (List<T>)Items;
+
+		public T this[int index] { get => List[index]; set => List[index] = value; }
+		public int IndexOf(T item) => List.IndexOf(item);
+		public void Insert(int index, T item) => List.Insert(index, item);
+		public void RemoveAt(int index) => List.RemoveAt(index);
 	}
 
 	[Register("java/util/HashSet", DoNotGenerateAcw = true)]
-	public class JavaSet<T> : Java.Lang.Object, ICollection<T>
+	public class JavaSet<T> : JavaCollectionBase<T>
 	{
-		readonly HashSet<T> _items;
-
-		public JavaSet() { _items = new HashSet<T>(); }
-		public JavaSet(IEnumerable<T> items) { _items = new HashSet<T>(items ?? Array.Empty<T>()); }
-		public JavaSet(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { _items = new HashSet<T>(); }
+		public JavaSet() : base(new HashSet<T>()) { }
+		public JavaSet(IEnumerable<T> items) : base(new HashSet<T>(items ?? Array.Empty<T>())) { }
+		public JavaSet(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer, new HashSet<T>()) { }
 
 		public static ICollection<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer)
 			=> GetObject<JavaSet<T>>(handle, transfer);
 
 		public static IntPtr ToLocalJniHandle(ICollection<T> items)
 			=> items == null ? IntPtr.Zero : (items as JavaSet<T> ?? new JavaSet<T>(items)).Handle;
-
-		public int Count => _items.Count;
-		public bool IsReadOnly => false;
-		public void Add(T item) => _items.Add(item);
-		public void Clear() => _items.Clear();
-		public bool Contains(T item) => _items.Contains(item);
-		public void CopyTo(T[] array, int arrayIndex) => _items.CopyTo(array, arrayIndex);
-		public bool Remove(T item) => _items.Remove(item);
-		public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
-		IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
 	}
 
 	[Register("java/util/Collection", DoNotGenerateAcw = true)]
-	public class JavaCollection<T> : Java.Lang.Object, ICollection<T>
+	public class JavaCollection<T> : JavaCollectionBase<T>
 	{
-		readonly List<T> _items;
-
-		public JavaCollection(IEnumerable<T> items) { _items = new List<T>(items ?? Array.Empty<T>()); }
-		public JavaCollection(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { _items = new List<T>(); }
+		public JavaCollection(IEnumerable<T> items) : base(new List<T>(items ?? Array.Empty<T>())) { }
+		public JavaCollection(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer, new List<T>()) { }
 
 		public static ICollection<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer)
 			=> GetObject<JavaCollection<T>>(handle, transfer);
 
 		public static IntPtr ToLocalJniHandle(ICollection<T> items)
 			=> items == null ? IntPtr.Zero : (items as JavaCollection<T> ?? new JavaCollection<T>(items)).Handle;
-
-		public int Count => _items.Count;
-		public bool IsReadOnly => false;
-		public void Add(T item) => _items.Add(item);
-		public void Clear() => _items.Clear();
-		public bool Contains(T item) => _items.Contains(item);
-		public void CopyTo(T[] array, int arrayIndex) => _items.CopyTo(array, arrayIndex);
-		public bool Remove(T item) => _items.Remove(item);
-		public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
-		IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
 	}
 
 	[Register("java/util/HashMap", DoNotGenerateAcw = true)]
