@@ -126,4 +126,40 @@ namespace PrivoDex.Droid.Views.Renderers
             }
         }
     }
+
+    /// <summary>
+    /// Base of the image and video block editors: the media attachment cell with its upload
+    /// progress, inflated in a binding context of its own whose data context is the block's
+    /// attachment.
+    /// </summary>
+    public abstract class AdvancedPostMediaAttachmentBlockView<TContentBlock> : AdvancedPostContentBlockView<TContentBlock>
+        where TContentBlock : ChannelFeedItemContentBlock, IAdvancedPostMediaBlock
+    {
+        private readonly IMvxAndroidBindingContext _attachmentBindingContext;
+
+        protected AdvancedPostMediaAttachmentBlockView(Context context, IMvxAndroidBindingContext parentBindingContext) : base(context, parentBindingContext)
+        {
+            _attachmentBindingContext = new MvxAndroidBindingContext(context, ((IMvxAndroidBindingContext)BindingContext).LayoutInflaterHolder);
+            _attachmentBindingContext.BindingInflate(Resource.Layout.MediaAttachmentViewCell, this, true);
+        }
+
+        protected AdvancedPostMediaAttachmentBlockView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
+        protected override void OnDataContextChanged()
+        {
+            _attachmentBindingContext.DataContext = DataContext?.ContentBlock?.MediaAttachment;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _attachmentBindingContext?.ClearAllBindings();
+            }
+
+            base.Dispose(disposing);
+        }
+    }
 }

@@ -16,14 +16,10 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace PrivoDex.Droid.Views.Renderers
 {
-    public class AdvancedPostImageBlockView : AdvancedPostContentBlockView<AdvancedPostImageBlock>
+    public class AdvancedPostImageBlockView : AdvancedPostMediaAttachmentBlockView<AdvancedPostImageBlock>
     {
-        private readonly IMvxAndroidBindingContext _attachmentBindingContext;
-
         public AdvancedPostImageBlockView(Context context, IMvxAndroidBindingContext parentBindingContext) : base(context, parentBindingContext)
         {
-            _attachmentBindingContext = new MvxAndroidBindingContext(context, ((IMvxAndroidBindingContext)BindingContext).LayoutInflaterHolder);
-            _attachmentBindingContext.BindingInflate(Resource.Layout.MediaAttachmentViewCell, this, true);
             var captionEditText = AddEditText(Resource.Id.Caption, LocalizationResources.AdvancedPostImageBlockCaptionPlaceholder, AppFontSizes.S);
             AddGuidanceLabel(LocalizationResources.AdvancedPostImageBlockLinkGuidanceLabel);
             var linkEditText = AddEditText(Resource.Id.LinkEditText, LocalizationResources.AdvancedPostImageBlockLinkPlaceholder, AppFontSizes.S);
@@ -42,21 +38,6 @@ namespace PrivoDex.Droid.Views.Renderers
         public static AdvancedPostImageBlockView LoadView(ViewGroup parent, IMvxAndroidBindingContext bindingContext)
         {
             return new AdvancedPostImageBlockView(parent.Context, bindingContext);
-        }
-
-        protected override void OnDataContextChanged()
-        {
-            _attachmentBindingContext.DataContext = DataContext?.ContentBlock?.MediaAttachment;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                _attachmentBindingContext?.ClearAllBindings();
-            }
-
-            base.Dispose(disposing);
         }
     }
 }

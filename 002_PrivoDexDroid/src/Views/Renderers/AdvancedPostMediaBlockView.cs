@@ -16,14 +16,10 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace PrivoDex.Droid.Views.Renderers
 {
-    public class AdvancedPostMediaBlockView : AdvancedPostContentBlockView<AdvancedPostMediaBlock>
+    public class AdvancedPostMediaBlockView : AdvancedPostMediaAttachmentBlockView<AdvancedPostMediaBlock>
     {
-        private readonly IMvxAndroidBindingContext _attachmentBindingContext;
-
         public AdvancedPostMediaBlockView(Context context, IMvxAndroidBindingContext parentBindingContext) : base(context, parentBindingContext)
         {
-            _attachmentBindingContext = new MvxAndroidBindingContext(context, ((IMvxAndroidBindingContext)BindingContext).LayoutInflaterHolder);
-            _attachmentBindingContext.BindingInflate(Resource.Layout.MediaAttachmentViewCell, this, true);
             var captionEditText = AddEditText(Resource.Id.Caption, LocalizationResources.AdvancedPostMediaBlockCaptionPlaceholder, AppFontSizes.S);
             AddDeleteButton();
 
@@ -39,21 +35,6 @@ namespace PrivoDex.Droid.Views.Renderers
         public static AdvancedPostMediaBlockView LoadView(ViewGroup parent, IMvxAndroidBindingContext bindingContext)
         {
             return new AdvancedPostMediaBlockView(parent.Context, bindingContext);
-        }
-
-        protected override void OnDataContextChanged()
-        {
-            _attachmentBindingContext.DataContext = DataContext?.ContentBlock?.MediaAttachment;
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                _attachmentBindingContext?.ClearAllBindings();
-            }
-
-            base.Dispose(disposing);
         }
     }
 }
