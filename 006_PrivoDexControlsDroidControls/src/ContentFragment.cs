@@ -158,6 +158,20 @@ namespace PrivoDex.Controls.Droid.Controls
             }
         }
 
+        /// <summary>
+        /// A pager page that becomes the shown page while resumed takes the shared toolbar over.
+        /// </summary>
+        public override void SetMenuVisibility(bool menuVisible)
+        {
+            base.SetMenuVisibility(menuVisible);
+
+            if (menuVisible && IsResumed)
+            {
+                UpdateNavigationToolbarMenu();
+                UpdateNavigationToolbarTitle(Title);
+            }
+        }
+
         #endregion VIEW LIFECYCLE
 
         void Toolbar_NavigationClick(object sender, AndroidX.AppCompat.Widget.Toolbar.NavigationClickEventArgs e)
@@ -285,11 +299,15 @@ namespace PrivoDex.Controls.Droid.Controls
             }
         }
 
+        /// <summary>
+        /// Pages of a view pager share their parent's toolbar; only the shown page, whose menu is
+        /// visible, drives it.
+        /// </summary>
         public AndroidX.AppCompat.Widget.Toolbar NavigationToolbar
         {
             get
             {
-                return NavigationFragment?.NavigationToolbar;
+                return IsMenuVisible ? NavigationFragment?.NavigationToolbar : null;
             }
         }
 

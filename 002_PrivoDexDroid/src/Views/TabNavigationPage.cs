@@ -34,11 +34,11 @@ namespace PrivoDex.Droid.Views
 
     /// <summary>
     /// Root page that pairs a bottom tab bar with a ViewPager; modal tabs get a menu item but no
-    /// pager page.
+    /// pager page. The shown page drives the toolbar above the pager.
     /// </summary>
     [RootFragmentPresentation(RootPresentationOptions.FormSheet, backStackType: MvxPopBackStack.Inclusive)]
     [Register(nameof(TabNavigationPage))]
-    public class TabNavigationPage : MvxFragment<TabNavigationViewModel>, BottomNavigationView.IOnNavigationItemSelectedListener, PrivoDex.Controls.Droid.Controls.IOnBackPressHandlerFragment
+    public class TabNavigationPage : MvxFragment<TabNavigationViewModel>, BottomNavigationView.IOnNavigationItemSelectedListener, PrivoDex.Controls.Droid.Controls.INavigationFragment
     {
         private BottomNavigationView _bottomNavigationView;
         private ViewPager _viewPager;
@@ -56,6 +56,16 @@ namespace PrivoDex.Droid.Views
 		{
 		}
 
+        public AndroidX.AppCompat.Widget.Toolbar NavigationToolbar { get; private set; }
+
+        public bool HidesNavigationIcon { get; set; }
+
+        public bool NavigationToolbarHidden
+        {
+            get => NavigationToolbar.Visibility != ViewStates.Visible;
+            set => NavigationToolbar.Visibility = value ? ViewStates.Gone : ViewStates.Visible;
+        }
+
 		
         /// <summary>
         /// Listeners are attached only after SetupView has built the menu and adapter.
@@ -67,6 +77,7 @@ namespace PrivoDex.Droid.Views
             var view = this.BindingInflate(Resource.Layout.TabNavigationPage, null);
             _bottomNavigationView = view.FindViewById<BottomNavigationView>(Resource.Id.BottomNavigationView);
             _viewPager = view.FindViewById<ViewPager>(Resource.Id.ViewPager);
+            NavigationToolbar = view.FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.ActionBar);
             SetupView();
             ViewModel.UserSignedOut += ViewModel_UserSignedOut;
             ViewModel.Tabs.CollectionChanged += Tabs_CollectionChanged;
