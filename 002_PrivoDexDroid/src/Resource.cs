@@ -103,6 +103,10 @@ namespace PrivoDex.Droid
         public static class Id
         {
             public const int ActionBar = 0x7f0b0000;
+            public const int ActionButton = 0x7f0b00c0;
+            public const int AddImageBlockButton = 0x7f0b00c1;
+            public const int AddMediaBlockButton = 0x7f0b00c2;
+            public const int AddTextBlockButton = 0x7f0b00c3;
             public const int AdminSelectorMenuItemIcon = 0x7f0b0001;
             public const int AdminSelectorMenuItemTitle = 0x7f0b0002;
             public const int AdminsListView = 0x7f0b0003;
@@ -144,6 +148,8 @@ namespace PrivoDex.Droid
             public const int CommentEditText = 0x7f0b00bb;
             public const int CommentsContainerView = 0x7f0b0026;
             public const int CommentText = 0x7f0b0027;
+            public const int CopiedLabel = 0x7f0b00c5;
+            public const int CopyLinkButton = 0x7f0b00c6;
             public const int ConfirmationPasswordEditText = 0x7f0b0028;
             public const int ConfirmNewPassword = 0x7f0b0029;
             public const int ConfirmNewPasswordLabel = 0x7f0b002a;
@@ -230,6 +236,7 @@ namespace PrivoDex.Droid
             public const int PublisherSwitch = 0x7f0b007c;
             public const int PublisherSwitchLabel = 0x7f0b007d;
             public const int QRContainerView = 0x7f0b007e;
+            public const int QRImageView = 0x7f0b00c7;
             public const int RecentActiveUsersChartView = 0x7f0b0081;
             public const int RecentActiveUsersGraphMaxTimescaleLabel = 0x7f0b0082;
             public const int RecentActiveUsersGraphMinTimescaleLabel = 0x7f0b0083;
@@ -240,6 +247,7 @@ namespace PrivoDex.Droid
             public const int RegisteredUsersSubtitleLabel = 0x7f0b008a;
             public const int ReplyButton = 0x7f0b008b;
             public const int ReplyingToLabel = 0x7f0b00bd;
+            public const int ResponsesButton = 0x7f0b00c4;
             public const int SaveButton = 0x7f0b008c;
             public const int ScanQRGuidanceTextView = 0x7f0b008d;
             public const int ScrollView = 0x7f0b008e;

@@ -29,6 +29,7 @@ namespace PrivoDex.LoyaltyCard.Android
             public const int LoyaltyCardTitle = 0x7f0b0060;
             public const int NumberedButtonCollection = 0x7f0b006c;
             public const int QRContainerView = 0x7f0b007e;
+            public const int QRImageView = 0x7f0b00c7;
             public const int QRScannerFrame = 0x7f0b007f;
             public const int QuestionMarkLabel = 0x7f0b0080;
             public const int RedeemButton = 0x7f0b0086;

@@ -15,7 +15,7 @@ using Xamarin.Essentials;
 namespace PrivoDex.Droid.Controls
 {
     /// <summary>
-    /// A titled list of actions, one button per action in the order added, with the cancel action
+    /// A titled list of actions, one button per titled action in the order added, with the cancel action
     /// as the dialog's negative button. A tap closes the sheet and runs the action's handler; a
     /// back press or outside tap runs the cancel action's handler.
     /// </summary>
@@ -41,7 +41,7 @@ namespace PrivoDex.Droid.Controls
         public override Dialog OnCreateDialog(Bundle savedInstanceState)
         {
             var actionsLayout = new LinearLayout(Activity) { Orientation = Orientation.Vertical };
-            foreach (var action in _actions.Where(a => a.Style != DialogActionStyle.Cancel))
+            foreach (var action in _actions.Where(a => a.Style != DialogActionStyle.Cancel && a.Title != null))
             {
                 var button = new Button(Activity) { Text = action.Title };
                 button.SetBackgroundColor(Color.Transparent);

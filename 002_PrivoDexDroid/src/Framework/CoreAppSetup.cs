@@ -174,6 +174,7 @@ namespace PrivoDex.Droid.Framework
             // Registered against View rather than a search view type, so the binding is offered on
             // any view under the name Query.
             registry.RegisterCustomBindingFactory<View>("Query", search => new MvxAppCompatSearchViewQueryTextTargetBinding(search));
+            registry.RegisterCustomBindingFactory<Android.Widget.ImageView>("QrCode", imageView => new ImageViewQrCodeTargetBinding(imageView));
         }
 
         /// <summary>

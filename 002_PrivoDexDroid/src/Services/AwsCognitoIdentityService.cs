@@ -74,6 +74,11 @@ namespace PrivoDex.Droid.Services
 			{
 				return new AwsAuthenticationResponse(AwsAuthenticaitonStatus.PasswordResetRequired);
 			}
+			catch (Exception e) when (e is NotAuthorizedException || e is UserNotFoundException)
+			{
+				Logger.Debug(e.Message);
+				return new AwsAuthenticationResponse(AwsAuthenticaitonStatus.IncorrectUsernameOrPassword);
+			}
 			catch (Exception e)
 			{
 				TrackHandledException(e);

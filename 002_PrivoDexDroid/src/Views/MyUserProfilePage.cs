@@ -121,6 +121,11 @@ namespace PrivoDex.Droid.Views
             changePasswordButton.SetCustomTypeFace();
             changePasswordButton.Text = LocalizationResources.ChangePasswordButtonTitle;
 
+            var deleteAccountButton = FindViewById<Button>(Resource.Id.DeleteButton);
+            deleteAccountButton.TextSize = (float)AppFontSizes.S;
+            deleteAccountButton.SetCustomTypeFace();
+            deleteAccountButton.Text = LocalizationResources.DeleteAccountButtonTitle;
+
             Title = LocalizationResources.UserProfilePageTitle;
 
             // Each badge gets its title, color and typeface before bindings are applied, so only

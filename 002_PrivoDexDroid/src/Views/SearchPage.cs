@@ -230,9 +230,9 @@ namespace PrivoDex.Droid.Views
 
             // The sequence is enumerated a second time here, after Any().
             var numResults = ViewModel.SearchResults.Count();
-            _searchResultsCount.Text = numResults > 1
+            _searchResultsCount.Text = (numResults > 1
                 ? $"{numResults} {LocalizationResources.SearchResultsLabelResultsText}"
-                : LocalizationResources.SearchResultsLabelResultText;
+                : LocalizationResources.SearchResultsLabelResultText).Replace("{0}", ViewModel.SearchTerms);
         }
     }
 }

@@ -1,5 +1,7 @@
 using System.Windows.Input;
 
+using MvvmCross.Commands;
+
 using PrivoDex.Core.Models.ValueObjects;
 
 namespace PrivoDex.Core.ViewModels
@@ -14,13 +16,13 @@ namespace PrivoDex.Core.ViewModels
         }
 
         /// <summary>
-        /// Tunnels to <see cref="BaseChannelFeedItemContentViewModel.ExecuteButtonActionCommand"/>.
+        /// Tunnels to <see cref="BaseChannelFeedItemContentViewModel.ExecuteButtonActionCommand"/>, passing this block.
         /// </summary>
         public ICommand ActionCommand
         {
             get
             {
-                return ContentViewModel.ExecuteButtonActionCommand;
+                return new MvxCommand(() => ContentViewModel.ExecuteButtonActionCommand.Execute(ContentBlock));
             }
         }
     }

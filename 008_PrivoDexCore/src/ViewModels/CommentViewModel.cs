@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PrivoDex.Core.ApiLib.Localization;
 using PrivoDex.Core.ApiLib.Models.ValueObjects;
 using PrivoDex.Core.Models.ValueObjects;
 using MvvmCross.Commands;
@@ -38,6 +39,8 @@ namespace PrivoDex.Core.ViewModels
         public bool IsLastReply { get; set; }
 
         public bool ShowAllRepliesButton => IsLastReply && TotalThreadReplies > 2 && ShowAllRepliesCommand != null;
+
+        public string ShowAllRepliesButtonTitle => LocalizationResources.ShowAllNRepliesButtonTitle.Replace("{0}", TotalThreadReplies.ToString());
 
         public bool HasCommentText => !string.IsNullOrEmpty(Comment.CommentText);
 

@@ -1,6 +1,6 @@
 /*
  * Footer of the feed item and comment thread pages, built in code. From top to bottom: a toolbar
- * with like, bookmark and keep-offline toggles; a "replying to" banner shown while a comment is
+ * with like and unlike toggles, who responded, bookmark and keep-offline toggles; a "replying to" banner shown while a comment is
  * the reply target; the attachments picked for the new comment; and the comment editor with an
  * attach button, the comment text and a publish button. Everything binds to the page's view
  * model (an ISocialFooterBarViewModel) through the binding context current at inflation, and the
@@ -33,6 +33,8 @@ namespace PrivoDex.Droid.Views.Renderers
     {
         private LinearLayout _toolbar;
         private Button _likeButton;
+        private Button _unlikeButton;
+        private Button _responsesButton;
         private Button _bookmarkButton;
         private Button _offlineButton;
         private LinearLayout _replyBanner;
@@ -124,6 +126,10 @@ namespace PrivoDex.Droid.Views.Renderers
             _toolbar = new LinearLayout(Context) { Orientation = Orientation.Horizontal };
             _toolbar.SetGravity(GravityFlags.CenterVertical | GravityFlags.Right);
             _likeButton = CreateToolbarButton(Resource.Id.LikeButton);
+            _unlikeButton = CreateToolbarButton(Resource.Id.UnlikeButton);
+            _unlikeButton.Text = "👎";
+            _responsesButton = CreateToolbarButton(Resource.Id.ResponsesButton);
+            _responsesButton.Text = "👍👎";
             _bookmarkButton = CreateToolbarButton(Resource.Id.BookmarkButton);
             _offlineButton = CreateToolbarButton(Resource.Id.OfflineButton);
             AddView(_toolbar, new LinearLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
@@ -187,12 +193,17 @@ namespace PrivoDex.Droid.Views.Renderers
 
             var set = this.CreateBindingSet<SocialFooterBarView, ISocialFooterBarViewModel>();
 
-            // Liking belongs to the feed item page's view model, not to the footer contract, so it
-            // is bound by name; pages without it show the button without a command.
+            // Liking, unliking and the responses belong to the feed item page's view model, not to
+            // the footer contract, so they are bound by name; pages without them show the buttons
+            // without a command.
             set.Bind(_likeButton).For(v => v.BindVisible()).To(vm => vm.IsLikeEnabled);
             set.Bind(_likeButton).For(v => v.BindClick()).To("LikeToggleCommand");
             set.Bind(_likeButton).For(v => v.BindDrawableLeft()).To("SelectedFeedItem.IsLiked").WithConversion("ToggleLikeButtonIcon");
             set.Bind(_likeButton).For(v => v.BindDrawableTint()).To("SelectedFeedItem.IsLiked").WithConversion("ToggleLikeButtonIconTint");
+            set.Bind(_unlikeButton).For(v => v.BindVisible()).To(vm => vm.IsLikeEnabled);
+            set.Bind(_unlikeButton).For(v => v.BindClick()).To("UnlikeToggleCommand");
+            set.Bind(_responsesButton).For(v => v.BindVisible()).To(vm => vm.IsLikeEnabled);
+            set.Bind(_responsesButton).For(v => v.BindClick()).To("ViewResponsesCommand");
 
             set.Bind(_bookmarkButton).For(v => v.BindClick()).To(vm => vm.BookmarkToggleCommand);
             set.Bind(_bookmarkButton).For(v => v.BindDrawableLeft()).To(vm => vm.IsBookmarked).WithConversion("ToggleBookmarkButtonIcon");
