@@ -130,12 +130,21 @@ namespace PrivoDex.Phone
                     return null;
                 case "tap" when words.Length == 2:
                     var view = Screen.Find(this, words[1]);
-                    if (view == null) return "no shown view " + words[1];
-                    if (!view.Enabled) return words[1] + " is disabled";
-                    // A touch that its view does not handle goes to the nearest parent that does.
-                    while (!view.HasOnClickListeners && view.Parent is View parent) view = parent;
-                    view.PerformClick();
+                    return view == null ? "no shown view " + words[1] : Tap(view, words[1]);
+                case "press" when words.Length >= 2:
+                    var shownText = string.Join(" ", words.Skip(1));
+                    var press = Screen.FindPressable(this, shownText);
+                    return press == null ? "nothing shown reads " + shownText : press();
+                case "enter" when words.Length == 2:
+                    // The keyboard's action key: the field's IME action goes to its listeners.
+                    if (!(Screen.Find(this, words[1]) is TextView field)) return "no shown text view " + words[1];
+                    field.RequestFocus();
+                    field.OnEditorAction(field.ImeOptions & Android.Views.InputMethods.ImeAction.ImeMaskAction);
                     return null;
+                case "drag" when words.Length == 3 && words[2].Split(' ') is var places && places.Length == 2 && int.TryParse(places[0], out var from) && int.TryParse(places[1], out var to):
+                    if (!(Screen.Find(this, words[1]) is RecyclerView dragged)) return "no shown list " + words[1];
+                    var helper = Enumerable.Range(0, dragged.ItemDecorationCount).Select(dragged.GetItemDecorationAt).OfType<AndroidX.RecyclerView.Widget.ItemTouchHelper>().FirstOrDefault();
+                    return helper != null && helper.Drag(from, to) ? null : $"{words[1]} does not let item {from} be dragged to {to}";
                 case "type" when words.Length >= 2:
                     if (!(Screen.Find(this, words[1]) is TextView text)) return "no shown text view " + words[1];
                     text.RequestFocus();
@@ -151,8 +160,18 @@ namespace PrivoDex.Phone
                         return "no item " + n + " in a shown list " + words[1];
                     return null;
                 default:
-                    return "commands: tap <id>, type <id> <text>, pick <id> <n>, back, quit";
+                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, back, quit";
             }
+        }
+
+        /// <summary>Taps a shown view: a switch or check box flips; any other view that does not
+        /// handle the tap hands it to its nearest parent that does, as a touch does.</summary>
+        internal string Tap(View view, string name)
+        {
+            if (!view.Enabled) return name + " is disabled";
+            while (!(view is CompoundButton) && !view.HasOnClickListeners && view.Parent is View parent) view = parent;
+            view.PerformClick();
+            return null;
         }
 
         /// <summary>Waits until the UI queue, the thread pool and the app's HTTP calls have been

@@ -1,12 +1,17 @@
 // Part of the phone stand-in: reads the screen (what a person would see): the top activity, the
-// fragments shown in it and the dialogs over it, with every shown view that has an id name; lists
-// print their items' texts. Also finds a shown view by id name for the input commands.
+// fragments shown in it and the dialogs over it, with every shown view that has an id name, the
+// texts without one, toolbars with their menus and the links in a text; lists print their items'
+// texts. A view faded out (alpha 0) is not seen. Also finds a shown view by id name, or what a
+// person taps by its shown text, for the input commands.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.App;
 using Android.Views;
+using Android.Text;
+using Android.Text.Style;
 using Android.Widget;
+using AndroidX.AppCompat.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.ViewPager.Widget;
@@ -40,11 +45,34 @@ namespace PrivoDex.Phone
         }
 
         /// <summary>The first shown view with this id name, in the dialogs (newest first), then the activity.</summary>
-        public static View Find(PhoneDriver phone, string idName)
+        public static View Find(PhoneDriver phone, string idName) => Roots(phone).FirstOrDefault(v => Name(v) == idName);
+
+        /// <summary>What a person taps by its shown text (a toolbar's menu item by title or icon
+        /// name, a link in a text, a view showing that text), in the dialogs (newest first), then the
+        /// activity; null when nothing shown has it.</summary>
+        public static Func<string> FindPressable(PhoneDriver phone, string text)
         {
-            var roots = Dialog.Showing.Reverse().Select(d => d.Window.DecorView).Append(phone.Top?.Window.DecorView);
-            return roots.Where(r => r != null).SelectMany(Shown).FirstOrDefault(v => Name(v) == idName);
+            foreach (var view in Roots(phone))
+            {
+                if (view is Toolbar toolbar && toolbar.Menu is MenuImpl menu && menu.Items.FirstOrDefault(i => i.IsVisible && (i.TitleFormatted == text || Icon(i) == text || Icon(i) == $"(icon {text})")) is IMenuItem item)
+                    return () => menu.PerformItemAction(item) || item.IsEnabled ? null : text + " is disabled";
+                if (view is TextView textView && Links(textView).FirstOrDefault(l => l.Text == text).Span is ClickableSpan link)
+                    return () => { link.OnClick(textView); return null; };
+                if (view is TextView shown && shown.Text == text)
+                    return () => phone.Tap(shown, text);
+            }
+            return null;
         }
+
+        static IEnumerable<View> Roots(PhoneDriver phone) =>
+            Dialog.Showing.Reverse().Select(d => d.Window.DecorView).Append(phone.Top?.Window.DecorView).Where(r => r != null).SelectMany(Shown);
+
+        static string Icon(IMenuItem item) => "(icon " + ResourceIdRegistry.GetName(item.Icon?.ResourceId ?? 0) + ")";
+
+        static IEnumerable<(string Text, ClickableSpan Span)> Links(TextView view) =>
+            view.TextFormatted is ISpanned spanned
+                ? spanned.GetSpans(0, spanned.Length(), null).OfType<ClickableSpan>().Select(s => (view.Text.Substring(spanned.GetSpanStart(s), spanned.GetSpanEnd(s) - spanned.GetSpanStart(s)), s))
+                : Enumerable.Empty<(string, ClickableSpan)>();
 
         static string Name(View view)
         {
@@ -64,7 +92,7 @@ namespace PrivoDex.Phone
         static void Print(View view, int depth, List<string> lines, Dictionary<View, Fragment> fragments, List<string> chain)
         {
             if (view == null) return;
-            var shown = view.Visibility == ViewStates.Visible;
+            var shown = IsSeen(view);
             if (shown && fragments.TryGetValue(view, out var fragment))
             {
                 chain.Add(fragment.GetType().Name);
@@ -73,13 +101,23 @@ namespace PrivoDex.Phone
             var name = Name(view);
             if (name != null)
                 lines.Add(Indent(depth++) + Describe(view, name));
+            else if (shown && view is TextView text && !string.IsNullOrEmpty(text.Text))
+                lines.Add(Indent(depth) + Describe(view, null).TrimStart());
             if (!shown) return;
+            if (view is TextView linked)
+                lines.AddRange(Links(linked).Select(l => Indent(depth) + $"link \"{Clip(l.Text)}\""));
             switch (view)
             {
                 case RecyclerView list:
                     for (int i = 0; i < list.ChildCount; i++)
                         lines.Add(Indent(depth) + $"[{i}] " + string.Join(" | ", Shown(list.GetChildAt(i)).OfType<TextView>()
-                            .Where(t => !string.IsNullOrEmpty(t.Text)).Select(t => Clip(t.Text))));
+                            .Where(t => !string.IsNullOrEmpty(t.Text) || t is CompoundButton).Select(t => (Clip(t.Text) + Checked(t)).TrimStart())));
+                    break;
+                case Toolbar toolbar:
+                    lines.Add(Indent(depth) + "Toolbar" + (string.IsNullOrEmpty(toolbar.Title) ? "" : $" \"{Clip(toolbar.Title)}\""));
+                    for (int i = 0; i < toolbar.Menu.Size(); i++)
+                        if (toolbar.Menu.GetItem(i) is IMenuItem item && item.IsVisible)
+                            lines.Add(Indent(depth + 1) + "menu " + (string.IsNullOrEmpty(item.TitleFormatted) ? Icon(item) : $"\"{Clip(item.TitleFormatted)}\"") + (item.IsEnabled ? "" : " [disabled]"));
                     break;
                 case BottomNavigationView tabs:
                     for (int i = 0; i < tabs.Menu.Size(); i++)
@@ -99,10 +137,13 @@ namespace PrivoDex.Phone
             }
         }
 
-        /// <summary>The view and its shown descendants (a pager's current page only), depth first.</summary>
+        /// <summary>Shown and not faded out.</summary>
+        static bool IsSeen(View view) => view.Visibility == ViewStates.Visible && view.Alpha > 0;
+
+        /// <summary>The view and its seen descendants (a pager's current page only), depth first.</summary>
         static IEnumerable<View> Shown(View view)
         {
-            if (view == null || view.Visibility != ViewStates.Visible) yield break;
+            if (view == null || !IsSeen(view)) yield break;
             yield return view;
             var children = view is ViewPager pager ? new[] { pager.CurrentPageView }
                 : view is ViewGroup group ? Enumerable.Range(0, group.ChildCount).Select(group.GetChildAt) : Enumerable.Empty<View>();
@@ -114,9 +155,11 @@ namespace PrivoDex.Phone
         static string Describe(View view, string name)
         {
             var text = view is TextView t && !string.IsNullOrEmpty(t.Text) ? $" \"{Clip(t.Text)}\"" : "";
-            var state = view.Visibility != ViewStates.Visible ? $" [{view.Visibility.ToString().ToLowerInvariant()}]" : !view.Enabled ? " [disabled]" : "";
-            return $"{name} {view.GetType().Name}{text}{state}";
+            var state = view.Visibility != ViewStates.Visible ? $" [{view.Visibility.ToString().ToLowerInvariant()}]" : view.Alpha <= 0 ? " [faded out]" : !view.Enabled ? " [disabled]" : "";
+            return $"{name} {view.GetType().Name}{text}{Checked(view)}{state}";
         }
+
+        static string Checked(View view) => view is CompoundButton button ? (button.Checked ? " [on]" : " [off]") : "";
 
         static string Clip(string text)
         {

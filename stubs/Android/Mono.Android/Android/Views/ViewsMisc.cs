@@ -135,11 +135,12 @@ namespace Android.Views
         public IReadOnlyList<IMenuItem> Items => _items;
 
         /// <summary>Clicks the item with this id: its own listener first, then <see cref="ItemSelected"/>.</summary>
-        public bool PerformIdentifierAction(int id) => FindItem(id) is Item item && Perform(item);
+        public bool PerformIdentifierAction(int id) => PerformItemAction(FindItem(id));
 
-        internal bool Perform(Item item)
+        /// <summary>Clicks this item of the menu, as a tap on it would.</summary>
+        public bool PerformItemAction(IMenuItem menuItem)
         {
-            if (!item.IsEnabled || !item.IsVisible) return false;
+            if (!(menuItem is Item item) || !item.IsEnabled || !item.IsVisible) return false;
             if (item.ClickListener != null && item.ClickListener.OnMenuItemClick(item)) return true;
             return ItemSelected?.Invoke(item) ?? false;
         }

@@ -99,7 +99,8 @@ namespace AndroidX.AppCompat.Widget
         }
     }
 
-    /// <summary>A search box: typing into its inner EditText (id name search_src_text) raises QueryTextChange.</summary>
+    /// <summary>A search box: typing into its inner EditText (id name search_src_text) raises
+    /// QueryTextChange; the keyboard's action key there submits a query that is not blank.</summary>
     [Register("androidx/appcompat/widget/SearchView")]
     public class SearchView : LinearLayout
     {
@@ -114,6 +115,11 @@ namespace AndroidX.AppCompat.Widget
             {
                 var args = new QueryTextChangeEventArgs(false, Query);
                 QueryTextChange?.Invoke(this, args);
+            };
+            _searchSrcText.EditorAction += (s, e) =>
+            {
+                if (Query.Trim().Length > 0) QueryTextSubmit?.Invoke(this, new QueryTextSubmitEventArgs(false, Query));
+                e.Handled = true;
             };
             AddView(_searchSrcText);
             if (attrs != null && XmlAttributeSet.Get(attrs, "queryHint") is string hint) QueryHint = hint;

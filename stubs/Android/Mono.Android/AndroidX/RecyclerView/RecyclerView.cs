@@ -419,20 +419,32 @@ namespace AndroidX.RecyclerView.Widget
         RecyclerView _recyclerView;
 
         public ItemTouchHelper(Callback callback) { _callback = callback; }
-        public void AttachToRecyclerView(RecyclerView recyclerView) => _recyclerView = recyclerView;
+        /// <summary>As on Android, the helper decorates the list it is attached to (so it can be found there).</summary>
+        public void AttachToRecyclerView(RecyclerView recyclerView)
+        {
+            _recyclerView?.RemoveItemDecoration(this);
+            _recyclerView = recyclerView;
+            recyclerView?.AddItemDecoration(this);
+        }
         public void StartDrag(RecyclerView.ViewHolder viewHolder) { }
         public void StartSwipe(RecyclerView.ViewHolder viewHolder) { }
 
-        /// <summary>Drags the item at one position onto another, asking the callback as a drag would.</summary>
+        /// <summary>Drags the item at one position to another as a finger would: passing over each
+        /// item on the way, the callback is asked to move it one place; returns false when the
+        /// helper allows no drag or a move was refused.</summary>
         public bool Drag(int fromPosition, int toPosition)
         {
             var source = _recyclerView?.FindViewHolderForAdapterPosition(fromPosition);
-            var target = _recyclerView?.FindViewHolderForAdapterPosition(toPosition);
-            if (source == null || target == null) return false;
-            if (!_callback.OnMove(_recyclerView, source, target)) return false;
-            _callback.OnMoved(_recyclerView, source, fromPosition, target, toPosition, 0, 0);
+            if (source == null || _recyclerView.FindViewHolderForAdapterPosition(toPosition) == null || (_callback.GetMovementFlags(_recyclerView, source) >> 16) == 0) return false;
+            var moved = true;
+            for (int position = fromPosition, step = Math.Sign(toPosition - fromPosition); moved && position != toPosition; position += step)
+            {
+                var target = _recyclerView.FindViewHolderForAdapterPosition(position + step);
+                moved = _callback.OnMove(_recyclerView, source, target);
+                if (moved) _callback.OnMoved(_recyclerView, source, position, target, position + step, 0, 0);
+            }
             _callback.ClearView(_recyclerView, source);
-            return true;
+            return moved;
         }
 
         public void Swipe(int position, int direction)
