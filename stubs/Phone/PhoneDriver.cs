@@ -30,6 +30,7 @@ namespace PrivoDex.Phone
         bool _ownsUiThread;
         (string Data, string Root, Realms.RealmConfiguration Realm, string Xdg) _restore;
         int _browsed, _launched;
+        string _photo;
 
         public PhoneDriver(string dataFolder = null)
         {
@@ -90,6 +91,9 @@ namespace PrivoDex.Phone
 
             _server = PrivoDex.Server.ServerHost.StartAsync().GetAwaiter().GetResult();
             Context.ActivityStartRequested += (s, e) => _ui.Post(() => Launch(e.Intent, e.RequestCode));
+            // The phone's gallery answers pick requests (see Launch).
+            if (!Android.Content.PM.PackageManager.InstalledActivities.Any(a => a.Action == Intent.ActionPick))
+                Android.Content.PM.PackageManager.InstalledActivities.Add((Intent.ActionPick, new Android.Content.PM.ActivityInfo { Name = "Gallery", PackageName = "com.android.gallery" }));
             Activity.FinishRequested += (s, e) => _ui.Post(() => Close((Activity)s));
 
             return OnUi(() =>
@@ -141,6 +145,12 @@ namespace PrivoDex.Phone
                     field.RequestFocus();
                     field.OnEditorAction(field.ImeOptions & Android.Views.InputMethods.ImeAction.ImeMaskAction);
                     return null;
+                case "photo" when words.Length >= 2:
+                    // The file the person will choose in the gallery at the app's next pick.
+                    var photo = Path.GetFullPath(string.Join(" ", words.Skip(1)));
+                    if (!File.Exists(photo)) return "no file " + photo;
+                    _photo = photo;
+                    return null;
                 case "drag" when words.Length == 3 && words[2].Split(' ') is var places && places.Length == 2 && int.TryParse(places[0], out var from) && int.TryParse(places[1], out var to):
                     if (!(Screen.Find(this, words[1]) is RecyclerView dragged)) return "no shown list " + words[1];
                     var helper = Enumerable.Range(0, dragged.ItemDecorationCount).Select(dragged.GetItemDecorationAt).OfType<AndroidX.RecyclerView.Widget.ItemTouchHelper>().FirstOrDefault();
@@ -160,7 +170,7 @@ namespace PrivoDex.Phone
                         return "no item " + n + " in a shown list " + words[1];
                     return null;
                 default:
-                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, back, quit";
+                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, photo <path>, back, quit";
             }
         }
 
@@ -246,6 +256,20 @@ namespace PrivoDex.Phone
         void Launch(Intent intent, int requestCode)
         {
             var type = intent.Component?.ManagedType;
+            if (intent.Action == Intent.ActionPick && requestCode >= 0 && Top != null)
+            {
+                // The gallery comes up over the app and hands back the file named by 'photo', or
+                // nothing when the person backs out (no file named).
+                var (caller, photo) = (Top, _photo);
+                _photo = null;
+                caller.PerformPause();
+                caller.PerformStop();
+                lock (_notes) _notes.Add(photo == null ? "(gallery: nothing chosen; name a file with photo <path> first)" : "(gallery: chose " + photo + ")");
+                caller.PerformActivityResult(requestCode, photo == null ? Result.Canceled : Result.Ok, photo == null ? null : new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(photo))));
+                caller.PerformRestart();
+                caller.PerformResume();
+                return;
+            }
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
             {
                 lock (_notes) _notes.Add($"(intent {intent.Action} {intent.DataString} {intent.GetStringExtra(Intent.ExtraText)})".Replace("  ", " "));
@@ -271,6 +295,8 @@ namespace PrivoDex.Phone
             started.PerformCreate(null);
             started.PerformStart();
             started.PerformResume();
+            // Its window is shown once it has first resumed, as Android's makeVisible does.
+            started.OnAttachedToWindow();
             previous?.PerformStop();
         }
 

@@ -48,8 +48,8 @@ namespace PrivoDex.Phone
         public static View Find(PhoneDriver phone, string idName) => Roots(phone).FirstOrDefault(v => Name(v) == idName);
 
         /// <summary>What a person taps by its shown text (a toolbar's menu item by title or icon
-        /// name, a link in a text, a view showing that text), in the dialogs (newest first), then the
-        /// activity; null when nothing shown has it.</summary>
+        /// name, a link in a text, a view showing that text where a tap does something), in the
+        /// dialogs (newest first), then the activity; null when nothing shown has it.</summary>
         public static Func<string> FindPressable(PhoneDriver phone, string text)
         {
             foreach (var view in Roots(phone))
@@ -58,7 +58,7 @@ namespace PrivoDex.Phone
                     return () => menu.PerformItemAction(item) || item.IsEnabled ? null : text + " is disabled";
                 if (view is TextView textView && Links(textView).FirstOrDefault(l => l.Text == text).Span is ClickableSpan link)
                     return () => { link.OnClick(textView); return null; };
-                if (view is TextView shown && shown.Text == text)
+                if (view is TextView shown && shown.Text == text && Taps(shown))
                     return () => phone.Tap(shown, text);
             }
             return null;
@@ -66,6 +66,9 @@ namespace PrivoDex.Phone
 
         static IEnumerable<View> Roots(PhoneDriver phone) =>
             Dialog.Showing.Reverse().Select(d => d.Window.DecorView).Append(phone.Top?.Window.DecorView).Where(r => r != null).SelectMany(Shown);
+
+        /// <summary>Whether a tap on the view does something: it or a parent handles it.</summary>
+        static bool Taps(View view) => view is CompoundButton || view.HasOnClickListeners || view.Parent is View parent && Taps(parent);
 
         static string Icon(IMenuItem item) => "(icon " + ResourceIdRegistry.GetName(item.Icon?.ResourceId ?? 0) + ")";
 

@@ -1,10 +1,14 @@
 // Stand-in for MvvmCross.Platforms.Android.Views.ViewPager: MvxViewPagerFragmentInfo (one page:
 // title, tag, fragment type and view-model request) and MvxCachingFragmentStatePagerAdapter, which
-// creates each page's fragment once, gives it the request's view model and keeps it for the page.
+// creates each page's fragment once, gives it the request's view model and keeps it for the page:
+// off screen the fragment is detached (only its view goes), so its view model sees one lifecycle,
+// ending in ViewDestroy when the page is dropped.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Runtime;
+using Android.Views;
 using AndroidX.Fragment.App;
 using MvvmCross.ViewModels;
 using AndroidViewPager = AndroidX.ViewPager.Widget;
@@ -32,9 +36,12 @@ namespace MvvmCross.Platforms.Android.Views.ViewPager
 
     public class MvxCachingFragmentStatePagerAdapter : FragmentStatePagerAdapter
     {
+        readonly FragmentManager _fragmentManager;
+
         public MvxCachingFragmentStatePagerAdapter(Context context, FragmentManager fragmentManager, List<MvxViewPagerFragmentInfo> fragmentsInfo)
             : base(fragmentManager)
         {
+            _fragmentManager = fragmentManager;
             Context = context;
             FragmentsInfo = fragmentsInfo ?? new List<MvxViewPagerFragmentInfo>();
         }
@@ -63,6 +70,24 @@ namespace MvvmCross.Platforms.Android.Views.ViewPager
                     view.LoadViewModelFrom(info.Request);
             }
             return info.CachedFragment = fragment;
+        }
+
+        /// <summary>A listed page's fragment coming back on screen is attached again.</summary>
+        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
+        {
+            var fragment = GetItem(position);
+            if (!fragment.IsDetached) return base.InstantiateItem(container, position);
+            _fragmentManager.BeginTransaction().Attach(fragment).CommitNowAllowingStateLoss();
+            return fragment;
+        }
+
+        /// <summary>A listed page going off screen keeps its fragment, detached; a dropped page's fragment is removed.</summary>
+        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
+        {
+            if (FragmentsInfo.Any(info => info.CachedFragment == @object))
+                _fragmentManager.BeginTransaction().Detach((Fragment)@object).CommitNowAllowingStateLoss();
+            else
+                base.DestroyItem(container, position, @object);
         }
 
         /// <summary>A page keeps its place while its info is listed; otherwise the pager drops it.</summary>

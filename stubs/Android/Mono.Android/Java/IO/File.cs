@@ -36,7 +36,7 @@ namespace Java.IO
 		public void DeleteOnExit()
 		{
 			var path = AbsolutePath;
-			AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { System.IO.File.Delete(path); } catch (IOException) { } };
+			AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { System.IO.File.Delete(path); } catch (System.IO.IOException) { } };
 		}
 
 		public static File CreateTempFile(string prefix, string suffix, File directory)
