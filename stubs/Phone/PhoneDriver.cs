@@ -30,6 +30,7 @@ namespace PrivoDex.Phone
         bool _ownsUiThread;
         (string Data, string Root, Realms.RealmConfiguration Realm, string Xdg) _restore;
         int _browsed, _launched;
+        string _photo;
 
         public PhoneDriver(string dataFolder = null)
         {
@@ -90,6 +91,9 @@ namespace PrivoDex.Phone
 
             _server = PrivoDex.Server.ServerHost.StartAsync().GetAwaiter().GetResult();
             Context.ActivityStartRequested += (s, e) => _ui.Post(() => Launch(e.Intent, e.RequestCode));
+            // The phone's gallery answers pick requests (see Launch).
+            if (!Android.Content.PM.PackageManager.InstalledActivities.Any(a => a.Action == Intent.ActionPick))
+                Android.Content.PM.PackageManager.InstalledActivities.Add((Intent.ActionPick, new Android.Content.PM.ActivityInfo { Name = "Gallery", PackageName = "com.android.gallery" }));
             Activity.FinishRequested += (s, e) => _ui.Post(() => Close((Activity)s));
 
             return OnUi(() =>
@@ -130,12 +134,27 @@ namespace PrivoDex.Phone
                     return null;
                 case "tap" when words.Length == 2:
                     var view = Screen.Find(this, words[1]);
-                    if (view == null) return "no shown view " + words[1];
-                    if (!view.Enabled) return words[1] + " is disabled";
-                    // A touch that its view does not handle goes to the nearest parent that does.
-                    while (!view.HasOnClickListeners && view.Parent is View parent) view = parent;
-                    view.PerformClick();
+                    return view == null ? "no shown view " + words[1] : Tap(view, words[1]);
+                case "press" when words.Length >= 2:
+                    var shownText = string.Join(" ", words.Skip(1));
+                    var press = Screen.FindPressable(this, shownText);
+                    return press == null ? "nothing shown reads " + shownText : press();
+                case "enter" when words.Length == 2:
+                    // The keyboard's action key: the field's IME action goes to its listeners.
+                    if (!(Screen.Find(this, words[1]) is TextView field)) return "no shown text view " + words[1];
+                    field.RequestFocus();
+                    field.OnEditorAction(field.ImeOptions & Android.Views.InputMethods.ImeAction.ImeMaskAction);
                     return null;
+                case "photo" when words.Length >= 2:
+                    // The file the person will choose in the gallery at the app's next pick.
+                    var photo = Path.GetFullPath(string.Join(" ", words.Skip(1)));
+                    if (!File.Exists(photo)) return "no file " + photo;
+                    _photo = photo;
+                    return null;
+                case "drag" when words.Length == 3 && words[2].Split(' ') is var places && places.Length == 2 && int.TryParse(places[0], out var from) && int.TryParse(places[1], out var to):
+                    if (!(Screen.Find(this, words[1]) is RecyclerView dragged)) return "no shown list " + words[1];
+                    var helper = Enumerable.Range(0, dragged.ItemDecorationCount).Select(dragged.GetItemDecorationAt).OfType<AndroidX.RecyclerView.Widget.ItemTouchHelper>().FirstOrDefault();
+                    return helper != null && helper.Drag(from, to) ? null : $"{words[1]} does not let item {from} be dragged to {to}";
                 case "type" when words.Length >= 2:
                     if (!(Screen.Find(this, words[1]) is TextView text)) return "no shown text view " + words[1];
                     text.RequestFocus();
@@ -151,8 +170,18 @@ namespace PrivoDex.Phone
                         return "no item " + n + " in a shown list " + words[1];
                     return null;
                 default:
-                    return "commands: tap <id>, type <id> <text>, pick <id> <n>, back, quit";
+                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, photo <path>, back, quit";
             }
+        }
+
+        /// <summary>Taps a shown view: a switch or check box flips; any other view that does not
+        /// handle the tap hands it to its nearest parent that does, as a touch does.</summary>
+        internal string Tap(View view, string name)
+        {
+            if (!view.Enabled) return name + " is disabled";
+            while (!(view is CompoundButton) && !view.HasOnClickListeners && view.Parent is View parent) view = parent;
+            view.PerformClick();
+            return null;
         }
 
         /// <summary>Waits until the UI queue, the thread pool and the app's HTTP calls have been
@@ -227,6 +256,20 @@ namespace PrivoDex.Phone
         void Launch(Intent intent, int requestCode)
         {
             var type = intent.Component?.ManagedType;
+            if (intent.Action == Intent.ActionPick && requestCode >= 0 && Top != null)
+            {
+                // The gallery comes up over the app and hands back the file named by 'photo', or
+                // nothing when the person backs out (no file named).
+                var (caller, photo) = (Top, _photo);
+                _photo = null;
+                caller.PerformPause();
+                caller.PerformStop();
+                lock (_notes) _notes.Add(photo == null ? "(gallery: nothing chosen; name a file with photo <path> first)" : "(gallery: chose " + photo + ")");
+                caller.PerformActivityResult(requestCode, photo == null ? Result.Canceled : Result.Ok, photo == null ? null : new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(photo))));
+                caller.PerformRestart();
+                caller.PerformResume();
+                return;
+            }
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
             {
                 lock (_notes) _notes.Add($"(intent {intent.Action} {intent.DataString} {intent.GetStringExtra(Intent.ExtraText)})".Replace("  ", " "));
@@ -252,6 +295,8 @@ namespace PrivoDex.Phone
             started.PerformCreate(null);
             started.PerformStart();
             started.PerformResume();
+            // Its window is shown once it has first resumed, as Android's makeVisible does.
+            started.OnAttachedToWindow();
             previous?.PerformStop();
         }
 
