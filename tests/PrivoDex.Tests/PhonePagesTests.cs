@@ -17,7 +17,7 @@ namespace PrivoDex.Tests
         [Fact]
         public void J10_AWrongPasswordIsNamedOnTheSignInPageAndTheRightOneSignsIn()
         {
-            Assert.Contains("MessageLabel TextView \"Incorrect email or password\"", SignIn("admin@privodex.test Admin123?"));
+            Assert.Contains("TextView \"Incorrect email or password\"", SignIn("admin@privodex.test Admin123?"));
             Step("type PasswordEditText Admin123!");
             var screen = Step("tap SignInButton");
             Assert.DoesNotContain("AuthSignInPage", screen);

@@ -1,22 +1,29 @@
 using System;
-using PrivoDex.Phone;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
 using Xunit;
 
 namespace PrivoDex.Tests
 {
     /// <summary>A job's test: starts the app as stubs/Phone does (server stand-in, MainApplication,
-    /// MainActivity) and drives it with the phone's input lines, reading the printed screen.</summary>
+    /// MainActivity) and drives it with the phone's input lines, reading the printed screen. Each test's
+    /// phone runs in its own load context, so the app starts with fresh statics as a new process would.</summary>
     [Collection("Start")]
     public abstract class PhoneTest : IDisposable
     {
+        private readonly PhoneContext _context = new PhoneContext();
+
         protected PhoneTest(string dataFolder = null)
         {
-            Phone = new PhoneDriver(dataFolder);
+            var driver = _context.LoadFromAssemblyName(new AssemblyName("PrivoDex.Phone")).GetType("PrivoDex.Phone.PhoneDriver");
+            Phone = Activator.CreateInstance(driver, new object[] { dataFolder });
             Phone.Start();
             Screen = Phone.Settle();
         }
 
-        protected PhoneDriver Phone { get; }
+        /// <summary>The phone (a PhoneDriver of this test's load context).</summary>
+        protected dynamic Phone { get; }
 
         /// <summary>The screen as the last step left it.</summary>
         protected string Screen { get; private set; }
@@ -31,6 +38,26 @@ namespace PrivoDex.Tests
             return Screen;
         }
 
-        public void Dispose() => Phone.Stop();
+        public void Dispose()
+        {
+            Phone.Stop();
+            _context.Unload();
+        }
+
+        /// <summary>Loads the phone and the app as stubs/Phone's deps name them; the framework is shared.</summary>
+        private sealed class PhoneContext : AssemblyLoadContext
+        {
+            private readonly AssemblyDependencyResolver _resolver = new AssemblyDependencyResolver(Path.Combine(AppContext.BaseDirectory, "PrivoDex.Phone.dll"));
+
+            public PhoneContext() : base("phone", isCollectible: true)
+            {
+            }
+
+            protected override Assembly Load(AssemblyName name) =>
+                _resolver.ResolveAssemblyToPath(name) is string path ? LoadFromAssemblyPath(path) : null;
+
+            protected override IntPtr LoadUnmanagedDll(string name) =>
+                _resolver.ResolveUnmanagedDllToPath(name) is string path ? LoadUnmanagedDllFromPath(path) : IntPtr.Zero;
+        }
     }
 }

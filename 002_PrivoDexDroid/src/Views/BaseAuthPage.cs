@@ -342,7 +342,6 @@ namespace PrivoDex.Droid.Views
             // replaces it.
             _notificationMessage = new TextView(Context)
             {
-                Id = Resource.Id.MessageLabel,
                 LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent),
                 Gravity = GravityFlags.CenterHorizontal,
                 TextSize = AppFontSizes.L,
