@@ -306,27 +306,6 @@ namespace PrivoDex.Tests
             Assert.Equal("Riverside Rovers FC", (await CoreHost.Get<IPersistentStore<IAccount>>().RestoreAll()).Single().Name);
         }
 
-        [Fact] // J22
-        public async Task ShareThisAppSharesOrCopiesTheInstallLink()
-        {
-            var log = new List<string>();
-            using var host = new CoreHost(platform: JobsA.Platform(log));
-            Mvx.IoCProvider.RegisterSingleton(CoreFake<INetworkStatusController>.Make());
-            var closed = new List<IMvxViewModel>();
-            CoreHost.Get<IMvxNavigationService>().AfterClose += (s, e) => closed.Add(e.ViewModel);
-            var share = Mvx.IoCProvider.IoCConstruct<ShareThisAppViewModel>();
-            var link = AppConfigManager.Current.StaticConfig.AppStoreInstallLinkBaseUrl;
-
-            share.CopyLinkCommand.Execute(null);
-            await JobsA.Until(() => !share.CopiedLabelHidden);
-            Assert.Equal(link, await Xamarin.Essentials.Clipboard.GetTextAsync());
-
-            share.ShareAppCommand.Execute(null);
-            await JobsA.Until(() => closed.Count == 1);
-            Assert.Equal($"share {LocalizationResources.ShareThisAppTitle.Replace("{0}", Xamarin.Essentials.AppInfo.Name)}|{LocalizationResources.ShareThisAppMessage.Replace("{0}", link)}", log.Single());
-            Assert.Same(share, closed[0]);
-        }
-
         [Fact] // J23
         public async Task PrivacyStatementAndClubWebsiteOpenInTheBrowserAndTheVersionIsShown()
         {

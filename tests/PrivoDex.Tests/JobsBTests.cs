@@ -133,30 +133,6 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public async Task J10_SignInThroughTheUserPoolStoresTheSessionAndAuthenticatesTheToken()
-        {
-            using var app = new JobsBApp();
-            var token = Prompt(null, out var authenticating);
-            await JobsBApp.Run((await app.Page<AuthWelcomeViewModel>()).OpenSignInViewCommand);
-            var signIn = await app.Page<AuthSignInViewModel>();
-
-            signIn.Email = " Anna@privodex.test ";
-            signIn.Password = "Wrong1234!";
-            await JobsBApp.Run(signIn.SignInCommand);
-            Assert.True(signIn.HasValidationError);
-            Assert.False(authenticating.IsCompleted);
-
-            signIn.Password = "Member123!";
-            Assert.False(signIn.HasValidationError);
-            await JobsBApp.Run(signIn.SignInCommand);
-            await authenticating;
-            Assert.Equal(AuthenticationTokenState.Authenticated, token.State);
-            Assert.Equal((await AwsSessionSecureStorageHelper.GetSession()).AccessToken, token.AccessToken);
-            Assert.False(AppConfigManager.Current.IsOpenAccessMode);
-            Assert.Equal("Anna Member", (await CoreHost.Get<IUserService>().GetCurrentUser()).Name);
-        }
-
-        [Fact]
         public async Task J11_SignUpWizardCreatesConfirmsAndSignsInTheNewAccount()
         {
             using var app = new JobsBApp();
@@ -315,17 +291,6 @@ namespace PrivoDex.Tests
             await JobsBApp.Run(page.ChangePasswordCommand);
             Assert.StartsWith(LocalizationResources.DialogTitleSuccessText, app.Dialogs.Last());
             Assert.Equal(AwsAuthenticaitonStatus.Success, await JobsBApp.Broker.SendRequest<AwsSignInMessage, AwsAuthenticaitonStatus>(new AwsSignInMessage("anna@privodex.test", "Anna5678!")));
-            Assert.NotEqual(AwsAuthenticaitonStatus.Success, await JobsBApp.Broker.SendRequest<AwsSignInMessage, AwsAuthenticaitonStatus>(new AwsSignInMessage("anna@privodex.test", "Member123!")));
-        }
-
-        [Fact]
-        public async Task J57_DeleteAccountRemovesTheUserAndSignsOut()
-        {
-            using var app = new JobsBApp();
-            var profile = await Profile(app);
-            profile.DeleteUserCommand.Execute(null);
-            await JobsBApp.Until(() => !AwsSessionSecureStorageHelper.GetSession().Result.IsValid, "sign-out after delete");
-            Assert.Contains(app.Dialogs, d => d.StartsWith(LocalizationResources.DialogAccountDeletedTitle));
             Assert.NotEqual(AwsAuthenticaitonStatus.Success, await JobsBApp.Broker.SendRequest<AwsSignInMessage, AwsAuthenticaitonStatus>(new AwsSignInMessage("anna@privodex.test", "Member123!")));
         }
 

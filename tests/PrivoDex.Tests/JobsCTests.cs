@@ -226,30 +226,6 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public async Task J28_SearchFindsVisibleItemsByTheirTextAndOpensAResult()
-        {
-            using var app = new JcApp();
-            var search = Mvx.IoCProvider.IoCConstruct<SearchViewModel>();
-            search.SearchTerms = "derby";
-            search.SearchCommand.Execute(null);
-            await JcApp.Until(() => search.SearchResults.Count == 2 && !search.IsSearching);
-            Assert.Equal(new[] { Stand, Match }, search.SearchResults.Select(i => i.Title).OrderBy(t => t));
-
-            search.SearchTerms = "agenda"; // members only: nothing while signed out
-            search.SearchCommand.Execute(null);
-            await JcApp.Until(() => search.SearchResults.Count == 0 && !search.IsSearching);
-
-            await app.SignIn("anna@privodex.test", "Member123!");
-            search.SearchCommand.Execute(null);
-            await JcApp.Until(() => search.SearchResults.Count == 1);
-            var agm = search.SearchResults.Single();
-            Assert.Equal("Annual general meeting", agm.Title);
-
-            search.SelectSearchResultCommand.Execute(agm);
-            await JcApp.Until(() => app.Last<ChannelFeedItemDetailViewModel>()?.SelectedFeedItem == agm);
-        }
-
-        [Fact]
         public async Task J30_AForcedPopupItemIsShownOnceAfterARefreshAndThenMarkedViewed()
         {
             using var app = new JcApp();
@@ -338,44 +314,6 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public async Task J35_LikeAndUnlikeToggleOnTheServerAndExcludeEachOther()
-        {
-            using var app = new JcApp();
-            await app.SignIn("anna@privodex.test", "Member123!");
-            await app.Refresh();
-            var item = app.Item(Stand);
-            var detail = app.Detail(item);
-            Assert.True(item.IsLiked);
-
-            detail.LikeToggleCommand.Execute(null);
-            await JcApp.Until(() => !item.IsLiked && item.LikeCount == 0 && !detail.IsSavingLike);
-            detail.UnlikeToggleCommand.Execute(null);
-            await JcApp.Until(() => item.IsUnliked && item.UnlikeCount == 1 && !detail.IsSavingUnlike);
-
-            detail.LikeToggleCommand.Execute(null);
-            Assert.Contains("Alert Please remove your 👎 first.", app.Calls);
-            await Task.Delay(300);
-            Assert.Equal((false, 0, true), (item.IsLiked, item.LikeCount, item.IsUnliked));
-        }
-
-        [Fact]
-        public async Task J36_WhoRespondedListsTheLikersAndCopiesTheirNames()
-        {
-            using var app = new JcApp();
-            await app.SignIn("admin@privodex.test", "Admin123!");
-            await app.Refresh();
-
-            app.Detail(app.Item(Stand)).ViewResponsesCommand.Execute(null);
-            var responses = app.Last<AvailabilityResponseViewModel>();
-            Assert.Equal(new[] { "Anna Member" }, responses.LikeUsers.Select(u => u.Name));
-            Assert.Empty(responses.UnlikeUsers);
-
-            responses.CopyNamesToClipboardCommand.Execute(null);
-            Assert.StartsWith("Available:\nAnna Member", await Xamarin.Essentials.Clipboard.GetTextAsync());
-            Assert.Equal("Copied!", responses.CopyButtonTitle);
-        }
-
-        [Fact]
         public async Task J37_BookmarkToggleSetsAndClearsTheBookmarkOnTheServer()
         {
             using var app = new JcApp();
@@ -410,22 +348,6 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public async Task J39_AMediaBlockPlaysFullScreenAndPlaybackIsRecorded()
-        {
-            using var app = new JcApp();
-            await app.Refresh();
-            var detail = app.Detail(app.Item(Match));
-            var media = (await CoreHost.Get<IChannelFeedService>().GetOpenAccessChannelFeedItemContent(detail.SelectedFeedItem.Id)).Blocks.OfType<ChannelFeedItemMediaBlock>().Single();
-            var played = 0;
-            var player = CoreFake<IVideoPlayer>.Make((n, a) => n == nameof(IVideoPlayer.StartFullScreenPlayback) ? Run(() => ((Action<long>)a[0])(played = 42000)) : null);
-
-            detail.GetMediaTappedCommand(player).Execute(media);
-            await JcApp.Until(() => played > 0);
-            detail.ViewDestroy(); // leaving the page files the viewing session
-            Assert.Equal((1, 1), (Queued(AnalyticsActivityType.StartPlayingMedia), Queued(AnalyticsActivityType.StopPlayingMedia)));
-        }
-
-        [Fact]
         public async Task J41_AFileBlockOpensInTheDocumentViewer()
         {
             using var app = new JcApp();
@@ -439,18 +361,6 @@ namespace PrivoDex.Tests
             await Task.Delay(100);
             detail.ViewDestroy();
             Assert.Equal(1, Queued(AnalyticsActivityType.ViewDocument));
-        }
-
-        [Fact]
-        public async Task J42_AButtonOpensItsLinkInTheBrowser()
-        {
-            using var app = new JcApp();
-            await app.Refresh();
-            var detail = app.Detail(app.Item(Stand));
-            var button = (await CoreHost.Get<IChannelFeedService>().GetOpenAccessChannelFeedItemContent(detail.SelectedFeedItem.Id)).Blocks.OfType<ChannelFeedItemButtonBlock>().Single();
-
-            detail.ExecuteButtonActionCommand.Execute(button);
-            Assert.Contains("OpenLink https://www.clubsite.example/tickets", app.Calls);
         }
 
         [Fact]

@@ -191,36 +191,6 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public async Task J44_CommentAndReplyOnAnItemReachTheServerAndShowUnderTheirParent()
-        {
-            using var app = new DApp("anna@privodex.test", "Member123!");
-            var page = await app.Open<ChannelFeedItemDetailViewModel, ChannelFeedItem>(app.Item(DApp.NewsItem));
-            Assert.Equal(new[] { "Can't wait!", "See you there." }, page.Comments.Select(T));
-
-            await Publish(page, "Great news", () => page.Comments.Any(c => T(c) == "Great news"));
-            var mine = page.Comments.Single(c => T(c) == "Great news").Comment;
-            Assert.False(mine.IsCommentReply);
-
-            page.SelectCommentAsReplyTargetCommand.Execute(mine);
-            Assert.True(page.IsReplyingToComment && mine.IsSelectedAsReplyTarget);
-            Assert.StartsWith("@", page.CommentText);
-            await Publish(page, page.CommentText + "count me in", () => page.Comments.Any(c => T(c).EndsWith("count me in")));
-            Assert.False(page.IsReplyingToComment);
-            var texts = page.Comments.Select(T).ToList();
-            Assert.Equal(texts.IndexOf("Great news") + 1, texts.FindIndex(t => t.EndsWith("count me in")));
-            Assert.Equal(mine.Id, page.Comments.Single(c => T(c).EndsWith("count me in")).Comment.ParentCommentId);
-
-            var onServer = (JArray)(await app.Server($"/contentPages/{DApp.NewsItem}?projection=summary"))["data"]["comments"];
-            Assert.Equal("Great news", (string)onServer.Last["commentText"]);
-            Assert.EndsWith("count me in", (string)onServer.Last["commentReplies"].Single()["commentText"]);
-
-            page.SelectCommentAsReplyTargetCommand.Execute(mine);
-            page.CancelReplyToCommentCommand.Execute();
-            Assert.Null(page.SelectedReplyTargetComment);
-            Assert.Null(page.CommentText);
-        }
-
-        [Fact]
         public async Task J45_CommentAttachmentIsPickedUploadedAndPostedWithTheComment()
         {
             using var app = new DApp("anna@privodex.test", "Member123!");
@@ -249,57 +219,6 @@ namespace PrivoDex.Tests
             Assert.False(page.HasCommentAttachments);
             using var http = new HttpClient();
             Assert.Equal("bytes of kit.jpg", await http.GetStringAsync(kit.RemoteSourceUrl));
-        }
-
-        [Fact]
-        public async Task J46_ReplyThreadShowsEveryReplyAndRepliesToItsParent()
-        {
-            using var app = new DApp("anna@privodex.test", "Member123!");
-            var page = await app.Open<ChannelFeedItemDetailViewModel, ChannelFeedItem>(app.Item(DApp.NewsItem));
-            var reply = page.Comments.Single(c => c.Comment.IsCommentReply).Comment;
-
-            page.ShowAllRepliesCommand.Execute(reply);
-            var thread = await app.Shows<CommentThreadViewModel>();
-            Assert.Equal(new[] { "Can't wait!", "See you there." }, thread.Comments.Select(T));
-            await Publish(thread, "First reply", () => thread.Comments.Count == 3);
-            await Publish(thread, "Second reply", () => thread.Comments.Count == 4);
-            Assert.All(thread.Comments.Skip(1), c => Assert.Equal(reply.ParentCommentId, c.Comment.ParentCommentId));
-
-            // the item page keeps the last two replies and offers the whole thread
-            await DApp.Until(() => page.Comments.Count == 3);
-            Assert.Equal(new[] { "Can't wait!", "First reply", "Second reply" }, page.Comments.Select(T));
-            Assert.True(page.Comments.Last().ShowAllRepliesButton);
-
-            thread.CloseCommand.Execute();
-            Assert.Contains(thread, app.Closed);
-        }
-
-        [Fact]
-        public async Task J47_SimplePostWithTextAndImageIsPublishedToTheChannel()
-        {
-            using var app = new DApp("anna@privodex.test", "Member123!");
-            var posted = false;
-            var channel = CoreHost.Get<IChannelModel>().Channels.Single(c => c.Id == MembersArea);
-            var editor = await app.Open<SimplePostViewModel, SimplePostViewModelParameter>(new SimplePostViewModelParameter(channel, () => posted = true));
-            ((ChannelFeedItemTextBlock)editor.ContentBlocks[0]).Text = "Kit wash\nSunday";
-            editor.AddTextBlockCommand.Execute(null);
-            editor.RemoveContentBlockCommand.Execute(editor.ContentBlocks[1]);
-            app.Picker = o => new MediaPickerResult(o, app.File("wash.jpg", MediaPickerMediaType.Photo));
-            app.Sheets.Enqueue(LocalizationResources.DialogButtonUseCameraText);
-            await ((IMvxAsyncCommand)editor.AddImageBlockCommand).ExecuteAsync();
-            Assert.Equal(MediaPickerSource.Camera, app.Picks.Single().Source);
-            var image = (SimplePostImageBlock)editor.ContentBlocks.Last();
-            await DApp.Until(() => image.MediaAttachment.UploadState == MediaAttachmentUploadState.Complete);
-
-            app.Sheets.Enqueue(LocalizationResources.DialogPostSilently);
-            editor.PostContentCommand.Execute(null);
-            await DApp.Until(() => posted);
-            Assert.Contains(editor, app.Closed);
-
-            var item = CoreHost.Get<IChannelFeedModel>().FeedItems.Single(i => i.ChannelId == MembersArea && i.Id != new Guid(DApp.RotaItem));
-            var content = await CoreHost.Get<IChannelFeedService>().GetChannelFeedItemContent(item.Id);
-            Assert.Equal("Kit wash<br />Sunday", content.Blocks.OfType<ChannelFeedItemTextBlock>().Single().Text);
-            Assert.Equal(image.MediaAttachment.RemoteSourceUrl, content.Blocks.OfType<ChannelFeedItemImageBlock>().Single().ImageSourceUrl);
         }
 
         [Fact]

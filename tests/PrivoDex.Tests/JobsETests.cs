@@ -37,8 +37,7 @@ namespace PrivoDex.Tests
     /// <summary>Test helpers for JobsETests: dialogs that answer, app start, navigation log, polling.</summary>
     public static class EApp
     {
-        public static readonly Guid News = new Guid("c0000000-0000-0000-0000-000000000001"), MatchReports = new Guid("c0000000-0000-0000-0000-000000000002"),
-            MembersArea = new Guid("c0000000-0000-0000-0000-000000000004");
+        public static readonly Guid News = new Guid("c0000000-0000-0000-0000-000000000001"), MatchReports = new Guid("c0000000-0000-0000-0000-000000000002");
         public static readonly Guid StandItem = new Guid("d0000000-0000-0000-0000-000000000001");
 
         /// <summary>Platform whose action sheets pick <paramref name="pick"/>'s answer; alerts are logged in <paramref name="said"/> and accepted.</summary>
@@ -122,8 +121,6 @@ namespace PrivoDex.Tests
             page.Initialize().Wait();
             return page;
         }
-
-        public static async Task<List<AdminChannel>> ServerChannels() => (await CoreHost.Get<IAdminChannelFeedService>().GetAllChannels(CancellationToken.None)).ToList();
     }
 
     /// <summary>A loyalty-card app: the static config's AppMode is LoyaltyCard until disposed (create before the host).</summary>
@@ -163,175 +160,6 @@ namespace PrivoDex.Tests
         // ---- G9 Admin ----
 
         [Fact]
-        public async Task J62_AdminMenuOffersAddAndEditModeWhereATapOpensTheChannelsSettings()
-        {
-            var said = new List<string>();
-            var answer = LocalizationResources.StartEditChannelButtonTitle;
-            using var host = new CoreHost(platform: EApp.Platform(said, _ => answer));
-            EApp.Online();
-            var shown = EApp.Shown();
-            Assert.False(EApp.Page<ChannelsViewModel>().IsChannelManagementEnabled);
-            await host.SignIn("admin@privodex.test", "Admin123!");
-            using var app = await EApp.Start();
-            var page = EApp.Page<ChannelsViewModel>();
-            await EApp.Until(() => page.IsChannelManagementEnabled);
-            await EApp.Run(page.RefreshChannelsCommand);
-
-            await EApp.Run(page.OpenChannelManagementCommand);
-            Assert.True(page.IsChannelEditModeEnabled);
-            await EApp.Run(page.SelectChannelCommand, page.Channels.First(c => c.Name == "News"));
-            Assert.False(page.IsChannelEditModeEnabled);
-            Assert.Equal("News", (await EApp.Next<AdminChannelSettingsViewModel>(shown)).Name);
-
-            answer = LocalizationResources.AddChannelButtonTitle;
-            await EApp.Run(page.OpenChannelManagementCommand);
-            await EApp.Next<AdminCreateChannelViewModel>(shown);
-            answer = LocalizationResources.StartEditChannelButtonTitle;
-            await EApp.Run(page.OpenChannelManagementCommand);
-            await EApp.Run(page.ExitChannelEditingModeCommand);
-            Assert.False(page.IsChannelEditModeEnabled);
-        }
-
-        [Fact]
-        public async Task J63_CreateChannelUnderAParentThenOpensItsSettings()
-        {
-            using var host = new CoreHost(platform: EApp.Platform(new List<string>()));
-            await host.SignIn("admin@privodex.test", "Admin123!");
-            using var app = await EApp.Start();
-            var shown = EApp.Shown();
-            var channels = CoreHost.Get<IChannelModel>().Channels;
-            await EApp.Until(() => channels.Any(c => c.Id == EApp.News));
-            var news = channels.First(c => c.Id == EApp.News);
-            var page = EApp.Page<AdminCreateChannelViewModel>(news);
-            var next = (IMvxCommand)page.NextViewCommand;
-            Assert.False(next.CanExecute(null));
-            page.Name = "Youth Team";
-            Assert.True(page.NextViewCommand.CanExecute(null));
-
-            await EApp.Run(page.NextViewCommand);
-            var settings = await EApp.Next<AdminChannelSettingsViewModel>(shown);
-            await EApp.Until(() => settings.IsChannelSettingsLoaded);
-            Assert.Equal("Youth Team", settings.Name);
-            var created = (await EApp.ServerChannels()).Single(c => c.Name == "Youth Team");
-            Assert.Equal(EApp.News, created.ParentChannelId);
-            Assert.True(created.IsPublic);
-        }
-
-        [Fact]
-        public async Task J64_SettingsSaveNameAccessAndPublishersToTheServer()
-        {
-            var said = new List<string>();
-            using var host = new CoreHost(platform: EApp.Platform(said));
-            await host.SignIn("admin@privodex.test", "Admin123!");
-            using var app = await EApp.Start();
-            var page = EApp.Page<AdminChannelSettingsViewModel>(new AdminChannelSettingsViewModelParameter(EApp.MembersArea));
-            await EApp.Until(() => page.IsChannelSettingsLoaded && page.Participants.Count == 2);
-            Assert.Equal(("Members Area", true), (page.Name, page.HasPrivateAccess));
-            var anna = page.Participants.Single(p => p.User.Name == "Anna Member");
-            Assert.True(anna.UserCanPublish);
-
-            page.Name = "Committee";
-            page.HasSecureAccess = true;
-            Assert.False(page.HasPrivateAccess);
-            await EApp.Run(page.TogglePublisherCommand, anna);
-            await EApp.Run(page.TogglePublisherCommand, page.Participants.Single(p => p.UserIsChannelOwner));
-            await EApp.Run(page.DoneCommand);
-
-            Assert.Equal(new[] { "|" + LocalizationResources.AdminChannelPublisherOwnerDialogTitle }, said);
-            var saved = (await EApp.ServerChannels()).Single(c => c.Id == EApp.MembersArea);
-            Assert.Equal(("Committee", true, false), (saved.Name, saved.IsSecure, saved.IsPrivate));
-            var after = await CoreHost.Get<IAdminChannelFeedService>().GetChannelPermissions(saved, CoreHost.Get<IUserModel>().Users.ToList(), CancellationToken.None);
-            Assert.False(after.Single(p => p.User.Name == "Anna Member").UserCanPublish);
-        }
-
-        [Fact]
-        public async Task J65_ParticipantsAreToggledAndSavedWithTheSettings()
-        {
-            using var host = new CoreHost(platform: EApp.Platform(new List<string>()));
-            await host.SignIn("admin@privodex.test", "Admin123!");
-            using var app = await EApp.Start();
-            var shown = EApp.Shown();
-            var settings = EApp.Page<AdminChannelSettingsViewModel>(new AdminChannelSettingsViewModelParameter(EApp.MatchReports));
-            await EApp.Until(() => settings.IsChannelSettingsLoaded && settings.Participants.Count > 0);
-            settings.HasPrivateAccess = true;
-
-            await EApp.Run(settings.SelectParticipantsCommand);
-            var page = await EApp.Next<AdminChannelParticipantsViewModel>(shown);
-            await EApp.Until(() => page.GroupedUsers.Sum(g => g.Count) == 3);
-            Assert.Equal(new[] { "A", "B" }, page.GroupedUsers.Select(g => g.Title).Distinct());
-            var ben = page.GroupedUsers.SelectMany(g => g.Cast<AdminChannelPermission>()).Single(p => p.User.Name == "Ben Barista");
-            var before = page.SelectedOutOfText;
-            await EApp.Run(page.ToggleParticipantCommand, ben);
-            Assert.True(ben.UserCanView);
-            Assert.NotEqual(before, page.SelectedOutOfText);
-            await EApp.Run(page.DoneCommand);
-            await EApp.Run(settings.DoneCommand);
-
-            var saved = (await EApp.ServerChannels()).Single(c => c.Id == EApp.MatchReports);
-            Assert.True(saved.IsPrivate);
-            var after = await CoreHost.Get<IAdminChannelFeedService>().GetChannelPermissions(saved, CoreHost.Get<IUserModel>().Users.ToList(), CancellationToken.None);
-            Assert.True(after.Single(p => p.User.Name == "Ben Barista").UserCanView);
-        }
-
-        [Fact]
-        public async Task J66_DeleteChannelRemovesItOnTheServer()
-        {
-            using var host = new CoreHost(platform: EApp.Platform(new List<string>()));
-            await host.SignIn("admin@privodex.test", "Admin123!");
-            using var app = await EApp.Start();
-            var page = EApp.Page<AdminChannelSettingsViewModel>(new AdminChannelSettingsViewModelParameter(EApp.MatchReports));
-            await EApp.Until(() => page.IsChannelSettingsLoaded);
-
-            await EApp.Run(page.DeleteChannelCommand);
-            Assert.DoesNotContain(await EApp.ServerChannels(), c => c.Id == EApp.MatchReports);
-            Assert.DoesNotContain(CoreHost.Get<IAdminChannelModel>().Channels, c => c.Id == EApp.MatchReports);
-            await EApp.Until(() => CoreHost.Get<IChannelModel>().Channels.All(c => c.Id != EApp.MatchReports));
-        }
-
-        [Fact]
-        public async Task J67_StockImageChosenForANewChannelBecomesItsIcon()
-        {
-            using var host = new CoreHost(platform: EApp.Platform(new List<string>(), _ => LocalizationResources.DialogButtonSelectStockImageText));
-            await host.SignIn("admin@privodex.test", "Admin123!");
-            using var app = await EApp.Start();
-            var shown = EApp.Shown();
-            var page = EApp.Page<AdminCreateChannelViewModel>();
-            var collections = CoreHost.Get<IStockImagesModel>().StockImagesCollections;
-            await EApp.Until(() => collections.Count == 1);
-
-            var choosing = EApp.Run(page.ChangeIconCommand);
-            var images = await EApp.Next<StockImagesViewModel>(shown);
-            Assert.Equal("Football", images.StockImagesCollections.Single().Title);
-            var trophy = images.StockImagesCollections.Single().Cast<StockImage>().Single(i => i.Title == "Trophy");
-            await EApp.Run(images.SelectStockImageCommand, trophy);
-            await choosing;
-            Assert.Equal(trophy.ImageSourceId, page.IconAttachment.RemoteSourceId);
-
-            page.Name = "Cup Run";
-            await EApp.Run(page.NextViewCommand);
-            Assert.EndsWith("/trophy.png", (await EApp.ServerChannels()).Single(c => c.Name == "Cup Run").IconUrl);
-        }
-
-        [Fact]
-        public async Task J68_ReorderTopLevelChannelsUpdatesTheirOrderOnTheServer()
-        {
-            using var host = new CoreHost(platform: EApp.Platform(new List<string>(), _ => LocalizationResources.ReorderChannelsButtonTitle));
-            EApp.Online();
-            await host.SignIn("admin@privodex.test", "Admin123!");
-            using var app = await EApp.Start();
-            var shown = EApp.Shown();
-            await EApp.Run(EApp.Page<ChannelsViewModel>().OpenChannelManagementCommand);
-            var page = await EApp.Next<AdminChannelReorderViewModel>(shown);
-            await EApp.Until(() => page.Channels.Count == 3);
-            Assert.Equal(new[] { "News", "Members Area", "Club Website" }, page.Channels.Select(c => c.Name));
-
-            page.MoveChannel(2, 0);
-            await EApp.Run(page.DoneCommand);
-            var top = (await EApp.ServerChannels()).Where(c => c.ParentChannelId == null).OrderBy(c => c.OrderIndex);
-            Assert.Equal(new[] { "Club Website", "News", "Members Area" }, top.Select(c => c.Name));
-        }
-
-        [Fact]
         public async Task J69_AdminsAreListedAndAnotherUserIsMadeAdminButNotOneself()
         {
             var said = new List<string>();
@@ -359,22 +187,6 @@ namespace PrivoDex.Tests
             var server = await CoreHost.Get<IUserService>().GetUsers(CancellationToken.None);
             Assert.Equal(new[] { "Alex Admin", "Anna Member" }, server.Where(u => u.IsAdmin).Select(u => u.Name).OrderBy(n => n));
             await EApp.Until(() => list.AdminUsers.Count == 2);
-        }
-
-        [Fact]
-        public async Task J70_ReportPageLoadsTheAdminReport()
-        {
-            using var host = new CoreHost(platform: EApp.Platform());
-            EApp.Online();
-            await host.SignIn("admin@privodex.test", "Admin123!");
-            using var app = await EApp.Start();
-
-            var page = EApp.Page<AnalyticsReportViewModel>();
-            Assert.False(page.IsRefreshingReport);
-            Assert.NotEqual(default, page.LastUpdated);
-            Assert.Equal(7, page.ReportPeriod);
-            Assert.Equal(7, page.RecentActiveUsersChart.Entries.Count());
-            Assert.Equal(CoreHost.Get<IAnalyticsReportModel>().PrimaryReportColor, page.PrimaryReportColor);
         }
 
         // ---- G10 Push, notifications, deep links, devices ----

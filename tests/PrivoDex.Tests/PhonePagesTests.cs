@@ -1,3 +1,4 @@
+using System.Net.Http;
 using Xunit;
 
 namespace PrivoDex.Tests
@@ -10,6 +11,13 @@ namespace PrivoDex.Tests
         /// <summary>Signs in from the More tab as "email password"; returns the screen after the sign-in tap.</summary>
         string SignIn(string user) => Steps("pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton",
             "type EmailEditText " + user.Split(' ')[0], "type PasswordEditText " + user.Split(' ')[1], "tap SignInButton");
+
+        /// <summary>The public channels as the server stand-in lists them to a guest, in their order.</summary>
+        static string OpenChannels()
+        {
+            using var http = new HttpClient();
+            return http.GetStringAsync("http://127.0.0.1:5080/api/open/channels").GetAwaiter().GetResult();
+        }
 
         /// <summary>Opens the match report (News, Match Reports, its first item).</summary>
         string MatchReport() => Steps("pick BottomNavigationView 0", "pick ListView 0", "pick ListView 0", "pick ListView 0");
@@ -39,6 +47,16 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
+        public void J28_SearchCountsTheResultsForItsTermsAndOpensOne()
+        {
+            Steps("pick BottomNavigationView 4", "pick ListView 3", "type search_src_text offside");
+            Assert.DoesNotContain("\"No Results Found\" [gone]", Step("enter search_src_text"));
+            Steps("type search_src_text derby", "enter search_src_text");
+            Assert.Contains("SearchResultsCount TextView \"2 Results for \"derby\"\"", Screen);
+            Assert.Contains("HtmlText HtmlTextView \"Rovers 3 - 1 United\"", Step("pick ListView 0"));
+        }
+
+        [Fact]
         public void J35_LikeAndUnlikeExcludeEachOther()
         {
             SignIn(Admin);
@@ -61,6 +79,26 @@ namespace PrivoDex.Tests
             screen = Step("tap UnlikeButton");
             Assert.Contains("LikeResponsesListView ListView [invisible]", screen);
             Assert.DoesNotContain("Alex Admin", screen.Substring(screen.IndexOf("UnlikeResponsesListView")));
+            Assert.Contains("menu \"Copied!\"", Step("press Copy"));
+        }
+
+        [Fact]
+        public void J39_AMediaBlockPlaysItsVideoFullScreen()
+        {
+            MatchReport();
+            var screen = Step("tap PreviewStill");
+            Assert.StartsWith("screen: VideoPreviewPage", screen);
+            Assert.DoesNotContain("Spinner", screen);
+            Assert.DoesNotContain("problem loading", screen);
+            Assert.Contains("Match highlights", Step("back"));
+        }
+
+        [Fact]
+        public void J42_AButtonBlockOpensItsLink()
+        {
+            Steps("pick BottomNavigationView 4", "pick ListView 3", "type search_src_text stand", "enter search_src_text", "pick ListView 0");
+            Assert.Contains("ActionButton Button \"Buy tickets\"", Screen);
+            Assert.Contains("(opens https://www.clubsite.example/tickets)", Step("tap ActionButton"));
         }
 
         [Fact]
@@ -92,6 +130,18 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
+        public void J47_ANewPostFromTheChannelsFeedIsPublishedThere()
+        {
+            SignIn(Anna);
+            Steps("pick BottomNavigationView 0", "pick ListView 1", "tap PostButton");
+            Assert.Contains("SimplePostPage", Screen);
+            Assert.Contains("\"Empty Post\"", Step("press postbuttonicon24"));
+            Steps("press Ok", "tap AddTextBlockButton", "type HtmlText Bring a flask", "press postbuttonicon24", "press Post silently");
+            Assert.Contains("[1] Members Area | 7 May 2024 | Volunteer rota for May", Screen);
+            Assert.Contains("HtmlText HtmlTextView \"Bring a flask\"", Step("pick ListView 0"));
+        }
+
+        [Fact]
         public void J57_DeletingTheAccountAsksFirstThenSignsOutForGood()
         {
             SignIn(Anna);
@@ -102,6 +152,94 @@ namespace PrivoDex.Tests
             Assert.Contains("dialog AlertDialog \"Account Deleted\"", Screen);
             Assert.Contains("[12] Sign in", Steps("tap button2", "pick BottomNavigationView 4"));
             Assert.Contains("Incorrect email or password", SignIn(Anna));
+        }
+
+        [Fact]
+        public void J62_TheChannelMenuTurnsOnEditModeWhereATapOpensTheChannelsSettings()
+        {
+            Assert.DoesNotContain("morebuttonicon24", Screen);
+            SignIn(Admin);
+            var screen = Steps("pick BottomNavigationView 0", "press morebuttonicon24");
+            Assert.Contains("dialog AlertDialog \"Channel management options\"", screen);
+            Assert.Contains("EditChannelModeBanner LinearLayout [gone]", screen);
+            Assert.DoesNotContain("EditChannelModeBanner LinearLayout [gone]", Step("press Edit channel"));
+            screen = Step("pick ListView 1");
+            Assert.Contains("ChannelNameEditText EditText \"Members Area\"", screen);
+            Assert.Contains("EditChannelModeBanner LinearLayout [gone]", screen);
+        }
+
+        [Fact]
+        public void J63_ANewChannelUnderAParentNeedsANameAndThenShowsItsSettings()
+        {
+            SignIn(Admin);
+            Steps("pick BottomNavigationView 0", "pick ListView 0", "press morebuttonicon24", "press Add channel");
+            Assert.Contains("NextButton Button \"Next\" [disabled]", Screen);
+            Assert.Contains("ChannelNameEditText EditText \"Youth Team\"", Steps("type ChannelNameEditText Youth Team", "tap NextButton"));
+            Assert.Contains("AdminChannelSettingsPage", Screen);
+            Assert.Contains("[2] Youth Team", Step("press Done"));
+        }
+
+        /// <summary>Opens a top-level channel's settings through the channel menu's edit mode.</summary>
+        string Settings(int channel) => Steps("pick BottomNavigationView 0", "press morebuttonicon24", "press Edit channel", "pick ListView " + channel);
+
+        [Fact]
+        public void J64_SettingsSaveNameAccessAndPublishers()
+        {
+            SignIn(Admin);
+            Settings(1);
+            Assert.Contains("If you are an owner", Step("pick ParticipantsListView 0"));
+            Steps("press Ok", "type ChannelNameEditText Committee", "tap SecureAccessSwitch", "pick ParticipantsListView 1", "press Done");
+            Assert.Contains("[1] Committee", Screen);
+
+            var screen = Settings(1);
+            Assert.Contains("SecureAccessSwitch SwitchCompat \"Secure\" [on]", screen);
+            Assert.Contains("PrivateAccessSwitch SwitchCompat \"Private\" [off]", screen);
+            Assert.Contains("Anna Member | Season ticket holder | [off]", screen);
+        }
+
+        [Fact]
+        public void J65_AParticipantAddedOnThePickerIsSavedWithTheSettings()
+        {
+            SignIn(Admin);
+            Settings(1);
+            Assert.Contains("SubTitleTextView TextView \"2/3\"", Step("tap SelectParticipantsButton"));
+            Assert.Contains("SubTitleTextView TextView \"3/3\"", Step("pick GroupListView 4"));
+            Assert.Contains("[2] Ben Barista", Step("press Done"));
+            Step("press Done");
+            Assert.Contains("[2] Ben Barista", Settings(1));
+        }
+
+        [Fact]
+        public void J66_DeletingAChannelTakesItOffTheList()
+        {
+            SignIn(Admin);
+            Settings(1);
+            var screen = Step("tap DeleteButton");
+            Assert.DoesNotContain("AdminChannelSettingsPage", screen);
+            Assert.DoesNotContain("Members Area", screen);
+            Assert.Contains("[1] Club Website", screen);
+        }
+
+        [Fact]
+        public void J67_AStockImageChosenForANewChannelBecomesItsIcon()
+        {
+            SignIn(Admin);
+            Steps("pick BottomNavigationView 0", "press morebuttonicon24", "press Add channel", "tap ChannelIconImageView");
+            Assert.Contains("[2] Trophy", Step("press Select stock image"));
+            Steps("pick GroupListView 2", "press Done", "type ChannelNameEditText Cup Run", "tap NextButton", "press Done");
+            Assert.Contains("Cup Run", Screen);
+            Assert.Matches("\"name\":\"Cup Run\"[^}]*trophy\\.png", OpenChannels());
+        }
+
+        [Fact]
+        public void J68_ReorderingTopLevelChannelsKeepsTheNewOrder()
+        {
+            SignIn(Admin);
+            Steps("pick BottomNavigationView 0", "press morebuttonicon24", "press Reorder channels", "drag ChannelsListView 2 0");
+            Assert.Matches("\\[0\\] Club Website\\s+\\[1\\] News\\s+\\[2\\] Members Area\\s+Button \"Done\"", Screen);
+            Assert.Matches("\\[0\\] Club Website\\s+\\[1\\] News\\s+\\[2\\] Members Area", Step("press Done"));
+            var channels = OpenChannels();
+            Assert.True(channels.IndexOf("\"name\":\"Club Website\"") < channels.IndexOf("\"name\":\"News\""));
         }
 
         [Fact]
