@@ -1,12 +1,15 @@
-// Stand-in for the phone's system side (what Android's ActivityThread and the launcher do): starts
-// the server stand-in, gives the app its data folders and UI thread, creates MainApplication and
-// the launcher activity, starts and finishes activities on request, runs input steps on the UI
-// thread and waits until the app is idle before the screen is read.
+// Stand-in for the phone's system side (what Android's ActivityThread, the launcher, the push
+// service and the network do): starts the server stand-in (its state kept in the data folder),
+// gives the app its data folders and UI thread, creates MainApplication and the launcher activity,
+// starts and finishes activities on request (an intent without a component goes to the activity
+// whose filter in the app's manifest takes it), delivers pushes and links, takes the phone off line
+// and back, runs input steps on the UI thread and waits until the app is idle before the screen is read.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -30,6 +33,7 @@ namespace PrivoDex.Phone
         bool _ownsUiThread;
         (string Data, string Root, Realms.RealmConfiguration Realm, string Xdg) _restore;
         int _browsed, _launched;
+        bool _appProcess;
 
         public PhoneDriver(string dataFolder = null)
         {
@@ -39,13 +43,20 @@ namespace PrivoDex.Phone
 
         public string DataFolder { get; }
 
+        /// <summary>Where the server stand-in keeps its state.</summary>
+        string ServerState => Path.Combine(DataFolder, "server", "state.json");
+
+        /// <summary>Marks the phone as off line (airplane mode), which outlasts a restart as on a phone.</summary>
+        string AirplaneMode => Path.Combine(DataFolder, "airplane-mode");
+
         /// <summary>The activity on top, or null when the app has closed.</summary>
         public Activity Top => _stack.Count == 0 ? null : _stack[^1].Activity;
 
-        /// <summary>Starts the server and the app; returns the first screen (the splash) as soon as
-        /// the launcher activity has resumed. Starts a UI thread unless one already prepared the
-        /// main looper.</summary>
-        public string Start()
+        /// <summary>Starts the server and the app (unless <paramref name="launch"/> is false: the app is
+        /// then not running until a push or a link starts it); returns the first screen (the splash)
+        /// as soon as the launcher activity has resumed. Starts a UI thread unless one already
+        /// prepared the main looper.</summary>
+        public string Start(bool launch = true)
         {
             _restore = (Context.AppDataDirectory, Xamarin.Essentials.FileSystem.Root, Realms.RealmConfiguration.DefaultConfiguration, Environment.GetEnvironmentVariable("XDG_CONFIG_HOME"));
             // The app's private folder holds files/ (Realm's default store too) and cache/, as on Android.
@@ -88,18 +99,34 @@ namespace PrivoDex.Phone
                 started.Wait();
             }
 
-            _server = PrivoDex.Server.ServerHost.StartAsync().GetAwaiter().GetResult();
+            SetOnline(!File.Exists(AirplaneMode));
             Context.ActivityStartRequested += (s, e) => _ui.Post(() => Launch(e.Intent, e.RequestCode));
             Activity.FinishRequested += (s, e) => _ui.Post(() => Close((Activity)s));
+            // The phone has a browser for the links that the app hands on.
+            Android.Content.PM.PackageManager.InstalledActivities.Add((Intent.ActionView, new Android.Content.PM.ActivityInfo { PackageName = "com.android.browser", Name = "com.android.browser.BrowserActivity" }));
 
             return OnUi(() =>
             {
-                // Android creates the application object, then calls its OnCreate, then starts the
-                // launcher activity (MainActivity holds the MAIN/LAUNCHER filter in 004's manifest).
-                new MainApplication().OnCreate();
-                Launch(new Intent(Application.Context, typeof(MainActivity)) { Action = Intent.ActionMain }, -1);
+                if (launch)
+                    Launch(new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).SetPackage(Context.AppPackageName), -1);
                 return Screen.Render(this);
             });
+        }
+
+        /// <summary>On line: the server can be reached and the platform reports internet access; off
+        /// line: neither.</summary>
+        void SetOnline(bool online)
+        {
+            if (online && _server == null)
+                _server = PrivoDex.Server.ServerHost.StartAsync(statePath: ServerState).GetAwaiter().GetResult();
+            if (!online && _server != null)
+            {
+                _server.StopAsync().Wait(5000);
+                _server = null;
+            }
+            if (online) File.Delete(AirplaneMode);
+            else File.WriteAllText(AirplaneMode, "");
+            Xamarin.Essentials.Connectivity.NetworkAccess = online ? Xamarin.Essentials.NetworkAccess.Internet : Xamarin.Essentials.NetworkAccess.None;
         }
 
         /// <summary>Runs one input line on the UI thread, waits until the app settles and returns the screen.</summary>
@@ -136,6 +163,21 @@ namespace PrivoDex.Phone
                     while (!view.HasOnClickListeners && view.Parent is View parent) view = parent;
                     view.PerformClick();
                     return null;
+                case "push" when words.Length >= 2:
+                    // The app's process starts to take a push, as the push service wakes it on Android.
+                    StartAppProcess();
+                    return ElnoNix.PushLibrary.Deliver(string.Join(" ", words.Skip(1)));
+                case "tap-push":
+                    return ElnoNix.PushLibrary.Tap();
+                case "open" when words.Length == 2 && Uri.IsWellFormedUriString(words[1], UriKind.Absolute):
+                    var link = new Intent(Intent.ActionView, Android.Net.Uri.Parse(words[1])).AddCategory(Intent.CategoryBrowsable);
+                    if (Resolve(link) == null) return "(the browser opens " + words[1] + ")";
+                    Launch(link, -1);
+                    return null;
+                case "offline":
+                case "online":
+                    SetOnline(words[0] == "online");
+                    return null;
                 case "type" when words.Length >= 2:
                     if (!(Screen.Find(this, words[1]) is TextView text)) return "no shown text view " + words[1];
                     text.RequestFocus();
@@ -151,7 +193,7 @@ namespace PrivoDex.Phone
                         return "no item " + n + " in a shown list " + words[1];
                     return null;
                 default:
-                    return "commands: tap <id>, type <id> <text>, pick <id> <n>, back, quit";
+                    return "commands: tap <id>, type <id> <text>, pick <id> <n>, back, push <json>, tap-push, open <url>, offline, online, quit";
             }
         }
 
@@ -226,7 +268,7 @@ namespace PrivoDex.Phone
         // already in the stack brings it back with the new intent.
         void Launch(Intent intent, int requestCode)
         {
-            var type = intent.Component?.ManagedType;
+            var type = intent.Component?.ManagedType ?? Resolve(intent);
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
             {
                 lock (_notes) _notes.Add($"(intent {intent.Action} {intent.DataString} {intent.GetStringExtra(Intent.ExtraText)})".Replace("  ", " "));
@@ -244,6 +286,7 @@ namespace PrivoDex.Phone
                 activity.PerformResume();
                 return;
             }
+            StartAppProcess();
             var previous = Top;
             previous?.PerformPause();
             var started = (Activity)Activator.CreateInstance(type, true);
@@ -253,6 +296,32 @@ namespace PrivoDex.Phone
             started.PerformStart();
             started.PerformResume();
             previous?.PerformStop();
+        }
+
+        /// <summary>Starts the app's process once: Android creates the application object, then calls its OnCreate.</summary>
+        void StartAppProcess()
+        {
+            if (_appProcess) return;
+            _appProcess = true;
+            new MainApplication().OnCreate();
+        }
+
+        /// <summary>The app's activity whose intent filter in 004's manifest takes an intent that names
+        /// no component (its action, every category and, for a link, the scheme, host and port), or null.</summary>
+        static Type Resolve(Intent intent)
+        {
+            if (intent.Package != null && intent.Package != Context.AppPackageName) return null;
+            XNamespace android = "http://schemas.android.com/apk/res/android";
+            var uri = intent.Data == null ? null : new Uri(intent.DataString);
+            bool Has(XElement element, string name, string value) => element.Attribute(android + name) is XAttribute a ? a.Value == value : true;
+            var manifest = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml"));
+            var activity = manifest.Descendants("activity").FirstOrDefault(a => a.Elements("intent-filter").Any(filter =>
+                filter.Elements("action").Any(e => Has(e, "name", intent.Action))
+                && (intent.Categories ?? new string[0]).All(c => filter.Elements("category").Any(e => Has(e, "name", c)))
+                && (uri == null ? !filter.Elements("data").Any()
+                    : filter.Elements("data").Any(d => Has(d, "scheme", uri.Scheme) && Has(d, "host", uri.Host) && Has(d, "port", uri.Port.ToString())))));
+            var name = activity?.Attribute(android + "name")?.Value;
+            return typeof(MainActivity).Assembly.GetTypes().FirstOrDefault(t => string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase));
         }
 
         void Close(Activity activity)

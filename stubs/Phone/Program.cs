@@ -1,6 +1,7 @@
 // Stand-in for the phone itself: the program's main thread is the UI thread running the main
 // looper; input lines are read on another thread and handed to the UI thread by PhoneDriver.
-// Usage: dotnet run --project stubs/Phone [-- --data <folder>]   (--data keeps the app's data there)
+// Usage: dotnet run --project stubs/Phone [-- [--data <folder>] [--closed]]   (--data keeps the app's
+// and the server's data there; --closed leaves the app not running until a push or a link starts it)
 using System;
 using System.Threading;
 using Android.OS;
@@ -11,7 +12,8 @@ namespace PrivoDex.Phone
     {
         public static int Main(string[] args)
         {
-            var dataFolder = args.Length >= 2 && args[0] == "--data" ? args[1] : null;
+            var data = Array.IndexOf(args, "--data");
+            var dataFolder = data >= 0 && data + 1 < args.Length ? args[data + 1] : null;
             Looper.PrepareMainLooper();
             // PHONE_TRACE=1 writes the app's MvvmCross log and every thrown exception to stderr;
             // PHONE_TRACE=<exception type name> adds the full stack for that type.
@@ -23,7 +25,8 @@ namespace PrivoDex.Phone
                     + (trace == e.Exception.GetType().Name ? Environment.StackTrace : e.Exception.StackTrace?.Split('\n')[0]));
             }
             var phone = new PhoneDriver(dataFolder);
-            new Thread(() => ReadInput(phone)) { IsBackground = true, Name = "input" }.Start();
+            var launch = Array.IndexOf(args, "--closed") < 0;
+            new Thread(() => ReadInput(phone, launch)) { IsBackground = true, Name = "input" }.Start();
             try
             {
                 Looper.Loop();
@@ -37,11 +40,11 @@ namespace PrivoDex.Phone
             }
         }
 
-        static void ReadInput(PhoneDriver phone)
+        static void ReadInput(PhoneDriver phone, bool launch)
         {
             try
             {
-                Console.WriteLine(phone.Start());
+                Console.WriteLine(phone.Start(launch));
                 Console.WriteLine(phone.Settle());
                 string line;
                 while ((line = Console.ReadLine()) != null)

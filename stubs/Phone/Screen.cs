@@ -1,5 +1,6 @@
 // Part of the phone stand-in: reads the screen (what a person would see): the top activity, the
-// fragments shown in it and the dialogs over it, with every shown view that has an id name; lists
+// fragments shown in it and the dialogs over it, with every shown view that has an id name (or a
+// name as its tag); lists
 // print their items' texts. Also finds a shown view by id name for the input commands.
 using System;
 using System.Collections.Generic;
@@ -48,7 +49,9 @@ namespace PrivoDex.Phone
 
         static string Name(View view)
         {
-            if (view.Id == -1 || view.Id == Android.Resource.Id.Content) return null;
+            // A view the app made in code without an id may carry a name as its tag (e.g. the network status bar).
+            if (view.Id == -1) return view.Tag is Java.Lang.String tag ? tag.ToString() : null;
+            if (view.Id == Android.Resource.Id.Content) return null;
             return AlertIds.TryGetValue(view.Id, out var name) ? name : ResourceIdRegistry.GetName(view.Id);
         }
 

@@ -48,17 +48,25 @@ namespace PrivoDex.Server
     public static class ServerHost
     {
         /// <summary>Starts the server on 127.0.0.1:<paramref name="port"/> with fresh state from the seed
-        /// file (default: seed.json beside this assembly). Dispose or StopAsync the app to stop it.</summary>
-        public static async Task<WebApplication> StartAsync(int port = 5080, string seedPath = null)
+        /// file (default: seed.json beside this assembly), or with the state kept in <paramref name="statePath"/>
+        /// by an earlier start. Dispose or StopAsync the app to stop it.</summary>
+        public static async Task<WebApplication> StartAsync(int port = 5080, string seedPath = null, string statePath = null)
         {
             seedPath ??= Path.Combine(Path.GetDirectoryName(typeof(ServerHost).Assembly.Location), "seed.json");
-            var state = new State(seedPath, port);
+            var state = new State(seedPath, port, statePath);
 
             var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
             builder.Logging.ClearProviders();
             builder.WebHost.ConfigureKestrel(k => k.Listen(IPAddress.Loopback, port));
             builder.Services.AddSingleton(state);
             var app = builder.Build();
+            // Every request that may change the state writes it through to the state file.
+            app.Use(async (ctx, next) =>
+            {
+                await next();
+                if (!HttpMethods.IsGet(ctx.Request.Method) && !HttpMethods.IsHead(ctx.Request.Method))
+                    lock (state) state.Save();
+            });
 
             ApiEndpoints.Map(app, state);
             CognitoEndpoints.Map(app, state);

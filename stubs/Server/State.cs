@@ -1,10 +1,13 @@
 // Stand-in for the app's backend data store: the server stand-in's in-memory state (library, users,
 // channels, content pages, media, devices, tokens, loyalty cards, analytics, S3 objects), loaded
-// from seed.json, and the translation of that state into the JSON shapes the app reads.
+// from seed.json (or, when it has one, from its state file, which keeps every change), and the
+// translation of that state into the JSON shapes the app reads.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -147,8 +150,13 @@ namespace PrivoDex.Server
         public readonly List<Activity> Activities = new();
         public readonly Dictionary<string, S3Object> Objects = new(StringComparer.Ordinal);
 
-        public State(string seedPath, int port)
+        private static readonly FieldInfo[] Kept = typeof(State).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType.IsGenericType).ToArray();
+        private readonly string _path;
+
+        /// <summary><paramref name="path"/>: the state file, read here when it exists and written by Save.</summary>
+        public State(string seedPath, int port, string path = null)
         {
+            _path = path;
             BaseUrl = $"http://127.0.0.1:{port}";
             var text = File.ReadAllText(seedPath).Replace("{server}", BaseUrl);
             Seed = JsonSerializer.Deserialize<Seed>(text, Json);
@@ -164,6 +172,30 @@ namespace PrivoDex.Server
                     Files[file.Id] = file;
                 }
             foreach (var p in Pages.Values) p.ShareCode ??= NewShareCode();
+            if (path == null || !File.Exists(path)) return;
+            var saved = JsonNode.Parse(File.ReadAllText(path));
+            foreach (var field in Kept)
+            {
+                var value = saved[field.Name]?.Deserialize(field.FieldType, Json);
+                if (value == null) continue;
+                if (field.GetValue(this) is IDictionary map)
+                {
+                    // Filled in place, so a dictionary keeps its key comparer.
+                    map.Clear();
+                    foreach (DictionaryEntry entry in (IDictionary)value) map[entry.Key] = entry.Value;
+                }
+                else field.SetValue(this, value);
+            }
+        }
+
+        /// <summary>Writes the state that requests change (all but the seed) to the state file, if there is one.</summary>
+        public void Save()
+        {
+            if (_path == null) return;
+            var saved = new JsonObject();
+            foreach (var field in Kept) saved[field.Name] = JsonSerializer.SerializeToNode(field.GetValue(this), field.FieldType, Json);
+            Directory.CreateDirectory(Path.GetDirectoryName(_path));
+            File.WriteAllText(_path, saved.ToJsonString(Json));
         }
 
         public Guid LibraryId => Seed.LibraryId;

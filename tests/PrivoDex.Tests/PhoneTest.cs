@@ -1,5 +1,8 @@
 using System;
-using PrivoDex.Phone;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
 using Xunit;
 
 namespace PrivoDex.Tests
@@ -9,14 +12,18 @@ namespace PrivoDex.Tests
     [Collection("Start")]
     public abstract class PhoneTest : IDisposable
     {
+        private readonly string _dataFolder;
+
+        /// <summary><paramref name="dataFolder"/>: a folder the app keeps its data in (deleted at the
+        /// end), so that <see cref="Restart"/> starts it again on the same data.</summary>
         protected PhoneTest(string dataFolder = null)
         {
-            Phone = new PhoneDriver(dataFolder);
-            Phone.Start();
-            Screen = Phone.Settle();
+            _dataFolder = dataFolder;
+            Boot();
         }
 
-        protected PhoneDriver Phone { get; }
+        /// <summary>The phone (stubs/Phone's PhoneDriver) of the current boot.</summary>
+        protected dynamic Phone { get; private set; }
 
         /// <summary>The screen as the last step left it.</summary>
         protected string Screen { get; private set; }
@@ -31,6 +38,52 @@ namespace PrivoDex.Tests
             return Screen;
         }
 
-        public void Dispose() => Phone.Stop();
+        /// <summary>Reads the screen again, as a person looks again after a while, until it shows what
+        /// is awaited (at most 20 seconds); returns it.</summary>
+        protected string Until(Func<string, bool> shows)
+        {
+            for (var clock = Stopwatch.StartNew(); !shows(Screen) && clock.Elapsed.TotalSeconds < 20;) Screen = Phone.Settle();
+            return Screen;
+        }
+
+        /// <summary>Quits the phone and starts it again on the same data folder (with the app not
+        /// running when <paramref name="launch"/> is false); returns the first settled screen.</summary>
+        protected string Restart(bool launch = true)
+        {
+            Phone.Stop();
+            return Boot(launch);
+        }
+
+        /// <summary>Starts the phone as a new process: stubs/Phone, the stand-ins and the app load
+        /// afresh, so that no static state is left from an earlier start.</summary>
+        private string Boot(bool launch = true)
+        {
+            var driver = new PhoneProcess().LoadFromAssemblyName(new AssemblyName("PrivoDex.Phone")).GetType("PrivoDex.Phone.PhoneDriver");
+            Phone = Activator.CreateInstance(driver, _dataFolder);
+            Phone.Start(launch);
+            return Screen = Phone.Settle();
+        }
+
+        public void Dispose()
+        {
+            Phone.Stop();
+            if (_dataFolder != null) Directory.Delete(_dataFolder, true);
+        }
+
+        /// <summary>The assemblies of one boot; not collectible, as the app's last background work may
+        /// still run after the phone stopped.</summary>
+        private sealed class PhoneProcess : AssemblyLoadContext
+        {
+            public PhoneProcess() : base("phone")
+            {
+            }
+
+            protected override Assembly Load(AssemblyName name)
+            {
+                var path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
+                var shared = name.Name.StartsWith("System.") || name.Name.StartsWith("Microsoft.") || name.Name.StartsWith("xunit");
+                return shared || !File.Exists(path) ? null : LoadFromAssemblyPath(path);
+            }
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for android.os.Build, BuildVersionCodes, IBinder and PowerManager (Mono.Android
-// binding), describing the stand-in phone: a generic emulator image on a recent Android.
+// binding), describing the stand-in phone: a device (not an emulator image) on a recent Android.
 using System;
 using Android.Runtime;
 using Java.Interop;
@@ -14,12 +14,12 @@ namespace Android.OS
 	public static class Build
 	{
 		public static string Model { get; set; } = "PrivoDex stand-in phone";
-		public static string Manufacturer { get; set; } = "Generic";
-		public static string Brand { get; set; } = "generic";
+		public static string Manufacturer { get; set; } = "PrivoDex";
+		public static string Brand { get; set; } = "privodex";
 		public static string Device { get; set; } = "standin";
-		public static string Product { get; set; } = "sdk_phone";
-		public static string Hardware { get; set; } = "ranchu";
-		public static string Fingerprint { get; set; } = "generic/sdk_phone/standin:14/UE1A/1:userdebug/test-keys";
+		public static string Product { get; set; } = "standin";
+		public static string Hardware { get; set; } = "standin";
+		public static string Fingerprint { get; set; } = "privodex/standin/standin:14/UP1A/1:user/release-keys";
 
 		public static class VERSION
 		{

@@ -15,6 +15,7 @@ namespace Java.Interop
 		static JavaLibraries()
 		{
 			Org.Quaverio.Htmltextview.HtmlTextViewLibrary.Register();
+			ElnoNix.PushLibrary.Register();
 		}
 
 		public static void Register(string jniType, string encodedMember, JavaMethod method)
@@ -25,12 +26,17 @@ namespace Java.Interop
 
 		public static IntPtr Handle(JniArgumentValue value) => value.Handle;
 
-		internal static JniObjectReference InvokeObject(string jniType, string encodedMember, IJavaPeerable self, JniArgumentValue* args)
+		internal static Java.Lang.Object Invoke(string jniType, string encodedMember, IJavaPeerable self, JniArgumentValue* args)
 		{
 			JavaMethod method;
 			lock (Methods)
 				Methods.TryGetValue(jniType + "." + encodedMember, out method);
-			var result = method?.Invoke(self, args);
+			return method?.Invoke(self, args);
+		}
+
+		internal static JniObjectReference InvokeObject(string jniType, string encodedMember, IJavaPeerable self, JniArgumentValue* args)
+		{
+			var result = Invoke(jniType, encodedMember, self, args);
 			return result == null ? default : new JniObjectReference(result.Handle);
 		}
 	}

@@ -1,6 +1,7 @@
 // Stand-in for Java.Interop.JniPeerMembers, the per-class table through which generated bindings
 // call Java. There is no Java VM here: constructors get a fresh fake handle, method calls return
-// the type's default value, and instance fields keep what was last written to them.
+// the type's default value unless JavaLibraries answers them, and instance fields keep what was
+// last written to them.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -54,8 +55,10 @@ namespace Java.Interop
 				=> new JniObjectReference(FakeJni.NewHandle());
 			public void FinishCreateInstance(string constructorSignature, IJavaPeerable self, JniArgumentValue* parameters) { }
 
-			public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
-			public bool InvokeVirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => false;
+			public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
+				=> JavaLibraries.Invoke(_members.JniPeerTypeName, encodedMember, self, parameters);
+			public bool InvokeVirtualBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters)
+				=> JavaLibraries.Invoke(_members.JniPeerTypeName, encodedMember, self, parameters) is Java.Lang.Boolean b && b.BooleanValue();
 			public int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 			public long InvokeVirtualInt64Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
 			public float InvokeVirtualSingleMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
@@ -69,8 +72,10 @@ namespace Java.Interop
 
 		public sealed unsafe class JniStaticMethods
 		{
-			public void InvokeVoidMethod(string encodedMember, JniArgumentValue* parameters) { }
-			public bool InvokeBooleanMethod(string encodedMember, JniArgumentValue* parameters) => false;
+			public void InvokeVoidMethod(string encodedMember, JniArgumentValue* parameters)
+				=> JavaLibraries.Invoke(_typeName, encodedMember, null, parameters);
+			public bool InvokeBooleanMethod(string encodedMember, JniArgumentValue* parameters)
+				=> JavaLibraries.Invoke(_typeName, encodedMember, null, parameters) is Java.Lang.Boolean b && b.BooleanValue();
 			readonly string _typeName;
 			internal JniStaticMethods(string typeName) { _typeName = typeName; }
 			public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* parameters)
