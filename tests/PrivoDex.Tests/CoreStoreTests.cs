@@ -20,32 +20,6 @@ namespace PrivoDex.Tests
     public class CoreStoreTests
     {
         [Fact]
-        public async Task FeedRefreshIsCachedAndTheNextStartRestoresItOffline()
-        {
-            ChannelFeedItem before;
-            string folder;
-            using (var online = new CoreHost())
-            {
-                Mvx.IoCProvider.RegisterSingleton(CoreFake<INetworkStatusController>.Make());
-                var feed = CoreHost.Get<IChannelFeedController>();
-                feed.FeedItemsRefreshLimit = 50;
-                await feed.Refresh(CancellationToken.None);
-                before = CoreHost.Get<IChannelFeedModel>().FeedItems.Single(i => i.Title == "New stand opens on Saturday");
-                Assert.Equal(new[] { "New stand opens on Saturday", "Rovers 3 - 1 United" }, CoreHost.Get<IChannelFeedModel>().FeedItems.Select(i => i.Title).OrderBy(t => t));
-                folder = online.Folder;
-            }
-
-            using var offline = new CoreHost(server: false, restartFrom: folder);
-            var restored = (await CoreHost.Get<IChannelFeedController>().RestoreFromPersistentStore()).ToList();
-            Assert.Equal(2, restored.Count);
-            var item = restored.Single(i => i.Id == before.Id);
-            Assert.Equal((before.Title, before.ChannelName, before.Timestamp, before.LikeCount, before.CommentCount, before.AuthorName, before.AppShareCode),
-                (item.Title, item.ChannelName, item.Timestamp, item.LikeCount, item.CommentCount, item.AuthorName, item.AppShareCode));
-            Assert.Equal(new[] { "Club Website", "Match Reports", "News" }, CoreHost.Get<IChannelModel>().Channels.Select(c => c.Name).OrderBy(n => n));
-            Assert.Equal(2, CoreHost.Get<ICommentsModel>().Comments.Count(c => c.ChannelFeedItemId == before.Id));
-        }
-
-        [Fact]
         public async Task UsageEventsQueuedOnDiskAreUploadedAfterARestartAndCountInTheReport()
         {
             var channel = new Channel(new Guid("c0000000-0000-0000-0000-000000000001"), Guid.Empty, "News", null, null, null, false, false, true, 0, false);

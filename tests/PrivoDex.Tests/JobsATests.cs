@@ -144,43 +144,6 @@ namespace PrivoDex.Tests
             Assert.Equal(1, signedOut);
         }
 
-        [Fact] // J05
-        public async Task ConnectivityIsProbedWithTheS3TestObjectAndOfflineBlocksGuardedActions()
-        {
-            var log = new List<string>();
-            using var host = new CoreHost(platform: JobsA.Platform(log));
-            var s3 = AppConfigManager.Current.StaticConfig.AwsS3;
-            var serviceUrl = s3.GetType().GetProperty(nameof(s3.ServiceUrl));
-            var configured = s3.ServiceUrl;
-            serviceUrl.SetValue(s3, host.Api.Replace("/api", "/s3"));
-            try
-            {
-                Mvx.IoCProvider.RegisterSingleton<IAwsS3Client>(new Droid.Services.AwsS3Client(CoreHost.Get<IAwsCognitoIdentityService>()));
-                Assert.Equal(NetworkStatus.Online, Mvx.IoCProvider.IoCConstruct<NetworkStatusController>().CurrentStatus);
-
-                // The first check uploads the 100 KB test object that later speed tests download.
-                using var http = new HttpClient();
-                var url = $"{s3.ServiceUrl}/{s3.BucketName}/public/ConnectivityTest/connectivity.test";
-                long? size = null;
-                await JobsA.Until(() => (size = http.GetAsync(url).Result.Content.Headers.ContentLength) == 100000);
-
-                Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.None;
-                var offline = Mvx.IoCProvider.IoCConstruct<NetworkStatusController>();
-                Mvx.IoCProvider.RegisterSingleton<INetworkStatusController>(offline);
-                Assert.Equal(NetworkStatus.Offline, Mvx.IoCProvider.IoCConstruct<MoreViewModel>().CurrentNetworkStatus);
-                CoreHost.Get<ConnectivityAwareActionController>();
-                var ran = false;
-                Assert.False(await CoreHost.Get<IMessageBroker>().SendRequest<ConnectivityAwareActionMessage, bool>(new ConnectivityAwareActionMessage(() => ran = true, false)));
-                Assert.False(ran);
-                Assert.Single(log, l => l.StartsWith("alert "));
-            }
-            finally
-            {
-                Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
-                serviceUrl.SetValue(s3, configured);
-            }
-        }
-
         [Fact] // J08
         public async Task InstallReferralLinksNameTheReferredAccount()
         {

@@ -215,26 +215,6 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public async Task J15_AnExpiredSessionIsRefreshedSilentlyWithTheRefreshToken()
-        {
-            using var app = new JobsBApp();
-            await app.SignIn("anna@privodex.test", "Member123!");
-            var old = await AwsSessionSecureStorageHelper.GetSession();
-            await AwsSessionSecureStorageHelper.SetSession(new AwsAuthenticationSession(old.AccessToken, old.IdToken, old.RefreshToken, old.TokenType, old.IssuedTime, DateTime.Now.AddMinutes(-1)));
-            await CoreHost.Get<IAuthenticationService>().InitOpenAccess();
-
-            var token = new AuthenticationToken();
-            await CoreHost.Get<IAuthenticationService>().GetAuthenticationToken(token);
-            Assert.Equal(AuthenticationTokenState.Authenticated, token.State);
-            Assert.Empty(app.Shown.OfType<AuthWelcomeViewModel>());
-            var refreshed = await AwsSessionSecureStorageHelper.GetSession();
-            Assert.NotEqual(old.AccessToken, refreshed.AccessToken);
-            Assert.Equal(refreshed.AccessToken, token.AccessToken);
-            Assert.False(refreshed.IsExpired);
-            Assert.False(AppConfigManager.Current.IsOpenAccessMode);
-        }
-
-        [Fact]
         public async Task J16_SignInAndSignOutFromTheMoreMenu()
         {
             using var app = new JobsBApp();

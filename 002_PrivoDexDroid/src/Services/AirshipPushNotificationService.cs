@@ -2,8 +2,9 @@
  * Wraps the Airship SDK as the app's push notification service. Start builds the single instance,
  * and on a real device Init takes off Airship and hooks its push and channel events; on a
  * simulator the instance exists but every public method returns early without touching Airship. A
- * tapped notification becomes a JObject, is stored as a pending request and the app is launched;
- * the next OnResume raises NotificationOpened once the view presenter is ready. Channel created
+ * tapped notification becomes a JObject and the app is launched with it as an extra; for an app
+ * already started it is also stored as a pending request, which the next OnResume raises as
+ * NotificationOpened once the view presenter is ready. Channel created
  * and channel updated events both pass through CheckForChannelUpdates, which raises
  * ChannelIdUpdated only when the id actually changes.
  */
@@ -21,6 +22,7 @@ using PrivoDex.Core.Services;
 using PrivoDex.Core.Utilities;
 using PrivoDex.Droid.Utilities;
 using MvvmCross;
+using MvvmCross.ViewModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -308,12 +310,15 @@ namespace PrivoDex.Droid.Services
             var extras = GetPushNotificationMessageExtras(e.P0.Message);
 
             // Stored rather than raised, because the app's screens may not exist yet; OnResume
-            // raises it after the launched activity resumes.
-            _pendingNotificationOpenRequest = extras;
+            // raises it after the launched activity resumes. An app that has not started yet
+            // takes it from the launch intent's extra, which MainActivity hands to its start.
+            if (Mvx.IoCProvider?.TryResolve(out IMvxAppStart appStart) == true && appStart.IsStarted)
+                _pendingNotificationOpenRequest = extras;
 
             // Brings the app to the front with its launcher intent, since automatic launch is
             // turned off in Init.
             var launchIntent = _applicationContext.PackageManager.GetLaunchIntentForPackage(_applicationContext.PackageName);
+            launchIntent.PutExtra(PushNotificationExtrasKey, extras.ToString());
             _applicationContext.StartActivity(launchIntent);
         }
 

@@ -127,8 +127,8 @@ namespace PrivoDex.BrandedApp.Droid
             var transaction = SupportFragmentManager.BeginTransaction();
             transaction.Replace(Resource.Id.fragment_detail_top, new SplashScreenPage());
             transaction.Commit();
-            // _isResumed is still false here, so this run normally stops after setup
-            // initialisation, and the start itself comes from the call in OnResume.
+            // _isResumed is still false here, so this run stops after setup initialisation, and
+            // the start itself comes from the call in OnResume.
             RunAppStartAsync();
         }
 
@@ -184,6 +184,9 @@ namespace PrivoDex.BrandedApp.Droid
 
         private void RunAppStartAsync()
         {
+            // Read when the run is asked for: the run from OnCreate must not start the app too when
+            // OnResume has come by the time the setup is ready, or the app starts twice.
+            var isResumed = _isResumed;
             InvocationHelper.InvokeOnBackgroundThreadAsync(async () =>
             {
                 // Runs on every create and resume; setup is initialised here so the main thread is
@@ -191,7 +194,7 @@ namespace PrivoDex.BrandedApp.Droid
                 var setup = MvxAndroidSetupSingleton.EnsureSingletonAvailable(ApplicationContext);
                 setup.EnsureInitialized();
 
-                if (!_isResumed)
+                if (!isResumed || !_isResumed)
                 {
                     return;
                 }
@@ -202,6 +205,8 @@ namespace PrivoDex.BrandedApp.Droid
                 }
 
                 var deepLink = _intent.Extras?.GetString("tv.lordalix.privodex.intents.EXTRA_WEBAPP");
+                // Handled once: later resumes with the same intent must not open the link again.
+                _intent.RemoveExtra("tv.lordalix.privodex.intents.EXTRA_WEBAPP");
                 // A missing extra or a relative URL leaves deepLinkUri null, so hasDeepLink
                 // becomes false and the deep-link controller is given null.
                 Uri.TryCreate(deepLink, UriKind.Absolute, out var deepLinkUri);

@@ -53,6 +53,7 @@ namespace PrivoDex.Core.Controllers
             _localConnectionTestFilePath = System.IO.Path.Combine(FileSystem.CacheDirectory, "connectivity.test");
             CurrentStatus = NetworkStatus.Online;
             UpdateNetworkStatus();
+            platformServices.StartTimer(NetworkStatusCheckInterval, UpdateNetworkStatus);
         }
 
         void OnNetworkStatusChanged(NetworkStatus oldStatus, NetworkStatus newStatus)

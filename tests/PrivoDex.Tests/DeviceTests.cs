@@ -1,0 +1,153 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using Xunit;
+
+namespace PrivoDex.Tests
+{
+    /// <summary>Jobs of the phone as a device: start, connectivity, pushes, links, and what a restart
+    /// on the same data folder finds (the app's data and the server's).</summary>
+    public class DeviceTests : PhoneTest
+    {
+        private const string Allow = "tap button1", DontAllow = "tap button2", Permission = "Allow push notifications";
+        private const string StandItem = "New stand opens on Saturday";
+
+        /// <summary>A push about the stand item of the News channel, from this app's club.</summary>
+        private const string StandPush = "push {\"alert\":\"New stand\",\"notificationType\":\"newContent\",\"lordalixContentLibraryId\":\"11111111-1111-1111-1111-111111111111\","
+            + "\"lordalixChannelId\":\"c0000000-0000-0000-0000-000000000001\",\"lordalixRelatedIds\":\"d0000000-0000-0000-0000-000000000001\"}";
+
+        public DeviceTests() : base(Path.Combine(Path.GetTempPath(), "privodex-device-" + Guid.NewGuid().ToString("N")))
+        {
+        }
+
+        /// <summary>The site whose links the app's manifest takes (the server stand-in's).</summary>
+        private static string Site
+        {
+            get
+            {
+                XNamespace android = "http://schemas.android.com/apk/res/android";
+                var data = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml")).Descendants("data").Single();
+                return $"{data.Attribute(android + "scheme").Value}://{data.Attribute(android + "host").Value}:{data.Attribute(android + "port").Value}";
+            }
+        }
+
+        private JsonNode ServerDevices => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "server", "state.json")))["Devices"];
+
+        [Fact]
+        public void J01_EachStartRunsTheStartChainOnceAndReachesTheChannels()
+        {
+            // The permission question stays open until it is answered, so every start asks it, once.
+            var asked = new Regex("dialog AlertDialog \"" + Permission);
+            Assert.Single(asked.Matches(Screen));
+            Assert.Single(asked.Matches(Restart()));
+            Assert.Single(asked.Matches(Restart()));
+            Assert.Contains("TabNavigationPage > ChannelsPage", Step(DontAllow));
+            Assert.Contains("Club Website", Screen);
+        }
+
+        [Fact]
+        public void J05_TheAppSeesThePhoneGoOffLineAndComeBack()
+        {
+            const string offline = "_NetworkStatusBar TextView \"Cannot connect, some content may not update as it should.\"";
+            bool Shown(string screen) => screen.Contains(offline + Environment.NewLine);
+            Step(DontAllow);
+            Assert.False(Shown(Screen));
+            Step("offline");
+            Assert.True(Shown(Until(Shown)));
+            Step("online");
+            Assert.False(Shown(Until(s => !Shown(s))));
+        }
+
+        [Fact]
+        public void J72_PushPermissionIsAskedOnTheFirstStartOnly()
+        {
+            Assert.Contains(Permission, Screen);
+            Step(Allow);
+            Assert.DoesNotContain(Permission, Restart());
+            Assert.Contains("TabNavigationPage > ChannelsPage", Screen);
+        }
+
+        [Fact]
+        public void J73_TheDeviceIsRegisteredOnceAndKeepsItsIdAfterARestart()
+        {
+            Step(DontAllow);
+            var registered = ServerDevices.AsObject().Select(d => d.Key).ToList();
+            Assert.Single(registered);
+            Restart();
+            Step("pick ListView 0");
+            Assert.Equal(registered, ServerDevices.AsObject().Select(d => d.Key).ToList());
+        }
+
+        [Fact]
+        public void J74_AllowingPushRegistersTheDeviceWithThePushChannel()
+        {
+            Step(Allow);
+            var push = JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "shared_prefs", "com.elnonix.json")));
+            var channel = (string)push["channel_id"]["v"];
+            Assert.NotNull(channel);
+            Assert.Equal(channel, (string)ServerDevices.AsObject().Single().Value["pnChannel"]);
+        }
+
+        [Fact]
+        public void J75_APushIsReceivedWhileTheAppRuns()
+        {
+            Assert.Contains("(the push reaches no one", Step(StandPush));
+            Step(Allow);
+            Assert.Contains("(notification: New stand)", Step(StandPush));
+            Assert.Contains("TabNavigationPage > ChannelsPage", Screen);
+        }
+
+        [Fact]
+        public void J76_ATappedPushOpensItsItemWhetherTheAppRunsOrNot()
+        {
+            Step(Allow);
+            Step(StandPush);
+            Step("tap-push");
+            Assert.Contains(StandItem, Until(s => s.Contains(StandItem)));
+            Assert.Contains("no notification to tap", Step("tap-push"));
+
+            Assert.StartsWith("screen: (none", Restart(launch: false));
+            Step(StandPush);
+            Step("tap-push");
+            Assert.Contains(StandItem, Until(s => s.Contains(StandItem)));
+            Step("back");
+            // A later resume (a link the app hands to the browser) does not open it again.
+            Assert.DoesNotContain("ChannelFeedItemDetailPage", Step($"open {Site}/about"));
+        }
+
+        [Fact]
+        public void J77_AShareLinkOpensItsItemOnceAndOtherLinksGoToTheBrowser()
+        {
+            Step(DontAllow);
+            Assert.Contains("(the browser opens https://example.org/share/stand24)", Step("open https://example.org/share/stand24"));
+            Step($"open {Site}/share/stand24");
+            Assert.Contains(StandItem, Until(s => s.Contains(StandItem)));
+            Step("back");
+            Assert.Contains("(intent android.intent.action.CHOOSER", Step($"open {Site}/about"));
+            Assert.DoesNotContain("ChannelFeedItemDetailPage", Screen);
+        }
+
+        [Fact]
+        public void J15_ASignedInUserIsSignedInSilentlyAfterARestart()
+        {
+            Steps(DontAllow, "pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton",
+                "type EmailEditText anna@privodex.test", "type PasswordEditText Member123!", "tap SignInButton");
+            Assert.Contains("Sign out", Screen);
+            Restart();
+            Assert.Contains("UserName TextView \"Anna Member\"", Steps("pick BottomNavigationView 4", "pick ListView 7"));
+        }
+
+        [Fact]
+        public void J32_TheFeedSeenBeforeARestartShowsOffLine()
+        {
+            Steps(DontAllow, "pick ListView 0", "pick ListView 0");
+            Assert.Contains("Rovers 3 - 1 United", Screen);
+            Step("offline");
+            Restart();
+            Assert.Contains("Rovers 3 - 1 United", Steps("pick ListView 0", "pick ListView 0"));
+        }
+    }
+}
