@@ -20,7 +20,9 @@ namespace PrivoDex.Tests
             {
                 Assert.Contains("SplashScreenPage", phone.Start());
 
-                var screen = phone.Settle();
+                // The first start asks for push notifications (J72); the answer lets the start go on.
+                Assert.Contains("Allow push notifications", phone.Settle());
+                var screen = phone.Step("tap button2");
                 Assert.Contains("TabNavigationPage > ChannelsPage", screen);
                 Assert.Contains("[0] News", screen);
                 Assert.Contains("Club Website", screen);
