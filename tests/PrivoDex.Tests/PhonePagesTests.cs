@@ -8,6 +8,9 @@ namespace PrivoDex.Tests
     {
         const string Admin = "admin@privodex.test Admin123!", Anna = "anna@privodex.test Member123!";
 
+        /// <summary>The first start asks for push notifications; not allowing them lets it go on.</summary>
+        public PhonePagesTests() => Step("tap button2");
+
         /// <summary>Signs in from the More tab as "email password"; returns the screen after the sign-in tap.</summary>
         string SignIn(string user) => Steps("pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton",
             "type EmailEditText " + user.Split(' ')[0], "type PasswordEditText " + user.Split(' ')[1], "tap SignInButton");
