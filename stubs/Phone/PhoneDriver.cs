@@ -1,7 +1,8 @@
 // Stand-in for the phone's system side (what Android's ActivityThread and the launcher do): starts
 // the server stand-in, gives the app its data folders and UI thread, creates MainApplication and
-// the launcher activity, starts and finishes activities on request, runs input steps on the UI
-// thread and waits until the app is idle before the screen is read.
+// the launcher activity, starts and finishes activities on request, plays the gallery and the
+// user's mailbox, runs input steps on the UI thread and waits until the app is idle before the
+// screen is read.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,6 +16,7 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using Google.Android.Material.BottomNavigation;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using PrivoDex.BrandedApp.Droid;
 using Stopwatch = System.Diagnostics.Stopwatch;
 
@@ -27,7 +29,7 @@ namespace PrivoDex.Phone
         readonly List<string> _notes = new List<string>();
         readonly Handler _ui = new Handler(Looper.MainLooper);
         WebApplication _server;
-        bool _ownsUiThread;
+        Thread _uiThread;
         (string Data, string Root, Realms.RealmConfiguration Realm, string Xdg) _restore;
         int _browsed, _launched;
         string _photo;
@@ -67,9 +69,8 @@ namespace PrivoDex.Phone
             if (Looper.MainLooper.LoopThread == null)
             {
                 // No UI thread yet (a test): run one that outlives app exceptions until Stop.
-                _ownsUiThread = true;
                 var started = new ManualResetEventSlim();
-                new Thread(() =>
+                (_uiThread = new Thread(() =>
                 {
                     Looper.PrepareMainLooper();
                     started.Set();
@@ -85,11 +86,13 @@ namespace PrivoDex.Phone
                             Console.Error.WriteLine("Exception on the UI thread: " + e);
                         }
                     }
-                }) { IsBackground = true, Name = "ui" }.Start();
+                }) { IsBackground = true, Name = "ui" }).Start();
                 started.Wait();
             }
 
             _server = PrivoDex.Server.ServerHost.StartAsync().GetAwaiter().GetResult();
+            // The user's mailbox is on the phone: mail the server sends (confirmation codes) shows as a note.
+            _server.Services.GetRequiredService<PrivoDex.Server.State>().Mailed += (to, text) => { lock (_notes) _notes.Add($"(mail to {to}: {text})"); };
             Context.ActivityStartRequested += (s, e) => _ui.Post(() => Launch(e.Intent, e.RequestCode));
             // The phone's gallery answers pick requests (see Launch).
             if (!Android.Content.PM.PackageManager.InstalledActivities.Any(a => a.Action == Intent.ActionPick))
@@ -238,10 +241,18 @@ namespace PrivoDex.Phone
         {
             try { _server?.StopAsync().Wait(5000); } catch { }
             _server = null;
-            if (_ownsUiThread)
+            if (_uiThread != null)
             {
-                // A test: the UI thread and the folders go back to what they were before Start.
+                // A test: the app's windows go with it, the UI thread ends, and the folders go back
+                // to what they were before Start, so another phone can start in this process.
+                OnUi(() =>
+                {
+                    foreach (var dialog in Dialog.Showing) dialog.Hide();
+                    foreach (var popup in PopupWindow.ShowingPopups) popup.Dismiss();
+                    return 0;
+                });
                 Looper.MainLooper.Quit();
+                _uiThread.Join(10000);
                 Xamarin.Essentials.MainThread.Dispatcher = null;
                 Xamarin.Essentials.MainThread.IsMainThreadCheck = null;
                 (Context.AppDataDirectory, Xamarin.Essentials.FileSystem.Root, Realms.RealmConfiguration.DefaultConfiguration) = (_restore.Data, _restore.Root, _restore.Realm);

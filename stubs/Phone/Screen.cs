@@ -1,7 +1,7 @@
 // Part of the phone stand-in: reads the screen (what a person would see): the top activity, the
-// fragments shown in it and the dialogs over it, with every shown view that has an id name, the
-// texts without one, toolbars with their menus and the links in a text; lists print their items'
-// texts. A view faded out (alpha 0) is not seen. Also finds a shown view by id name, or what a
+// fragments shown in it and the dialogs and popups over it, with every shown view that has an id
+// name, the texts without one, toolbars with their menus and the links in a text; lists print their
+// items' texts. A view faded out (alpha 0) is not seen. Also finds a shown view by id name, or what a
 // person taps by its shown text, for the input commands.
 using System;
 using System.Collections.Generic;
@@ -41,15 +41,20 @@ namespace PrivoDex.Phone
                 lines.Add($"  dialog {dialog.GetType().Name}{(dialog.Title != null ? $" \"{Clip(dialog.Title)}\"" : "")}");
                 Print(dialog.Window.DecorView, 2, lines, fragments, chain);
             }
+            foreach (var popup in PopupWindow.ShowingPopups)
+            {
+                lines.Add("  popup");
+                Print(popup.ContentView, 2, lines, fragments, chain);
+            }
             return "screen: " + string.Join(" > ", chain) + Environment.NewLine + string.Join(Environment.NewLine, lines);
         }
 
-        /// <summary>The first shown view with this id name, in the dialogs (newest first), then the activity.</summary>
+        /// <summary>The first shown view with this id name, in the popups and dialogs (newest first), then the activity.</summary>
         public static View Find(PhoneDriver phone, string idName) => Roots(phone).FirstOrDefault(v => Name(v) == idName);
 
         /// <summary>What a person taps by its shown text (a toolbar's menu item by title or icon
         /// name, a link in a text, a view showing that text where a tap does something), in the
-        /// dialogs (newest first), then the activity; null when nothing shown has it.</summary>
+        /// popups and dialogs (newest first), then the activity; null when nothing shown has it.</summary>
         public static Func<string> FindPressable(PhoneDriver phone, string text)
         {
             foreach (var view in Roots(phone))
@@ -65,7 +70,8 @@ namespace PrivoDex.Phone
         }
 
         static IEnumerable<View> Roots(PhoneDriver phone) =>
-            Dialog.Showing.Reverse().Select(d => d.Window.DecorView).Append(phone.Top?.Window.DecorView).Where(r => r != null).SelectMany(Shown);
+            PopupWindow.ShowingPopups.Reverse().Select(p => p.ContentView).Concat(Dialog.Showing.Reverse().Select(d => d.Window.DecorView))
+                .Append(phone.Top?.Window.DecorView).Where(r => r != null).SelectMany(Shown);
 
         /// <summary>Whether a tap on the view does something: it or a parent handles it.</summary>
         static bool Taps(View view) => view is CompoundButton || view.HasOnClickListeners || view.Parent is View parent && Taps(parent);

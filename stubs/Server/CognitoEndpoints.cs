@@ -2,7 +2,7 @@
 // client stand-in posts to /cognito/<Operation> (or to /cognito with an X-Amz-Target header), kept
 // in the same user list as the API. Tokens are random opaque strings held here; errors are
 // {"__type": "<Name>Exception", "message": ...} with status 400. Confirmation codes are 6 digits,
-// also shown at GET /debug/codes/{email} for tests.
+// mailed to the user (State.Mailed).
 using System;
 using System.IO;
 using System.Linq;
@@ -25,10 +25,6 @@ namespace PrivoDex.Server
         {
             app.MapPost("/cognito/{operation}", (HttpContext ctx, string operation) => Handle(ctx, s, operation));
             app.MapPost("/cognito", (Func<HttpContext, Task<IResult>>)(ctx => Handle(ctx, s, ctx.Request.Headers["X-Amz-Target"].FirstOrDefault()?.Split('.').Last())));
-            app.MapGet("/debug/codes/{email}", (string email) =>
-            {
-                lock (s) return s.Codes.TryGetValue(email, out var code) ? Results.Json(new { email, code }) : Results.NotFound();
-            });
         }
 
         private static async Task<IResult> Handle(HttpContext ctx, State s, string operation)
@@ -100,7 +96,7 @@ namespace PrivoDex.Server
             user.Phone = Attribute("phone_number");
             user.Password = (string)body["Password"];
             s.Users[user.Id] = user;
-            var code = s.Codes[email] = State.NewCode();
+            s.MailCode(email);
             return Results.Json(new
             {
                 UserConfirmed = false, UserSub = user.Id,
@@ -148,7 +144,7 @@ namespace PrivoDex.Server
 
         private static IResult Delivery(State s, UserRec user)
         {
-            s.Codes[user.Email] = State.NewCode();
+            s.MailCode(user.Email);
             return Results.Json(new { CodeDeliveryDetails = new { Destination = Mask(user.Email), DeliveryMedium = "EMAIL", AttributeName = "email" } }, Pascal);
         }
 

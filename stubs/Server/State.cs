@@ -143,6 +143,10 @@ namespace PrivoDex.Server
         public readonly Dictionary<string, TokenRec> AccessTokens = new();
         public readonly Dictionary<string, Guid> RefreshTokens = new();
         public readonly Dictionary<string, string> Codes = new(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>Mail sent to a user (address, text), as the user pool's delivery sends it; whoever
+        /// plays the user's mailbox (the phone) listens.</summary>
+        public event Action<string, string> Mailed;
         public readonly HashSet<(Guid Channel, string PnChannel)> OptOuts = new();
         public readonly List<Activity> Activities = new();
         public readonly Dictionary<string, S3Object> Objects = new(StringComparer.Ordinal);
@@ -180,7 +184,8 @@ namespace PrivoDex.Server
 
         public static string NewShareCode() => Convert.ToHexString(RandomNumberGenerator.GetBytes(4)).ToLowerInvariant();
 
-        public static string NewCode() => RandomNumberGenerator.GetInt32(0, 1000000).ToString("D6");
+        /// <summary>A new confirmation code for the address, mailed to it.</summary>
+        public void MailCode(string email) => Mailed?.Invoke(email, "code " + (Codes[email] = RandomNumberGenerator.GetInt32(0, 1000000).ToString("D6")));
 
         public UserRec UserForToken(string authorization)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Amazon.CognitoIdentityProvider;
@@ -9,7 +8,6 @@ using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
-using Newtonsoft.Json.Linq;
 using PrivoDex.Core.ApiLib.Controllers;
 using PrivoDex.Core.ApiLib.Localization;
 using PrivoDex.Core.ApiLib.Network;
@@ -38,6 +36,7 @@ namespace PrivoDex.Tests
         public readonly List<string> Dialogs = new List<string>();
         public readonly List<IMvxViewModel> Shown = new List<IMvxViewModel>();
         public readonly CoreHost Host;
+        private readonly string _cognito;
 
         public JobsBApp()
         {
@@ -55,7 +54,7 @@ namespace PrivoDex.Tests
                 name == "get_DialogProvider" ? dialog : name == "get_AssetDownloader" ? downloader : null),
                 cognito: CoreFake<IAwsCognitoIdentityService>.Make((name, args) => typeof(IAwsCognitoIdentityService).GetMethod(name).Invoke(real ??= new AwsCognitoIdentityService(), args)));
             Mvx.IoCProvider.RegisterSingleton(CoreFake<INetworkStatusController>.Make((name, args) => name == "get_CurrentStatus" ? NetworkStatus.Online : null));
-            AmazonCognitoIdentityProviderConfig.DefaultServiceURL = Server + "/cognito/";
+            (_cognito, AmazonCognitoIdentityProviderConfig.DefaultServiceURL) = (AmazonCognitoIdentityProviderConfig.DefaultServiceURL, Server + "/cognito/");
             CoreHost.Get<ISignInController>();
             CoreHost.Get<IUserController>();
             CoreHost.Get<IChannelFeedController>();
@@ -88,19 +87,17 @@ namespace PrivoDex.Tests
             return Find();
         }
 
-        public async Task<string> Code(string email)
-        {
-            using var http = new HttpClient();
-            return (string)JObject.Parse(await http.GetStringAsync($"{Server}/debug/codes/{email}"))["code"];
-        }
-
         public async Task SignIn(string email, string password)
         {
             Assert.Equal(AwsAuthenticaitonStatus.Success, await Broker.SendRequest<AwsSignInMessage, AwsAuthenticaitonStatus>(new AwsSignInMessage(email, password)));
             await CoreHost.Get<IAuthenticationService>().GetAuthenticationToken(new AuthenticationToken());
         }
 
-        public void Dispose() => Host.Dispose();
+        public void Dispose()
+        {
+            AmazonCognitoIdentityProviderConfig.DefaultServiceURL = _cognito;
+            Host.Dispose();
+        }
     }
 
     public class JobsBTests
@@ -154,64 +151,6 @@ namespace PrivoDex.Tests
             Assert.Equal((await AwsSessionSecureStorageHelper.GetSession()).AccessToken, token.AccessToken);
             Assert.False(AppConfigManager.Current.IsOpenAccessMode);
             Assert.Equal("Anna Member", (await CoreHost.Get<IUserService>().GetCurrentUser()).Name);
-        }
-
-        [Fact]
-        public async Task J11_SignUpWizardCreatesConfirmsAndSignsInTheNewAccount()
-        {
-            using var app = new JobsBApp();
-            var token = Prompt(null, out var authenticating);
-            await JobsBApp.Run((await app.Page<AuthWelcomeViewModel>()).OpenSignUpViewCommand);
-
-            var name = await app.Page<AuthSignUpFullNameViewModel>();
-            name.FullName = "Cara New";
-            await JobsBApp.Run(name.OpenNextStepCommand);
-            var email = await app.Page<AuthEmailViewModel>();
-            Assert.Equal("Cara", email.Name);
-            email.Email = "anna@privodex.test";
-            await JobsBApp.Run(email.OpenNextStepCommand);
-            Assert.True(email.HasValidationError); // already registered
-            email.Email = "cara@privodex.test";
-            await JobsBApp.Run(email.OpenNextStepCommand);
-            await JobsBApp.Run((await app.Page<AuthSignUpVerifyAccountViewModel>()).VerifyAccountEmailCommand);
-            var password = await app.Page<AuthCreatePasswordViewModel>();
-            password.Password = password.ConfirmationPassword = "Cara1234!";
-            await JobsBApp.Run(password.OpenNextStepCommand);
-
-            var code = await app.Page<AuthVerificationCodeViewModel>();
-            code.AccountVerificationCode = "000000";
-            await JobsBApp.Run(code.OpenNextStepCommand);
-            Assert.True(code.HasValidationError);
-            code.AccountVerificationCode = await app.Code("cara@privodex.test");
-            await JobsBApp.Run(code.OpenNextStepCommand);
-            await authenticating;
-            Assert.Equal(AuthenticationTokenState.Authenticated, token.State);
-            Assert.Equal("Cara New", (await CoreHost.Get<IUserService>().GetCurrentUser()).Name);
-        }
-
-        [Fact]
-        public async Task J12_ForgottenPasswordSetsTheNewPasswordFromTheEmailedCodeAndSignsIn()
-        {
-            using var app = new JobsBApp();
-            var token = Prompt(null, out var authenticating);
-            await JobsBApp.Run((await app.Page<AuthWelcomeViewModel>()).OpenSignInViewCommand);
-            var signIn = await app.Page<AuthSignInViewModel>();
-            signIn.Email = "ben@privodex.test";
-            await JobsBApp.Run(signIn.ForgottenPasswordCommand);
-
-            var email = await app.Page<AuthEmailViewModel>();
-            Assert.Equal("ben@privodex.test", email.Email);
-            await JobsBApp.Run(email.OpenNextStepCommand);
-            var password = await app.Page<AuthCreatePasswordViewModel>();
-            password.Password = password.ConfirmationPassword = "NewBen123!";
-            await JobsBApp.Run(password.OpenNextStepCommand);
-            var code = await app.Page<AuthVerificationCodeViewModel>();
-            code.AccountVerificationCode = await app.Code("ben@privodex.test");
-            await JobsBApp.Run(code.OpenNextStepCommand);
-
-            await authenticating;
-            Assert.Equal(AuthenticationTokenState.Authenticated, token.State);
-            Assert.NotEqual(AwsAuthenticaitonStatus.Success, await JobsBApp.Broker.SendRequest<AwsSignInMessage, AwsAuthenticaitonStatus>(new AwsSignInMessage("ben@privodex.test", "Staff1234!")));
         }
 
         [Fact]

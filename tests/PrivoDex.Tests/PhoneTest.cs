@@ -1,4 +1,5 @@
 using System;
+using PrivoDex.Core.Utilities;
 using PrivoDex.Phone;
 using Xunit;
 
@@ -31,6 +32,12 @@ namespace PrivoDex.Tests
             return Screen;
         }
 
-        public void Dispose() => Phone.Stop();
+        public void Dispose()
+        {
+            Phone.Stop();
+            // The app keeps its open-access mode in a static, which on a phone ends with the app's
+            // process; here the next test's app would start as signed in.
+            AppConfigManager.Current.IsOpenAccessMode = true;
+        }
     }
 }

@@ -1,8 +1,6 @@
-using System.Threading.Tasks;
 using MvvmCross.IoC;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
-using PrivoDex.Core.Attributes;
 using PrivoDex.Core.Models;
 using Xunit;
 
@@ -10,22 +8,16 @@ namespace PrivoDex.Tests
 {
     public class SignUpWizardTests
     {
-        [AuthWizardStep]
-        public class WizardStepViewModel : MvxViewModel
-        {
-        }
-
-        private static AuthWizardModel NewWizard(out IMvxNavigationService navigationService)
+        private static AuthWizardModel NewWizard()
         {
             MvxIoCProvider.Initialize();
-            navigationService = new MvxNavigationService(new MvxViewModelLoader());
-            return new AuthWizardModel(navigationService);
+            return new AuthWizardModel(new MvxNavigationService(new MvxViewModelLoader()));
         }
 
         [Fact]
         public void SignUpStartsOnUnitedKingdomAndChecksEmailPasswordAndPhone()
         {
-            var wizard = NewWizard(out _);
+            var wizard = NewWizard();
             wizard.StartSignUpWizard();
 
             Assert.Equal(5, wizard.TotalStepCount);
@@ -55,27 +47,6 @@ namespace PrivoDex.Tests
             Assert.False(wizard.IsPhoneNumberValid);
             wizard.PhoneNumber = "0161 496 000x";
             Assert.False(wizard.IsPhoneNumberValid);
-        }
-
-        [Fact]
-        public async Task WizardStepsCountNavigationToAndFromStepPagesAndResetClearsTheForm()
-        {
-            var wizard = NewWizard(out var navigationService);
-            wizard.StartSignUpWizard();
-            Assert.Equal(-1, wizard.CurrentStepIndex);
-
-            await navigationService.Navigate<WizardStepViewModel>();
-            await navigationService.Navigate<WizardStepViewModel>();
-            Assert.Equal(1, wizard.CurrentStepIndex);
-
-            await navigationService.Navigate<MvxNullViewModel>();
-            Assert.Equal(1, wizard.CurrentStepIndex);
-
-            wizard.Email = "jo@example.org";
-            wizard.StartForgottenPasswordWizard();
-            Assert.Equal(3, wizard.TotalStepCount);
-            Assert.Equal(-1, wizard.CurrentStepIndex);
-            Assert.Null(wizard.Email);
         }
     }
 }

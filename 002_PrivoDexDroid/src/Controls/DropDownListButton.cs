@@ -51,7 +51,9 @@ namespace PrivoDex.Droid.Controls
             var layoutManager = new MvxGuardedLinearLayoutManager(context) { Orientation = LinearLayoutManager.Vertical };
             _recyclerView = new MvxRecyclerView(context, null, 0, adapter)
             {
-                Background = new ColorDrawable(Android.Graphics.Color.White)
+                Background = new ColorDrawable(Android.Graphics.Color.White),
+                // The rows the adapter titles with the row title selector.
+                ItemTemplateId = Android.Resource.Layout.SimpleListItemSingleChoice
             };
             _recyclerView.SetLayoutManager(layoutManager);
 

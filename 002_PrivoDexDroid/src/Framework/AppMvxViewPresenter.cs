@@ -149,14 +149,18 @@ namespace PrivoDex.Core.Shared
 
         /// <summary>
         /// A host that sits in a navigation fragment takes the new fragment onto that navigation
-        /// fragment's stack, in place of the host.
+        /// fragment's stack, in place of the host. The host need not be shown: a navigation modal
+        /// whose root screen is of the host type (covered by pages pushed onto it, such as a
+        /// wizard's earlier steps) takes it too.
         /// </summary>
         protected override FragmentManager GetFragmentManagerForHost(MvxFragmentPresentationAttribute attribute)
         {
             if (attribute.FragmentHostViewType != null)
             {
                 var host = FindFragment(f => attribute.FragmentHostViewType.IsInstanceOfType(f)).Fragment;
-                if (host?.ParentFragment is INavigationFragment navigationFragment)
+                var navigationFragment = host?.ParentFragment as INavigationFragment
+                    ?? FindFragment(f => attribute.FragmentHostViewType.IsAssignableFrom((f as NavigationModalFragment)?.FragmentInfo?.FragmentType)).Fragment as INavigationFragment;
+                if (navigationFragment != null)
                 {
                     return ((Fragment)navigationFragment).ChildFragmentManager;
                 }

@@ -51,6 +51,8 @@ namespace MvvmCross.Platforms.Android
         {
             if (application == null || ReferenceEquals(_watched, application)) return;
             _watched?.UnregisterActivityLifecycleCallbacks(this);
+            // A new application (a new process on a phone) has no activities yet.
+            lock (_live) _live.Clear();
             _watched = application;
             application.RegisterActivityLifecycleCallbacks(this);
         }
@@ -175,7 +177,13 @@ namespace MvvmCross.Platforms.Android.Core
 
         public static MvxAndroidSetupSingleton EnsureSingletonAvailable(Context applicationContext)
         {
-            lock (Lock) return _instance ??= new MvxAndroidSetupSingleton(applicationContext?.ApplicationContext ?? applicationContext);
+            var context = applicationContext?.ApplicationContext ?? applicationContext;
+            lock (Lock)
+            {
+                // One per application: a new application (a new process on a phone) gets its own setup.
+                if (_instance == null || !ReferenceEquals(_instance._applicationContext, context)) _instance = new MvxAndroidSetupSingleton(context);
+                return _instance;
+            }
         }
 
         public MvxAndroidSetup Setup

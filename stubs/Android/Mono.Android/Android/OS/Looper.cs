@@ -81,7 +81,10 @@ namespace Android.OS
 					{
 						if (_quit)
 						{
+							// As on Android, what is still queued is dropped; the thread is no longer the UI thread.
 							_quit = false;
+							_queue.Clear();
+							_thread = null;
 							return;
 						}
 						var wait = _queue.Count == 0 ? Timeout.Infinite : (int)Math.Max(0, _queue[0].Due - Now);
@@ -124,7 +127,7 @@ namespace Android.OS
 			get { lock (_lock) return _queue.Count == 0 ? (long?)null : Math.Max(0, _queue[0].Due - Now); }
 		}
 
-		/// <summary>Ends Loop after the action that runs now.</summary>
+		/// <summary>Ends Loop after the action that runs now, dropping what is still queued.</summary>
 		public void Quit()
 		{
 			lock (_lock)

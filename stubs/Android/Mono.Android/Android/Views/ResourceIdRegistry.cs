@@ -42,7 +42,8 @@ namespace Android.Views
 
         static ResourceIdRegistry()
         {
-            Register(typeof(Android.Resource), null);
+            // The framework's layouts the app uses are the stand-in's own, under its Resources folder.
+            Register(typeof(Android.Resource), "Mono.Android/Resources");
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for Android's android.view.View (Mono.Android binding): a plain object that keeps its
-// state (id, tag, visibility, enabled, alpha, layout params, parent, focus, listeners). Nothing is drawn.
+// state (id, tag, visibility, enabled, alpha, layout params, parent, focus, listeners) and is told
+// when it is attached to a window or detached from it. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -24,7 +25,7 @@ namespace Android.Views
         readonly Dictionary<int, Java.Lang.Object> _keyedTags = new Dictionary<int, Java.Lang.Object>();
         ViewStates _visibility = ViewStates.Visible;
         bool _enabled = true;
-        bool _focused;
+        bool _focused, _windowRoot;
         IOnClickListener _clickListener;
         IOnLongClickListener _longClickListener;
         IOnTouchListener _touchListener;
@@ -197,6 +198,17 @@ namespace Android.Views
         protected internal virtual void OnAttachedToWindow() { }
         protected internal virtual void OnDetachedFromWindow() { }
 
+        /// <summary>Makes this view the root of a window (a window's decor, a shown popup's content)
+        /// or stops it being one: it and its descendants are attached to or detached from the window.</summary>
+        internal void SetWindowRoot(bool root)
+        {
+            if (_windowRoot == root) return;
+            _windowRoot = root;
+            if (root) DispatchAttachedToWindow(); else DispatchDetachedFromWindow();
+        }
+        internal virtual void DispatchAttachedToWindow() => OnAttachedToWindow();
+        internal virtual void DispatchDetachedFromWindow() => OnDetachedFromWindow();
+
         public static int GenerateViewId() => System.Threading.Interlocked.Increment(ref _nextGeneratedId) + 0x00100000;
 
         // Finding views
@@ -237,7 +249,7 @@ namespace Android.Views
 
         public Android.OS.IBinder WindowToken => null;
         public Android.OS.IBinder ApplicationWindowToken => null;
-        public bool IsAttachedToWindow => false;
+        public bool IsAttachedToWindow => RootView._windowRoot;
 
         // Posting to the UI thread
         public bool Post(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);

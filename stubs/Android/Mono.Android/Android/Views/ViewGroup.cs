@@ -1,5 +1,5 @@
-// Stand-in for Android's android.view.ViewGroup and its LayoutParams: keeps an ordered child list;
-// no measuring or drawing.
+// Stand-in for Android's android.view.ViewGroup and its LayoutParams: keeps an ordered child list
+// (a child added to or removed from an attached group is attached or detached); no measuring or drawing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,6 +48,7 @@ namespace Android.Views
             else _children.Insert(index, child);
             child.Parent = this;
             OnViewAdded(child);
+            if (IsAttachedToWindow) child.DispatchAttachedToWindow();
         }
         protected bool AddViewInLayout(View child, int index, LayoutParams @params)
         {
@@ -66,6 +67,7 @@ namespace Android.Views
             var child = _children[index];
             if (child.IsFocused || child.FindFocus() != null) child.FindFocus()?.ClearFocus();
             _children.RemoveAt(index);
+            if (IsAttachedToWindow) child.DispatchDetachedFromWindow();
             child.Parent = null;
             OnViewRemoved(child);
         }
@@ -95,6 +97,18 @@ namespace Android.Views
                 if (found != null) return found;
             }
             return null;
+        }
+
+        internal override void DispatchAttachedToWindow()
+        {
+            base.DispatchAttachedToWindow();
+            foreach (var child in _children.ToArray()) child.DispatchAttachedToWindow();
+        }
+
+        internal override void DispatchDetachedFromWindow()
+        {
+            foreach (var child in _children.ToArray()) child.DispatchDetachedFromWindow();
+            base.DispatchDetachedFromWindow();
         }
 
         internal override bool RequestChildFocus()

@@ -207,7 +207,18 @@ namespace Android.Views
         public SoftInput SoftInputMode { get; private set; }
         public Color StatusBarColor { get; private set; }
         public Color NavigationBarColor { get; private set; }
-        public View DecorView { get; internal set; }
+        View _decorView;
+        /// <summary>The window's root view, attached to the window.</summary>
+        public View DecorView
+        {
+            get => _decorView;
+            internal set
+            {
+                _decorView?.SetWindowRoot(false);
+                _decorView = value;
+                value?.SetWindowRoot(true);
+            }
+        }
         public Drawable BackgroundDrawable { get; private set; }
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
         public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;

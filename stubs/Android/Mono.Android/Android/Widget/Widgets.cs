@@ -282,7 +282,8 @@ namespace Android.Widget
         public Space(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
-    /// <summary>A popup: while shown it is listed in <see cref="ShowingPopups"/> with its content view.</summary>
+    /// <summary>A popup: while shown it is listed in <see cref="ShowingPopups"/> with its content view,
+    /// which is then attached to the popup's window.</summary>
     [Register("android/widget/PopupWindow")]
     public class PopupWindow : Java.Lang.Object
     {
@@ -318,12 +319,14 @@ namespace Android.Widget
             if (IsShowing) return;
             IsShowing = true;
             lock (_showing) _showing.Add(this);
+            ContentView?.SetWindowRoot(true);
         }
         public virtual void Dismiss()
         {
             if (!IsShowing) return;
             IsShowing = false;
             lock (_showing) _showing.Remove(this);
+            ContentView?.SetWindowRoot(false);
             DismissEvent?.Invoke(this, EventArgs.Empty);
         }
     }

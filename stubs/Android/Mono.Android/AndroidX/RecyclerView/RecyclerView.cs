@@ -1,6 +1,6 @@
 // Stand-in for AndroidX RecyclerView: keeps its adapter and, on the layout pass after the adapter
-// reports a change, creates (recycling by view type) and binds one holder per item, so every item
-// view is a child.
+// reports a change (while the list is attached to a window), creates (recycling by view type) and
+// binds one holder per item, so every item view is a child.
 // Scrolling moves a window of VisibleItemCount items that the layout manager reports as visible.
 using System;
 using System.Collections.Generic;
@@ -31,7 +31,7 @@ namespace AndroidX.RecyclerView.Widget
         readonly List<OnScrollListener> _scrollListeners = new List<OnScrollListener>();
         readonly List<ViewHolder> _holders = new List<ViewHolder>();
         readonly Observer _observer;
-        bool _rebuilding, _dirty, _layoutPending;
+        bool _rebuilding, _dirty, _layoutPending, _rebuildOnAttach;
         int _firstVisible;
 
         public RecyclerView(Context context) : this(context, null) { }
@@ -60,7 +60,8 @@ namespace AndroidX.RecyclerView.Widget
         }
 
         /// <summary>As on Android, item views are built on the next layout pass (a post to the UI
-        /// loop), not inside the change notification; with no UI loop running, at once.</summary>
+        /// loop), not inside the change notification, and only while the list is attached to a
+        /// window (else once it is); with no UI loop running, at once.</summary>
         void RequestRebuild()
         {
             if (Android.OS.Looper.MainLooper.LoopThread == null)
@@ -73,8 +74,17 @@ namespace AndroidX.RecyclerView.Widget
             new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() =>
             {
                 _layoutPending = false;
-                Rebuild();
+                if (IsAttachedToWindow) Rebuild();
+                else _rebuildOnAttach = true;
             });
+        }
+
+        protected internal override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            if (!_rebuildOnAttach) return;
+            _rebuildOnAttach = false;
+            RequestRebuild();
         }
 
         public LayoutManager GetLayoutManager() => _layoutManager;
