@@ -231,8 +231,9 @@ namespace PrivoDex.Phone
             return null;
         }
 
-        /// <summary>Waits until the UI queue, the thread pool and the app's HTTP calls have been
-        /// quiet and the screen unchanged for half a second (or the timeout passed); returns the screen.</summary>
+        /// <summary>Waits until the UI queue, the thread pool, the app's short waits and its HTTP calls
+        /// have been quiet and the screen unchanged for a tenth of a second (or the timeout passed);
+        /// returns the screen.</summary>
         public string Settle(int timeoutMs = 30000)
         {
             var clock = Stopwatch.StartNew();
@@ -240,11 +241,11 @@ namespace PrivoDex.Phone
             var quiet = 0;
             while (true)
             {
-                Thread.Sleep(50);
-                var (uiIdle, screen) = OnUi(() => (Looper.MainLooper.NextDueIn != 0, Screen.Render(this)));
+                Thread.Sleep(20);
+                var (uiIdle, screen) = OnUi(() => (Looper.MainLooper.IsIdle, Screen.Render(this)));
                 quiet = uiIdle && Idle.IsQuiet && screen == last ? quiet + 1 : 0;
                 last = screen;
-                if (quiet >= 10) return TakeNotes() + screen;
+                if (quiet >= 5) return TakeNotes() + screen;
                 if (clock.ElapsedMilliseconds > timeoutMs) return TakeNotes() + screen + Environment.NewLine + "(the app was still busy)";
             }
         }

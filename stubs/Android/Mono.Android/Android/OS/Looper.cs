@@ -15,7 +15,7 @@ namespace Android.OS
 	{
 		sealed class Entry
 		{
-			public long Due;
+			public long Due, Delay;
 			public Handler Owner;
 			public object Token;
 			public Action Action;
@@ -120,11 +120,11 @@ namespace Android.OS
 			}
 		}
 
-		/// <summary>The time in milliseconds until the next queued action is due, or null when the
-		/// queue is empty.</summary>
-		public long? NextDueIn
+		/// <summary>Nothing queued is due now, and no action posted with a delay under a second (a
+		/// one-off wait, not a periodic timer's tick) is waiting (the phone stand-in's idle check).</summary>
+		public bool IsIdle
 		{
-			get { lock (_lock) return _queue.Count == 0 ? (long?)null : Math.Max(0, _queue[0].Due - Now); }
+			get { lock (_lock) return !_queue.Exists(e => e.Due <= Now || e.Delay > 0 && e.Delay < 1000); }
 		}
 
 		/// <summary>Ends Loop after the action that runs now, dropping what is still queued.</summary>
@@ -143,7 +143,7 @@ namespace Android.OS
 		{
 			lock (_lock)
 			{
-				var entry = new Entry { Due = Now + Math.Max(0, delayMillis), Owner = owner, Token = token, Action = action };
+				var entry = new Entry { Due = Now + Math.Max(0, delayMillis), Delay = delayMillis, Owner = owner, Token = token, Action = action };
 				var i = _queue.Count;
 				while (i > 0 && _queue[i - 1].Due > entry.Due)
 					i--;
