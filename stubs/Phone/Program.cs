@@ -15,15 +15,6 @@ namespace PrivoDex.Phone
             var data = Array.IndexOf(args, "--data");
             var dataFolder = data >= 0 && data + 1 < args.Length ? args[data + 1] : null;
             Looper.PrepareMainLooper();
-            // PHONE_TRACE=1 writes the app's MvvmCross log and every thrown exception to stderr;
-            // PHONE_TRACE=<exception type name> adds the full stack for that type.
-            var trace = Environment.GetEnvironmentVariable("PHONE_TRACE");
-            if (trace != null)
-            {
-                System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener(Console.Error));
-                AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.Error.WriteLine($"[thrown] {e.Exception.GetType().Name}: {e.Exception.Message} @ "
-                    + (trace == e.Exception.GetType().Name ? Environment.StackTrace : e.Exception.StackTrace?.Split('\n')[0]));
-            }
             var phone = new PhoneDriver(dataFolder);
             var launch = Array.IndexOf(args, "--closed") < 0;
             new Thread(() => ReadInput(phone, launch)) { IsBackground = true, Name = "input" }.Start();

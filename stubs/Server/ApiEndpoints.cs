@@ -39,7 +39,6 @@ namespace PrivoDex.Server
                 if (!s.Devices.TryGetValue(id, out var device)) s.Devices[id] = device = new DeviceRec { Id = id };
                 device.LibraryId = Guid.TryParse(r.Http.Request.Headers["X-Lordalix-Library-Id"].FirstOrDefault(), out var l) ? l : s.LibraryId;
                 device.UserId = r.User?.Id;
-                device.Info = r.Body;
                 return Ok(id);
             });
 

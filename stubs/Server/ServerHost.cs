@@ -1,5 +1,5 @@
-// Stand-in for the app's backend host: starts the server stand-in on 127.0.0.1 (in-process for tests,
-// or from Program.cs), and runs each request against the shared in-memory state: secure API under
+// Stand-in for the app's backend host: starts the server stand-in on 127.0.0.1 in-process (for the
+// phone and the tests), and runs each request against the shared in-memory state: secure API under
 // /api (Bearer token required, else 401), open API under /api/open, user pool under /cognito, S3
 // under /s3, static assets under /assets.
 using System;
@@ -41,8 +41,6 @@ namespace PrivoDex.Server
         public bool Is(string key, string value) => string.Equals(Q(key), value, StringComparison.OrdinalIgnoreCase);
 
         public Guid DeviceId => Guid.TryParse(Http.Request.Headers["X-Lordalix-User-Device-Id"].FirstOrDefault(), out var g) ? g : Guid.Empty;
-
-        public T Read<T>() => Body == null ? default : Body.Deserialize<T>(State.Json);
     }
 
     public static class ServerHost

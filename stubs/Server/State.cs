@@ -95,7 +95,6 @@ namespace PrivoDex.Server
         public Guid Id, LibraryId;
         public Guid? UserId;
         public string PnChannel;
-        public JsonNode Info;
     }
 
     public class CardRec
