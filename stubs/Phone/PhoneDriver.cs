@@ -125,6 +125,8 @@ namespace PrivoDex.Phone
             if (online && _server == null)
             {
                 _server = PrivoDex.Server.ServerHost.StartAsync(statePath: ServerState).GetAwaiter().GetResult();
+                // The app's user-pool client is pointed at the server, as its config (app.config.json) is.
+                Amazon.CognitoIdentityProvider.AmazonCognitoIdentityProviderConfig.DefaultServiceURL = _server.Services.GetRequiredService<PrivoDex.Server.State>().BaseUrl + "/cognito/";
                 // The user's mailbox is on the phone: mail the server sends (confirmation codes) shows as a note.
                 _server.Services.GetRequiredService<PrivoDex.Server.State>().Mailed += (to, text) => { lock (_notes) _notes.Add($"(mail to {to}: {text})"); };
             }

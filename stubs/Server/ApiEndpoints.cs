@@ -23,13 +23,13 @@ namespace PrivoDex.Server
             {
                 var config = s.Seed.RemoteConfig.DeepClone().AsObject();
                 config["privacyStatementUrl"] ??= s.BaseUrl + "/privacy";
-                config["awsConfig"] = new JsonObject
-                {
-                    ["userPoolId"] = s.Seed.UserPoolId, ["clientId"] = s.Seed.ClientId, ["region"] = s.Seed.Region,
-                    ["appDomain"] = s.BaseUrl + "/cognito", ["oAuthSignInCallBackUrl"] = "privodex://signin",
-                    ["oAuthScope"] = "openid email profile", ["oAuthResponseType"] = "code",
-                    ["identityPoolId"] = s.Seed.Region + ":" + s.LibraryId,
-                };
+                var aws = config["awsConfig"] as JsonObject ?? new JsonObject();
+                aws["userPoolId"] = s.Seed.UserPoolId;
+                aws["clientId"] = s.Seed.ClientId;
+                aws["region"] = s.Seed.Region;
+                aws["appDomain"] = s.BaseUrl + "/cognito";
+                aws["identityPoolId"] = s.Seed.Region + ":" + s.LibraryId;
+                config["awsConfig"] = aws;
                 return Ok(config);
             });
 
@@ -300,7 +300,7 @@ namespace PrivoDex.Server
             {
                 var user = s.FindUser(r.Route("email"));
                 var confirmed = user?.Confirmed == true;
-                return Ok(new { userExists = confirmed, emailVerified = confirmed, phoneVerified = false });
+                return Ok(new { userExists = confirmed, emailVerified = confirmed, phoneVerified = user?.PhoneVerified == true });
             });
 
             // ---- loyalty card: the customer's card is keyed by their app device id (their QR code) ----

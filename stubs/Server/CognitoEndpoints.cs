@@ -42,6 +42,8 @@ namespace PrivoDex.Server
             lock (s)
             {
                 var clientId = (string)body["ClientId"];
+                // Every operation names the app's client, except the password change, which the access token authorises.
+                if (clientId == null && operation != "ChangePassword") return Error("InvalidParameterException", "A client id is required.");
                 if (clientId != null && clientId != s.Seed.ClientId) return Error("ResourceNotFoundException", "User pool client does not exist.");
                 var user = s.FindUser((string)body["Username"] ?? "");
                 switch (operation)

@@ -19,7 +19,7 @@ namespace PrivoDex.Server
     {
         public Guid Id;
         public string Email, Name, Password, Description, Phone, ImageUrl;
-        public bool IsAdmin, IsLoyaltyCardStaff, Confirmed, Deleted, PasswordResetRequired;
+        public bool IsAdmin, IsLoyaltyCardStaff, Confirmed, Deleted, PasswordResetRequired, PhoneVerified;
         public HashSet<Guid> Following = new(), Blocked = new();
 
         public string Username => "Cognito_" + Email.Replace("@", "-");
@@ -111,7 +111,8 @@ namespace PrivoDex.Server
     public class Seed
     {
         public Guid LibraryId, UniAppId;
-        public string ClientId, UserPoolId, Region, PrivacyHtml;
+        public string ClientId, UserPoolId, Region, PrivacyHtml, UploadUserKeyId;
+        public List<string> BrandAssets = new();
         public JsonObject Account, RemoteConfig;
         public List<UserRec> Users = new();
         public List<ChannelRec> Channels = new();
@@ -252,7 +253,7 @@ namespace PrivoDex.Server
         {
             id = u.Id, accountId = LibraryId, name = u.Name, email = u.Email, description = u.Description,
             imageUrl = u.ImageUrl == null ? new string[0] : new[] { u.ImageUrl },
-            allowPasswordChange = true, isAdmin = u.IsAdmin,
+            allowPasswordChange = u.Password != null, isAdmin = u.IsAdmin,
             postCount = Pages.Values.Count(p => p.AuthorId == u.Id && p.ChannelId != Guid.Empty),
             followerCount = Users.Values.Count(f => !f.Deleted && f.Following.Contains(u.Id)),
             followingCount = u.Following.Count,

@@ -1,11 +1,14 @@
 // Stand-in for the app's file storage: a path-style S3 endpoint (PUT/GET/HEAD object under
 // /s3/{bucket}/{key}, bytes kept in memory; the app's S3 client is pointed here by its service URL)
-// and the static assets under /assets (brand images and the seed's media), served as placeholders.
+// and the static assets under /assets (the brand images and the files the seed names; others are not
+// found), served as placeholders. Only the upload user the app is configured with may write.
 using System;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -20,9 +23,14 @@ namespace PrivoDex.Server
 
         public static void Map(WebApplication app, State s)
         {
+            var assets = Regex.Matches(JsonSerializer.Serialize(s.Seed, State.Json), Regex.Escape(s.BaseUrl + "/assets/") + "([^\"]+)")
+                .Select(m => m.Groups[1].Value).ToHashSet();
             app.MapPut("/s3/{bucket}/{**key}", async (HttpContext ctx, string bucket, string key) =>
             {
                 if (string.IsNullOrEmpty(ctx.Request.Headers.Authorization)) return Error(403, "AccessDenied", "Access Denied", key);
+                // The signature's credential names the access key it was made with.
+                var keyId = Regex.Match(ctx.Request.Headers.Authorization.ToString(), "Credential=([^/,]+)/").Groups[1].Value;
+                if (keyId != s.Seed.UploadUserKeyId) return Error(403, "InvalidAccessKeyId", "The AWS Access Key Id you provided does not exist in our records.", key);
                 using var buffer = new MemoryStream();
                 await ctx.Request.Body.CopyToAsync(buffer);
                 var bytes = buffer.ToArray();
@@ -51,6 +59,10 @@ namespace PrivoDex.Server
 
             app.MapGet("/assets/{**path}", (string path) =>
             {
+                // A brand image is asked for as {remote config id}/{platform}/{density}/{name}.
+                var parts = path.Split('/');
+                if (!assets.Contains(path) && !(parts.Length == 4 && parts[0] == (string)s.Seed.RemoteConfig["id"] && s.Seed.BrandAssets.Contains(parts[3])))
+                    return Results.NotFound();
                 var extension = Path.GetExtension(path).ToLowerInvariant();
                 if (extension is ".png" or ".jpg" or ".jpeg" or ".gif") return Results.Bytes(Png, "image/png");
                 var type = extension switch { ".pdf" => "application/pdf", ".mp4" => "video/mp4", ".mp3" => "audio/mpeg", _ => "application/octet-stream" };

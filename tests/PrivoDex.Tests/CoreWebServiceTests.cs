@@ -128,7 +128,7 @@ namespace PrivoDex.Tests
             if (password != null)
             {
                 using var http = new HttpClient();
-                var body = JsonConvert.SerializeObject(new { AuthFlow = "USER_PASSWORD_AUTH", AuthParameters = new { USERNAME = email, PASSWORD = password } });
+                var body = JsonConvert.SerializeObject(new { AuthFlow = "USER_PASSWORD_AUTH", ClientId = "privodex-local-client", AuthParameters = new { USERNAME = email, PASSWORD = password } });
                 var reply = await http.PostAsync($"http://127.0.0.1:{Port}/cognito/InitiateAuth", new StringContent(body));
                 token = (string)JObject.Parse(await reply.Content.ReadAsStringAsync())["AuthenticationResult"]["AccessToken"];
             }

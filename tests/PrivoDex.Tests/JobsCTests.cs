@@ -115,7 +115,7 @@ namespace PrivoDex.Tests
         public async Task Publish(string title, string channel = "c0000000-0000-0000-0000-000000000001", string flags = "")
         {
             using var http = new HttpClient();
-            var auth = JsonConvert.SerializeObject(new { AuthFlow = "USER_PASSWORD_AUTH", AuthParameters = new { USERNAME = "admin@privodex.test", PASSWORD = "Admin123!" } });
+            var auth = JsonConvert.SerializeObject(new { AuthFlow = "USER_PASSWORD_AUTH", ClientId = "privodex-local-client", AuthParameters = new { USERNAME = "admin@privodex.test", PASSWORD = "Admin123!" } });
             var reply = await http.PostAsync(Host.Api.Replace("/api", "/cognito/InitiateAuth"), new StringContent(auth));
             http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer",
                 (string)JObject.Parse(await reply.Content.ReadAsStringAsync())["AuthenticationResult"]["AccessToken"]);

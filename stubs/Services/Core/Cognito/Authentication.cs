@@ -177,7 +177,7 @@ namespace Amazon.Extensions.CognitoAuthentication
 namespace Amazon.CognitoIdentity
 {
     /// <summary>Credentials of a signed-in user for other services: the session token is the user's id
-    /// token, which the server stand-in checks.</summary>
+    /// token. Nothing here sends them (the app's S3 uploads sign with the upload user's key).</summary>
     public class CognitoAWSCredentials : AWSCredentials
     {
         public CognitoAWSCredentials(string identityPoolId, RegionEndpoint region, string idToken)

@@ -1,5 +1,5 @@
 // Stand-in for the Amazon Cognito user-pool client (AWSSDK.CognitoIdentityProvider): each call is sent
-// as JSON to <ServiceURL><Operation> (default http://127.0.0.1:5080/cognito/, the server stand-in);
+// as JSON to <ServiceURL><Operation> (by default DefaultServiceURL: the server stand-in's /cognito/, set by whoever starts it);
 // an error reply {"__type": "...Exception", "message": "..."} or its HTTP status becomes the SDK's
 // exception. Only the calls the app makes are here.
 using System;
@@ -29,8 +29,9 @@ namespace Amazon.CognitoIdentityProvider
 {
     public class AmazonCognitoIdentityProviderConfig
     {
-        /// <summary>Where clients send their calls unless ServiceURL is set.</summary>
-        public static string DefaultServiceURL { get; set; } = "http://127.0.0.1:5080/cognito/";
+        /// <summary>Where clients send their calls unless ServiceURL is set: the phone and the tests point it at
+        /// the server stand-in they start.</summary>
+        public static string DefaultServiceURL { get; set; }
 
         public string ServiceURL { get; set; } = DefaultServiceURL;
 
