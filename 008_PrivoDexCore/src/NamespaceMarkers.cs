@@ -37,11 +37,6 @@ namespace PrivoDex.Core.ValueObjects
     internal static class NamespaceMarker { }
 }
 
-namespace PrivoDex.Core.Converters
-{
-    internal static class NamespaceMarker { }
-}
-
 namespace PrivoDex.Core.Delegates
 {
     internal static class NamespaceMarker { }

@@ -37,52 +37,124 @@ namespace PrivoDex.Core.Models.ValueObjects
         public string Name
         {
             get => _name;
-            set { if (_name == value) return; _name = value; RaisePropertyChanged(nameof(Name)); }
+            set
+            {
+                if (_name == value)
+                {
+                    return;
+                }
+
+                _name = value;
+                RaisePropertyChanged();
+            }
         }
 
         public string IconUrl
         {
             get => _iconUrl;
-            set { if (_iconUrl == value) return; _iconUrl = value; RaisePropertyChanged(nameof(IconUrl)); }
+            set
+            {
+                if (_iconUrl == value)
+                {
+                    return;
+                }
+
+                _iconUrl = value;
+                RaisePropertyChanged();
+            }
         }
 
         public Guid? IconSourceId
         {
             get => _iconSourceId;
-            set { if (_iconSourceId == value) return; _iconSourceId = value; RaisePropertyChanged(nameof(IconSourceId)); }
+            set
+            {
+                if (_iconSourceId == value)
+                {
+                    return;
+                }
+
+                _iconSourceId = value;
+                RaisePropertyChanged();
+            }
         }
 
         public string HyperlinkUrl
         {
             get => _hyperlinkUrl;
-            set { if (_hyperlinkUrl == value) return; _hyperlinkUrl = value; RaisePropertyChanged(nameof(HyperlinkUrl)); }
+            set
+            {
+                if (_hyperlinkUrl == value)
+                {
+                    return;
+                }
+
+                _hyperlinkUrl = value;
+                RaisePropertyChanged();
+            }
         }
 
         public int OrderIndex
         {
             get => _orderIndex;
-            set { if (_orderIndex == value) return; _orderIndex = value; RaisePropertyChanged(nameof(OrderIndex)); }
+            set
+            {
+                if (_orderIndex == value)
+                {
+                    return;
+                }
+
+                _orderIndex = value;
+                RaisePropertyChanged();
+            }
         }
 
         // Open to guests as well as signed-in users.
         public bool IsPublic
         {
             get => _isPublic;
-            set { if (_isPublic == value) return; _isPublic = value; RaisePropertyChanged(nameof(IsPublic)); }
+            set
+            {
+                if (_isPublic == value)
+                {
+                    return;
+                }
+
+                _isPublic = value;
+                RaisePropertyChanged();
+            }
         }
 
         // Open to every signed-in user of the account.
         public bool IsSecure
         {
             get => _isSecure;
-            set { if (_isSecure == value) return; _isSecure = value; RaisePropertyChanged(nameof(IsSecure)); }
+            set
+            {
+                if (_isSecure == value)
+                {
+                    return;
+                }
+
+                _isSecure = value;
+                RaisePropertyChanged();
+            }
         }
 
         // Open only to the users given view permission.
         public bool IsPrivate
         {
             get => _isPrivate;
-            set { if (_isPrivate == value) return; _isPrivate = value; RaisePropertyChanged(nameof(IsPrivate)); }
+            set
+            {
+                if (_isPrivate == value)
+                {
+                    return;
+                }
+
+                _isPrivate = value;
+                RaisePropertyChanged();
+            }
         }
     }
 }

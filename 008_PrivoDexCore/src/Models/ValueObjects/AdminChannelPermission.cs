@@ -38,13 +38,31 @@ namespace PrivoDex.Core.Models.ValueObjects
         public bool UserCanView
         {
             get => _userCanView;
-            set { if (_userCanView == value) return; _userCanView = value; RaisePropertyChanged(nameof(UserCanView)); }
+            set
+            {
+                if (_userCanView == value)
+                {
+                    return;
+                }
+
+                _userCanView = value;
+                RaisePropertyChanged();
+            }
         }
 
         public bool UserCanPublish
         {
             get => _userCanPublish;
-            set { if (_userCanPublish == value) return; _userCanPublish = value; RaisePropertyChanged(nameof(UserCanPublish)); }
+            set
+            {
+                if (_userCanPublish == value)
+                {
+                    return;
+                }
+
+                _userCanPublish = value;
+                RaisePropertyChanged();
+            }
         }
     }
 }

@@ -20,7 +20,16 @@ namespace PrivoDex.Core.Models.ValueObjects
         public bool IsAdmin
         {
             get => _isAdmin;
-            set { if (_isAdmin == value) return; _isAdmin = value; RaisePropertyChanged(nameof(IsAdmin)); }
+            set
+            {
+                if (_isAdmin == value)
+                {
+                    return;
+                }
+
+                _isAdmin = value;
+                RaisePropertyChanged();
+            }
         }
     }
 }

@@ -49,81 +49,199 @@ namespace PrivoDex.Core.Models.ValueObjects
         public string Name
         {
             get => _name;
-            set { if (_name == value) return; _name = value; RaisePropertyChanged(nameof(Name)); }
+            set
+            {
+                if (_name == value)
+                {
+                    return;
+                }
+
+                _name = value;
+                RaisePropertyChanged();
+            }
         }
 
         public string Description
         {
             get => _description;
-            set { if (_description == value) return; _description = value; RaisePropertyChanged(nameof(Description)); }
+            set
+            {
+                if (_description == value)
+                {
+                    return;
+                }
+
+                _description = value;
+                RaisePropertyChanged();
+            }
         }
 
         public string IconUrl
         {
             get => _iconUrl;
-            set { if (_iconUrl == value) return; _iconUrl = value; RaisePropertyChanged(nameof(IconUrl)); }
+            set
+            {
+                if (_iconUrl == value)
+                {
+                    return;
+                }
+
+                _iconUrl = value;
+                RaisePropertyChanged();
+            }
         }
 
         public string HyperlinkUrl
         {
             get => _hyperlinkUrl;
-            set { if (_hyperlinkUrl == value) return; _hyperlinkUrl = value; RaisePropertyChanged(nameof(HyperlinkUrl)); }
+            set
+            {
+                if (_hyperlinkUrl == value)
+                {
+                    return;
+                }
+
+                _hyperlinkUrl = value;
+                RaisePropertyChanged();
+            }
         }
 
         public bool UserCanPublish
         {
             get => _userCanPublish;
-            set { if (_userCanPublish == value) return; _userCanPublish = value; RaisePropertyChanged(nameof(UserCanPublish)); }
+            set
+            {
+                if (_userCanPublish == value)
+                {
+                    return;
+                }
+
+                _userCanPublish = value;
+                RaisePropertyChanged();
+            }
         }
 
         public bool UserCanPriorityPublish
         {
             get => _userCanPriorityPublish;
-            set { if (_userCanPriorityPublish == value) return; _userCanPriorityPublish = value; RaisePropertyChanged(nameof(UserCanPriorityPublish)); }
+            set
+            {
+                if (_userCanPriorityPublish == value)
+                {
+                    return;
+                }
+
+                _userCanPriorityPublish = value;
+                RaisePropertyChanged();
+            }
         }
 
         public bool HasEnabledPushNotifications
         {
             get => _hasEnabledPushNotifications;
-            set { if (_hasEnabledPushNotifications == value) return; _hasEnabledPushNotifications = value; RaisePropertyChanged(nameof(HasEnabledPushNotifications)); }
+            set
+            {
+                if (_hasEnabledPushNotifications == value)
+                {
+                    return;
+                }
+
+                _hasEnabledPushNotifications = value;
+                RaisePropertyChanged();
+            }
         }
 
         public int OrderIndex
         {
             get => _orderIndex;
-            set { if (_orderIndex == value) return; _orderIndex = value; RaisePropertyChanged(nameof(OrderIndex)); }
+            set
+            {
+                if (_orderIndex == value)
+                {
+                    return;
+                }
+
+                _orderIndex = value;
+                RaisePropertyChanged();
+            }
         }
 
         // Depth in the channel tree; 0 for a top-level channel.
         public int LevelIndex
         {
             get => _levelIndex;
-            set { if (_levelIndex == value) return; _levelIndex = value; RaisePropertyChanged(nameof(LevelIndex)); }
+            set
+            {
+                if (_levelIndex == value)
+                {
+                    return;
+                }
+
+                _levelIndex = value;
+                RaisePropertyChanged();
+            }
         }
 
         public Guid ParentChannelId
         {
             get => _parentChannelId;
-            set { if (_parentChannelId == value) return; _parentChannelId = value; RaisePropertyChanged(nameof(ParentChannelId)); RaisePropertyChanged(nameof(HasParent)); }
+            set
+            {
+                if (_parentChannelId == value)
+                {
+                    return;
+                }
+
+                _parentChannelId = value;
+                RaisePropertyChanged();
+                RaisePropertyChanged(nameof(HasParent));
+            }
         }
 
         // The content item a channel opens directly instead of a feed, or Guid.Empty.
         public Guid SingleRelatedContentItemId
         {
             get => _singleRelatedContentItemId;
-            set { if (_singleRelatedContentItemId == value) return; _singleRelatedContentItemId = value; RaisePropertyChanged(nameof(SingleRelatedContentItemId)); }
+            set
+            {
+                if (_singleRelatedContentItemId == value)
+                {
+                    return;
+                }
+
+                _singleRelatedContentItemId = value;
+                RaisePropertyChanged();
+            }
         }
 
         public bool HasSubChannels
         {
             get => _hasSubChannels;
-            set { if (_hasSubChannels == value) return; _hasSubChannels = value; RaisePropertyChanged(nameof(HasSubChannels)); }
+            set
+            {
+                if (_hasSubChannels == value)
+                {
+                    return;
+                }
+
+                _hasSubChannels = value;
+                RaisePropertyChanged();
+            }
         }
 
         public bool HasPublishedContent
         {
             get => _hasPublishedContent;
-            set { if (_hasPublishedContent == value) return; _hasPublishedContent = value; RaisePropertyChanged(nameof(HasPublishedContent)); }
+            set
+            {
+                if (_hasPublishedContent == value)
+                {
+                    return;
+                }
+
+                _hasPublishedContent = value;
+                RaisePropertyChanged();
+            }
         }
     }
 }
