@@ -187,6 +187,13 @@ namespace PrivoDex.Phone
                     if (!(Screen.Find(this, words[1]) is RecyclerView dragged)) return "no shown list " + words[1];
                     var helper = Enumerable.Range(0, dragged.ItemDecorationCount).Select(dragged.GetItemDecorationAt).OfType<AndroidX.RecyclerView.Widget.ItemTouchHelper>().FirstOrDefault();
                     return helper != null && helper.Drag(from, to) ? null : $"{words[1]} does not let item {from} be dragged to {to}";
+                case "pull" when words.Length == 2:
+                    // Pulls the list down: the pull-to-refresh layout around it refreshes.
+                    var pulled = Screen.Find(this, words[1]);
+                    while (pulled != null && !(pulled is AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout)) pulled = pulled.Parent as View;
+                    if (pulled == null) return words[1] + " cannot be pulled to refresh";
+                    ((AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout)pulled).PerformRefresh();
+                    return null;
                 case "push" when words.Length >= 2:
                     // The app's process starts to take a push, as the push service wakes it on Android.
                     StartAppProcess();
@@ -217,7 +224,7 @@ namespace PrivoDex.Phone
                         return "no item " + n + " in a shown list " + words[1];
                     return null;
                 default:
-                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, photo <path>, back, push <json>, tap-push, open <url>, offline, online, quit";
+                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, pull <list id>, photo <path>, back, push <json>, tap-push, open <url>, offline, online, quit";
             }
         }
 

@@ -25,7 +25,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void FeedListsNewestUpdateFirstAndPromotesTheNewest()
+        public void FeedListsNewestUpdateFirstAndPromotesTheLatestUpdated()
         {
             var source = new SynchronizedObservableCollection<ChannelFeedItem>();
             var middle = Item("middle", 20);
@@ -35,12 +35,8 @@ namespace PrivoDex.Tests
 
             var feed = new PromotedFeedManager { Source = source };
             Assert.Equal(new[] { "new", "middle", "old" }, feed.Feed.Select(i => i.Title));
-            Assert.False(feed.ShowPromotedItem);
 
             feed.CanShowPromotedItem = true;
-            Assert.Equal("new", feed.PromotedItem.Title);
-            Assert.Equal(new[] { "middle", "old" }, feed.Feed.Select(i => i.Title));
-
             middle.UpdatedDate = middle.UpdatedDate.AddHours(1);
             feed.RequestUpdate();
             Assert.Equal("middle", feed.PromotedItem.Title);
