@@ -132,7 +132,8 @@ namespace PrivoDex.Phone
             }
             if (!online && _server != null)
             {
-                _server.StopAsync().Wait(5000);
+                // Stopped off the UI thread, whose waiting would hold up the app's calls the stop waits for.
+                System.Threading.Tasks.Task.Run(() => _server.StopAsync()).Wait(5000);
                 _server = null;
             }
             if (online) File.Delete(AirplaneMode);
@@ -293,7 +294,7 @@ namespace PrivoDex.Phone
 
         public void Stop()
         {
-            try { _server?.StopAsync().Wait(5000); } catch { }
+            try { if (_server != null) System.Threading.Tasks.Task.Run(() => _server.StopAsync()).Wait(5000); } catch { }
             _server = null;
             if (_uiThread != null)
             {
