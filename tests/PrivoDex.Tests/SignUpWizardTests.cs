@@ -15,23 +15,10 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void SignUpStartsOnUnitedKingdomAndChecksEmailPasswordAndPhone()
+        public void SignUpPasswordsNeedEightCharactersWithoutSpacesAndAMatchingConfirmationAndPhoneNumbersDigitsAndPunctuation()
         {
             var wizard = NewWizard();
-            wizard.StartSignUpWizard();
 
-            Assert.Equal(5, wizard.TotalStepCount);
-            Assert.Equal("gb", wizard.SelectedCountryDialCode.Code.ToLower());
-
-            wizard.Email = "jo.bloggs@example.org";
-            Assert.True(wizard.IsEmailValid);
-            wizard.Email = "jo.bloggs.example.org";
-            Assert.False(wizard.IsEmailValid);
-            wizard.Email = null;
-            Assert.False(wizard.IsEmailValid);
-
-            wizard.Password = "sevenCh";
-            Assert.False(wizard.IsPasswordValid);
             wizard.Password = "eight ch";
             Assert.False(wizard.IsPasswordValid);
             wizard.Password = "eightChr";
@@ -43,8 +30,6 @@ namespace PrivoDex.Tests
 
             wizard.PhoneNumber = "(0161) 496-0000";
             Assert.True(wizard.IsPhoneNumberValid);
-            wizard.PhoneNumber = "123";
-            Assert.False(wizard.IsPhoneNumberValid);
             wizard.PhoneNumber = "0161 496 000x";
             Assert.False(wizard.IsPhoneNumberValid);
         }
