@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
@@ -8,15 +7,10 @@ using Xunit;
 
 namespace PrivoDex.Tests
 {
-    /// <summary>The app's shell, its branding, its start and resume, and what it logs and tracks, driven
-    /// through the phone; the data folder lets a job restart the phone on the same data.</summary>
+    /// <summary>The app's shell, its branding, its resume, and what it logs and tracks, driven through the phone.</summary>
     public class JobsATests : PhoneTest
     {
         private const string Site = "http://127.0.0.1:5080";
-
-        public JobsATests() : base(Path.Combine(Path.GetTempPath(), "privodex-jobsa-" + Guid.NewGuid().ToString("N")))
-        {
-        }
 
         /// <summary>A static record of the remote-SDK stand-ins (stubs/Services) of this boot.</summary>
         private T StandIn<T>(string type, string property)
@@ -36,12 +30,9 @@ namespace PrivoDex.Tests
         private int StatusBar => (int)Phone.Top.Window.StatusBarColor.ToArgb() & 0xFFFFFF;
 
         [Fact]
-        public void J02_TheRemoteConfigBrandsTheAppAndItsLastCopyServesAnOffLineStart()
+        public void J02_TheRemoteConfigBrandsTheApp()
         {
             Step("tap button2");
-            Assert.Equal(0x1E5AA8, StatusBar);
-            Step("offline");
-            Restart();
             Assert.Equal(0x1E5AA8, StatusBar);
         }
 

@@ -66,6 +66,7 @@ namespace PrivoDex.Tests
             var screen = Step("pick ListView 0");
             Assert.Contains("UserFeedPage", screen);
             Assert.Contains("Annual general meeting", screen);
+            Assert.DoesNotContain("Volunteer rota for May", screen);
         }
 
         [Fact]
