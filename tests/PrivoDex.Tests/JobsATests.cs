@@ -30,13 +30,6 @@ namespace PrivoDex.Tests
         private int StatusBar => (int)Phone.Top.Window.StatusBarColor.ToArgb() & 0xFFFFFF;
 
         [Fact]
-        public void J02_TheRemoteConfigBrandsTheApp()
-        {
-            Step("tap button2");
-            Assert.Equal(0x1E5AA8, StatusBar);
-        }
-
-        [Fact]
         public void J03_ResumingTheAppRefreshesTheFeedUnlessADeepLinkIsOpening()
         {
             Step("tap button2");
@@ -62,8 +55,8 @@ namespace PrivoDex.Tests
             Assert.Contains(events, e => e.Name == "[AUTH SIGNIN] Enter Email and Password");
         }
 
-        [Fact]
-        public void J16_SigningInAndOutFromMoreChangesItsMenuAndTheTabsGoBackToTheChannels()
+        [Fact] // J04, J16, J20
+        public void J04_J16_J20_SigningInAndOutFromMoreChangesItsMenuAndTheTabsGoBackToTheChannels()
         {
             Assert.Contains("[4] (icon moretabicon25)", Step("tap button2"));
             Steps(JobsBTests.SignIn("admin@privodex.test Admin123!"));
@@ -75,10 +68,12 @@ namespace PrivoDex.Tests
             Assert.DoesNotContain("Analytics", Screen);
         }
 
-        [Fact]
-        public void J23_ThePrivacyStatementAndTheClubWebsiteOpenInTheBrowserAndTheVersionIsShown()
+        [Fact] // J02, J23
+        public void J02_J23_TheRemoteConfigBrandsTheAppThePrivacyStatementAndTheClubWebsiteOpenInTheBrowserAndTheVersionIsShown()
         {
-            Assert.Contains("[9] Version 1.0.0.1", Steps("tap button2", "pick BottomNavigationView 4"));
+            Step("tap button2");
+            Assert.Equal(0x1E5AA8, StatusBar);
+            Assert.Contains("[9] Version 1.0.0.1", Step("pick BottomNavigationView 4"));
             Assert.Contains($"(opens {Site}/privacy)", Step("pick ListView 10"));
             Assert.Contains("(opens https://www.clubsite.example/)", Step("pick BottomNavigationView 2"));
         }

@@ -21,19 +21,24 @@ namespace PrivoDex.Tests
         /// <summary>Anna's record in the server stand-in's state.</summary>
         private JsonNode AnnaOnTheServer => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "server", "state.json")))["Users"]["a0000000-0000-0000-0000-000000000002"];
 
-        private string AlexsPage() => Steps("pick ListView 6", "pick ListView 0");
-
-        [Fact] // J09, J13
-        public void J09_TheSignInPromptNamesWhyAndCancellingItLeavesTheAppOpen()
+        [Fact] // J09, J13, J60
+        public void J09_J60_AGuestIsAskedToSignInForAReasonMayDeclineAndSeesTheOpenPostsOnAUsersPage()
         {
             Steps("pick ListView 0", "pick ListView 0", "pick ListView 0");
             Assert.Contains("DescriptionLabel TextView \"Sign-in or create an account to like this content!\"", Step("tap LikeButton"));
             Assert.DoesNotContain("AuthWelcomePage", Step("back"));
             Assert.Contains("AuthWelcomePage", Step("tap LikeButton"));
+
+            Step("back");
+            var screen = Step("tap AuthorName");
+            Assert.Contains("Toolbar \"Alex Admin\"", screen);
+            Assert.Contains("[0] Club secretary", screen);
+            Assert.Contains("New stand opens on Saturday", screen);
+            Assert.DoesNotContain("Annual general meeting", screen);
         }
 
-        [Fact] // J54, J55
-        public void J55_MyProfileShowsMeAndItsEditorSavesANameOnlyWhenOneIsGiven()
+        [Fact] // J54, J55, J56
+        public void J54_J55_J56_MyProfileShowsMeItsEditorSavesANameOnlyWhenOneIsGivenAndThePasswordChangeNeedsTheCurrentOne()
         {
             Steps(SignIn(Anna));
             var screen = Step("pick ListView 7");
@@ -43,14 +48,10 @@ namespace PrivoDex.Tests
             Assert.Contains("You must enter your Full Name.", Step("tap SaveButton"));
             Steps("tap button2", "type UserName Anna Editor", "type UserDescription Away days");
             Assert.Contains("Profile saved!", Step("tap SaveButton"));
+            Assert.Contains("UserName TextView \"Anna Editor\"", Step("tap button2"));
             Assert.Equal(("Anna Editor", "Away days"), ((string)AnnaOnTheServer["name"], (string)AnnaOnTheServer["description"]));
-        }
 
-        [Fact]
-        public void J56_ChangingThePasswordNeedsTheCurrentOne()
-        {
-            Steps(SignIn(Anna));
-            Steps("pick ListView 7", "tap ChangePasswordButton", "type CurrentPassword Wrong123!", "type NewPassword Anna5678!", "type ConfirmNewPassword Anna5678!");
+            Steps("tap ChangePasswordButton", "type CurrentPassword Wrong123!", "type NewPassword Anna5678!", "type ConfirmNewPassword Anna5678!");
             Assert.Contains("Current password is incorrect.", Step("tap ChangePasswordButton"));
             Assert.Matches("CurrentPassword EditText\\r?\\n", Step("tap button2"));
             Steps("type CurrentPassword Member123!", "type NewPassword Anna5678!", "type ConfirmNewPassword Anna5678!");
@@ -58,8 +59,8 @@ namespace PrivoDex.Tests
             Assert.Equal("Anna5678!", (string)AnnaOnTheServer["password"]);
         }
 
-        [Fact]
-        public void J58_TheFollowedUsersAreListedAndOpenTheirFeedWithWhatIMaySee()
+        [Fact] // J58, J59, J61
+        public void J58_J59_J61_AFollowedUsersPageShowsTheirPostsAndIsWhereTheyAreUnfollowedFollowedAndBlocked()
         {
             Steps(SignIn(Anna));
             Assert.Contains("[0] Alex Admin | Club secretary", Step("pick ListView 6"));
@@ -67,38 +68,14 @@ namespace PrivoDex.Tests
             Assert.Contains("UserFeedPage", screen);
             Assert.Contains("Annual general meeting", screen);
             Assert.DoesNotContain("Volunteer rota for May", screen);
-        }
 
-        [Fact]
-        public void J59_FollowingAndUnfollowingAUser()
-        {
-            Steps(SignIn(Anna));
-            AlexsPage();
             Assert.Contains("| Follow | 3 | Contents | 0 | Followers", Step("tap FollowButton"));
             Assert.DoesNotContain(Admin, AnnaOnTheServer["following"].ToJsonString());
             Assert.Contains("| Following | 3 | Contents | 1 | Followers", Step("tap FollowButton"));
             Assert.Contains(Admin, AnnaOnTheServer["following"].ToJsonString());
-        }
 
-        [Fact]
-        public void J60_AUsersPageShowsTheirProfileAndThePostsAGuestMaySee()
-        {
-            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0");
-            var screen = Step("tap AuthorName");
-            Assert.Contains("Toolbar \"Alex Admin\"", screen);
-            Assert.Contains("[0] Club secretary", screen);
-            Assert.Contains("New stand opens on Saturday", screen);
-            Assert.DoesNotContain("Annual general meeting", screen);
-        }
-
-        [Fact]
-        public void J61_BlockingAUserHidesTheirPostsAndEndsFollowing()
-        {
-            Steps(SignIn(Anna));
-            AlexsPage();
             Steps("press morebuttonicon24", "tap BlockUserButton");
-            var screen = Step("tap button1");
-            Assert.DoesNotContain("by Alex Admin", screen);
+            Assert.DoesNotContain("by Alex Admin", Step("tap button1"));
             Assert.Contains(Admin, AnnaOnTheServer["blocked"].ToJsonString());
             Assert.DoesNotContain(Admin, AnnaOnTheServer["following"].ToJsonString());
         }
