@@ -37,6 +37,9 @@ namespace PrivoDex.Core.Controllers
         private readonly IAppConfigManager _appConfigManager;
         private readonly IPushNotificationService _pushNotificationService;
         private readonly IUniAppService _uniAppService;
+        // A refresh fetches, upserts and then removes what its result lacks: one at a time, so that
+        // an older result does not remove what a newer refresh added meanwhile (a new comment).
+        private readonly SemaphoreSlim _refreshLock = new SemaphoreSlim(1, 1);
 
         public ChannelFeedRefreshController(IChannelModel channelModel, IChannelFeedModel channelFeedModel,
             ICommentsModel commentsModel, ICommentMediaAttachmentsModel commentMediaAttachmentsModel,
@@ -158,6 +161,7 @@ namespace PrivoDex.Core.Controllers
 
         public virtual async Task RefreshFeedItems(CancellationToken cancellationToken)
         {
+            await _refreshLock.WaitAsync();
             try
             {
                 var searchResult = await FetchFeedItemsFromService(cancellationToken);
@@ -168,14 +172,14 @@ namespace PrivoDex.Core.Controllers
                     uniAppSearchResult = await _uniAppService.GetUniAppChannelFeedItems(_channelModel.Channels.ToList(), cancellationToken);
                 }
                 
-                searchResult.ChannelFeedItems.AddRange(uniAppSearchResult.ChannelFeedItems);
-                searchResult.Comments.AddRange(uniAppSearchResult.Comments);
-                searchResult.CommentAttachments.AddRange(uniAppSearchResult.CommentAttachments);
-
                 if (searchResult == null)
                 {
                     return;
                 }
+
+                searchResult.ChannelFeedItems.AddRange(uniAppSearchResult.ChannelFeedItems);
+                searchResult.Comments.AddRange(uniAppSearchResult.Comments);
+                searchResult.CommentAttachments.AddRange(uniAppSearchResult.CommentAttachments);
 
                 await UpsertChannelFeedSearchResult(searchResult);
 
@@ -184,6 +188,10 @@ namespace PrivoDex.Core.Controllers
             catch
             {
                 Logger.Error("There was an error performing the limited refresh");
+            }
+            finally
+            {
+                _refreshLock.Release();
             }
         }
 
@@ -269,6 +277,7 @@ namespace PrivoDex.Core.Controllers
         
         public async Task RefreshItemsById(Guid channelId, Guid channelFeedItemId, bool isHighPriority, CancellationToken cancellationToken)
         {
+            await _refreshLock.WaitAsync();
             try
             {
                 var channel = _channelModel.Channels
@@ -321,6 +330,10 @@ namespace PrivoDex.Core.Controllers
             {
                 // We will just swallow the exception because refresh failing is an edge case. 
                 Logger.Debug("Error occurred while performing refresh items by Id.");
+            }
+            finally
+            {
+                _refreshLock.Release();
             }
         }
         

@@ -143,7 +143,7 @@ namespace PrivoDex.Core.Models
                 .Join(existingItems, sourceItem => sourceItem.Id, targetItem => targetItem.Id, (sourceItem, targetItem) => new { Source = sourceItem, Target = targetItem })
                 .ToList()
                 .Where(item => this.UpdateChannelFeedItem(item.Source, item.Target))
-                .Select(item => item.Source)
+                .Select(item => item.Target)
                 .ToList();
         }
 
