@@ -140,7 +140,8 @@ namespace PrivoDex.Server
                 }
 
                 var id = State.ReadGuid(body["id"]) ?? Guid.NewGuid();
-                var title = (string)body["title"] ?? blocks.Select(b => (string)b["titleBlock"]?["title"]).FirstOrDefault(t => t != null) ?? "";
+                var title = (string)body["title"] ?? blocks.Select(b => (string)b["titleBlock"]?["title"]).FirstOrDefault(t => t != null)
+                    ?? FirstLine(blocks.Select(b => (string)b["textBlock"]?["text"]).FirstOrDefault(t => t != null));
                 if (s.Pages.TryGetValue(id, out var page))
                 {
                     if (!s.CanEdit(page, r.User)) return Fail(403, "Only the author or an admin may edit this page.");
@@ -344,6 +345,10 @@ namespace PrivoDex.Server
             !s.Pages.TryGetValue(id, out var p) || p.ChannelId == Guid.Empty || !s.Channels.ContainsKey(p.ChannelId) ? Fail(404, "No such content page.")
             : !s.PageVisible(p, r.User) ? Denied(r)
             : action(p);
+
+        /// <summary>A page's title when it has no title block, as the simple editor sends: the first line of its first text block.</summary>
+        private static string FirstLine(string html) => System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(
+            System.Text.RegularExpressions.Regex.Replace(html ?? "", "<br[^>]*>|</p>|</div>|</h\\d>|</li>", "\n"), "<[^>]*>", "")).Trim().Split('\n')[0].Trim();
 
         private static IResult Denied(Req r) => r.User == null ? Fail(401, "Sign in to see this content.") : Fail(403, "Not allowed.");
 

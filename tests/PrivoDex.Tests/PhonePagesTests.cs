@@ -141,6 +141,7 @@ namespace PrivoDex.Tests
             Assert.Contains("\"Empty Post\"", Step("press postbuttonicon24"));
             Steps("press Ok", "tap AddTextBlockButton", "type HtmlText Bring a flask", "press postbuttonicon24", "press Post silently");
             Assert.Contains("[1] Members Area | 7 May 2024 | Volunteer rota for May", Screen);
+            Assert.Matches("Members Area \\| [^|]+ \\| Bring a flask \\| by Anna Member", Screen);
             Assert.Contains("HtmlText HtmlTextView \"Bring a flask\"", Step("pick ListView 0"));
         }
 
