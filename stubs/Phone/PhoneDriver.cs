@@ -37,9 +37,13 @@ namespace PrivoDex.Phone
         int _browsed, _launched;
         string _photo;
         bool _appProcess;
+        readonly string _appMode;
 
-        public PhoneDriver(string dataFolder = null)
+        /// <summary><paramref name="appMode"/>: the app's appMode (e.g. LoyaltyCard), as a branded app whose
+        /// app.config.json names it; null keeps the shipped one.</summary>
+        public PhoneDriver(string dataFolder = null, string appMode = null)
         {
+            _appMode = appMode;
             _keepData = dataFolder != null;
             DataFolder = Path.GetFullPath(dataFolder ?? Path.Combine(Path.GetTempPath(), "privodex-phone-" + Guid.NewGuid().ToString("N")));
         }
@@ -102,6 +106,9 @@ namespace PrivoDex.Phone
             }
 
             SetOnline(!File.Exists(AirplaneMode));
+            // The app's own start loads the same config again and keeps this one, with its appMode.
+            if (_appMode != null && PrivoDex.Core.Utilities.AppConfigManager.Initialize("app.config.json", typeof(PrivoDex.BrandedApp.Shared.Framework.BrandedApp).Assembly).StaticConfig is var config)
+                config.GetType().GetProperty("AppMode").SetValue(config, Enum.Parse<PrivoDex.Core.ApiLib.Models.ValueObjects.AppFeatureModes>(_appMode));
             Context.ActivityStartRequested += (s, e) => _ui.Post(() => Launch(e.Intent, e.RequestCode));
             // The phone's gallery answers pick requests (see Launch).
             if (!Android.Content.PM.PackageManager.InstalledActivities.Any(a => a.Action == Intent.ActionPick))
@@ -198,6 +205,9 @@ namespace PrivoDex.Phone
                     if (Resolve(link) == null) return "(the browser opens " + words[1] + ")";
                     Launch(link, -1);
                     return null;
+                case "scan" when words.Length >= 2:
+                    // Holds a code with this text in front of the camera, for the scanners that analyse.
+                    return ZXing.Mobile.ZXingSurfaceView.Scan(string.Join(" ", words.Skip(1))) > 0 ? null : "no camera is scanning";
                 case "offline":
                 case "online":
                     SetOnline(words[0] == "online");

@@ -1,7 +1,8 @@
 // Stand-in for the phone itself: the program's main thread is the UI thread running the main
 // looper; input lines are read on another thread and handed to the UI thread by PhoneDriver.
-// Usage: dotnet run --project stubs/Phone [-- [--data <folder>] [--closed]]   (--data keeps the app's
-// and the server's data there; --closed leaves the app not running until a push or a link starts it)
+// Usage: dotnet run --project stubs/Phone [-- [--data <folder>] [--closed] [--app-mode <mode>]]   (--data keeps the app's
+// and the server's data there; --closed leaves the app not running until a push or a link starts it;
+// --app-mode runs the app in that appMode, e.g. LoyaltyCard)
 using System;
 using System.Threading;
 using Android.OS;
@@ -24,7 +25,8 @@ namespace PrivoDex.Phone
                 AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.Error.WriteLine($"[thrown] {e.Exception.GetType().Name}: {e.Exception.Message} @ "
                     + (trace == e.Exception.GetType().Name ? Environment.StackTrace : e.Exception.StackTrace?.Split('\n')[0]));
             }
-            var phone = new PhoneDriver(dataFolder);
+            var mode = Array.IndexOf(args, "--app-mode");
+            var phone = new PhoneDriver(dataFolder, mode >= 0 && mode + 1 < args.Length ? args[mode + 1] : null);
             var launch = Array.IndexOf(args, "--closed") < 0;
             new Thread(() => ReadInput(phone, launch)) { IsBackground = true, Name = "input" }.Start();
             try

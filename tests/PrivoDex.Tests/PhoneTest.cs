@@ -12,13 +12,14 @@ namespace PrivoDex.Tests
     [Collection("Start")]
     public abstract class PhoneTest : IDisposable
     {
-        private readonly string _dataFolder;
+        private readonly string _dataFolder, _appMode;
 
         /// <summary><paramref name="dataFolder"/>: a folder the app keeps its data in (deleted at the
-        /// end), so that <see cref="Restart"/> starts it again on the same data.</summary>
-        protected PhoneTest(string dataFolder = null)
+        /// end), so that <see cref="Restart"/> starts it again on the same data; <paramref name="appMode"/>:
+        /// the app's appMode (e.g. LoyaltyCard), null for the shipped one.</summary>
+        protected PhoneTest(string dataFolder = null, string appMode = null)
         {
-            _dataFolder = dataFolder;
+            (_dataFolder, _appMode) = (dataFolder, appMode);
             Boot();
         }
 
@@ -59,7 +60,7 @@ namespace PrivoDex.Tests
         private string Boot(bool launch = true)
         {
             var driver = new PhoneProcess().LoadFromAssemblyName(new AssemblyName("PrivoDex.Phone")).GetType("PrivoDex.Phone.PhoneDriver");
-            Phone = Activator.CreateInstance(driver, _dataFolder);
+            Phone = Activator.CreateInstance(driver, _dataFolder, _appMode);
             Phone.Start(launch);
             return Screen = Phone.Settle();
         }

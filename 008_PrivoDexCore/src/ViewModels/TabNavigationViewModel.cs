@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using PrivoDex.Core.ApiLib.Models.ValueObjects;
@@ -108,7 +109,7 @@ namespace PrivoDex.Core.ViewModels
         {
             System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(_appConfigManager.StaticConfig.ClubTypeText);
 
-            var newTabsCollection = new[]
+            var newTabsCollection = new List<ITabNavigationItem>
             {
                 new TabNavigationItem("channelstabicon25.png", null, typeof(ChannelsViewModel), false),
                 new TabNavigationItem("swapaccounticon25.png", null, typeof(UniAppAccountSelectorViewModel), true),
@@ -116,6 +117,10 @@ namespace PrivoDex.Core.ViewModels
                 new TabNavigationItem("sharethisappicon25.png", null, typeof(ShareThisAppViewModel), true),
                 new TabNavigationItem("moretabicon25.png", null, typeof(MoreViewModel), false),
             };
+
+            // A loyalty-card app also has the loyalty module's tab before More: the scanner for staff, the card for others.
+            if (Mvx.IoCProvider.TryResolve<PrivoDex.LoyaltyCard.Shared.LoyaltyCardModule>(out var loyaltyCardModule))
+                newTabsCollection.Insert(newTabsCollection.Count - 1, loyaltyCardModule.CreateTabNavigationItem(_userModel.CurrentUser?.IsLoyaltyCardStaff == true));
 
             // Only update the tabs collection if it has changed  
             if (Tabs.Select(tab => tab.ViewModelType).SequenceEqual(newTabsCollection.Select(tab => tab.ViewModelType)))
