@@ -1,3 +1,8 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace PrivoDex.Tests
@@ -22,11 +27,21 @@ namespace PrivoDex.Tests
     /// <summary>Loyalty-card jobs through the phone, with the app in loyalty mode (appMode LoyaltyCard).</summary>
     public class CoreLoyaltyPhoneTests : PhoneTest
     {
-        public CoreLoyaltyPhoneTests() : base(appMode: "LoyaltyCard") => Step("tap button2");
+        /// <summary>Allows push notifications at the first start, so that pushes reach the app.</summary>
+        public CoreLoyaltyPhoneTests() : base(Path.Combine(Path.GetTempPath(), "privodex-loyalty-" + Guid.NewGuid().ToString("N")), "LoyaltyCard") => Step("tap button1");
+
+        /// <summary>Staff at the till (another device) stamp this phone's card through the server.</summary>
+        void StampAtTheTill(int count)
+        {
+            using var http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5080") };
+            var signIn = http.PostAsync("/cognito/InitiateAuth", new StringContent("{\"AuthFlow\":\"USER_PASSWORD_AUTH\",\"AuthParameters\":{\"USERNAME\":\"ben@privodex.test\",\"PASSWORD\":\"Staff1234!\"}}")).Result;
+            var token = (string)JsonNode.Parse(signIn.Content.ReadAsStringAsync().Result)["AuthenticationResult"]["AccessToken"];
+            http.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
+            Assert.True(http.PostAsync("/api/loyaltycard/stamps", new StringContent($"{{\"qrCode\":\"{Qr}\",\"stampCount\":{count}}}", System.Text.Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode);
+        }
 
         /// <summary>This phone's loyalty card's QR code: the app's device id, as the server registered it.</summary>
-        string Qr => System.Linq.Enumerable.First(System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(
-            System.IO.Path.Combine((string)Phone.DataFolder, "server", "state.json")))["Devices"].AsObject()).Key;
+        string Qr => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "server", "state.json")))["Devices"].AsObject().First().Key;
 
         /// <summary>Signs in as staff (Ben) and opens the scanner tab, which takes the card's place.</summary>
         string SignInAsStaff() => Steps("pick BottomNavigationView 5", "pick ListView 12", "tap SignInButton", "type EmailEditText ben@privodex.test",
@@ -51,14 +66,17 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J83_TheStartAfterSigningOutRefreshesTheCard()
+        public void J83_StartAndPushRefreshTheCardWithoutItsPage()
         {
-            SignInAsStaff();
-            StampACard();
-            Steps("back", "pick BottomNavigationView 5", "pick ListView 12");
-            Until(s => s.Contains("[4] My Loyalty Card"));
-            Step("pick BottomNavigationView 4");
-            Assert.Contains("Free items to redeem: 1", Until(s => s.Contains("Free items to redeem: 1")));
+            const string push = "push {\"alert\":\"New stand\",\"notificationType\":\"newContent\",\"lordalixContentLibraryId\":\"11111111-1111-1111-1111-111111111111\","
+                + "\"lordalixChannelId\":\"c0000000-0000-0000-0000-000000000001\",\"lordalixRelatedIds\":\"d0000000-0000-0000-0000-000000000001\"}";
+            Assert.Contains("Free items to redeem: 0", Step("pick BottomNavigationView 4"));
+            StampAtTheTill(9);
+            Steps(push, "back");
+            Assert.Contains("Free items to redeem: 1", Step("pick BottomNavigationView 4"));
+            StampAtTheTill(9);
+            Restart();
+            Assert.Contains("Free items to redeem: 2", Step("pick BottomNavigationView 4"));
         }
 
         [Fact]
