@@ -63,6 +63,8 @@ namespace PrivoDex.Tests
             Assert.Contains("QRImageView ImageView", screen);
             Assert.Matches("StampCollection MvxRecyclerView(\\s+\\[\\d\\] ){9}\\s+RefreshButton", screen);
             Assert.Contains("FreeItemsLabel TextView \"Free items to redeem: 0\"", screen);
+            StampAtTheTill(9);
+            Assert.Contains("FreeItemsLabel TextView \"Free items to redeem: 1\"", Step("tap RefreshButton"));
         }
 
         [Fact]

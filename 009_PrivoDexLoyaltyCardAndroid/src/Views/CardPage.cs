@@ -94,8 +94,7 @@ namespace PrivoDex.LoyaltyCard.Android.Views
 
             var freeItemsLabel = FindViewById<TextView>(Resource.Id.FreeItemsLabel);
             // The count replaces the {0} placeholder through a plain string replace, so a count of
-            // 2 puts 2 in its place. This happens only here, so the text does not change if the
-            // count changes later.
+            // 2 puts 2 in its place; SetBindings writes it again when the count changes.
             freeItemsLabel.Text = LocalizationResources.FreeItemsToRedeemLabel.Replace("{0}", ViewModel.TotalRedeemableItemsCount.ToString());
             freeItemsLabel.SetTextColor(Colors.DefaultTextColor.ToPlatformColor());
             freeItemsLabel.TextSize = (float)AppFontSizes.XL;
@@ -150,6 +149,12 @@ namespace PrivoDex.LoyaltyCard.Android.Views
                     .WithConversion(new MvvmCross.Plugin.Color.MvxNativeColorValueConverter());
 
             bindingSet.Apply();
+
+            ViewModel.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(CardViewModel.TotalRedeemableItemsCount))
+                    freeItemsLabel.Text = LocalizationResources.FreeItemsToRedeemLabel.Replace("{0}", ViewModel.TotalRedeemableItemsCount.ToString());
+            };
         }
         #endregion
     }
