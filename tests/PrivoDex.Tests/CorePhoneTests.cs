@@ -11,7 +11,17 @@ namespace PrivoDex.Tests
     public class CorePhoneTests : PhoneTest
     {
         /// <summary>The first start asks for push notifications; not allowing them lets it go on.</summary>
-        public CorePhoneTests() => Step("tap button2");
+        public CorePhoneTests() : base(Path.Combine(Path.GetTempPath(), "privodex-core-" + Guid.NewGuid().ToString("N"))) => Step("tap button2");
+
+        [Fact]
+        public void J33_AnOpenedItemShowsItsContentAndStaysViewedAfterARefresh()
+        {
+            var screen = Steps("pick ListView 0", "pick ListView 0", "pick ListView 0");
+            Assert.Contains("HtmlText HtmlTextView \"A late double sealed the derby win.\"", screen);
+            Steps("back", "pull ListView");
+            var stored = JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "files", "default.realm")))["objects"]["PrivoDex.Core.PersistentStore.ChannelFeedItemEntity"];
+            Assert.True((bool)stored.AsArray().Single(i => (string)i["Title"] == "Rovers 3 - 1 United")["IsViewed"]);
+        }
 
         [Fact]
         public void J44_ACommentWrittenAsAGuestIsListedOnceTheGuestSignsIn()
@@ -34,7 +44,7 @@ namespace PrivoDex.Tests
         void StampAtTheTill(int count)
         {
             using var http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5080") };
-            var signIn = http.PostAsync("/cognito/InitiateAuth", new StringContent("{\"AuthFlow\":\"USER_PASSWORD_AUTH\",\"AuthParameters\":{\"USERNAME\":\"ben@privodex.test\",\"PASSWORD\":\"Staff1234!\"}}")).Result;
+            var signIn = http.PostAsync("/cognito/InitiateAuth", new StringContent("{\"AuthFlow\":\"USER_PASSWORD_AUTH\",\"ClientId\":\"privodex-local-client\",\"AuthParameters\":{\"USERNAME\":\"ben@privodex.test\",\"PASSWORD\":\"Staff1234!\"}}")).Result;
             var token = (string)JsonNode.Parse(signIn.Content.ReadAsStringAsync().Result)["AuthenticationResult"]["AccessToken"];
             http.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
             Assert.True(http.PostAsync("/api/loyaltycard/stamps", new StringContent($"{{\"qrCode\":\"{Qr}\",\"stampCount\":{count}}}", System.Text.Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode);
