@@ -21,12 +21,6 @@ namespace Realms
     {
     }
 
-    /// <summary>Accepted for compatibility; not enforced.</summary>
-    [AttributeUsage(AttributeTargets.Property)]
-    public class RequiredAttribute : Attribute
-    {
-    }
-
     /// <summary>Linker hint on the device; no effect here.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public sealed class PreserveAttribute : Attribute
@@ -37,12 +31,6 @@ namespace Realms
 
         public PreserveAttribute()
         {
-        }
-
-        public PreserveAttribute(bool allMembers, bool conditional)
-        {
-            AllMembers = allMembers;
-            Conditional = conditional;
         }
     }
 }

@@ -25,16 +25,9 @@ namespace Realms
             return new Realm(config ?? RealmConfiguration.DefaultConfiguration);
         }
 
-        public static Realm GetInstance(string databasePath)
-        {
-            return new Realm(new RealmConfiguration(databasePath));
-        }
-
         public RealmConfiguration Config { get; }
 
         public bool IsClosed { get; private set; }
-
-        public bool IsInTransaction => ActiveTransaction != null;
 
         internal RealmStore Store => _store;
 
@@ -46,10 +39,6 @@ namespace Realms
         }
 
         public T Find<T>(string primaryKey) where T : RealmObject => FindCore<T>(primaryKey);
-
-        public T Find<T>(long? primaryKey) where T : RealmObject => FindCore<T>(primaryKey);
-
-        public T Find<T>(Guid? primaryKey) where T : RealmObject => FindCore<T>(primaryKey);
 
         /// <summary>Adds obj (and the unmanaged objects it links to). With update, an object with the
         /// same primary key takes obj's values and is returned; without, that case throws.</summary>
@@ -95,15 +84,6 @@ namespace Realms
             _store.WriteGate.Wait();
             ActiveTransaction = new Transaction(this);
             return ActiveTransaction;
-        }
-
-        public void Write(Action action)
-        {
-            using (var transaction = BeginWrite())
-            {
-                action();
-                transaction.Commit();
-            }
         }
 
         /// <summary>Handles always see the current state; nothing to refresh.</summary>

@@ -6,12 +6,6 @@ namespace Realms
     {
         internal RealmStore Store;
 
-        /// <summary>True while the object is kept by a store (after Add, until Remove).</summary>
-        public bool IsManaged => Store != null;
-
-        /// <summary>False once a managed object has been removed; unmanaged objects are always valid.</summary>
-        public bool IsValid => Store != null || !WasRemoved;
-
         internal bool WasRemoved;
     }
 }

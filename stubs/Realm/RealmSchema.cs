@@ -8,13 +8,6 @@ namespace Realms.Schema
     {
         private static readonly List<Type> Defaults = new List<Type>();
 
-        /// <summary>Types registered for the default schema. The store accepts any RealmObject type
-        /// anyway; this list is kept for inspection.</summary>
-        public static IReadOnlyList<Type> DefaultTypes
-        {
-            get { lock (Defaults) return Defaults.ToArray(); }
-        }
-
         public static void AddDefaultTypes(IEnumerable<Type> types)
         {
             if (types == null) throw new ArgumentNullException(nameof(types));

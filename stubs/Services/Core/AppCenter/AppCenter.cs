@@ -10,8 +10,6 @@ namespace Microsoft.AppCenter
 
         public static IReadOnlyList<Type> StartedServices { get; private set; } = Array.Empty<Type>();
 
-        public static bool Configured => AppSecret != null;
-
         public static void Start(string appSecret, params Type[] services)
         {
             AppSecret = appSecret ?? throw new ArgumentNullException(nameof(appSecret));

@@ -1,5 +1,5 @@
 // Stand-in for the Branch deep-linking SDK (platform-neutral part). The referring parameters of the
-// last session are whatever the Android part (or a test) hands to SetLastReferringParams.
+// last session are whatever a test hands to SetLastReferringParams (the Android part hands none).
 using System.Collections.Generic;
 
 namespace BranchXamarinSDK
@@ -41,12 +41,6 @@ namespace BranchXamarinSDK
 
     public class BranchError
     {
-        public BranchError(string errorMessage, int errorCode)
-        {
-            ErrorMessage = errorMessage;
-            ErrorCode = errorCode;
-        }
-
         public string ErrorMessage { get; }
 
         public int ErrorCode { get; }

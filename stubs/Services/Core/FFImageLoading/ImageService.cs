@@ -41,9 +41,5 @@ namespace FFImageLoading.Config
     public class Configuration
     {
         public HttpClient HttpClient { get; set; }
-
-        public int HttpReadTimeout { get; set; } = 15;
-
-        public bool VerboseLogging { get; set; }
     }
 }

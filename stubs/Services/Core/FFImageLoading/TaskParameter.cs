@@ -54,12 +54,6 @@ namespace FFImageLoading.Work
             return this;
         }
 
-        public TaskParameter Transform(ITransformation transformation)
-        {
-            Transformations.Add(transformation);
-            return this;
-        }
-
         public TaskParameter Transform(IEnumerable<ITransformation> transformations)
         {
             Transformations.AddRange(transformations);
@@ -88,10 +82,6 @@ namespace FFImageLoading.Work
 
         /// <summary>Loads the image; Success or Error run, then Finish. Never throws.</summary>
         public Task PreloadAsync() => RunAsync(null, new ScheduledWork(), false);
-
-        public Task DownloadOnlyAsync() => PreloadAsync();
-
-        public IScheduledWork Preload() => Schedule(null);
 
         /// <summary>Starts a load in the background; apply (may be null) receives the loaded image before Success runs.</summary>
         public IScheduledWork Schedule(Action<LoadedImage> apply)

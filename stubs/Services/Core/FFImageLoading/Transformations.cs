@@ -26,10 +26,6 @@ namespace FFImageLoading.Transformations
 
     public class RoundedTransformation : ITransformation
     {
-        public RoundedTransformation(double radius) : this(radius, 1d, 1d)
-        {
-        }
-
         public RoundedTransformation(double radius, double cropWidthRatio, double cropHeightRatio)
             : this(radius, cropWidthRatio, cropHeightRatio, 0, null)
         {

@@ -60,8 +60,6 @@ namespace FFImageLoading.Work
     {
         bool IsCancelled { get; }
 
-        bool IsCompleted { get; }
-
         void Cancel();
     }
 
@@ -80,8 +78,6 @@ namespace FFImageLoading.Work
         public Task Task { get; internal set; }
 
         public bool IsCancelled => _cancellation.IsCancellationRequested;
-
-        public bool IsCompleted => Task?.IsCompleted ?? false;
 
         public void Cancel() => _cancellation.Cancel();
     }

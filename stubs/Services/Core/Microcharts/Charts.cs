@@ -39,8 +39,6 @@ namespace Microcharts
         public SKColor Color { get; set; } = SKColors.Black;
 
         public SKColor TextColor { get; set; } = SKColors.Gray;
-
-        public SKColor ValueLabelColor { get; set; } = SKColors.Black;
     }
 
     public abstract class Chart : INotifyPropertyChanged
@@ -64,18 +62,6 @@ namespace Microcharts
             set => Set(ref _labelTextSize, value);
         }
 
-        public float Margin
-        {
-            get => _margin;
-            set => Set(ref _margin, value);
-        }
-
-        public SKColor BackgroundColor
-        {
-            get => _backgroundColor;
-            set => Set(ref _backgroundColor, value);
-        }
-
         protected void Set<T>(ref T field, T value, [CallerMemberName] string property = null)
         {
             if (EqualityComparer<T>.Default.Equals(field, value)) return;
@@ -95,30 +81,12 @@ namespace Microcharts
             get => _labelOrientation;
             set => Set(ref _labelOrientation, value);
         }
-
-        public Orientation ValueLabelOrientation
-        {
-            get => _valueLabelOrientation;
-            set => Set(ref _valueLabelOrientation, value);
-        }
-
-        public float LineSize
-        {
-            get => _lineSize;
-            set => Set(ref _lineSize, value);
-        }
     }
 
     public class DonutChart : Chart
     {
         private float _holeRadius = 0.5f;
         private LabelMode _labelMode = LabelMode.LeftAndRight;
-
-        public float HoleRadius
-        {
-            get => _holeRadius;
-            set => Set(ref _holeRadius, value);
-        }
 
         public LabelMode LabelMode
         {

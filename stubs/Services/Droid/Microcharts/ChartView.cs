@@ -14,10 +14,7 @@ namespace Microcharts.Droid
     {
         Chart _chart;
 
-        public ChartView(Context context) : base(context) { }
         public ChartView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ChartView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected ChartView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public Chart Chart
         {
