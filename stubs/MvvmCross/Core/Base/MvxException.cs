@@ -7,10 +7,6 @@ namespace MvvmCross.Exceptions
     {
         public MvxException() { }
         public MvxException(string message) : base(message) { }
-        public MvxException(string messageFormat, params object[] messageFormatArguments)
-            : base(string.Format(messageFormat, messageFormatArguments)) { }
         public MvxException(Exception innerException, string message) : base(message, innerException) { }
-        public MvxException(Exception innerException, string messageFormat, params object[] formatArguments)
-            : base(string.Format(messageFormat, formatArguments), innerException) { }
     }
 }

@@ -17,7 +17,6 @@ namespace MvvmCross.Logging
     public interface IMvxLogProvider
     {
         IMvxLog GetLogFor(Type type);
-        IMvxLog GetLogFor<T>();
         IMvxLog GetLogFor(string name);
     }
 
@@ -26,7 +25,6 @@ namespace MvvmCross.Logging
         public MvxLogLevel MinimumLevel { get; set; } = MvxLogLevel.Info;
 
         public IMvxLog GetLogFor(Type type) => GetLogFor(type.Name);
-        public IMvxLog GetLogFor<T>() => GetLogFor(typeof(T));
         public IMvxLog GetLogFor(string name) => new TraceLog(this, name);
 
         sealed class TraceLog : IMvxLog
@@ -51,11 +49,8 @@ namespace MvvmCross.Logging
 
     public static class MvxLogExtensions
     {
-        public static void Trace(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Trace, () => message, null, args);
         public static void Debug(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Debug, () => message, null, args);
-        public static void Info(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Info, () => message, null, args);
         public static void Warn(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Warn, () => message, null, args);
-        public static void Warn(this IMvxLog log, Exception exception, string message, params object[] args) => log.Log(MvxLogLevel.Warn, () => message, exception, args);
         public static void Error(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Error, () => message, null, args);
         public static void Error(this IMvxLog log, Exception exception, string message, params object[] args) => log.Log(MvxLogLevel.Error, () => message, exception, args);
     }

@@ -99,9 +99,6 @@ namespace MvvmCross.Base
     {
         protected IMvxMainThreadAsyncDispatcher AsyncDispatcher => MvxMainThread.AsyncDispatcher;
 
-        protected void InvokeOnMainThread(Action action, bool maskExceptions = true)
-            => MvxMainThread.Dispatcher.RequestMainThreadAction(action, maskExceptions);
-
         protected Task InvokeOnMainThreadAsync(Action action, bool maskExceptions = true)
             => AsyncDispatcher.ExecuteOnMainThreadAsync(action, maskExceptions);
 

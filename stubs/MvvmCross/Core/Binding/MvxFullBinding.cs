@@ -237,8 +237,6 @@ namespace MvvmCross.Binding.Bindings
             DataContext = dataContext;
         }
 
-        public IMvxTargetBinding TargetBinding => _targetBinding;
-
         public object DataContext
         {
             get => _dataContext;

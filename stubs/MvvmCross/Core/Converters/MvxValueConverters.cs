@@ -21,12 +21,6 @@ namespace MvvmCross.Converters
         object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
     }
 
-    public abstract class MvxValueConverter : IMvxValueConverter
-    {
-        public virtual object Convert(object value, Type targetType, object parameter, CultureInfo culture) => MvxBindingConstant.UnsetValue;
-        public virtual object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => MvxBindingConstant.UnsetValue;
-    }
-
     /// <summary>Typed converter: values not convertible to TFrom (e.g. null for a value type) give UnsetValue.</summary>
     public abstract class MvxValueConverter<TFrom, TTo> : IMvxValueConverter
     {
@@ -57,10 +51,6 @@ namespace MvvmCross.Converters
                 return false;
             }
         }
-    }
-
-    public abstract class MvxValueConverter<TFrom> : MvxValueConverter<TFrom, object>
-    {
     }
 
     public interface IMvxValueConverterLookup

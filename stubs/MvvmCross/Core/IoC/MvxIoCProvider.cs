@@ -10,7 +10,6 @@ namespace MvvmCross.IoC
 {
     public interface IMvxIoCProvider
     {
-        bool CanResolve<T>() where T : class;
         bool CanResolve(Type type);
         T Resolve<T>() where T : class;
         object Resolve(Type type);
@@ -20,14 +19,11 @@ namespace MvvmCross.IoC
         object IoCConstruct(Type type);
 
         void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom;
-        void RegisterType<TInterface>(Func<TInterface> constructor) where TInterface : class;
         void RegisterType(Type tFrom, Type tTo);
         void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class;
         void RegisterSingleton<TInterface>(Func<TInterface> theConstructor) where TInterface : class;
         void RegisterSingleton(Type tInterface, object theObject);
         void LazyConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface;
-        void LazyConstructAndRegisterSingleton<TInterface>(Func<TInterface> constructor) where TInterface : class;
-        void ConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface;
 
         IMvxIoCProvider CreateChildContainer();
     }
@@ -40,14 +36,13 @@ namespace MvvmCross.IoC
 
     public class MvxIoCProvider : IMvxIoCProvider
     {
-        interface IResolver { object Resolve(); bool IsSingleton { get; } }
+        interface IResolver { object Resolve(); }
 
         sealed class FuncResolver : IResolver
         {
             readonly Func<object> _create;
             public FuncResolver(Func<object> create) { _create = create; }
             public object Resolve() => _create();
-            public bool IsSingleton => false;
         }
 
         sealed class SingletonResolver : IResolver
@@ -55,7 +50,6 @@ namespace MvvmCross.IoC
             readonly object _instance;
             public SingletonResolver(object instance) { _instance = instance; }
             public object Resolve() => _instance;
-            public bool IsSingleton => true;
         }
 
         sealed class LazySingletonResolver : IResolver
@@ -65,7 +59,6 @@ namespace MvvmCross.IoC
             object _instance;
             volatile bool _created;
             public LazySingletonResolver(Func<object> create) { _create = create; }
-            public bool IsSingleton => true;
             public object Resolve()
             {
                 if (_created) return _instance;
@@ -114,7 +107,6 @@ namespace MvvmCross.IoC
             lock (_lock) { _resolvers[type] = resolver; }
         }
 
-        public bool CanResolve<T>() where T : class => CanResolve(typeof(T));
         public bool CanResolve(Type type) => FindResolver(type) != null;
 
         public T Resolve<T>() where T : class => (T)Resolve(typeof(T));
@@ -190,9 +182,6 @@ namespace MvvmCross.IoC
         public void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom
             => RegisterType(typeof(TFrom), typeof(TTo));
 
-        public void RegisterType<TInterface>(Func<TInterface> constructor) where TInterface : class
-            => Register(typeof(TInterface), new FuncResolver(constructor));
-
         public void RegisterType(Type tFrom, Type tTo)
             => Register(tFrom, new FuncResolver(() => IoCConstruct(tTo)));
 
@@ -207,12 +196,6 @@ namespace MvvmCross.IoC
 
         public void LazyConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface
             => Register(typeof(TInterface), new LazySingletonResolver(() => IoCConstruct(typeof(TType))));
-
-        public void LazyConstructAndRegisterSingleton<TInterface>(Func<TInterface> constructor) where TInterface : class
-            => Register(typeof(TInterface), new LazySingletonResolver(constructor));
-
-        public void ConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface
-            => RegisterSingleton(typeof(TInterface), IoCConstruct(typeof(TType)));
 
         public IMvxIoCProvider CreateChildContainer() => new MvxIoCProvider(this);
     }

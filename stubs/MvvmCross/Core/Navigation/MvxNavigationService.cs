@@ -49,8 +49,6 @@ namespace MvvmCross.Navigation
         Task<bool> Navigate<TViewModel, TParameter>(TParameter param, IMvxBundle presentationBundle = null) where TViewModel : IMvxViewModel<TParameter>;
         Task<TResult> Navigate<TViewModel, TParameter, TResult>(TParameter param, IMvxBundle presentationBundle = null) where TViewModel : IMvxViewModel<TParameter, TResult>;
         Task<bool> Navigate(Type viewModelType, IMvxBundle presentationBundle = null);
-        Task<bool> Navigate(IMvxViewModel viewModel, IMvxBundle presentationBundle = null);
-        Task<bool> Navigate(MvxViewModelRequest request);
         Task<bool> ChangePresentation(MvxPresentationHint hint);
         Task<bool> Close(IMvxViewModel viewModel);
         Task<bool> Close<TResult>(IMvxViewModelResult<TResult> viewModel, TResult result);
@@ -119,22 +117,6 @@ namespace MvvmCross.Navigation
             {
                 return default;
             }
-        }
-
-        public virtual Task<bool> Navigate(IMvxViewModel viewModel, IMvxBundle presentationBundle = null)
-        {
-            var request = CreateRequest(viewModel.GetType(), presentationBundle);
-            request.ViewModelInstance = viewModel;
-            return Navigate(request, viewModel);
-        }
-
-        public virtual Task<bool> Navigate(MvxViewModelRequest request)
-        {
-            var viewModel = ViewModelLoader.LoadViewModel(request, null);
-            var instanceRequest = request as MvxViewModelInstanceRequest
-                ?? new MvxViewModelInstanceRequest(request.ViewModelType) { PresentationValues = request.PresentationValues, ParameterValues = request.ParameterValues };
-            instanceRequest.ViewModelInstance = viewModel;
-            return Navigate(instanceRequest, viewModel);
         }
 
         protected virtual async Task<bool> Navigate(MvxViewModelRequest request, IMvxViewModel viewModel)

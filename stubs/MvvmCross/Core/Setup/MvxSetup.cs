@@ -24,8 +24,6 @@ namespace MvvmCross.Core
         bool _primaryDone;
         bool _secondaryDone;
 
-        public bool IsInitialized => _secondaryDone;
-
         public event EventHandler InitializationCompleted;
 
         /// <summary>Runs both phases once; later calls return at once.</summary>
@@ -160,12 +158,5 @@ namespace MvvmCross.Core
         protected virtual void FillTargetFactories(IMvxTargetBindingFactoryRegistry registry) { }
 
         protected virtual void FillBindingNames(IMvxBindingNameRegistry registry) { }
-    }
-
-    public abstract class MvxSetup<TApplication> : MvxSetup where TApplication : class, IMvxApplication, new()
-    {
-        protected override IMvxApplication CreateApp() => new TApplication();
-
-        protected override Type CreateAppType() => typeof(TApplication);
     }
 }

@@ -20,12 +20,6 @@ namespace MvvmCross.ViewModels
 
         protected void RegisterCustomAppStart<TMvxAppStart>() where TMvxAppStart : class, IMvxAppStart
             => Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IMvxAppStart, TMvxAppStart>();
-
-        protected void RegisterAppStart<TViewModel>() where TViewModel : IMvxViewModel
-            => Mvx.IoCProvider.LazyConstructAndRegisterSingleton<IMvxAppStart, MvxAppStart<TViewModel>>();
-
-        protected void RegisterAppStart(IMvxAppStart appStart)
-            => Mvx.IoCProvider.RegisterSingleton(appStart);
     }
 
     public interface IMvxAppStart
@@ -59,13 +53,5 @@ namespace MvvmCross.ViewModels
         }
 
         protected abstract Task NavigateToFirstViewModel(object hint = null);
-    }
-
-    public class MvxAppStart<TViewModel> : MvxAppStart where TViewModel : IMvxViewModel
-    {
-        public MvxAppStart(IMvxApplication application, IMvxNavigationService navigationService)
-            : base(application, navigationService) { }
-
-        protected override Task NavigateToFirstViewModel(object hint = null) => NavigationService.Navigate<TViewModel>();
     }
 }

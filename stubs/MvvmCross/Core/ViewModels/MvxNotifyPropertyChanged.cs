@@ -19,7 +19,6 @@ namespace MvvmCross.ViewModels
     public interface IMvxNotifyPropertyChanged : INotifyPropertyChanged, INotifyPropertyChanging
     {
         bool ShouldAlwaysRaiseInpcOnUserInterfaceThread();
-        void ShouldAlwaysRaiseInpcOnUserInterfaceThread(bool value);
         Task RaisePropertyChanged<T>(Expression<Func<T>> property);
         Task RaisePropertyChanged(string whichProperty);
         Task RaisePropertyChanged(PropertyChangedEventArgs changedArgs);
@@ -34,8 +33,6 @@ namespace MvvmCross.ViewModels
         public event PropertyChangingEventHandler PropertyChanging;
 
         public bool ShouldAlwaysRaiseInpcOnUserInterfaceThread() => _shouldAlwaysRaiseInpcOnUserInterfaceThread;
-
-        public void ShouldAlwaysRaiseInpcOnUserInterfaceThread(bool value) => _shouldAlwaysRaiseInpcOnUserInterfaceThread = value;
 
         public Task RaisePropertyChanged<T>(Expression<Func<T>> property)
             => RaisePropertyChanged(GetPropertyName(property));
@@ -58,9 +55,6 @@ namespace MvvmCross.ViewModels
             Raise();
             return Task.CompletedTask;
         }
-
-        public virtual void RaisePropertyChanging([CallerMemberName] string whichProperty = "")
-            => PropertyChanging?.Invoke(this, new PropertyChangingEventArgs(whichProperty));
 
         protected virtual MvxInpcInterceptionResult InterceptRaisePropertyChanged(PropertyChangedEventArgs changedArgs)
             => MvxInpcInterceptionResult.NotIntercepted;

@@ -31,15 +31,11 @@ namespace MvvmCross.ViewModels
             Body = body ?? new MvxBundle();
         }
 
-        protected MvxPresentationHint(IDictionary<string, string> hints) : this(new MvxBundle(hints)) { }
-
         public MvxBundle Body { get; private set; }
     }
 
     public class MvxClosePresentationHint : MvxPresentationHint
     {
-        public MvxClosePresentationHint(IMvxViewModel viewModelToClose) { ViewModelToClose = viewModelToClose; }
-
         public IMvxViewModel ViewModelToClose { get; }
     }
 
@@ -48,13 +44,6 @@ namespace MvvmCross.ViewModels
         public MvxViewModelRequest() { }
 
         public MvxViewModelRequest(Type viewModelType) { ViewModelType = viewModelType; }
-
-        public MvxViewModelRequest(Type viewModelType, IMvxBundle parameterBundle, IMvxBundle presentationBundle)
-        {
-            ViewModelType = viewModelType;
-            ParameterValues = parameterBundle?.Data ?? new Dictionary<string, string>();
-            PresentationValues = presentationBundle?.Data ?? new Dictionary<string, string>();
-        }
 
         public Type ViewModelType { get; set; }
 

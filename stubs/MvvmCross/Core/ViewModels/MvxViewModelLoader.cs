@@ -11,8 +11,6 @@ namespace MvvmCross.ViewModels
         IMvxViewModel LoadViewModel(MvxViewModelRequest request, IMvxBundle savedState, IMvxNavigateEventArgs navigationArgs = null);
 
         IMvxViewModel LoadViewModel<TParameter>(MvxViewModelRequest request, TParameter param, IMvxBundle savedState, IMvxNavigateEventArgs navigationArgs = null);
-
-        IMvxViewModel ReloadViewModel(IMvxViewModel viewModel, MvxViewModelRequest request, IMvxBundle savedState, IMvxNavigateEventArgs navigationArgs = null);
     }
 
     /// <summary>
@@ -40,12 +38,6 @@ namespace MvvmCross.ViewModels
                 throw new MvxException($"{viewModel.GetType().FullName} does not take a parameter of type {typeof(TParameter).FullName}");
             viewModel.Prepare();
             withParameter.Prepare(param);
-            return viewModel;
-        }
-
-        public virtual IMvxViewModel ReloadViewModel(IMvxViewModel viewModel, MvxViewModelRequest request, IMvxBundle savedState, IMvxNavigateEventArgs navigationArgs = null)
-        {
-            viewModel.Prepare();
             return viewModel;
         }
 

@@ -77,17 +77,5 @@ namespace MvvmCross.WeakSubscription
     {
         public static MvxWeakEventSubscription<TSource> WeakSubscribe<TSource>(this TSource source, string eventName, EventHandler eventHandler) where TSource : class
             => new MvxWeakEventSubscription<TSource>(source, eventName, eventHandler);
-
-        public static MvxWeakEventSubscription<TSource, TEventArgs> WeakSubscribe<TSource, TEventArgs>(this TSource source, string eventName, EventHandler<TEventArgs> eventHandler) where TSource : class
-            => new MvxWeakEventSubscription<TSource, TEventArgs>(source, eventName, eventHandler);
-
-        public static IDisposable WeakSubscribe(this INotifyPropertyChanged source, EventHandler<PropertyChangedEventArgs> eventHandler)
-            => new MvxWeakEventSubscription<INotifyPropertyChanged, PropertyChangedEventArgs>(source, nameof(INotifyPropertyChanged.PropertyChanged), eventHandler);
-
-        public static IDisposable WeakSubscribe(this INotifyCollectionChanged source, EventHandler<NotifyCollectionChangedEventArgs> eventHandler)
-            => new MvxWeakEventSubscription<INotifyCollectionChanged, NotifyCollectionChangedEventArgs>(source, nameof(INotifyCollectionChanged.CollectionChanged), eventHandler);
-
-        public static IDisposable WeakSubscribe(this ICommand source, EventHandler<EventArgs> eventHandler)
-            => new MvxWeakEventSubscription<ICommand, EventArgs>(source, nameof(ICommand.CanExecuteChanged), eventHandler);
     }
 }

@@ -156,7 +156,6 @@ namespace MvvmCross.Platforms.Android.Binding
     {
         public static string BindClick(this View view) => MvxAndroidPropertyBinding.View_Click;
         public static string BindVisible(this View view) => MvxAndroidPropertyBinding.View_Visible;
-        public static string BindHidden(this View view) => MvxAndroidPropertyBinding.View_Hidden;
     }
 }
 

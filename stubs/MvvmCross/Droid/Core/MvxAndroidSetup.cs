@@ -186,11 +186,6 @@ namespace MvvmCross.Platforms.Android.Core
             }
         }
 
-        public MvxAndroidSetup Setup
-        {
-            get { lock (Lock) return _setup; }
-        }
-
         public virtual void EnsureInitialized()
         {
             lock (Lock)

@@ -30,11 +30,7 @@ namespace MvvmCross.DroidX
     [Register("mvvmcross.droidx.MvxSwipeRefreshLayout")]
     public class MvxSwipeRefreshLayout : SwipeRefreshLayout
     {
-        public MvxSwipeRefreshLayout(Context context) : this(context, null) { }
-
         public MvxSwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { Refresh += OnRefresh; }
-
-        protected MvxSwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Refresh += OnRefresh; }
 
         [MvxSetToNullAfterBinding]
         public ICommand RefreshCommand { get; set; }
@@ -114,8 +110,6 @@ namespace MvvmCross.DroidX.RecyclerView
             itemView.Click += OnItemViewClick;
             itemView.LongClick += OnItemViewLongClick;
         }
-
-        protected MvxRecyclerViewHolder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public IMvxBindingContext BindingContext { get; set; }
 
@@ -271,8 +265,6 @@ namespace MvvmCross.DroidX.RecyclerView
 
         protected virtual int GetViewPosition(int itemsSourcePosition) => itemsSourcePosition;
 
-        protected virtual int GetViewPosition(object item) => GetViewPosition(_itemsSource.GetPosition(item));
-
         protected virtual void SetItemsSource(IEnumerable value)
         {
             if (ReferenceEquals(_itemsSource, value)) return;
@@ -330,8 +322,6 @@ namespace MvvmCross.DroidX.RecyclerView
     public class MvxRecyclerView : AndroidRecyclerView
     {
         public MvxRecyclerView(Context context, IAttributeSet attrs) : this(context, attrs, 0, new MvxRecyclerAdapter()) { }
-
-        public MvxRecyclerView(Context context, IAttributeSet attrs, int defStyle) : this(context, attrs, defStyle, new MvxRecyclerAdapter()) { }
 
         public MvxRecyclerView(Context context, IAttributeSet attrs, int defStyle, IMvxRecyclerAdapter adapter) : base(context, attrs, defStyle)
         {
@@ -395,25 +385,16 @@ namespace MvvmCross.DroidX.RecyclerView
             get => Adapter?.ItemClick;
             set { var adapter = Adapter; if (adapter != null) adapter.ItemClick = value; }
         }
-
-        [MvxSetToNullAfterBinding]
-        public ICommand ItemLongClick
-        {
-            get => Adapter?.ItemLongClick;
-            set { var adapter = Adapter; if (adapter != null) adapter.ItemLongClick = value; }
-        }
     }
 
     /// <summary>A LinearLayoutManager (the stand-in has no layout pass for it to guard).</summary>
     public class MvxGuardedLinearLayoutManager : LinearLayoutManager
     {
         public MvxGuardedLinearLayoutManager(Context context) : base(context) { }
-        protected MvxGuardedLinearLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     public class MvxGuardedGridLayoutManager : GridLayoutManager
     {
         public MvxGuardedGridLayoutManager(Context context, int spanCount) : base(context, spanCount) { }
-        protected MvxGuardedGridLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

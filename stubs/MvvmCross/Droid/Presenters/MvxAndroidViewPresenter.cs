@@ -81,8 +81,6 @@ namespace MvvmCross.Platforms.Android.Presenters.Attributes
     {
         public MvxDialogFragmentPresentationAttribute() { }
 
-        public MvxDialogFragmentPresentationAttribute(bool cancelable) { Cancelable = cancelable; }
-
         public bool Cancelable { get; set; } = true;
     }
 
@@ -91,12 +89,6 @@ namespace MvvmCross.Platforms.Android.Presenters.Attributes
     public class MvxViewPagerFragmentPresentationAttribute : MvxFragmentPresentationAttribute
     {
         public MvxViewPagerFragmentPresentationAttribute() { }
-
-        public MvxViewPagerFragmentPresentationAttribute(string title, int viewPagerResourceId = 0)
-        {
-            Title = title;
-            ViewPagerResourceId = viewPagerResourceId;
-        }
 
         public string Title { get; set; }
         public int ViewPagerResourceId { get; set; }

@@ -23,10 +23,8 @@ namespace MvvmCross.Binding.BindingContext
     public interface IMvxBindingContext : IMvxDataConsumer
     {
         event EventHandler DataContextChanged;
-        void DelayBind(Action action);
         void RegisterBinding(object target, IMvxUpdateableBinding binding);
         void RegisterBindingsWithClearKey(object clearKey, IEnumerable<KeyValuePair<object, IMvxUpdateableBinding>> bindings);
-        void ClearBindings(object clearKey);
         void ClearAllBindings();
     }
 
@@ -72,12 +70,6 @@ namespace MvvmCross.Binding.BindingContext
             DataContextChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        public void DelayBind(Action action)
-        {
-            if (_dataContext != null) { action(); return; }
-            lock (_delayedActions) _delayedActions.Add(action);
-        }
-
         public void RegisterBinding(object target, IMvxUpdateableBinding binding)
         {
             lock (_bindings) _bindings.Add((target, binding));
@@ -86,17 +78,6 @@ namespace MvvmCross.Binding.BindingContext
         public void RegisterBindingsWithClearKey(object clearKey, IEnumerable<KeyValuePair<object, IMvxUpdateableBinding>> bindings)
         {
             lock (_bindings) _bindings.AddRange(bindings.Select(b => (clearKey, b.Value)));
-        }
-
-        public void ClearBindings(object clearKey)
-        {
-            List<IMvxUpdateableBinding> removed;
-            lock (_bindings)
-            {
-                removed = _bindings.Where(b => Equals(b.ClearKey, clearKey)).Select(b => b.Binding).ToList();
-                _bindings.RemoveAll(b => Equals(b.ClearKey, clearKey));
-            }
-            foreach (var binding in removed) binding.Dispose();
         }
 
         public void ClearAllBindings()
@@ -126,25 +107,6 @@ namespace MvvmCross.Binding.BindingContext
             var context = owner.EnsureBindingContext();
             if (clearKey == null) context.RegisterBinding(target, binding);
             else context.RegisterBindingsWithClearKey(clearKey, new[] { new KeyValuePair<object, IMvxUpdateableBinding>(target, binding) });
-        }
-
-        public static void AddBindings(this IMvxBindingContextOwner owner, object target, string bindingText, object clearKey = null)
-        {
-            var context = owner.EnsureBindingContext();
-            foreach (var binding in MvxBindingServices.Binder.Bind(context.DataContext, target, bindingText))
-                owner.AddBinding(target, binding, clearKey);
-        }
-
-        /// <summary>Disposes every binding, then nulls the owner's [MvxSetToNullAfterBinding] properties.</summary>
-        public static void ClearAllBindings(this IMvxBindingContextOwner owner)
-        {
-            owner.BindingContext?.ClearAllBindings();
-            foreach (var property in owner.GetType().GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
-            {
-                if (property.CanWrite && !property.PropertyType.IsValueType && property.GetIndexParameters().Length == 0
-                    && property.GetCustomAttribute<MvxSetToNullAfterBindingAttribute>(true) != null)
-                    property.SetValue(owner, null);
-            }
         }
     }
 }

@@ -64,12 +64,6 @@ namespace MvvmCross.Binding.BindingContext
     {
         public MvxFluentBindingDescription(TTarget target) : base(target) { }
 
-        public MvxFluentBindingDescription<TTarget, TSource> For(string targetPropertyName)
-        {
-            Description.TargetName = targetPropertyName;
-            return this;
-        }
-
         public MvxFluentBindingDescription<TTarget, TSource> For(Expression<Func<TTarget, object>> targetPropertyPath)
         {
             Description.TargetName = GetPath(targetPropertyPath, Target);
@@ -115,11 +109,6 @@ namespace MvvmCross.Binding.BindingContext
             Description.Mode = mode;
             return this;
         }
-
-        public MvxFluentBindingDescription<TTarget, TSource> OneWay() => Mode(MvxBindingMode.OneWay);
-        public MvxFluentBindingDescription<TTarget, TSource> TwoWay() => Mode(MvxBindingMode.TwoWay);
-        public MvxFluentBindingDescription<TTarget, TSource> OneTime() => Mode(MvxBindingMode.OneTime);
-        public MvxFluentBindingDescription<TTarget, TSource> OneWayToSource() => Mode(MvxBindingMode.OneWayToSource);
     }
 
     public class MvxFluentBindingDescriptionSet<TOwningTarget, TSource> where TOwningTarget : class, IMvxBindingContextOwner
@@ -131,8 +120,6 @@ namespace MvvmCross.Binding.BindingContext
         {
             _bindingContextOwner = bindingContextOwner;
         }
-
-        public MvxFluentBindingDescription<TOwningTarget, TSource> Bind() => Bind(_bindingContextOwner);
 
         public MvxFluentBindingDescription<TChildTarget, TSource> Bind<TChildTarget>(TChildTarget childTarget) where TChildTarget : class
         {
