@@ -40,15 +40,6 @@ namespace Xamarin.Essentials
             get { lock (Opened) return Opened.ToArray(); }
         }
 
-        public static Task OpenAsync(string uri) => OpenAsync(new Uri(uri), new BrowserLaunchOptions());
-
-        public static Task OpenAsync(Uri uri) => OpenAsync(uri, new BrowserLaunchOptions());
-
-        public static Task OpenAsync(string uri, BrowserLaunchMode launchMode) =>
-            OpenAsync(new Uri(uri), new BrowserLaunchOptions { LaunchMode = launchMode });
-
-        public static Task<bool> OpenAsync(string uri, BrowserLaunchOptions options) => OpenAsync(new Uri(uri), options);
-
         public static Task<bool> OpenAsync(Uri uri, BrowserLaunchOptions options)
         {
             if (uri == null) throw new ArgumentNullException(nameof(uri));

@@ -10,15 +10,11 @@ namespace Xamarin.Essentials
 
         public static event EventHandler<EventArgs> ClipboardContentChanged;
 
-        public static bool HasText => !string.IsNullOrEmpty(_text);
-
         public static Task SetTextAsync(string text)
         {
             _text = text;
             ClipboardContentChanged?.Invoke(null, EventArgs.Empty);
             return Task.CompletedTask;
         }
-
-        public static Task<string> GetTextAsync() => Task.FromResult(_text);
     }
 }

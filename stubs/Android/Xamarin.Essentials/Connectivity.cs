@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Essentials (platform-neutral part): Connectivity. NetworkAccess is settable so
-// tests and the phone stand-in can go offline; a change raises ConnectivityChanged.
+// the phone stand-in can go offline; a change raises ConnectivityChanged.
 using System;
 
 namespace Xamarin.Essentials

@@ -22,8 +22,6 @@ namespace Xamarin.Essentials
         public static DevicePlatform Tizen { get; } = new DevicePlatform("Tizen");
         public static DevicePlatform Unknown { get; } = new DevicePlatform("Unknown");
 
-        public static DevicePlatform Create(string devicePlatform) => new DevicePlatform(devicePlatform);
-
         public bool Equals(DevicePlatform other) => string.Equals(_name, other._name);
 
         public override bool Equals(object obj) => obj is DevicePlatform other && Equals(other);
@@ -52,8 +50,6 @@ namespace Xamarin.Essentials
         public static DeviceIdiom TV { get; } = new DeviceIdiom("TV");
         public static DeviceIdiom Watch { get; } = new DeviceIdiom("Watch");
         public static DeviceIdiom Unknown { get; } = new DeviceIdiom("Unknown");
-
-        public static DeviceIdiom Create(string deviceIdiom) => new DeviceIdiom(deviceIdiom);
 
         public bool Equals(DeviceIdiom other) => string.Equals(_name, other._name);
 
@@ -84,8 +80,6 @@ namespace Xamarin.Essentials
         public static DeviceType DeviceType { get; set; } = DeviceType.Physical;
 
         public static string Model { get; set; } = "Pixel 5";
-
-        public static string Manufacturer { get; set; } = "Google";
 
         public static string Name { get; set; } = "Pixel 5";
 

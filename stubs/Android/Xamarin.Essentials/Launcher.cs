@@ -27,8 +27,6 @@ namespace Xamarin.Essentials
             return Task.FromResult(uri.IsAbsoluteUri && OpenableSchemes.Contains(uri.Scheme));
         }
 
-        public static Task OpenAsync(string uri) => OpenAsync(new Uri(uri));
-
         public static async Task OpenAsync(Uri uri)
         {
             if (!await TryOpenAsync(uri)) throw new InvalidOperationException($"No app can open {uri}.");

@@ -21,13 +21,6 @@ namespace Xamarin.Essentials
             else Dispatcher(action);
         }
 
-        public static Task InvokeOnMainThreadAsync(Action action) =>
-            InvokeOnMainThreadAsync(() =>
-            {
-                action();
-                return true;
-            });
-
         public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func)
         {
             if (IsMainThread || Dispatcher == null)
@@ -56,9 +49,5 @@ namespace Xamarin.Essentials
             });
             return tcs.Task;
         }
-
-        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => InvokeOnMainThreadAsync<Task>(funcTask).Unwrap();
-
-        public static Task<T> InvokeOnMainThreadAsync<T>(Func<Task<T>> funcTask) => InvokeOnMainThreadAsync<Task<T>>(funcTask).Unwrap();
     }
 }

@@ -45,11 +45,6 @@ namespace Xamarin.Essentials
             }
         }
 
-        public static void RemoveAll()
-        {
-            lock (Sync) Save(new Dictionary<string, string>());
-        }
-
         private static Dictionary<string, string> Load()
         {
             var path = FilePath;

@@ -20,7 +20,6 @@ namespace AndroidX.ConstraintLayout.Widget
     {
         public ConstraintLayout(Context context) : base(context) { }
         public ConstraintLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ConstraintLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public ConstraintLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected ConstraintLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
@@ -32,18 +31,13 @@ namespace AndroidX.ConstraintLayout.Widget
         [Register("androidx/constraintlayout/widget/ConstraintLayout$LayoutParams")]
         public new class LayoutParams : MarginLayoutParams
         {
-            public const int MatchConstraint = 0;
-            public const int Parent = 0;
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source)
             {
                 if (source is LayoutParams c) DimensionRatio = c.DimensionRatio;
             }
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { DimensionRatio = XmlAttributeSet.Get(attrs, "layout_constraintDimensionRatio"); }
-            protected LayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             public string DimensionRatio { get; set; }
-            public float HorizontalBias { get; set; } = 0.5f;
-            public float VerticalBias { get; set; } = 0.5f;
         }
     }
 
@@ -79,37 +73,14 @@ namespace AndroidX.ConstraintLayout.Widget
                 if (child.LayoutParameters != null) { c.Width = child.LayoutParameters.Width; c.Height = child.LayoutParameters.Height; }
             }
         }
-        public void Clone(ConstraintSet set)
-        {
-            _constraints.Clear();
-            foreach (var kv in set._constraints) _constraints[kv.Key] = kv.Value;
-        }
-        public void Clone(Context context, int constraintLayoutId) { }
 
         public void Connect(int startId, int startSide, int endId, int endSide) => Connect(startId, startSide, endId, endSide, 0);
         public void Connect(int startId, int startSide, int endId, int endSide, int margin) => Get(startId).Connections[startSide] = (endId, endSide, margin);
-        public void Clear(int viewId) => _constraints.Remove(viewId);
-        public void Clear(int viewId, int anchor) => Get(viewId).Connections.Remove(anchor);
         public void ConstrainWidth(int viewId, int width) => Get(viewId).Width = width;
         public void ConstrainHeight(int viewId, int height) => Get(viewId).Height = height;
         public void ConstrainDefaultWidth(int viewId, int width) => Get(viewId).DefaultWidth = width;
         public void ConstrainDefaultHeight(int viewId, int height) => Get(viewId).DefaultHeight = height;
         public void SetDimensionRatio(int viewId, string ratio) => Get(viewId).DimensionRatio = ratio;
-        public void SetVisibility(int viewId, int visibility) => Get(viewId).Visibility = (ViewStates)visibility;
-        public void CenterHorizontally(int viewId, int toView)
-        {
-            Connect(viewId, Left, toView, toView == ParentId ? Left : Right);
-            Connect(viewId, Right, toView, toView == ParentId ? Right : Left);
-        }
-        public void CenterVertically(int viewId, int toView)
-        {
-            Connect(viewId, Top, toView, toView == ParentId ? Top : Bottom);
-            Connect(viewId, Bottom, toView, toView == ParentId ? Bottom : Top);
-        }
-
-        /// <summary>The recorded connection of a view's side: (target id, target side, margin), or null.</summary>
-        public (int TargetId, int TargetSide, int Margin)? GetConnection(int viewId, int side) =>
-            _constraints.TryGetValue(viewId, out var c) && c.Connections.TryGetValue(side, out var x) ? x : ((int, int, int)?)null;
 
         public void ApplyTo(ConstraintLayout layout)
         {
@@ -135,16 +106,8 @@ namespace AndroidX.CardView.Widget
     {
         public CardView(Context context) : base(context) { }
         public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public CardView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected CardView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public float Radius { get; set; }
-        public float CardElevation { get; set; }
-        public float MaxCardElevation { get; set; }
-        public bool UseCompatPadding { get; set; }
-        public bool PreventCornerOverlap { get; set; }
         public ColorStateList CardBackgroundColor { get; private set; }
-        public void SetCardBackgroundColor(Color color) => CardBackgroundColor = ColorStateList.ValueOf(color);
-        public void SetCardBackgroundColor(ColorStateList color) => CardBackgroundColor = color;
     }
 }
 
@@ -155,24 +118,10 @@ namespace AndroidX.SwipeRefreshLayout.Widget
     public class SwipeRefreshLayout : ViewGroup
     {
         IOnRefreshListener _listener;
-        public SwipeRefreshLayout(Context context) : base(context) { }
         public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler Refresh;
         public virtual bool Refreshing { get; set; }
-        public void SetOnRefreshListener(IOnRefreshListener listener) => _listener = listener;
-        public void SetColorSchemeColors(params int[] colors) { }
-        public void SetColorSchemeResources(params int[] colorResIds) { }
-        public void SetProgressBackgroundColorSchemeColor(int color) { }
-
-        public void PerformRefresh()
-        {
-            if (!Enabled) return;
-            Refreshing = true;
-            _listener?.OnRefresh();
-            Refresh?.Invoke(this, EventArgs.Empty);
-        }
 
         [Register("androidx/swiperefreshlayout/widget/SwipeRefreshLayout$OnRefreshListener", DoNotGenerateAcw = true)]
         public interface IOnRefreshListener { void OnRefresh(); }
@@ -184,18 +133,11 @@ namespace AndroidX.Core.Widget
     [Register("androidx/core/widget/NestedScrollView")]
     public class NestedScrollView : FrameLayout
     {
-        public NestedScrollView(Context context) : base(context) { }
         public NestedScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public NestedScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected NestedScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public int ScrollX { get; private set; }
         public int ScrollY { get; private set; }
-        public bool FillViewport { get; set; }
         public void ScrollTo(int x, int y) { ScrollX = Math.Max(0, x); ScrollY = Math.Max(0, y); }
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
-        public void SmoothScrollBy(int dx, int dy) => ScrollTo(ScrollX + dx, ScrollY + dy);
-        public bool FullScroll(FocusSearchDirection direction) => true;
-        public void RequestChildFocus(View child, View focused) { }
     }
 }
 
@@ -205,8 +147,6 @@ namespace AndroidX.Core.Content
     {
         public static Drawable GetDrawable(Context context, int id) => context.GetDrawable(id);
         public static ColorStateList GetColorStateList(Context context, int id) => context.GetColorStateList(id);
-        public static int GetColor(Context context, int id) => context.GetColor(id);
-        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => Android.Content.PM.Permission.Granted;
     }
 
     /// <summary>Hands out content:// uris for files: content://authority/root/absolute/path.</summary>
@@ -214,7 +154,6 @@ namespace AndroidX.Core.Content
     public class FileProvider : ContentProvider
     {
         public FileProvider() { }
-        protected FileProvider(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file) =>
             Android.Net.Uri.Parse($"content://{authority}/root{file.AbsolutePath}");
@@ -225,8 +164,6 @@ namespace AndroidX.Core.Content.Resources
 {
     public static class ResourcesCompat
     {
-        public static Drawable GetDrawable(Android.Content.Res.Resources res, int id, Android.Content.Res.Resources.Theme theme) => res.GetDrawable(id, theme);
-        public static int GetColor(Android.Content.Res.Resources res, int id, Android.Content.Res.Resources.Theme theme) => res.GetColor(id, theme);
     }
 }
 
@@ -234,7 +171,6 @@ namespace AndroidX.Core.Graphics
 {
     public static class ColorUtils
     {
-        public static int SetAlphaComponent(int color, int alpha) => (color & 0x00FFFFFF) | (alpha << 24);
     }
 }
 

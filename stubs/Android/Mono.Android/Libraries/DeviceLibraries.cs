@@ -24,8 +24,6 @@ namespace Plugin.CurrentActivity
         Context AppContext { get; }
         event EventHandler<ActivityEventArgs> ActivityStateChanged;
         void Init(Application application);
-        void Init(Activity activity, Bundle bundle);
-        Task<Activity> WaitForActivityAsync(CancellationToken cancelToken = default);
     }
 
     public enum ActivityEvent { Created, Resumed, Paused, Destroyed, SaveInstanceState, Started, Stopped }
@@ -69,19 +67,6 @@ namespace Plugin.CurrentActivity
             application.RegisterActivityLifecycleCallbacks(_callbacks);
         }
 
-        public void Init(Activity activity, Bundle bundle)
-        {
-            Init(activity.Application);
-            Activity = activity;
-        }
-
-        public async Task<Activity> WaitForActivityAsync(CancellationToken cancelToken = default)
-        {
-            while (Activity == null)
-                await Task.Delay(50, cancelToken);
-            return Activity;
-        }
-
         void Raise(Activity activity, ActivityEvent ev, bool makeCurrent)
         {
             if (makeCurrent) Activity = activity;
@@ -115,9 +100,6 @@ namespace Xamarin.Essentials
         static WeakReference<Activity> _activity = new WeakReference<Activity>(null);
 
         public static Context AppContext { get; private set; }
-        public static Activity CurrentActivity => _activity.TryGetTarget(out var a) ? a : null;
-
-        public static void Init(Application application) => AppContext = application;
 
         public static void Init(Activity activity, Bundle bundle)
         {
@@ -126,8 +108,6 @@ namespace Xamarin.Essentials
         }
 
         public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
-        public static void OnResume() { }
-        public static void OnNewIntent(Intent intent) { }
     }
 
     /// <summary>Receives the browser's redirect of a web sign-in; the stand-in finishes at once.</summary>
@@ -166,14 +146,7 @@ namespace ZXing.Mobile
         public static MobileBarcodeScanningOptions Default => new MobileBarcodeScanningOptions();
         public List<BarcodeFormat> PossibleFormats { get; set; } = new List<BarcodeFormat>();
         public bool? TryHarder { get; set; }
-        public bool? TryInverted { get; set; }
-        public bool? PureBarcode { get; set; }
-        public bool? AutoRotate { get; set; }
-        public bool? UseFrontCameraIfAvailable { get; set; }
-        public bool UseNativeScanning { get; set; }
         public int DelayBetweenContinuousScans { get; set; } = 1000;
-        public int DelayBetweenAnalyzingFrames { get; set; } = 150;
-        public int InitialDelayBeforeAnalyzingFrames { get; set; } = 300;
         public CameraResolutionSelectorDelegate CameraResolutionSelector { get; set; }
     }
 
@@ -199,7 +172,6 @@ namespace ZXing.Mobile
 
         public ZXingSurfaceView(Context context, MobileBarcodeScanningOptions options) : base(context) { _options = options; Register(); }
         public ZXingSurfaceView(Context context, IAttributeSet attrs) : base(context, attrs) { Register(); }
-        protected ZXingSurfaceView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Register(); }
 
         void Register()
         {
@@ -209,7 +181,6 @@ namespace ZXing.Mobile
         public bool IsScanning { get; private set; }
         public bool IsAnalyzing { get; private set; }
         public bool IsTorchOn { get; private set; }
-        public bool HasTorch => false;
         public CameraResolution SelectedResolution { get; private set; }
 
         public void StartScanning(Action<Result> scanResultCallback, MobileBarcodeScanningOptions options = null)
@@ -229,29 +200,6 @@ namespace ZXing.Mobile
 
         public void PauseAnalysis() => IsAnalyzing = false;
         public void ResumeAnalysis() => IsAnalyzing = IsScanning;
-        public void Torch(bool on) => IsTorchOn = on;
-        public void ToggleTorch() => IsTorchOn = !IsTorchOn;
-        public void AutoFocus() { }
-        public void AutoFocus(int x, int y) { }
-
-        /// <summary>Shows a code to every scanner that is analysing; returns how many received it.</summary>
-        public static int Scan(string text, BarcodeFormat format = BarcodeFormat.QR_CODE)
-        {
-            var receivers = new List<ZXingSurfaceView>();
-            lock (_views)
-            {
-                _views.RemoveAll(w => !w.TryGetTarget(out _));
-                foreach (var w in _views)
-                    if (w.TryGetTarget(out var v) && v.IsAnalyzing && v._callback != null) receivers.Add(v);
-            }
-            foreach (var v in receivers)
-            {
-                var formats = v._options?.PossibleFormats;
-                if (formats != null && formats.Count > 0 && !formats.Contains(format)) continue;
-                v._callback(new Result(text, System.Text.Encoding.UTF8.GetBytes(text ?? string.Empty), Array.Empty<ResultPoint>(), format));
-            }
-            return receivers.Count;
-        }
     }
 }
 
@@ -283,7 +231,6 @@ namespace OtaliaStudios.TranscoderLib
             public Builder AddDataSource(string inPath) { _sources.Add(inPath); return this; }
             public Builder SetAudioTrackStrategy(Strategy.ITrackStrategy strategy) => this;
             public Builder SetVideoTrackStrategy(Strategy.ITrackStrategy strategy) => this;
-            public Builder SetVideoRotation(int rotation) => this;
             public Builder SetListener(ITranscoderListener listener) { _listener = listener; return this; }
 
             /// <summary>Copies the (first) source to the target on a worker thread, reporting progress, then completion or failure.</summary>
@@ -314,8 +261,6 @@ namespace OtaliaStudios.TranscoderLib.Strategy
     {
         public class Builder
         {
-            public Builder Channels(int channels) => this;
-            public Builder SampleRate(int sampleRate) => this;
             public DefaultAudioStrategy Build() => new DefaultAudioStrategy();
         }
     }
@@ -332,7 +277,6 @@ namespace OtaliaStudios.TranscoderLib.Strategy
             long _bitRate = -1;
             public Builder AddResizer(Size.IResizer resizer) { _resizers.Add(resizer); return this; }
             public Builder BitRate(long bitRate) { _bitRate = bitRate; return this; }
-            public Builder FrameRate(int frameRate) => this;
             public DefaultVideoStrategy Build() => new DefaultVideoStrategy(new List<Size.IResizer>(_resizers), _bitRate);
         }
     }

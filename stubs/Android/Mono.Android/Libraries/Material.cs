@@ -16,10 +16,8 @@ namespace Google.Android.Material.BottomNavigation
         readonly MenuImpl _menu = new MenuImpl();
         IOnNavigationItemSelectedListener _listener;
 
-        public BottomNavigationView(Context context) : this(context, null) { }
         public BottomNavigationView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
         public BottomNavigationView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) => Init();
-        protected BottomNavigationView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) => Init();
 
         void Init()
         {
@@ -39,7 +37,6 @@ namespace Google.Android.Material.BottomNavigation
         public IMenu Menu => _menu;
         public ColorStateList ItemIconTintList { get; set; }
         public ColorStateList ItemTextColor { get; set; }
-        public int LabelVisibilityMode { get; set; }
 
         /// <summary>The checked item's id; setting it taps that item.</summary>
         public int SelectedItemId
@@ -72,11 +69,6 @@ namespace Google.Android.Material.Snackbar
         public string Text { get; private set; }
         public int Duration { get; }
         public bool IsShown { get; private set; }
-        public static Snackbar Make(View view, string text, int duration) => new Snackbar(view, text, duration);
-        public Snackbar SetText(string text) { Text = text; return this; }
-        public Snackbar SetAction(string text, Action<View> listener) => this;
-        public void Show() { IsShown = true; Current = this; }
-        public void Dismiss() => IsShown = false;
     }
 }
 
@@ -85,7 +77,6 @@ namespace Google.Android.Material.Card
     [Register("com/google/android/material/card/MaterialCardView")]
     public class MaterialCardView : AndroidX.CardView.Widget.CardView
     {
-        public MaterialCardView(Context context) : base(context) { }
         public MaterialCardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 }

@@ -83,9 +83,6 @@ namespace Com.Android.Installreferrer.Api
     {
         internal ReferrerDetails(string referrer) { InstallReferrer = referrer; }
         public string InstallReferrer { get; }
-        public long ReferrerClickTimestampSeconds => 0;
-        public long InstallBeginTimestampSeconds => 0;
-        public bool GooglePlayInstantParam => false;
     }
 
     /// <summary>Connects at once (on the UI thread) and reports <see cref="Referrer"/>, or <see cref="Response"/> when that is not Ok.</summary>
@@ -130,18 +127,14 @@ namespace Com.Davemorrissey.Labs.Subscaleview
         public Bitmap Bitmap { get; private set; }
         public int Resource { get; private set; }
         public static ImageSource InvokeBitmap(Bitmap bitmap) => new ImageSource { Bitmap = bitmap };
-        public static ImageSource InvokeResource(int resId) => new ImageSource { Resource = resId };
     }
 
     [Register("com/davemorrissey/labs/subscaleview/SubsamplingScaleImageView")]
     public class SubsamplingScaleImageView : View
     {
-        public SubsamplingScaleImageView(Context context) : base(context) { }
         public SubsamplingScaleImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected SubsamplingScaleImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public ImageSource Image { get; private set; }
         public bool IsReady => Image != null;
         public void SetImage(ImageSource imageSource) => Image = imageSource;
-        public void Recycle() => Image = null;
     }
 }

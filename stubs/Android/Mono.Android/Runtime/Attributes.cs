@@ -13,14 +13,12 @@ namespace Android.Runtime
 		public string Signature { get; set; }
 		public string Connector { get; set; }
 		public bool DoNotGenerateAcw { get; set; }
-		public int ApiSince { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
 	public sealed class PreserveAttribute : Attribute
 	{
 		public bool AllMembers { get; set; }
-		public bool Conditional { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue, AllowMultiple = false)]

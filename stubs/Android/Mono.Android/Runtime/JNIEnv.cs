@@ -12,21 +12,13 @@ namespace Android.Runtime
 		readonly long _bits;
 
 		public JValue(bool value) { _bits = value ? 1 : 0; }
-		public JValue(sbyte value) { _bits = value; }
-		public JValue(char value) { _bits = value; }
-		public JValue(short value) { _bits = value; }
-		public JValue(int value) { _bits = value; }
 		public JValue(long value) { _bits = value; }
-		public JValue(float value) { _bits = BitConverter.SingleToInt32Bits(value); }
-		public JValue(double value) { _bits = BitConverter.DoubleToInt64Bits(value); }
 		public JValue(IntPtr value) { _bits = (long)value; }
-		public JValue(IJavaObject value) { _bits = value == null ? 0 : (long)value.Handle; }
 	}
 
 	public class XAPeerMembers : JniPeerMembers
 	{
 		public XAPeerMembers(string jniPeerTypeName, Type managedPeerType) : base(jniPeerTypeName, managedPeerType) { }
-		public XAPeerMembers(string jniPeerTypeName, Type managedPeerType, bool isInterface) : base(jniPeerTypeName, managedPeerType) { }
 	}
 
 	public static class JNINativeWrapper
@@ -70,9 +62,7 @@ namespace Android.Runtime
 
 		public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => FakeJni.NewHandle();
 
-		public static IntPtr StartCreateInstance(string jniClassName, string signature, JValue* constructorParameters) => FakeJni.NewHandle();
 		public static IntPtr StartCreateInstance(string jniClassName, string signature, params JValue[] constructorParameters) => FakeJni.NewHandle();
-		public static void FinishCreateInstance(IntPtr instance, string jniCtorSignature, JValue* constructorParameters) { }
 		public static void FinishCreateInstance(IntPtr instance, string jniCtorSignature, params JValue[] constructorParameters) { }
 
 		public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) { }

@@ -31,7 +31,6 @@ namespace Android.Runtime
 	{
 		public JavaList() : base(new List<T>()) { }
 		public JavaList(IEnumerable<T> items) : base(new List<T>(items ?? Array.Empty<T>())) { }
-		public JavaList(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer, new List<T>()) { }
 
 		public static IList<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer)
 			=> GetObject<JavaList<T>>(handle, transfer);
@@ -52,7 +51,6 @@ namespace Android.Runtime
 	{
 		public JavaSet() : base(new HashSet<T>()) { }
 		public JavaSet(IEnumerable<T> items) : base(new HashSet<T>(items ?? Array.Empty<T>())) { }
-		public JavaSet(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer, new HashSet<T>()) { }
 
 		public static ICollection<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer)
 			=> GetObject<JavaSet<T>>(handle, transfer);
@@ -65,7 +63,6 @@ namespace Android.Runtime
 	public class JavaCollection<T> : JavaCollectionBase<T>
 	{
 		public JavaCollection(IEnumerable<T> items) : base(new List<T>(items ?? Array.Empty<T>())) { }
-		public JavaCollection(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer, new List<T>()) { }
 
 		public static ICollection<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer)
 			=> GetObject<JavaCollection<T>>(handle, transfer);
@@ -81,7 +78,6 @@ namespace Android.Runtime
 
 		public JavaDictionary() { _items = new Dictionary<K, V>(); }
 		public JavaDictionary(IDictionary<K, V> items) { _items = items == null ? new Dictionary<K, V>() : new Dictionary<K, V>(items); }
-		public JavaDictionary(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { _items = new Dictionary<K, V>(); }
 
 		public static IDictionary<K, V> FromJniHandle(IntPtr handle, JniHandleOwnership transfer)
 			=> GetObject<JavaDictionary<K, V>>(handle, transfer);

@@ -16,13 +16,8 @@ namespace Android.Animation
 
         public virtual long Duration { get; protected set; } = 300;
         public virtual Animator SetDuration(long duration) { Duration = duration; return this; }
-        public virtual long StartDelay { get; set; }
         public bool IsRunning { get; private set; }
         public void AddListener(IAnimatorListener listener) => _listeners.Add(listener);
-        public void RemoveListener(IAnimatorListener listener) => _listeners.Remove(listener);
-        public void RemoveAllListeners() => _listeners.Clear();
-        public virtual void SetTarget(Java.Lang.Object target) { }
-        public virtual void SetInterpolator(Java.Lang.Object interpolator) { }
 
         public virtual void Start()
         {
@@ -32,8 +27,6 @@ namespace Android.Animation
             IsRunning = false;
             foreach (var l in _listeners.ToArray()) l.OnAnimationEnd(this);
         }
-        public virtual void Cancel() { }
-        public virtual void End() { }
         protected virtual void ApplyEnd() { }
 
         [Register("android/animation/Animator$AnimatorListener", DoNotGenerateAcw = true)]
@@ -41,8 +34,6 @@ namespace Android.Animation
         {
             void OnAnimationStart(Animator animation);
             void OnAnimationEnd(Animator animation);
-            void OnAnimationCancel(Animator animation);
-            void OnAnimationRepeat(Animator animation);
         }
     }
 
@@ -53,15 +44,12 @@ namespace Android.Animation
         protected AnimatorListenerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public virtual void OnAnimationStart(Animator animation) { }
         public virtual void OnAnimationEnd(Animator animation) { }
-        public virtual void OnAnimationCancel(Animator animation) { }
-        public virtual void OnAnimationRepeat(Animator animation) { }
     }
 
     [Register("android/animation/ValueAnimator")]
     public class ValueAnimator : Animator
     {
         public ValueAnimator() { }
-        protected ValueAnimator(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public float[] FloatValues { get; protected set; } = Array.Empty<float>();
         public static ValueAnimator OfFloat(params float[] values) => new ValueAnimator { FloatValues = values };
         public new ValueAnimator SetDuration(long duration) { base.SetDuration(duration); return this; }
@@ -75,8 +63,6 @@ namespace Android.Animation
 
         public static ObjectAnimator OfFloat(Java.Lang.Object target, string propertyName, params float[] values) =>
             new ObjectAnimator { _target = target, _propertyName = propertyName, FloatValues = values };
-        public override void SetTarget(Java.Lang.Object target) => _target = target;
-        public string PropertyName => _propertyName;
         public new ObjectAnimator SetDuration(long duration) { base.SetDuration(duration); return this; }
 
         /// <summary>Sets the target's property (e.g. "alpha" → Alpha) to the last value.</summary>
@@ -93,6 +79,5 @@ namespace Android.Animation
     [Register("android/animation/StateListAnimator")]
     public class StateListAnimator : Java.Lang.Object
     {
-        public void AddState(int[] specs, Animator animator) { }
     }
 }

@@ -41,7 +41,6 @@ namespace Android.App
 		public bool IsDestroyed { get; private set; }
 		public bool IsResumed { get; private set; }
 		public bool IsStarted { get; private set; }
-		public bool IsChangingConfigurations => false;
 
 		public virtual Window Window
 		{
@@ -68,27 +67,12 @@ namespace Android.App
 
 		public LayoutInflater LayoutInflater => LayoutInflater.From(this);
 		public IWindowManager WindowManager => WindowManagerImpl.Instance;
-		public View CurrentFocus => Window.DecorView?.FindFocus();
 
 		public virtual void SetContentView(int layoutResID)
 		{
 			ContentParent.RemoveAllViews();
 			LayoutInflater.From(this).Inflate(layoutResID, ContentParent, true);
 		}
-
-		public virtual void SetContentView(View view)
-		{
-			ContentParent.RemoveAllViews();
-			ContentParent.AddView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
-		}
-
-		public virtual void SetContentView(View view, ViewGroup.LayoutParams @params)
-		{
-			ContentParent.RemoveAllViews();
-			ContentParent.AddView(view, @params);
-		}
-
-		public virtual void AddContentView(View view, ViewGroup.LayoutParams @params) => ContentParent.AddView(view, @params);
 
 		public View FindViewById(int id) => Window.DecorView?.FindViewById(id);
 		public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
@@ -101,13 +85,10 @@ namespace Android.App
 			else new Handler(Looper.MainLooper).Post(action);
 		}
 
-		public void RunOnUiThread(Java.Lang.IRunnable action) => RunOnUiThread(action.Run);
-
 		public override void StartActivity(Intent intent) => StartActivityForResult(intent, -1);
 
 		public virtual void StartActivityForResult(Intent intent, int requestCode) => RequestStart(intent, requestCode);
 
-		public void SetResult(Result resultCode) => SetResult(resultCode, null);
 		public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
 
 		public virtual void Finish()
@@ -115,14 +96,6 @@ namespace Android.App
 			if (IsFinishing) return;
 			IsFinishing = true;
 			FinishRequested?.Invoke(this, EventArgs.Empty);
-		}
-
-		public void FinishAffinity() => Finish();
-
-		public void RequestPermissions(string[] permissions, int requestCode)
-		{
-			var results = Array.ConvertAll(permissions ?? Array.Empty<string>(), p => Permission.Granted);
-			new Handler(Looper.MainLooper).Post(() => OnRequestPermissionsResult(requestCode, permissions, results));
 		}
 
 		// Lifecycle, overridable as on Android. The base methods report to the lifecycle callbacks.
@@ -143,10 +116,6 @@ namespace Android.App
 		public virtual void OnConfigurationChanged(Configuration newConfig) { }
 		public virtual void OnBackPressed() => Finish();
 		public virtual void OnAttachedToWindow() { }
-		public virtual void OnDetachedFromWindow() { }
-		public virtual void OnWindowFocusChanged(bool hasFocus) { }
-		public virtual void OnUserInteraction() { }
-		public virtual void OnLowMemory() { }
 
 		// Entry points for the phone stand-in (Android's ActivityThread does this on a phone).
 		public void PerformCreate(Bundle savedInstanceState)
@@ -161,7 +130,6 @@ namespace Android.App
 		public void PerformPause() => OnPause();
 		public void PerformStop() => OnStop();
 		public void PerformDestroy() => OnDestroy();
-		public void PerformSaveInstanceState(Bundle outState) => OnSaveInstanceState(outState);
 		public void PerformNewIntent(Intent intent) => OnNewIntent(intent);
 		public void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 	}

@@ -17,14 +17,11 @@ namespace Android.App
 		public string Label { get; set; }
 		public string Icon { get; set; }
 		public string Theme { get; set; }
-		public bool MainLauncher { get; set; }
 		public bool NoHistory { get; set; }
 		public bool Exported { get; set; }
 		public bool HardwareAccelerated { get; set; }
 		public LaunchMode LaunchMode { get; set; }
 		public ConfigChanges ConfigurationChanges { get; set; }
-		public ScreenOrientation ScreenOrientation { get; set; }
-		public string TaskAffinity { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = false)]
@@ -34,18 +31,7 @@ namespace Android.App
 		public string Label { get; set; }
 		public string Icon { get; set; }
 		public string Theme { get; set; }
-		public bool AllowBackup { get; set; }
-		public bool Debuggable { get; set; }
 		public string NetworkSecurityConfig { get; set; }
-		public bool UsesCleartextTraffic { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-	public sealed class ServiceAttribute : Attribute
-	{
-		public string Name { get; set; }
-		public bool Exported { get; set; }
-		public string Permission { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -55,9 +41,6 @@ namespace Android.App
 		public string[] Actions { get; }
 		public string[] Categories { get; set; }
 		public string DataScheme { get; set; }
-		public string DataHost { get; set; }
-		public string DataPathPrefix { get; set; }
-		public bool AutoVerify { get; set; }
 		public string Label { get; set; }
 	}
 
@@ -78,23 +61,16 @@ namespace Android.App
 		protected Service() : base((Context)null) { }
 		protected Service(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public Application Application => Android.App.Application.Instance;
-		public virtual void OnCreate() { }
-		public virtual void OnDestroy() { }
-		public virtual IBinder OnBind(Intent intent) => null;
-		public void StopSelf() { }
 	}
 
 	[Register("android/app/Notification", DoNotGenerateAcw = true)]
 	public class Notification : Java.Lang.Object, IParcelable
 	{
 		public Notification() { }
-		protected Notification(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public string Title { get; set; }
 		public string Text { get; set; }
 		public int Icon { get; set; }
 		public int Color { get; set; }
-		public PendingIntent ContentIntent { get; set; }
-		public Bundle Extras { get; } = new Bundle();
 	}
 
 	[Register("android/app/NotificationManager", DoNotGenerateAcw = true)]
@@ -104,19 +80,12 @@ namespace Android.App
 		readonly Dictionary<(string, int), Notification> _posted = new Dictionary<(string, int), Notification>();
 
 		protected NotificationManager() { }
-		protected NotificationManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-		public static NotificationManager FromContext(Context context) => Instance;
 
 		/// <summary>The notifications on the status bar.</summary>
 		public IReadOnlyCollection<Notification> Posted { get { lock (_posted) return new List<Notification>(_posted.Values); } }
 
-		public void Notify(int id, Notification notification) => Notify(null, id, notification);
 		public void Notify(string tag, int id, Notification notification) { lock (_posted) _posted[(tag, id)] = notification; }
-		public void Cancel(int id) => Cancel(null, id);
 		public void Cancel(string tag, int id) { lock (_posted) _posted.Remove((tag, id)); }
-		public void CancelAll() { lock (_posted) _posted.Clear(); }
-		public bool AreNotificationsEnabled() => true;
 	}
 
 	[Flags]
@@ -130,16 +99,6 @@ namespace Android.App
 		public Context Context { get; }
 		public Intent Intent { get; }
 		public bool IsActivity { get; }
-
-		public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(context, intent, true);
-		public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(context, intent, false);
-
-		/// <summary>Performs the operation: starts the activity (broadcasts go nowhere here).</summary>
-		public void Send()
-		{
-			if (IsActivity) Context.StartActivity(Intent);
-			else Context.SendBroadcast(Intent);
-		}
 	}
 }
 
@@ -148,10 +107,7 @@ namespace Android.App.Job
 	[Register("android/app/job/JobParameters", DoNotGenerateAcw = true)]
 	public class JobParameters : Java.Lang.Object
 	{
-		public JobParameters(int jobId) { JobId = jobId; }
-		protected JobParameters(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public int JobId { get; }
-		public PersistableBundle Extras { get; } = new PersistableBundle();
 	}
 
 	[Register("android/app/job/JobService", DoNotGenerateAcw = true)]
@@ -161,6 +117,5 @@ namespace Android.App.Job
 		protected JobService(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public abstract bool OnStartJob(JobParameters @params);
 		public abstract bool OnStopJob(JobParameters @params);
-		public void JobFinished(JobParameters @params, bool wantsReschedule) { }
 	}
 }

@@ -23,15 +23,9 @@ namespace Android.App
 		/// <summary>The application context (Xamarin's static Application.Context).</summary>
 		public static Context Context => Instance;
 
-		/// <summary>The UI thread's synchronization context (posts to the main looper).</summary>
-		public static SynchronizationContext SynchronizationContext { get; } = Looper.MainSynchronizationContext;
-
 		public override Context ApplicationContext => this;
 
 		public virtual void OnCreate() { }
-		public virtual void OnTerminate() { }
-		public virtual void OnLowMemory() { }
-		public virtual void OnTrimMemory(TrimMemory level) { }
 
 		public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback)
 		{

@@ -26,11 +26,6 @@ namespace Android.App
 
 		public Dialog(Context context) : this(context, 0) { }
 		public Dialog(Context context, int themeResId) { Context = context; ThemeResId = themeResId; }
-		protected Dialog(Context context, bool cancelable, IDialogInterfaceOnCancelListener cancelListener) : this(context, 0)
-		{
-			Cancelable = cancelable;
-			_cancelListener = cancelListener;
-		}
 		protected Dialog(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		/// <summary>The dialogs on screen, oldest first.</summary>
@@ -41,7 +36,6 @@ namespace Android.App
 		public bool IsShowing { get; private set; }
 		public bool Cancelable { get; private set; } = true;
 		public bool CanceledOnTouchOutside { get; private set; } = true;
-		public Activity OwnerActivity { get; set; }
 		public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
 
 		public event EventHandler CancelEvent;
@@ -72,13 +66,6 @@ namespace Android.App
 		}
 
 		public View FindViewById(int id) => Window.DecorView?.FindViewById(id);
-		public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
-
-		public void SetContentView(int layoutResID)
-		{
-			ContentParent.RemoveAllViews();
-			LayoutInflater.From(Context).Inflate(layoutResID, ContentParent, true);
-		}
 
 		public void SetContentView(View view)
 		{
@@ -86,14 +73,11 @@ namespace Android.App
 			ContentParent.AddView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
 		}
 
-		public virtual void SetTitle(int titleId) => SetTitle(Context?.GetString(titleId));
 		public virtual void SetTitle(string title) => Title = title;
 		public string Title { get; private set; }
 
 		public void SetCancelable(bool flag) => Cancelable = flag;
 		public void SetCanceledOnTouchOutside(bool cancel) => CanceledOnTouchOutside = cancel;
-		public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) => _cancelListener = listener;
-		public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) => _dismissListener = listener;
 
 		protected virtual void OnCreate(Bundle savedInstanceState) { }
 		protected virtual void OnStart() { }
@@ -156,7 +140,6 @@ namespace Android.App
 
 		protected AlertDialog(Context context) : base(context) { }
 		protected AlertDialog(Context context, int themeResId) : base(context, themeResId) { }
-		protected AlertDialog(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public string Message { get; private set; }
 		public View CustomView { get; private set; }
@@ -164,9 +147,6 @@ namespace Android.App
 		public void SetMessage(string message) => Message = message;
 		public void SetView(View view) => CustomView = view;
 		public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => _buttons[whichButton] = (text, handler);
-
-		/// <summary>The button view of ButtonPositive (-1), ButtonNegative (-2) or ButtonNeutral (-3), once created.</summary>
-		public Button GetButton(int whichButton) => _buttonViews.TryGetValue(whichButton, out var b) ? b : null;
 
 		protected override void OnCreate(Bundle savedInstanceState)
 		{
@@ -214,24 +194,14 @@ namespace Android.App
 
 			public Builder SetTitle(string title) { _title = title; return this; }
 			public Builder SetTitle(Java.Lang.ICharSequence title) => SetTitle(title?.ToString());
-			public Builder SetTitle(int titleId) => SetTitle(_context.GetString(titleId));
 			public Builder SetMessage(string message) { _message = message; return this; }
 			public Builder SetMessage(Java.Lang.ICharSequence message) => SetMessage(message?.ToString());
-			public Builder SetMessage(int messageId) => SetMessage(_context.GetString(messageId));
 			public Builder SetView(View view) { _view = view; return this; }
-			public Builder SetView(int layoutResId) => SetView(LayoutInflater.From(_context).Inflate(layoutResId, null));
-			public Builder SetIcon(int iconId) => this;
-			public Builder SetIcon(Android.Graphics.Drawables.Drawable icon) => this;
-			public Builder SetCancelable(bool cancelable) { _cancelable = cancelable; return this; }
-			public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { _cancelHandler = (s, e) => listener?.OnCancel((IDialogInterface)s); return this; }
 
 			Builder Button(int which, string text, EventHandler<DialogClickEventArgs> handler) { _buttons[which] = (text, handler); return this; }
 			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(ButtonPositive, text, handler);
-			public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(ButtonPositive, _context.GetString(textId), handler);
 			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(ButtonNegative, text, handler);
-			public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(ButtonNegative, _context.GetString(textId), handler);
 			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(ButtonNeutral, text, handler);
-			public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(ButtonNeutral, _context.GetString(textId), handler);
 
 			public AlertDialog Create()
 			{
@@ -244,13 +214,6 @@ namespace Android.App
 					dialog.SetButton(kv.Key, kv.Value.Item1, kv.Value.Item2);
 				if (_cancelHandler != null)
 					dialog.CancelEvent += _cancelHandler;
-				return dialog;
-			}
-
-			public AlertDialog Show()
-			{
-				var dialog = Create();
-				dialog.Show();
 				return dialog;
 			}
 		}

@@ -13,24 +13,15 @@ namespace Android.Content
 	public sealed class ContentValues : Java.Lang.Object
 	{
 		readonly Dictionary<string, object> _values = new Dictionary<string, object>();
-		public void Put(string key, string value) => _values[key] = value;
-		public void Put(string key, int value) => _values[key] = value;
 		public void Put(string key, long value) => _values[key] = value;
-		public void Put(string key, bool value) => _values[key] = value;
-		public void Put(string key, double value) => _values[key] = value;
-		public string GetAsString(string key) => _values.TryGetValue(key, out var v) ? Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture) : null;
-		public bool ContainsKey(string key) => _values.ContainsKey(key);
-		public int Size() => _values.Count;
 	}
 
 	[Register("android/content/ContentResolver", DoNotGenerateAcw = true)]
 	public class ContentResolver : Java.Lang.Object
 	{
-		public const string SchemeContent = "content";
 		public const string SchemeFile = "file";
 
 		public ContentResolver() { }
-		protected ContentResolver(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		/// <summary>The local file a URI stands for: file URIs by their path, content URIs by a
 		/// file under the app's data folder named after authority and path.</summary>
@@ -47,26 +38,9 @@ namespace Android.Content
 			return File.Exists(path) ? File.OpenRead(path) : throw new Java.IO.FileNotFoundException("No content provider: " + uri);
 		}
 
-		public Stream OpenOutputStream(Android.Net.Uri uri)
-		{
-			var path = LocalPath(uri);
-			Directory.CreateDirectory(Path.GetDirectoryName(path));
-			return File.Create(path);
-		}
-
-		public string GetType(Android.Net.Uri uri) => Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(Android.Webkit.MimeTypeMap.GetFileExtensionFromUrl(uri?.ToString()));
-
 		/// <summary>Adds a row: returns a new content URI below the table's URI.</summary>
 		public Android.Net.Uri Insert(Android.Net.Uri url, ContentValues values)
 			=> Android.Net.Uri.WithAppendedPath(url, Guid.NewGuid().ToString("N"));
-
-		public int Delete(Android.Net.Uri url, string where, string[] selectionArgs)
-		{
-			var path = LocalPath(url);
-			if (!File.Exists(path)) return 0;
-			File.Delete(path);
-			return 1;
-		}
 	}
 
 	[Register("android/content/ContentProvider", DoNotGenerateAcw = true)]
@@ -75,12 +49,6 @@ namespace Android.Content
 		protected ContentProvider() { }
 		protected ContentProvider(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public Context Context { get; internal set; }
-		public virtual bool OnCreate() => true;
-		public virtual Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => null;
-		public virtual string GetType(Android.Net.Uri uri) => null;
-		public virtual Android.Net.Uri Insert(Android.Net.Uri uri, ContentValues values) => null;
-		public virtual int Delete(Android.Net.Uri uri, string selection, string[] selectionArgs) => 0;
-		public virtual int Update(Android.Net.Uri uri, ContentValues values, string selection, string[] selectionArgs) => 0;
 	}
 
 	[Register("android/content/DialogInterface", "", "Android.Content.IDialogInterfaceInvoker")]
@@ -88,12 +56,6 @@ namespace Android.Content
 	{
 		void Cancel();
 		void Dismiss();
-	}
-
-	[Register("android/content/DialogInterface$OnClickListener", "", "Android.Content.IDialogInterfaceOnClickListenerInvoker")]
-	public interface IDialogInterfaceOnClickListener : IJavaObject, IJavaPeerable
-	{
-		void OnClick(IDialogInterface dialog, int which);
 	}
 
 	[Register("android/content/DialogInterface$OnCancelListener", "", "Android.Content.IDialogInterfaceOnCancelListenerInvoker")]
@@ -113,9 +75,6 @@ namespace Android.Content
 		public DialogClickEventArgs(int which) { Which = which; }
 		public int Which { get; }
 	}
-
-	/// <summary>The button ids a dialog click reports.</summary>
-	public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
 	public sealed class ContentProviderAttribute : Attribute

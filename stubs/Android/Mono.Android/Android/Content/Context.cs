@@ -32,11 +32,7 @@ namespace Android.Content
 		public const string LayoutInflaterService = "layout_inflater";
 		public const string WindowService = "window";
 		public const string NotificationService = "notification";
-		public const string ClipboardService = "clipboard";
 		public const string PowerService = "power";
-		public const string AudioService = "audio";
-		public const string ConnectivityService = "connectivity";
-		public const string ActivityService = "activity";
 
 		/// <summary>The package name of the app on the stand-in phone.</summary>
 		public static string AppPackageName { get; set; } = "privodex.app";
@@ -67,14 +63,7 @@ namespace Android.Content
 		public virtual Resources.Theme Theme => Resources.NewTheme();
 		public virtual PackageManager PackageManager => SharedPackageManager;
 		public virtual ContentResolver ContentResolver => SharedContentResolver;
-		public virtual Looper MainLooper => Looper.MainLooper;
 		public virtual ApplicationInfo ApplicationInfo => new ApplicationInfo { PackageName = PackageName, DataDir = AppDataDirectory };
-
-		public virtual Java.IO.File FilesDir => Folder("files");
-		public virtual Java.IO.File CacheDir => Folder("cache");
-		public virtual Java.IO.File ExternalCacheDir => Folder("external-cache");
-		public virtual Java.IO.File GetExternalFilesDir(string type) => Folder(type == null ? "external-files" : System.IO.Path.Combine("external-files", type));
-		public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => Folder("app_" + name);
 
 		static Java.IO.File Folder(string name)
 		{
@@ -84,23 +73,16 @@ namespace Android.Content
 		}
 
 		public string GetString(int resId) => Resources.GetString(resId);
-		public string GetString(int resId, params Java.Lang.Object[] formatArgs) => Resources.GetString(resId, formatArgs);
-		public string GetText(int resId) => Resources.GetText(resId);
-		public Java.Lang.ICharSequence GetTextFormatted(int resId) => Resources.GetTextFormatted(resId);
 		public Drawable GetDrawable(int id) => Resources.GetDrawable(id, Theme);
 		public Color GetColor(int id) => Resources.GetColor(id, Theme);
 		public ColorStateList GetColorStateList(int id) => Resources.GetColorStateList(id, Theme);
 
-		public TypedArray ObtainStyledAttributes(int[] attrs) => Theme.ObtainStyledAttributes(attrs);
 		public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => Theme.ObtainStyledAttributes(set, attrs, 0, 0);
-		public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => Theme.ObtainStyledAttributes(set, attrs, defStyleAttr, defStyleRes);
 
 		public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode)
 			=> Preferences.GetOrAdd(name ?? string.Empty, n => new SharedPreferences(System.IO.Path.Combine(AppDataDirectory, "shared_prefs", n + ".json")));
 
 		public virtual void StartActivity(Intent intent) => RequestStart(intent, -1);
-		public virtual void StartActivity(Intent intent, Bundle options) => StartActivity(intent);
-		public void StartActivity(Type type) => StartActivity(new Intent(this, type));
 		public virtual void SendBroadcast(Intent intent) { }
 
 		public virtual Java.Lang.Object GetSystemService(string name)
@@ -115,8 +97,6 @@ namespace Android.Content
 				default: return null;
 			}
 		}
-
-		public virtual int CheckSelfPermission(string permission) => (int)Permission.Granted;
 	}
 
 	[Register("android/content/ContextWrapper", DoNotGenerateAcw = true)]
@@ -126,9 +106,6 @@ namespace Android.Content
 
 		public ContextWrapper(Context @base) { _base = @base; }
 		protected ContextWrapper(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-		public Context BaseContext => _base;
-		protected virtual void AttachBaseContext(Context @base) => _base = @base;
 
 		public override Context ApplicationContext => _base?.ApplicationContext ?? base.ApplicationContext;
 		public override string PackageName => _base?.PackageName ?? base.PackageName;

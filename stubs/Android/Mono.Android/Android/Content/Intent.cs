@@ -1,4 +1,4 @@
-// Stand-in for android.content.Intent, ComponentName, ClipData and IntentFilter (Mono.Android
+// Stand-in for android.content.Intent, ComponentName and ClipData (Mono.Android
 // binding): an intent keeps its action, data, type, flags, target component and an extras bundle.
 using System;
 using System.Collections.Generic;
@@ -29,7 +29,6 @@ namespace Android.Content
 		public const string ActionView = "android.intent.action.VIEW";
 		public const string ActionPick = "android.intent.action.PICK";
 		public const string ActionSend = "android.intent.action.SEND";
-		public const string ActionGetContent = "android.intent.action.GET_CONTENT";
 		public const string ActionChooser = "android.intent.action.CHOOSER";
 		public const string CategoryDefault = "android.intent.category.DEFAULT";
 		public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
@@ -37,7 +36,6 @@ namespace Android.Content
 		public const string ExtraAllowMultiple = "android.intent.extra.ALLOW_MULTIPLE";
 		public const string ExtraInitialIntents = "android.intent.extra.INITIAL_INTENTS";
 		public const string ExtraIntent = "android.intent.extra.INTENT";
-		public const string ExtraStream = "android.intent.extra.STREAM";
 		public const string ExtraText = "android.intent.extra.TEXT";
 		public const string ExtraSubject = "android.intent.extra.SUBJECT";
 		public const string ExtraTitle = "android.intent.extra.TITLE";
@@ -49,14 +47,6 @@ namespace Android.Content
 		public Intent(string action) { Action = action; }
 		public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
 		public Intent(Context packageContext, Type type) { Component = new ComponentName(packageContext, type); }
-		public Intent(Intent o)
-		{
-			if (o == null) return;
-			Action = o.Action; Data = o.Data; Type = o.Type; Flags = o.Flags; Component = o.Component; Package = o.Package; ClipData = o.ClipData;
-			_extras = o._extras == null ? null : new Bundle(o._extras);
-			_categories.AddRange(o._categories);
-		}
-		protected Intent(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public string Action { get; set; }
 		public Android.Net.Uri Data { get; set; }
@@ -77,28 +67,14 @@ namespace Android.Content
 		public Intent PutExtra(string name, string value) => Put(name, value);
 		public Intent PutExtra(string name, bool value) => Put(name, value);
 		public Intent PutExtra(string name, int value) => Put(name, value);
-		public Intent PutExtra(string name, long value) => Put(name, value);
-		public Intent PutExtra(string name, float value) => Put(name, value);
-		public Intent PutExtra(string name, double value) => Put(name, value);
-		public Intent PutExtra(string name, string[] value) => Put(name, value);
-		public Intent PutExtra(string name, Bundle value) => Put(name, value);
 		public Intent PutExtra(string name, IParcelable value) => Put(name, value);
 		public Intent PutExtra(string name, IParcelable[] value) => Put(name, value);
 		public Intent PutExtra(string name, Java.Lang.ICharSequence value) => Put(name, value);
-		public Intent PutExtras(Bundle extras) { ExtrasForWrite.PutAll(extras); return this; }
 		public void RemoveExtra(string name) => _extras?.Remove(name);
 
-		public bool HasExtra(string name) => _extras?.ContainsKey(name) ?? false;
 		public string GetStringExtra(string name) => _extras?.GetString(name);
-		public bool GetBooleanExtra(string name, bool defaultValue) => _extras?.GetBoolean(name, defaultValue) ?? defaultValue;
 		public int GetIntExtra(string name, int defaultValue) => _extras?.GetInt(name, defaultValue) ?? defaultValue;
-		public long GetLongExtra(string name, long defaultValue) => _extras?.GetLong(name, defaultValue) ?? defaultValue;
-		public string[] GetStringArrayExtra(string name) => _extras?.GetStringArray(name);
-		public Bundle GetBundleExtra(string name) => _extras?.GetBundle(name);
-		public Java.Lang.Object GetParcelableExtra(string name) => _extras?.GetParcelable(name);
-		public IParcelable[] GetParcelableArrayExtra(string name) => _extras?.GetParcelableArray(name);
 
-		public Intent SetAction(string action) { Action = action; return this; }
 		public Intent SetData(Android.Net.Uri data) { Data = data; Type = null; return this; }
 		public Intent SetType(string type) { Type = type; Data = null; return this; }
 		public Intent SetDataAndType(Android.Net.Uri data, string type) { Data = data; Type = type; return this; }
@@ -106,9 +82,7 @@ namespace Android.Content
 		public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
 		public Intent SetComponent(ComponentName component) { Component = component; return this; }
 		public Intent SetPackage(string packageName) { Package = packageName; return this; }
-		public Intent SetClass(Context packageContext, Type type) { Component = new ComponentName(packageContext, type); return this; }
 		public Intent AddCategory(string category) { if (!_categories.Contains(category)) _categories.Add(category); return this; }
-		public bool HasCategory(string category) => _categories.Contains(category);
 
 		public ComponentName ResolveActivity(PackageManager pm)
 		{
@@ -134,11 +108,9 @@ namespace Android.Content
 	{
 		public ComponentName(string pkg, string cls) { PackageName = pkg; ClassName = cls; }
 		public ComponentName(Context pkg, Type cls) : this(pkg?.PackageName ?? Context.AppPackageName, cls.FullName) { ManagedType = cls; }
-		public ComponentName(Context pkg, string cls) : this(pkg?.PackageName ?? Context.AppPackageName, cls) { }
 
 		public string PackageName { get; }
 		public string ClassName { get; }
-		public string ShortClassName => ClassName;
 		/// <summary>The managed activity type when the component was made from one.</summary>
 		public Type ManagedType { get; }
 		public string FlattenToString() => PackageName + "/" + ClassName;
@@ -153,34 +125,19 @@ namespace Android.Content
 		readonly List<Item> _items = new List<Item>();
 
 		public ClipData(string label, string[] mimeTypes, Item item) { Label = label; _items.Add(item); }
-		public static ClipData NewRawUri(string label, Android.Net.Uri uri) => new ClipData(label, new[] { "text/uri-list" }, new Item(uri));
-		public static ClipData NewPlainText(string label, string text) => new ClipData(label, new[] { "text/plain" }, new Item(text));
 
 		public string Label { get; }
 		public int ItemCount => _items.Count;
 		public Item GetItemAt(int index) => _items[index];
-		public void AddItem(Item item) => _items.Add(item);
 
 		[Register("android/content/ClipData$Item", DoNotGenerateAcw = true)]
 		public class Item : Java.Lang.Object
 		{
 			public Item(string text) { Text = text; }
 			public Item(Android.Net.Uri uri) { Uri = uri; }
-			public Item(Intent intent) { Intent = intent; }
 			public string Text { get; }
 			public Android.Net.Uri Uri { get; }
 			public Intent Intent { get; }
 		}
-	}
-
-	[Register("android/content/IntentFilter", DoNotGenerateAcw = true)]
-	public class IntentFilter : Java.Lang.Object
-	{
-		readonly List<string> _actions = new List<string>();
-		public IntentFilter() { }
-		public IntentFilter(string action) { AddAction(action); }
-		public void AddAction(string action) => _actions.Add(action);
-		public bool HasAction(string action) => _actions.Contains(action);
-		public int CountActions() => _actions.Count;
 	}
 }

@@ -17,9 +17,6 @@ namespace Android.Content
 		IDictionary<string, object> All { get; }
 		bool Contains(string key);
 		bool GetBoolean(string key, bool defValue);
-		float GetFloat(string key, float defValue);
-		int GetInt(string key, int defValue);
-		long GetLong(string key, long defValue);
 		string GetString(string key, string defValue);
 		ISharedPreferencesEditor Edit();
 	}
@@ -28,12 +25,7 @@ namespace Android.Content
 	public interface ISharedPreferencesEditor : IJavaObject, IJavaPeerable
 	{
 		ISharedPreferencesEditor PutBoolean(string key, bool value);
-		ISharedPreferencesEditor PutFloat(string key, float value);
-		ISharedPreferencesEditor PutInt(string key, int value);
-		ISharedPreferencesEditor PutLong(string key, long value);
 		ISharedPreferencesEditor PutString(string key, string value);
-		ISharedPreferencesEditor Remove(string key);
-		ISharedPreferencesEditor Clear();
 		bool Commit();
 		void Apply();
 	}
@@ -86,9 +78,6 @@ namespace Android.Content
 		}
 
 		public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
-		public float GetFloat(string key, float defValue) => Get(key, defValue);
-		public int GetInt(string key, int defValue) => Get(key, defValue);
-		public long GetLong(string key, long defValue) => Get(key, defValue);
 		public string GetString(string key, string defValue) => Get(key, defValue);
 		public ISharedPreferencesEditor Edit() => new Editor(this);
 
@@ -123,12 +112,7 @@ namespace Android.Content
 
 			ISharedPreferencesEditor Put(string key, object value) { _changes[key] = value; return this; }
 			public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
-			public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
-			public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
-			public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
 			public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
-			public ISharedPreferencesEditor Remove(string key) => Put(key, null);
-			public ISharedPreferencesEditor Clear() { _clear = true; return this; }
 
 			public bool Commit()
 			{

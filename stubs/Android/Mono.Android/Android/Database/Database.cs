@@ -10,12 +10,6 @@ namespace Android.Database
 	public interface ICursor : IJavaObject, IJavaPeerable
 	{
 		int Count { get; }
-		bool MoveToFirst();
-		bool MoveToNext();
-		int GetColumnIndex(string columnName);
-		string GetString(int columnIndex);
-		long GetLong(int columnIndex);
-		void Close();
 	}
 }
 

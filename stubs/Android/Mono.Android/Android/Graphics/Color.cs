@@ -11,7 +11,6 @@ namespace Android.Graphics
         public Color(int argb) { _argb = argb; }
         public Color(byte r, byte g, byte b) : this(r, g, b, (byte)255) { }
         public Color(byte r, byte g, byte b, byte a) { _argb = (a << 24) | (r << 16) | (g << 8) | b; }
-        public Color(int r, int g, int b) : this((byte)r, (byte)g, (byte)b) { }
         public Color(int r, int g, int b, int a) : this((byte)r, (byte)g, (byte)b, (byte)a) { }
 
         public byte A { get => (byte)(_argb >> 24); }
@@ -29,11 +28,6 @@ namespace Android.Graphics
         public override string ToString() => $"Color [A={A}, R={R}, G={G}, B={B}]";
 
         public static int Argb(int alpha, int red, int green, int blue) => (alpha << 24) | (red << 16) | (green << 8) | blue;
-        public static int Rgb(int red, int green, int blue) => Argb(255, red, green, blue);
-        public static int GetAlphaComponent(int color) => (color >> 24) & 0xFF;
-        public static int GetRedComponent(int color) => (color >> 16) & 0xFF;
-        public static int GetGreenComponent(int color) => (color >> 8) & 0xFF;
-        public static int GetBlueComponent(int color) => color & 0xFF;
 
         /// <summary>Parses #RRGGBB, #AARRGGBB or a colour name, as android.graphics.Color.parseColor.</summary>
         public static Color ParseColor(string colorString)

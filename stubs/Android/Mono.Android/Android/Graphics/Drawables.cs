@@ -16,37 +16,23 @@ namespace Android.Graphics.Drawables
         readonly Rect _padding = new Rect();
 
         public Drawable() { }
-        protected Drawable(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         /// <summary>The drawable resource this was loaded from, 0 for drawables built in code.</summary>
         public int ResourceId { get; set; }
 
         public Rect Bounds { get; private set; } = new Rect();
         public void SetBounds(int left, int top, int right, int bottom) => Bounds = new Rect(left, top, right, bottom);
-        public void SetBounds(Rect bounds) => Bounds = new Rect(bounds);
         public virtual int IntrinsicWidth { get; protected set; } = -1;
         public virtual int IntrinsicHeight { get; protected set; } = -1;
-        public virtual int MinimumWidth => Math.Max(0, IntrinsicWidth);
-        public virtual int MinimumHeight => Math.Max(0, IntrinsicHeight);
         public virtual int Alpha { get; set; } = 255;
-        public void SetAlpha(int alpha) => Alpha = alpha;
-        public virtual int Opacity => -3;
         public bool IsVisible { get; private set; } = true;
-        public virtual bool SetVisible(bool visible, bool restart) { var changed = IsVisible != visible; IsVisible = visible; return changed; }
 
         public ColorFilter ColorFilter { get; private set; }
         public virtual void SetColorFilter(ColorFilter colorFilter) => ColorFilter = colorFilter;
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = new PorterDuffColorFilter(color, mode);
-        public void ClearColorFilter() => ColorFilter = null;
         public ColorStateList TintList { get; private set; }
         public PorterDuff.Mode TintMode { get; private set; }
-        public virtual void SetTint(int tintColor) => TintList = ColorStateList.ValueOf(new Color(tintColor));
-        public virtual void SetTintList(ColorStateList tint) => TintList = tint;
-        public virtual void SetTintMode(PorterDuff.Mode tintMode) => TintMode = tintMode;
 
-        public int[] GetState() => State;
         public int[] State { get; private set; } = Array.Empty<int>();
-        public virtual bool SetState(int[] stateSet) { State = stateSet ?? Array.Empty<int>(); return true; }
         public virtual Drawable Current => this;
         public virtual Drawable Mutate() => this;
 
@@ -58,7 +44,6 @@ namespace Android.Graphics.Drawables
         protected void SetPaddingInternal(int left, int top, int right, int bottom) => _padding.Set(left, top, right, bottom);
 
         public virtual void Draw(Canvas canvas) { }
-        public virtual void InvalidateSelf() { }
     }
 
     [Register("android/graphics/drawable/ColorDrawable")]
@@ -73,7 +58,6 @@ namespace Android.Graphics.Drawables
     public class GradientDrawable : Drawable
     {
         public GradientDrawable() { }
-        public GradientDrawable(Orientation orientation, int[] colors) { GradientOrientation = orientation; Colors = colors; }
 
         public Orientation GradientOrientation { get; set; }
         public int[] Colors { get; set; }
@@ -85,24 +69,14 @@ namespace Android.Graphics.Drawables
         public ColorStateList StrokeColor { get; private set; }
 
         public void SetColor(int argb) => Color = ColorStateList.ValueOf(new Color(argb));
-        public void SetColor(ColorStateList colorStateList) => Color = colorStateList;
-        public void SetColors(int[] colors) => Colors = colors;
         public void SetShape(ShapeType shape) => Shape = shape;
         public void SetCornerRadius(float radius) { CornerRadius = radius; CornerRadii = null; }
-        public void SetCornerRadii(float[] radii) => CornerRadii = radii;
         public void SetStroke(int width, Color color) { StrokeWidth = width; StrokeColor = ColorStateList.ValueOf(color); }
-        public void SetStroke(int width, ColorStateList colorStateList) { StrokeWidth = width; StrokeColor = colorStateList; }
-        public void SetStroke(int width, Color color, float dashWidth, float dashGap) => SetStroke(width, color);
-        public void SetSize(int width, int height) { IntrinsicWidth = width; IntrinsicHeight = height; }
 
         public sealed class Orientation : Java.Lang.Object
         {
             Orientation(string name) { Name = name; }
             public string Name { get; }
-            public static Orientation TopBottom { get; } = new Orientation("TOP_BOTTOM");
-            public static Orientation BottomTop { get; } = new Orientation("BOTTOM_TOP");
-            public static Orientation LeftRight { get; } = new Orientation("LEFT_RIGHT");
-            public static Orientation RightLeft { get; } = new Orientation("RIGHT_LEFT");
         }
     }
 
@@ -124,10 +98,6 @@ namespace Android.Graphics.Drawables
     {
         readonly List<Drawable> _layers;
         public LayerDrawable(Drawable[] layers) { _layers = (layers ?? Array.Empty<Drawable>()).ToList(); }
-        public int NumberOfLayers => _layers.Count;
-        public Drawable GetDrawable(int index) => _layers[index];
-        public int AddLayer(Drawable dr) { _layers.Add(dr); return _layers.Count - 1; }
-        public void SetLayerInset(int index, int l, int t, int r, int b) { }
         public override bool GetPadding(Rect padding)
         {
             int l = 0, t = 0, r = 0, b = 0;
@@ -147,7 +117,6 @@ namespace Android.Graphics.Drawables
     {
         readonly List<(int[] States, Drawable Drawable)> _states = new List<(int[], Drawable)>();
         public void AddState(int[] stateSet, Drawable drawable) => _states.Add((stateSet ?? Array.Empty<int>(), drawable));
-        public int StateCount => _states.Count;
 
         /// <summary>The first drawable whose states all match the current state (negative ids must be absent).</summary>
         public override Drawable Current
@@ -167,7 +136,6 @@ namespace Android.Graphics.Drawables
     {
         public BitmapDrawable() { }
         public BitmapDrawable(Bitmap bitmap) { SetBitmap(bitmap); }
-        public BitmapDrawable(Resources res, Bitmap bitmap) { SetBitmap(bitmap); }
         public Bitmap Bitmap { get; private set; }
         void SetBitmap(Bitmap bitmap)
         {
@@ -175,14 +143,6 @@ namespace Android.Graphics.Drawables
             IntrinsicWidth = bitmap?.Width ?? -1;
             IntrinsicHeight = bitmap?.Height ?? -1;
         }
-    }
-
-    [Register("android/graphics/drawable/InsetDrawable")]
-    public class InsetDrawable : Drawable
-    {
-        public InsetDrawable(Drawable drawable, int inset) { Drawable = drawable; SetPaddingInternal(inset, inset, inset, inset); }
-        public InsetDrawable(Drawable drawable, int l, int t, int r, int b) { Drawable = drawable; SetPaddingInternal(l, t, r, b); }
-        public Drawable Drawable { get; }
     }
 }
 
@@ -193,15 +153,10 @@ namespace Android.Graphics.Drawables.Shapes
     {
         public float Width { get; private set; }
         public float Height { get; private set; }
-        public void Resize(float width, float height) { Width = width; Height = height; }
-        public virtual void Draw(Canvas canvas, Paint paint) { }
     }
 
     [Register("android/graphics/drawable/shapes/RectShape")]
     public class RectShape : Shape { }
-
-    [Register("android/graphics/drawable/shapes/OvalShape")]
-    public class OvalShape : RectShape { }
 
     [Register("android/graphics/drawable/shapes/RoundRectShape")]
     public class RoundRectShape : RectShape

@@ -27,7 +27,6 @@ namespace Android.Media
 		{
 			readonly AudioAttributes _attributes = new AudioAttributes();
 			public Builder SetContentType(AudioContentType contentType) { _attributes.ContentType = contentType; return this; }
-			public Builder SetUsage(AudioUsageKind usage) { _attributes.Usage = usage; return this; }
 			public AudioAttributes Build() => _attributes;
 		}
 	}
@@ -42,7 +41,6 @@ namespace Android.Media
 		bool _prepared;
 
 		public MediaPlayer() { AudioSessionId = _nextSession++; }
-		protected MediaPlayer(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		/// <summary>The length every prepared source reports, in milliseconds.</summary>
 		public static int DefaultDurationMillis { get; set; } = 60_000;
@@ -52,8 +50,6 @@ namespace Android.Media
 		public int VideoHeight => _prepared ? 720 : 0;
 		public int Duration => _prepared ? DefaultDurationMillis : -1;
 		public bool IsPlaying => _clock.IsRunning && CurrentPosition < Duration;
-		public bool Looping { get; set; }
-		public string DataSource => _dataSource;
 		public Android.Views.Surface Surface { get; private set; }
 		public Stream AudioStreamType { get; private set; } = Stream.Music;
 		public AudioAttributes AudioAttributes { get; private set; }
@@ -65,7 +61,6 @@ namespace Android.Media
 		public event EventHandler Completion;
 
 		public void SetDataSource(string path) { _dataSource = path ?? throw new ArgumentNullException(nameof(path)); _prepared = false; }
-		public void SetDataSource(Android.Content.Context context, Android.Net.Uri uri) => SetDataSource(uri?.ToString());
 		public void SetSurface(Android.Views.Surface surface) => Surface = surface;
 		public void SetAudioStreamType(Stream streamtype) => AudioStreamType = streamtype;
 		public void SetAudioAttributes(AudioAttributes attributes) => AudioAttributes = attributes;
@@ -77,8 +72,6 @@ namespace Android.Media
 			_prepared = true;
 			Prepared?.Invoke(this, EventArgs.Empty);
 		}
-
-		public void PrepareAsync() => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(Prepare);
 
 		public void Start()
 		{
@@ -92,8 +85,6 @@ namespace Android.Media
 			_startPosition = CurrentPosition;
 			_clock.Reset();
 		}
-
-		public void Stop() => Pause();
 
 		public void SeekTo(int msec)
 		{
@@ -112,7 +103,6 @@ namespace Android.Media
 	public class ExifInterface : Java.Lang.Object
 	{
 		public const string TagOrientation = "Orientation";
-		public const string TagDatetime = "DateTime";
 		public const int OrientationNormal = 1, OrientationRotate90 = 6, OrientationRotate180 = 3, OrientationRotate270 = 8;
 
 		readonly string _path;
@@ -131,7 +121,6 @@ namespace Android.Media
 		}
 
 		public string GetAttribute(string tag) => _tags.TryGetValue(tag, out var v) ? v : null;
-		public int GetAttributeInt(string tag, int defaultValue) => int.TryParse(GetAttribute(tag), out var i) ? i : defaultValue;
 
 		public void SetAttribute(string tag, string value)
 		{
@@ -151,7 +140,5 @@ namespace Android.Media
 		/// <summary>The tones started so far (the stand-in plays nothing).</summary>
 		public static int TonesPlayed { get; private set; }
 		public bool StartTone(Tone toneType, int durationMs) { TonesPlayed++; return true; }
-		public void StopTone() { }
-		public void Release() { }
 	}
 }

@@ -15,9 +15,6 @@ namespace Android.Net
 		static readonly Regex Parts = new Regex(@"^(?:([a-zA-Z][a-zA-Z0-9+.\-]*):)?(?://([^/?#]*))?([^?#]*)(?:\?([^#]*))?(?:#(.*))?$", RegexOptions.Singleline);
 
 		protected Uri() { }
-		protected Uri(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-		public static readonly Uri Empty = Parse(string.Empty);
 
 		public static Uri Parse(string uriString)
 		{
@@ -70,11 +67,6 @@ namespace Android.Net
 		public string Path => Decode(EncodedPath);
 		public string Query => Decode(EncodedQuery);
 		public string Fragment => Decode(EncodedFragment);
-		public bool IsAbsolute => Scheme != null;
-		public bool IsRelative => Scheme == null;
-		public bool IsHierarchical => EncodedPath.StartsWith("/") || EncodedAuthority != null || Scheme == null;
-
-		public string UserInfo => EncodedAuthority != null && EncodedAuthority.Contains('@') ? Decode(EncodedAuthority.Substring(0, EncodedAuthority.LastIndexOf('@'))) : null;
 
 		string HostPort => EncodedAuthority == null ? null : EncodedAuthority.Substring(EncodedAuthority.LastIndexOf('@') + 1);
 
@@ -101,21 +93,6 @@ namespace Android.Net
 
 		public IList<string> PathSegments => EncodedPath.Split('/').Where(s => s.Length > 0).Select(Decode).ToList();
 		public string LastPathSegment => PathSegments.LastOrDefault();
-
-		public string GetQueryParameter(string key)
-		{
-			if (EncodedQuery == null) return null;
-			foreach (var pair in EncodedQuery.Split('&'))
-			{
-				var eq = pair.IndexOf('=');
-				var name = Decode(eq < 0 ? pair : pair.Substring(0, eq));
-				if (name == key) return eq < 0 ? string.Empty : Decode(pair.Substring(eq + 1).Replace('+', ' '));
-			}
-			return null;
-		}
-
-		public ICollection<string> QueryParameterNames
-			=> EncodedQuery == null ? new List<string>() : EncodedQuery.Split('&').Select(p => Decode(p.Split('=')[0])).Distinct().ToList();
 
 		public int CompareTo(object obj) => string.CompareOrdinal(ToString(), obj?.ToString());
 		public override bool Equals(object obj) => obj is Uri u && u.ToString() == ToString();

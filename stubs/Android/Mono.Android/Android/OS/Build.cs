@@ -14,11 +14,7 @@ namespace Android.OS
 	public static class Build
 	{
 		public static string Model { get; set; } = "PrivoDex stand-in phone";
-		public static string Manufacturer { get; set; } = "PrivoDex";
-		public static string Brand { get; set; } = "privodex";
 		public static string Device { get; set; } = "standin";
-		public static string Product { get; set; } = "standin";
-		public static string Hardware { get; set; } = "standin";
 		public static string Fingerprint { get; set; } = "privodex/standin/standin:14/UP1A/1:user/release-keys";
 
 		public static class VERSION
@@ -34,11 +30,6 @@ namespace Android.OS
 	{
 	}
 
-	[Register("android/os/Binder", DoNotGenerateAcw = true)]
-	public class Binder : Java.Lang.Object, IBinder
-	{
-	}
-
 	[Flags]
 	public enum WakeLockFlags { Partial = 1, ScreenDim = 6, ScreenBright = 10, Full = 26, AcquireCausesWakeup = 268435456, OnAfterRelease = 536870912 }
 
@@ -48,18 +39,11 @@ namespace Android.OS
 		internal static readonly PowerManager Instance = new PowerManager();
 		PowerManager() { }
 
-		public bool IsInteractive => true;
-		public bool IsPowerSaveMode => false;
-		public WakeLock NewWakeLock(WakeLockFlags levelAndFlags, string tag) => new WakeLock();
-
 		[Register("android/os/PowerManager$WakeLock", DoNotGenerateAcw = true)]
 		public sealed class WakeLock : Java.Lang.Object
 		{
 			internal WakeLock() { }
 			public bool IsHeld { get; private set; }
-			public void Acquire() => IsHeld = true;
-			public void Acquire(long timeout) => IsHeld = true;
-			public void Release() => IsHeld = false;
 		}
 	}
 }

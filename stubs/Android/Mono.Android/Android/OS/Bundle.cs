@@ -21,12 +21,9 @@ namespace Android.OS
 		public BaseBundle() { }
 		protected BaseBundle(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-		public int Size() => Map.Count;
-		public bool IsEmpty => Map.Count == 0;
 		public bool ContainsKey(string key) => key != null && Map.ContainsKey(key);
 		public ICollection<string> KeySet() => Map.Keys.ToList();
 		public void Remove(string key) { if (key != null) Map.Remove(key); }
-		public void Clear() => Map.Clear();
 
 		/// <summary>The value as a Java object (strings and numbers are boxed as Java values).</summary>
 		public Java.Lang.Object Get(string key)
@@ -49,23 +46,12 @@ namespace Android.OS
 		T Read<T>(string key, T defaultValue) => key != null && Map.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
 
 		public string GetString(string key) => Read<string>(key, null);
-		public string GetString(string key, string defaultValue) => Read(key, defaultValue);
-		public bool GetBoolean(string key) => Read(key, false);
 		public bool GetBoolean(string key, bool defaultValue) => Read(key, defaultValue);
-		public int GetInt(string key) => Read(key, 0);
 		public int GetInt(string key, int defaultValue) => Read(key, defaultValue);
-		public long GetLong(string key) => Read(key, 0L);
 		public long GetLong(string key, long defaultValue) => Read(key, defaultValue);
-		public double GetDouble(string key) => Read(key, 0d);
-		public double GetDouble(string key, double defaultValue) => Read(key, defaultValue);
 		public string[] GetStringArray(string key) => Read<string[]>(key, null);
 
 		public void PutString(string key, string value) => Map[key] = value;
-		public void PutBoolean(string key, bool value) => Map[key] = value;
-		public void PutInt(string key, int value) => Map[key] = value;
-		public void PutLong(string key, long value) => Map[key] = value;
-		public void PutDouble(string key, double value) => Map[key] = value;
-		public void PutStringArray(string key, string[] value) => Map[key] = value;
 	}
 
 	[Register("android/os/Bundle", DoNotGenerateAcw = true)]
@@ -75,22 +61,11 @@ namespace Android.OS
 		public Bundle(Bundle b) { if (b != null) foreach (var kv in b.Map) Map[kv.Key] = kv.Value; }
 		Bundle(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-		public static readonly Bundle Empty = new Bundle();
-
-		public float GetFloat(string key) => GetFloat(key, 0f);
 		public float GetFloat(string key, float defaultValue) => key != null && Map.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
 		public Bundle GetBundle(string key) => key != null && Map.TryGetValue(key, out var v) ? v as Bundle : null;
 		public Java.Lang.Object GetParcelable(string key) => key != null && Map.TryGetValue(key, out var v) ? v as Java.Lang.Object : null;
 		public IParcelable[] GetParcelableArray(string key) => key != null && Map.TryGetValue(key, out var v) ? v as IParcelable[] : null;
-		public IList<string> GetStringArrayList(string key) => key != null && Map.TryGetValue(key, out var v) ? v as IList<string> : null;
-		public Java.Lang.ICharSequence GetCharSequence(string key) => key != null && Map.TryGetValue(key, out var v) ? v as Java.Lang.ICharSequence ?? (v is string s ? new Java.Lang.String(s) : null) : null;
 
-		public void PutFloat(string key, float value) => Map[key] = value;
-		public void PutBundle(string key, Bundle value) => Map[key] = value;
-		public void PutParcelable(string key, IParcelable value) => Map[key] = value;
-		public void PutParcelableArray(string key, IParcelable[] value) => Map[key] = value;
-		public void PutStringArrayList(string key, IList<string> value) => Map[key] = value;
-		public void PutCharSequence(string key, Java.Lang.ICharSequence value) => Map[key] = value;
 		public void PutAll(Bundle bundle) { if (bundle != null) foreach (var kv in bundle.Map) Map[kv.Key] = kv.Value; }
 
 		internal void PutObject(string key, object value) => Map[key] = value;

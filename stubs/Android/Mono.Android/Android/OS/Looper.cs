@@ -49,8 +49,6 @@ namespace Android.OS
 		/// <summary>Makes the calling thread the UI thread.</summary>
 		public static void PrepareMainLooper() => Main.Bind();
 
-		public static void Prepare() => Main.Bind();
-
 		/// <summary>Runs the main looper's queue on the calling thread until Quit is called.</summary>
 		public static void Loop()
 		{
@@ -99,27 +97,6 @@ namespace Android.OS
 			}
 		}
 
-		/// <summary>Runs every queued action that is due now (including ones they queue without
-		/// delay) on the calling thread, which becomes the UI thread; returns how many ran.</summary>
-		public int RunPending()
-		{
-			Bind();
-			var count = 0;
-			while (true)
-			{
-				Entry next;
-				lock (_lock)
-				{
-					if (_queue.Count == 0 || _queue[0].Due > Now)
-						return count;
-					next = _queue[0];
-					_queue.RemoveAt(0);
-				}
-				next.Action();
-				count++;
-			}
-		}
-
 		/// <summary>Nothing queued is due now, and no action posted with a delay under a second (a
 		/// one-off wait, not a periodic timer's tick) is waiting (the phone stand-in's idle check).</summary>
 		public bool IsIdle
@@ -136,8 +113,6 @@ namespace Android.OS
 				Monitor.PulseAll(_lock);
 			}
 		}
-
-		public void QuitSafely() => Quit();
 
 		internal void Enqueue(Handler owner, object token, Action action, long delayMillis)
 		{
@@ -195,12 +170,10 @@ namespace Android.OS
 		/// <summary>A handler on the calling thread's looper (the main looper when the thread has none).</summary>
 		public Handler() : this(Looper.MyLooper() ?? Looper.MainLooper) { }
 		public Handler(Looper looper) { Looper = looper ?? throw new ArgumentNullException(nameof(looper)); }
-		protected Handler(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Looper = Looper.MainLooper; }
 
 		public Looper Looper { get; }
 
 		public bool Post(Action action) => PostDelayed(action, 0);
-		public bool Post(Java.Lang.IRunnable r) => PostDelayed(r, 0);
 
 		public bool PostDelayed(Action action, long delayMillis)
 		{
@@ -215,9 +188,5 @@ namespace Android.OS
 			Looper.Enqueue(this, r, r.Run, delayMillis);
 			return true;
 		}
-
-		public void RemoveCallbacks(Action action) => Looper.Remove(this, action);
-		public void RemoveCallbacks(Java.Lang.IRunnable r) => Looper.Remove(this, r);
-		public void RemoveCallbacksAndMessages(Java.Lang.Object token) => Looper.Remove(this, token);
 	}
 }

@@ -11,21 +11,8 @@ namespace Android.Provider
 		public const string ActionVideoCapture = "android.media.action.VIDEO_CAPTURE";
 		public const string ExtraOutput = "output";
 		public const string ExtraVideoQuality = "android.intent.extra.videoQuality";
-		public const string ExtraDurationLimit = "android.intent.extra.durationLimit";
-		public const string Authority = "media";
 
 		MediaStore() { }
-
-		public static class MediaColumns
-		{
-			public const string Data = "_data";
-			public const string DisplayName = "_display_name";
-			public const string MimeType = "mime_type";
-			public const string Size = "_size";
-			public const string DateAdded = "date_added";
-			public const string DateModified = "date_modified";
-			public const string DateTaken = "datetaken";
-		}
 
 		public static class Images
 		{
@@ -33,13 +20,11 @@ namespace Android.Provider
 			{
 				public const string DateTaken = "datetaken";
 				public const string DateModified = "date_modified";
-				public const string Orientation = "orientation";
 			}
 
 			public static class Media
 			{
 				public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/images/media");
-				public static Android.Net.Uri InternalContentUri { get; } = Android.Net.Uri.Parse("content://media/internal/images/media");
 			}
 		}
 
@@ -48,7 +33,6 @@ namespace Android.Provider
 			public static class Media
 			{
 				public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/video/media");
-				public static Android.Net.Uri InternalContentUri { get; } = Android.Net.Uri.Parse("content://media/internal/video/media");
 			}
 		}
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the android.text span interfaces and classes (Mono.Android binding): ISpanned,
-// ISpannable, IEditable, SpannableString and SpannableStringBuilder keep their text and the spans
+// ISpannable, IEditable and SpannableStringBuilder keep their text and the spans
 // set on ranges of it; edits move the spans as Android does.
 using System;
 using System.Collections;
@@ -36,7 +36,6 @@ namespace Android.Text
 		SpanTypes GetSpanFlags(Java.Lang.Object tag);
 		int GetSpanStart(Java.Lang.Object tag);
 		Java.Lang.Object[] GetSpans(int start, int end, Class type);
-		int NextSpanTransition(int start, int limit, Class type);
 	}
 
 	[Register("android/text/Spannable", "", "Android.Text.ISpannableInvoker")]
@@ -50,19 +49,14 @@ namespace Android.Text
 	public interface IEditable : ISpannable
 	{
 		IEditable Append(ICharSequence text);
-		IEditable Append(char text);
 		IEditable Insert(int where, ICharSequence text);
 		IEditable Delete(int st, int en);
 		IEditable Replace(int st, int en, ICharSequence text);
-		void Clear();
-		void ClearSpans();
 	}
 
 	public static class IEditableExtensions
 	{
 		public static IEditable Append(this IEditable self, string text) => self.Append(new Java.Lang.String(text ?? string.Empty));
-		public static IEditable Insert(this IEditable self, int where, string text) => self.Insert(where, new Java.Lang.String(text ?? string.Empty));
-		public static IEditable Replace(this IEditable self, int st, int en, string text) => self.Replace(st, en, new Java.Lang.String(text ?? string.Empty));
 	}
 
 	[Register("android/text/TextWatcher", "", "Android.Text.ITextWatcherInvoker")]
@@ -120,17 +114,6 @@ namespace Android.Text
 			=> Spans.Where(s => (type == null || type.IsInstance(s.What)) && s.Start <= end && s.End >= start && (s.Start == s.End || start == end || (s.End != start && s.Start != end)))
 				.Select(s => s.What).ToArray();
 
-		public int NextSpanTransition(int start, int limit, Class type)
-		{
-			var next = limit;
-			foreach (var s in Spans.Where(s => type == null || type.IsInstance(s.What)))
-			{
-				if (s.Start > start && s.Start < next) next = s.Start;
-				if (s.End > start && s.End < next) next = s.End;
-			}
-			return next;
-		}
-
 		public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags)
 		{
 			if (start < 0 || end < start || end > Text.Length)
@@ -144,14 +127,6 @@ namespace Android.Text
 		}
 
 		public void RemoveSpan(Java.Lang.Object what) => Spans.RemoveAll(s => ReferenceEquals(s.What, what));
-	}
-
-	[Register("android/text/SpannableString", DoNotGenerateAcw = true)]
-	public class SpannableString : SpannableBase
-	{
-		public SpannableString(ICharSequence source) : base(source) { }
-		public SpannableString(string source) : base(new Java.Lang.String(source)) { }
-		public static SpannableString ValueOf(ICharSequence source) => source as SpannableString ?? new SpannableString(source);
 	}
 
 	[Register("android/text/SpannableStringBuilder", DoNotGenerateAcw = true)]
@@ -194,10 +169,7 @@ namespace Android.Text
 		}
 
 		public IEditable Append(ICharSequence text) => Replace(Text.Length, Text.Length, text);
-		public IEditable Append(char text) => Append(new Java.Lang.String(text.ToString()));
 		public IEditable Insert(int where, ICharSequence text) => Replace(where, where, text);
 		public IEditable Delete(int st, int en) => Replace(st, en, null);
-		public void Clear() => Replace(0, Text.Length, null);
-		public void ClearSpans() => Spans.Clear();
 	}
 }

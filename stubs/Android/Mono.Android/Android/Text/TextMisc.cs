@@ -13,15 +13,11 @@ namespace Android.Text
 		[Register("android/text/Html$ImageGetter", "", "Android.Text.Html/IImageGetterInvoker")]
 		public interface IImageGetter : IJavaObject, IJavaPeerable
 		{
-			Drawable GetDrawable(string source);
 		}
 	}
 
 	public static class TextUtils
 	{
-		public static bool IsEmpty(string str) => string.IsNullOrEmpty(str);
-		public static bool IsEmpty(Java.Lang.ICharSequence str) => str == null || str.Length() == 0;
-
 		[Register("android/text/TextUtils$TruncateAt", DoNotGenerateAcw = true)]
 		public sealed class TruncateAt : Java.Lang.Object
 		{
@@ -30,7 +26,6 @@ namespace Android.Text
 			public static TruncateAt Start { get; } = new TruncateAt("START");
 			public static TruncateAt Middle { get; } = new TruncateAt("MIDDLE");
 			public static TruncateAt End { get; } = new TruncateAt("END");
-			public static TruncateAt Marquee { get; } = new TruncateAt("MARQUEE");
 			public override string ToString() => _name;
 		}
 	}
@@ -71,12 +66,6 @@ namespace Android.Text.Method
 	public class LinkMovementMethod : Java.Lang.Object, IMovementMethod
 	{
 		public static IMovementMethod Instance { get; } = new LinkMovementMethod();
-	}
-
-	[Register("android/text/method/ScrollingMovementMethod", DoNotGenerateAcw = true)]
-	public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod
-	{
-		public static IMovementMethod Instance { get; } = new ScrollingMovementMethod();
 	}
 }
 

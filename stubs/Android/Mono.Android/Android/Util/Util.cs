@@ -1,5 +1,5 @@
 // Stand-in for Android's android.util types used by the app: IAttributeSet, DisplayMetrics,
-// TypedValue, Size and Log (Log writes to the console).
+// TypedValue and Size.
 using System;
 using Android.Runtime;
 
@@ -12,18 +12,10 @@ namespace Android.Util
         string ClassAttribute { get; }
         string IdAttribute { get; }
         string PositionDescription { get; }
-        int StyleAttribute { get; }
         string GetAttributeName(int index);
         string GetAttributeValue(int index);
         string GetAttributeValue(string @namespace, string name);
-        bool GetAttributeBooleanValue(string @namespace, string attribute, bool defaultValue);
-        bool GetAttributeBooleanValue(int index, bool defaultValue);
-        int GetAttributeIntValue(string @namespace, string attribute, int defaultValue);
-        int GetAttributeIntValue(int index, int defaultValue);
-        float GetAttributeFloatValue(string @namespace, string attribute, float defaultValue);
         int GetAttributeResourceValue(string @namespace, string attribute, int defaultValue);
-        int GetAttributeResourceValue(int index, int defaultValue);
-        int GetIdAttributeResourceValue(int defaultValue);
     }
 
     [Register("android/util/DisplayMetrics")]
@@ -52,7 +44,6 @@ namespace Android.Util
     public class TypedValue : Java.Lang.Object
     {
         public int Data { get; set; }
-        public int ResourceId { get; set; }
         public int Type { get; set; }
         public Java.Lang.ICharSequence String { get; set; }
 
@@ -68,9 +59,6 @@ namespace Android.Util
                 default: return value;
             }
         }
-
-        /// <summary>Stores a dimension as Android's complex format: unit in the low 4 bits, value above (whole numbers).</summary>
-        public static int CreateComplexDimension(int value, ComplexUnitType unit) => (value << 8) | (int)unit;
 
         public static float ComplexToDimension(int data, DisplayMetrics metrics) =>
             ApplyDimension((ComplexUnitType)(data & 0xF), data >> 8, metrics);
@@ -95,19 +83,4 @@ namespace Android.Util
     }
 
     public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
-
-    public static class Log
-    {
-        static int Write(string level, string tag, string msg)
-        {
-            Console.Error.WriteLine($"{level}/{tag}: {msg}");
-            return 0;
-        }
-        public static int Verbose(string tag, string msg) => Write("V", tag, msg);
-        public static int Debug(string tag, string msg) => Write("D", tag, msg);
-        public static int Info(string tag, string msg) => Write("I", tag, msg);
-        public static int Warn(string tag, string msg) => Write("W", tag, msg);
-        public static int Error(string tag, string msg) => Write("E", tag, msg);
-        public static bool IsLoggable(string tag, LogPriority level) => false;
-    }
 }

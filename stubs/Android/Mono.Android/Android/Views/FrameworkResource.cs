@@ -8,24 +8,18 @@ namespace Android
             public const int ActionBarSize = 16843499;
             public const int StateChecked = 16842912;
             public const int StateEnabled = 16842910;
-            public const int StateFocused = 16842908;
             public const int StatePressed = 16842919;
-            public const int StateSelected = 16842913;
         }
 
         public sealed partial class Id
         {
             public const int Content = 16908290;
-            public const int Home = 16908332;
-            public const int Text1 = 16908308;
         }
 
         public sealed partial class Layout
         {
             public const int SimpleListItem1 = 17367043;
             public const int SimpleListItemSingleChoice = 17367055;
-            public const int SimpleSpinnerItem = 17367048;
-            public const int SimpleSpinnerDropDownItem = 17367049;
         }
     }
 }

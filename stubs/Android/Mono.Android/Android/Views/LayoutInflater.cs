@@ -46,9 +46,7 @@ namespace Android.Views
         public string ClassAttribute => GetAttributeValue("", "class") ?? GetAttributeValue(null, "class");
         public string IdAttribute => GetAttributeValue(AndroidNamespace, "id");
         public string PositionDescription => _position;
-        public int StyleAttribute => ResourceIdRegistry.ResolveReference(GetAttributeValue("", "style"), this);
         public string GetAttributeName(int index) => _attributes[index].Name.LocalName;
-        public string GetAttributeNamespace(int index) => _attributes[index].Name.NamespaceName;
         public string GetAttributeValue(int index) => _attributes[index].Value;
 
         /// <summary>A null namespace matches any namespace (e.g. MvxBind under local: or app:).</summary>
@@ -60,28 +58,11 @@ namespace Android.Views
             return null;
         }
 
-        public bool GetAttributeBooleanValue(string @namespace, string attribute, bool defaultValue) =>
-            bool.TryParse(GetAttributeValue(@namespace, attribute), out var b) ? b : defaultValue;
-        public bool GetAttributeBooleanValue(int index, bool defaultValue) =>
-            bool.TryParse(GetAttributeValue(index), out var b) ? b : defaultValue;
-        public int GetAttributeIntValue(string @namespace, string attribute, int defaultValue) =>
-            int.TryParse(GetAttributeValue(@namespace, attribute), out var i) ? i : defaultValue;
-        public int GetAttributeIntValue(int index, int defaultValue) =>
-            int.TryParse(GetAttributeValue(index), out var i) ? i : defaultValue;
-        public float GetAttributeFloatValue(string @namespace, string attribute, float defaultValue) =>
-            float.TryParse(GetAttributeValue(@namespace, attribute), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
         public int GetAttributeResourceValue(string @namespace, string attribute, int defaultValue)
         {
             var v = GetAttributeValue(@namespace, attribute);
             return v != null && v.StartsWith("@") ? ResourceIdRegistry.ResolveReference(v, this) : defaultValue;
         }
-        public int GetAttributeResourceValue(int index, int defaultValue)
-        {
-            var v = GetAttributeValue(index);
-            return v != null && v.StartsWith("@") ? ResourceIdRegistry.ResolveReference(v, this) : defaultValue;
-        }
-        public int GetIdAttributeResourceValue(int defaultValue) =>
-            IdAttribute != null ? ResourceIdRegistry.ResolveReference(IdAttribute, this) : defaultValue;
     }
 
     [Register("android/view/LayoutInflater")]
@@ -101,7 +82,6 @@ namespace Android.Views
             Factory2 = original.Factory2;
             ViewInflated = original.ViewInflated;
         }
-        protected LayoutInflater(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         /// <summary>The inflater of a context (one per context, as Android's system service).</summary>
         public static LayoutInflater From(Context context) => _inflaters.GetValue(context, c => new LayoutInflater(c));

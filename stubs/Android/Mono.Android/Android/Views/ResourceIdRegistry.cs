@@ -130,9 +130,6 @@ namespace Android.Views
                 return _byId.TryGetValue(id, out var e) ? e[0].Type : _generatedIds.ContainsValue(id) ? "id" : null;
         }
 
-        /// <summary>The XML file of a layout id, or null when no registered folder holds it.</summary>
-        public static string GetLayoutPath(int layoutId) => GetResourcePath(layoutId, "layout");
-
         /// <summary>The file of a resource id of the given folder type (layout, menu, xml...), or null.</summary>
         public static string GetResourcePath(int id, string folderType) => FindResource(id, folderType).Path;
 

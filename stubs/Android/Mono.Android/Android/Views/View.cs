@@ -75,8 +75,6 @@ namespace Android.Views
 
         public virtual int Id { get; set; } = -1;
         public virtual Java.Lang.Object Tag { get; set; }
-        public Java.Lang.Object GetTag(int key) => _keyedTags.TryGetValue(key, out var v) ? v : null;
-        public void SetTag(int key, Java.Lang.Object tag) => _keyedTags[key] = tag;
 
         public virtual ViewStates Visibility
         {
@@ -100,17 +98,6 @@ namespace Android.Views
         public virtual bool Focusable { get; set; }
         public virtual bool FocusableInTouchMode { get; set; }
         public virtual bool Selected { get; set; }
-        public virtual bool Activated { get; set; }
-        public bool KeepScreenOn { get; set; }
-        public bool IsShown
-        {
-            get
-            {
-                for (View v = this; v != null; v = v.Parent as View)
-                    if (v.Visibility != ViewStates.Visible) return false;
-                return true;
-            }
-        }
 
         public virtual float Alpha { get; set; } = 1f;
         public virtual float ScaleX { get; set; } = 1f;
@@ -130,9 +117,6 @@ namespace Android.Views
 
         public virtual Drawable Background { get; set; }
         public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
-        public virtual void SetBackgroundResource(int resid) => Background = resid == 0 ? null : new Drawable { ResourceId = resid };
-        public void SetBackgroundDrawable(Drawable d) => Background = d;
-        public Android.Content.Res.ColorStateList BackgroundTintList { get; set; }
 
         public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
         public IViewParent Parent { get; internal set; }
@@ -168,29 +152,17 @@ namespace Android.Views
             PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
         }
 
-        public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) =>
             SetMeasuredDimension(MeasureSpec.GetSize(widthMeasureSpec), MeasureSpec.GetSize(heightMeasureSpec));
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight)
         {
             MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight;
         }
-        public virtual void Layout(int l, int t, int r, int b)
-        {
-            var changed = l != Left || t != Top || r != Right || b != Bottom;
-            int ow = Width, oh = Height;
-            Left = l; Top = t; Right = r; Bottom = b;
-            if (changed && (ow != Width || oh != Height))
-                OnSizeChanged(Width, Height, ow, oh);
-            OnLayout(changed, l, t, r, b);
-        }
         protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
         public void GetDrawingRect(Rect outRect) => outRect.Set(0, 0, Width, Height);
-        public void GetHitRect(Rect outRect) => outRect.Set(Left, Top, Right, Bottom);
         public virtual void Invalidate() { }
         public virtual void RequestLayout() { }
-        public virtual void Draw(Canvas canvas) => OnDraw(canvas);
         protected virtual void OnDraw(Canvas canvas) { }
 
         /// <summary>Called by LayoutInflater once all children of this view were inflated.</summary>
@@ -248,13 +220,11 @@ namespace Android.Views
         public View FindFocus() => FindViewTraversal(v => v._focused);
 
         public Android.OS.IBinder WindowToken => null;
-        public Android.OS.IBinder ApplicationWindowToken => null;
         public bool IsAttachedToWindow => RootView._windowRoot;
 
         // Posting to the UI thread
         public bool Post(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);
         public bool PostDelayed(Action action, long delayMillis) => new Android.OS.Handler(Android.OS.Looper.MainLooper).PostDelayed(action, delayMillis);
-        public bool RemoveCallbacks(Action action) => false;
 
         public ViewPropertyAnimator Animate() => new ViewPropertyAnimator(this);
 
@@ -269,12 +239,6 @@ namespace Android.Views
             _clickListener = l;
             if (l != null) Clickable = true;
         }
-        public void SetOnLongClickListener(IOnLongClickListener l)
-        {
-            _longClickListener = l;
-            if (l != null) LongClickable = true;
-        }
-        public void SetOnTouchListener(IOnTouchListener l) => _touchListener = l;
         public bool HasOnClickListeners => _clickListener != null || Click != null;
 
         /// <summary>Raises the click listeners as a tap would; returns false when nothing listens.</summary>
@@ -286,30 +250,6 @@ namespace Android.Views
             return handled;
         }
 
-        public virtual bool PerformLongClick()
-        {
-            var handled = false;
-            if (_longClickListener != null) handled = _longClickListener.OnLongClick(this);
-            if (LongClick != null)
-            {
-                var e = new LongClickEventArgs(true);
-                LongClick(this, e);
-                handled |= e.Handled;
-            }
-            return handled;
-        }
-
-        public virtual bool DispatchTouchEvent(MotionEvent e)
-        {
-            if (_touchListener != null && _touchListener.OnTouch(this, e)) return true;
-            if (Touch != null)
-            {
-                var args = new TouchEventArgs(true, e);
-                Touch(this, args);
-                if (args.Handled) return true;
-            }
-            return OnTouchEvent(e);
-        }
         public virtual bool OnTouchEvent(MotionEvent e)
         {
             if (!Enabled) return Clickable;
@@ -351,9 +291,7 @@ namespace Android.Views
 
         public static class MeasureSpec
         {
-            public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & 0x3FFFFFFF) | (int)mode;
             public static int GetSize(int measureSpec) => measureSpec & 0x3FFFFFFF;
-            public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & unchecked((int)0xC0000000));
         }
     }
 

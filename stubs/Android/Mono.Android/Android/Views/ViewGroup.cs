@@ -22,19 +22,10 @@ namespace Android.Views
 
         public virtual int ChildCount => _children.Count;
         public virtual View GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;
-        public int IndexOfChild(View child) => _children.IndexOf(child);
-        public bool ClipChildren { get; set; } = true;
-        public bool ClipToPadding { get; set; } = true;
 
         public virtual void AddView(View child) => AddView(child, -1);
         public virtual void AddView(View child, int index) =>
             AddView(child, index, child.LayoutParameters ?? GenerateDefaultLayoutParams());
-        public virtual void AddView(View child, int width, int height)
-        {
-            var lp = GenerateDefaultLayoutParams();
-            lp.Width = width; lp.Height = height;
-            AddView(child, -1, lp);
-        }
         public virtual void AddView(View child, LayoutParams @params) => AddView(child, -1, @params);
         public virtual void AddView(View child, int index, LayoutParams @params)
         {
@@ -49,11 +40,6 @@ namespace Android.Views
             child.Parent = this;
             OnViewAdded(child);
             if (IsAttachedToWindow) child.DispatchAttachedToWindow();
-        }
-        protected bool AddViewInLayout(View child, int index, LayoutParams @params)
-        {
-            AddView(child, index, @params);
-            return true;
         }
 
         public virtual void RemoveView(View view)
@@ -75,13 +61,8 @@ namespace Android.Views
         {
             for (int i = _children.Count - 1; i >= 0; i--) RemoveViewAt(i);
         }
-        public virtual void RemoveAllViewsInLayout() => RemoveAllViews();
         public virtual void OnViewAdded(View child) { }
         public virtual void OnViewRemoved(View child) { }
-        public void BringChildToFront(View child)
-        {
-            if (_children.Remove(child)) _children.Add(child);
-        }
 
         protected virtual LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
         public virtual LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new MarginLayoutParams(Context, attrs);
@@ -124,7 +105,6 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height) { Width = width; Height = height; }
@@ -185,8 +165,6 @@ namespace Android.Views
             public int TopMargin { get; set; }
             public int RightMargin { get; set; }
             public int BottomMargin { get; set; }
-            public int MarginStart { get => LeftMargin; set => LeftMargin = value; }
-            public int MarginEnd { get => RightMargin; set => RightMargin = value; }
             public void SetMargins(int left, int top, int right, int bottom)
             {
                 LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom;

@@ -27,7 +27,6 @@ namespace Android.Views
     [Register("android/view/KeyEvent")]
     public class KeyEvent : Java.Lang.Object
     {
-        public KeyEvent(KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
         public KeyEventActions Action { get; }
         public Keycode KeyCode { get; }
     }
@@ -38,17 +37,9 @@ namespace Android.Views
     public sealed class MotionEvent : Java.Lang.Object
     {
         float _x, _y;
-        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) =>
-            new MotionEvent { Action = action, _x = x, _y = y, DownTime = downTime, EventTime = eventTime };
         public MotionEventActions Action { get; private set; }
-        public MotionEventActions ActionMasked => Action;
         public long DownTime { get; private set; }
         public long EventTime { get; private set; }
-        public float RawX => _x;
-        public float RawY => _y;
-        public float GetX() => _x;
-        public float GetY() => _y;
-        public void Recycle() { }
     }
 
     [Register("android/view/MenuItem", DoNotGenerateAcw = true)]
@@ -66,11 +57,9 @@ namespace Android.Views
         IMenuItem SetChecked(bool @checked);
         IMenuItem SetCheckable(bool checkable);
         IMenuItem SetEnabled(bool enabled);
-        IMenuItem SetVisible(bool visible);
         IMenuItem SetTitle(string title);
         IMenuItem SetIcon(int iconRes);
         IMenuItem SetIcon(Drawable icon);
-        IMenuItem SetIconTintList(Android.Content.Res.ColorStateList tint);
         void SetShowAsAction(ShowAsAction actionEnum);
         IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener menuItemClickListener);
     }
@@ -89,15 +78,7 @@ namespace Android.Views
         IMenuItem Add(int groupId, int itemId, int order, string title);
         IMenuItem FindItem(int id);
         IMenuItem GetItem(int index);
-        void RemoveItem(int id);
         void Clear();
-        bool HasVisibleItems { get; }
-    }
-
-    public static class Menu
-    {
-        public const int None = 0;
-        public const int First = 1;
     }
 
     /// <summary>A plain menu holding its items; <see cref="PerformIdentifierAction"/> clicks one.</summary>
@@ -121,17 +102,11 @@ namespace Android.Views
         }
         public IMenuItem FindItem(int id) => _items.FirstOrDefault(i => i.ItemId == id);
         public IMenuItem GetItem(int index) => _items[index];
-        public void RemoveItem(int id)
-        {
-            _items.RemoveAll(i => i.ItemId == id);
-            Changed?.Invoke(this, EventArgs.Empty);
-        }
         public void Clear()
         {
             _items.Clear();
             Changed?.Invoke(this, EventArgs.Empty);
         }
-        public bool HasVisibleItems => _items.Any(i => i.IsVisible);
         public IReadOnlyList<IMenuItem> Items => _items;
 
         /// <summary>Clicks the item with this id: its own listener first, then <see cref="ItemSelected"/>.</summary>
@@ -176,11 +151,9 @@ namespace Android.Views
             }
             public IMenuItem SetCheckable(bool checkable) { IsCheckable = checkable; return this; }
             public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
-            public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
             public IMenuItem SetTitle(string title) { TitleFormatted = title; return this; }
             public IMenuItem SetIcon(int iconRes) { IconResource = iconRes; Icon = iconRes == 0 ? null : new Drawable { ResourceId = iconRes }; return this; }
             public IMenuItem SetIcon(Drawable icon) { Icon = icon; return this; }
-            public IMenuItem SetIconTintList(Android.Content.Res.ColorStateList tint) => this;
             public void SetShowAsAction(ShowAsAction actionEnum) => ShowAsAction = actionEnum;
             public IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener l) { ClickListener = l; return this; }
             public override string ToString() => TitleFormatted;
@@ -221,16 +194,8 @@ namespace Android.Views
         }
         public Drawable BackgroundDrawable { get; private set; }
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
-        public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
-        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
         public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
         public void SetStatusBarColor(Color color) => StatusBarColor = color;
-        public void SetNavigationBarColor(Color color) => NavigationBarColor = color;
-        public void SetBackgroundDrawable(Drawable drawable) => BackgroundDrawable = drawable;
-        public void SetBackgroundDrawableResource(int resId) => BackgroundDrawable = new Drawable { ResourceId = resId };
-        public void SetLayout(int width, int height) { }
-        public void SetGravity(GravityFlags gravity) { }
-        public void RequestFeature(WindowFeatures featureId) { }
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
     }
 
@@ -239,9 +204,6 @@ namespace Android.Views
     public class WindowManagerLayoutParams : ViewGroup.LayoutParams
     {
         public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
-        public GravityFlags Gravity { get; set; }
-        public WindowManagerFlags Flags { get; set; }
-        public float DimAmount { get; set; }
     }
 
     [Register("android/view/WindowManager", DoNotGenerateAcw = true)]
@@ -263,11 +225,7 @@ namespace Android.Views
         internal Display() { }
         /// <summary>The metrics every display query reports; change to simulate another screen.</summary>
         public static DisplayMetrics Metrics { get; } = new DisplayMetrics();
-        public int DisplayId => 0;
-        public SurfaceOrientation Rotation => SurfaceOrientation.Rotation0;
         public void GetMetrics(DisplayMetrics outMetrics) => outMetrics.SetTo(Metrics);
-        public void GetRealMetrics(DisplayMetrics outMetrics) => outMetrics.SetTo(Metrics);
-        public void GetSize(Point outSize) => outSize.Set(Metrics.WidthPixels, Metrics.HeightPixels);
     }
 
     public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
@@ -277,30 +235,19 @@ namespace Android.Views
     {
         public Surface(SurfaceTexture surfaceTexture) { SurfaceTexture = surfaceTexture; }
         public SurfaceTexture SurfaceTexture { get; }
-        public bool IsValid => true;
-        public void Release() { }
     }
 
     /// <summary>A texture view; the surface becomes available when <see cref="MakeSurfaceAvailable"/> is called.</summary>
     [Register("android/view/TextureView")]
     public class TextureView : View
     {
-        public TextureView(Context context) : base(context) { }
         public TextureView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public TextureView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
-        protected TextureView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public SurfaceTexture SurfaceTexture { get; private set; }
         public bool IsAvailable => SurfaceTexture != null;
         public event EventHandler<SurfaceTextureAvailableEventArgs> SurfaceTextureAvailable;
         public event EventHandler<SurfaceTextureSizeChangedEventArgs> SurfaceTextureSizeChanged;
         public event EventHandler<SurfaceTextureDestroyedEventArgs> SurfaceTextureDestroyed;
-
-        public void MakeSurfaceAvailable(int width, int height)
-        {
-            SurfaceTexture = new SurfaceTexture(0);
-            SurfaceTextureAvailable?.Invoke(this, new SurfaceTextureAvailableEventArgs(SurfaceTexture, width, height));
-        }
 
         protected override void OnSizeChanged(int w, int h, int oldw, int oldh)
         {
@@ -360,17 +307,8 @@ namespace Android.Views
         }
 
         public ViewPropertyAnimator Alpha(float value) => Change(v => v.Alpha = value);
-        public ViewPropertyAnimator ScaleX(float value) => Change(v => v.ScaleX = value);
-        public ViewPropertyAnimator ScaleY(float value) => Change(v => v.ScaleY = value);
-        public ViewPropertyAnimator TranslationX(float value) => Change(v => v.TranslationX = value);
-        public ViewPropertyAnimator TranslationY(float value) => Change(v => v.TranslationY = value);
-        public ViewPropertyAnimator Rotation(float value) => Change(v => v.Rotation = value);
         public ViewPropertyAnimator SetDuration(long duration) { Duration = duration; return this; }
-        public ViewPropertyAnimator SetStartDelay(long delay) => this;
-        public ViewPropertyAnimator SetInterpolator(Java.Lang.Object interpolator) => this;
         public ViewPropertyAnimator SetListener(Android.Animation.Animator.IAnimatorListener listener) { _listener = listener; return this; }
-        public ViewPropertyAnimator WithStartAction(Action runnable) { _startAction = runnable; return this; }
-        public ViewPropertyAnimator WithEndAction(Action runnable) { _endAction = runnable; return this; }
         public long Duration { get; private set; } = 300;
 
         public void Start()
@@ -385,8 +323,6 @@ namespace Android.Views
             _listener?.OnAnimationEnd(animator);
             _endAction?.Invoke();
         }
-
-        public void Cancel() => _changes.Clear();
     }
 }
 
@@ -407,7 +343,6 @@ namespace Android.Views.InputMethods
     {
         public static readonly InputMethodManager Instance = new InputMethodManager();
         public bool IsKeyboardShown { get; private set; }
-        public bool IsActive => true;
         public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags)
         {
             var was = IsKeyboardShown;
@@ -419,6 +354,5 @@ namespace Android.Views.InputMethods
             IsKeyboardShown = true;
             return true;
         }
-        public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) => IsKeyboardShown = !IsKeyboardShown;
     }
 }

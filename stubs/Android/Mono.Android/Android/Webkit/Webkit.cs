@@ -33,15 +33,6 @@ namespace Android.Webkit
 		public string GetMimeTypeFromExtension(string extension)
 			=> !string.IsNullOrEmpty(extension) && Types.TryGetValue(extension, out var t) ? t : null;
 
-		public string GetExtensionFromMimeType(string mimeType)
-		{
-			foreach (var kv in Types)
-				if (string.Equals(kv.Value, mimeType, StringComparison.OrdinalIgnoreCase)) return kv.Key;
-			return null;
-		}
-
-		public bool HasExtension(string extension) => GetMimeTypeFromExtension(extension) != null;
-
 		/// <summary>The extension of the last path segment of a URL (query and fragment cut off), or "".</summary>
 		public static string GetFileExtensionFromUrl(string url)
 		{
@@ -58,12 +49,6 @@ namespace Android.Webkit
 	public class WebSettings : Java.Lang.Object
 	{
 		public bool JavaScriptEnabled { get; set; }
-		public bool DomStorageEnabled { get; set; }
-		public bool LoadWithOverviewMode { get; set; }
-		public bool UseWideViewPort { get; set; }
-		public bool BuiltInZoomControls { get; set; }
-		public bool DisplayZoomControls { get; set; } = true;
-		public string UserAgentString { get; set; } = "Mozilla/5.0 (Linux; Android 14) PrivoDexStandIn";
 	}
 
 	[Register("android/webkit/WebViewClient", DoNotGenerateAcw = true)]
@@ -74,7 +59,6 @@ namespace Android.Webkit
 
 		public virtual void OnPageStarted(WebView view, string url, Bitmap favicon) { }
 		public virtual void OnPageFinished(WebView view, string url) { }
-		public virtual bool ShouldOverrideUrlLoading(WebView view, string url) => false;
 	}
 
 	[Register("android/webkit/WebChromeClient", DoNotGenerateAcw = true)]
@@ -87,22 +71,14 @@ namespace Android.Webkit
 	{
 		WebViewClient _client;
 
-		public WebView(Context context) : base(context) { }
 		public WebView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-		public WebView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-		protected WebView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public WebSettings Settings { get; } = new WebSettings();
 		public string Url { get; private set; }
 		public string OriginalUrl { get; private set; }
 		public int Progress { get; private set; }
-		public bool CanGoBack() => false;
-		public void GoBack() { }
-		public void StopLoading() { }
-		public void Reload() { if (Url != null) LoadUrl(Url); }
 
 		public void SetWebViewClient(WebViewClient client) => _client = client;
-		public void SetWebChromeClient(WebChromeClient client) { }
 
 		/// <summary>"Loads" the URL: the client hears of the page start and, on a later turn of the
 		/// UI loop, of its end.</summary>
@@ -118,10 +94,6 @@ namespace Android.Webkit
 				_client?.OnPageFinished(this, url);
 			});
 		}
-
-		public void LoadData(string data, string mimeType, string encoding) => LoadUrl("data:" + mimeType + "," + data);
-		public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) => LoadUrl(baseUrl ?? "about:blank");
-		public void EvaluateJavascript(string script, IValueCallback resultCallback) => resultCallback?.OnReceiveValue(null);
 	}
 
 	[Register("android/webkit/ValueCallback", "", "Android.Webkit.IValueCallbackInvoker")]

@@ -1,5 +1,5 @@
-// Stand-in for android.widget.TextView and its family (EditText, Button, CompoundButton, CheckBox,
-// Switch, RadioButton): text, hint, colours, typeface and checked state are kept; text changes raise
+// Stand-in for android.widget.TextView and its family (EditText, Button, CompoundButton, CheckBox):
+// text, hint, colours, typeface and checked state are kept; text changes raise
 // the TextChanged/AfterTextChanged events and checked changes raise CheckedChange.
 using System;
 using System.Collections.Generic;
@@ -68,9 +68,6 @@ namespace Android.Widget
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
 
-        public void AddTextChangedListener(ITextWatcher watcher) => _watchers.Add(watcher);
-        public void RemoveTextChangedListener(ITextWatcher watcher) => _watchers.Remove(watcher);
-
         public string Text
         {
             get => _text?.ToString() ?? string.Empty;
@@ -100,11 +97,6 @@ namespace Android.Widget
         }
         protected virtual void OnTextChanged(ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
 
-        public void SetText(string text, BufferType type) => Text = text;
-        public void SetText(ICharSequence text, BufferType type) => TextFormatted = text;
-        public void SetText(int resid) => Text = Context?.GetString(resid);
-        public void Append(string text) => Text += text;
-        public int Length() => Text.Length;
         public virtual IEditable EditableText => new SpannableStringBuilder(Text);
 
         /// <summary>Raises EditorAction as pressing the keyboard's action key would.</summary>
@@ -119,16 +111,11 @@ namespace Android.Widget
         public ICharSequence HintFormatted { get; set; }
         public ColorStateList HintTextColors { get; private set; }
         public void SetHintTextColor(Color color) => HintTextColors = ColorStateList.ValueOf(color);
-        public void SetHintTextColor(ColorStateList colors) => HintTextColors = colors;
 
         public float TextSize { get; set; } = 14f;
-        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
-        public ColorStateList TextColors => _textColors;
-        public int CurrentTextColor => _textColors?.DefaultColor ?? Color.Black;
         public void SetTextColor(Color color) => _textColors = ColorStateList.ValueOf(color);
         public void SetTextColor(ColorStateList colors) => _textColors = colors;
         public ColorStateList LinkTextColors { get; private set; }
-        public void SetLinkTextColor(Color color) => LinkTextColors = ColorStateList.ValueOf(color);
 
         public Typeface Typeface { get; set; } = Typeface.Default;
         public virtual void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = Typeface.Create(tf, style);
@@ -137,23 +124,14 @@ namespace Android.Widget
         public TextUtils.TruncateAt Ellipsize { get; set; }
         public int MaxLines { get; set; } = int.MaxValue;
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
-        public void SetMinLines(int minLines) { }
-        public void SetLines(int lines) => MaxLines = lines;
         public bool IsSingleLine { get; private set; }
-        public void SetSingleLine() => SetSingleLine(true);
         public void SetSingleLine(bool singleLine) { IsSingleLine = singleLine; if (singleLine) MaxLines = 1; }
         public bool IsAllCaps { get; private set; }
         public void SetAllCaps(bool allCaps) => IsAllCaps = allCaps;
-        public void SetLineSpacing(float add, float mult) { }
-        public float LetterSpacing { get; set; }
-        public PaintFlags PaintFlags { get; set; }
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
         public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
         public Android.Text.Util.MatchOptions AutoLinkMask { get; set; }
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
-        public bool LinksClickable { get; set; } = true;
-        public int LineCount => Text.Split('\n').Length;
-        public void SetHorizontallyScrolling(bool whether) { }
 
         public Drawable[] GetCompoundDrawables() => (Drawable[])_compoundDrawables.Clone();
         public void SetCompoundDrawables(Drawable left, Drawable top, Drawable right, Drawable bottom)
@@ -162,10 +140,7 @@ namespace Android.Widget
         }
         public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) =>
             SetCompoundDrawables(left, top, right, bottom);
-        public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) =>
-            SetCompoundDrawables(Res(left), Res(top), Res(right), Res(bottom));
         static Drawable Res(int id) => id == 0 ? null : new Drawable { ResourceId = id };
-        public int CompoundDrawablePadding { get; set; }
         public virtual ColorStateList CompoundDrawableTintList { get; set; }
 
         public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
@@ -189,9 +164,7 @@ namespace Android.Widget
 
         public int SelectionStart { get; private set; }
         public int SelectionEnd { get; private set; }
-        public void SetSelection(int index) { SelectionStart = SelectionEnd = index; }
         public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
-        public void SelectAll() => SetSelection(0, Text.Length);
     }
 
     [Register("android/widget/Button")]
@@ -200,7 +173,6 @@ namespace Android.Widget
         public Button(Context context) : base(context) { Clickable = true; Focusable = true; }
         public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; Focusable = true; }
         public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; Focusable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { Clickable = true; Focusable = true; }
         protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
@@ -221,7 +193,6 @@ namespace Android.Widget
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
         IOnCheckedChangeListener _listener;
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener listener) => _listener = listener;
 
         public virtual bool Checked
         {
@@ -245,9 +216,7 @@ namespace Android.Widget
         }
 
         public ColorStateList ButtonTintList { get; set; }
-        public PorterDuff.Mode ButtonTintMode { get; set; }
         public Drawable ButtonDrawable { get; private set; }
-        public void SetButtonDrawable(Drawable drawable) => ButtonDrawable = drawable;
 
         public interface IOnCheckedChangeListener { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
 
@@ -261,31 +230,6 @@ namespace Android.Widget
     [Register("android/widget/CheckBox")]
     public class CheckBox : CompoundButton
     {
-        public CheckBox(Context context) : base(context) { }
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public CheckBox(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected CheckBox(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-    }
-
-    [Register("android/widget/RadioButton")]
-    public class RadioButton : CompoundButton
-    {
-        public RadioButton(Context context) : base(context) { }
-        public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected RadioButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public override void Toggle() { if (!Checked) Checked = true; }
-    }
-
-    [Register("android/widget/Switch")]
-    public class Switch : CompoundButton
-    {
-        public Switch(Context context) : base(context) { }
-        public Switch(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public Switch(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected Switch(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public string TextOn { get; set; }
-        public string TextOff { get; set; }
-        public ColorStateList ThumbTintList { get; set; }
-        public ColorStateList TrackTintList { get; set; }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the other android.widget views and layouts: ImageView/ImageButton, ProgressBar,
-// LinearLayout, FrameLayout, RelativeLayout, ScrollView, Space, PopupWindow, MediaController,
+// LinearLayout, FrameLayout, RelativeLayout, ScrollView, PopupWindow, MediaController,
 // RemoteViews, AdapterView. They keep their state; layouts do not measure or place children.
 using System;
 using System.Collections.Generic;
@@ -27,15 +27,12 @@ namespace Android.Widget
         StartOf = 16, EndOf = 17, AlignStart = 18, AlignEnd = 19, AlignParentStart = 20, AlignParentEnd = 21,
     }
 
-    public enum ToastLength { Short = 0, Long = 1 }
-
     [Register("android/widget/ImageView")]
     public class ImageView : View
     {
         public ImageView(Context context) : base(context) { }
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        public ImageView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected ImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         internal override void ReadAttributes(IAttributeSet attrs)
@@ -49,19 +46,13 @@ namespace Android.Widget
         public virtual void SetImageDrawable(Drawable drawable) => Drawable = drawable;
         public virtual void SetImageResource(int resId) => Drawable = resId == 0 ? null : new Drawable { ResourceId = resId };
         public virtual void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new BitmapDrawable(bm);
-        public virtual void SetImageURI(Android.Net.Uri uri) => Drawable = null;
         ScaleType _scaleType = ScaleType.FitCenter;
-        public ScaleType GetScaleType() => _scaleType;
         public void SetScaleType(ScaleType scaleType) => _scaleType = scaleType;
         public bool AdjustViewBounds { get; private set; }
         public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
         public ColorStateList ImageTintList { get; set; }
         public PorterDuff.Mode ImageTintMode { get; set; }
         public ColorFilter ColorFilter { get; private set; }
-        public void SetColorFilter(ColorFilter cf) => ColorFilter = cf;
-        public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilter = new PorterDuffColorFilter(color, mode);
-        public void ClearColorFilter() => ColorFilter = null;
-        public int ImageAlpha { get; set; } = 255;
 
         [Register("android/widget/ImageView$ScaleType")]
         public sealed class ScaleType : Java.Lang.Object
@@ -71,12 +62,7 @@ namespace Android.Widget
             public override string ToString() => Name;
             public static ScaleType Center { get; } = new ScaleType("CENTER");
             public static ScaleType CenterCrop { get; } = new ScaleType("CENTER_CROP");
-            public static ScaleType CenterInside { get; } = new ScaleType("CENTER_INSIDE");
             public static ScaleType FitCenter { get; } = new ScaleType("FIT_CENTER");
-            public static ScaleType FitEnd { get; } = new ScaleType("FIT_END");
-            public static ScaleType FitStart { get; } = new ScaleType("FIT_START");
-            public static ScaleType FitXy { get; } = new ScaleType("FIT_XY");
-            public static ScaleType Matrix { get; } = new ScaleType("MATRIX");
         }
     }
 
@@ -95,9 +81,6 @@ namespace Android.Widget
         int _progress;
         public ProgressBar(Context context) : base(context) { }
         public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ProgressBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        public ProgressBar(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
-        protected ProgressBar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         internal override void ReadAttributes(IAttributeSet attrs)
         {
@@ -114,11 +97,8 @@ namespace Android.Widget
         public int Min { get; set; }
         public bool Indeterminate { get; set; } = true;
         public ColorStateList ProgressTintList { get; set; }
-        public ColorStateList ProgressBackgroundTintList { get; set; }
         public ColorStateList IndeterminateTintList { get; set; }
         public PorterDuff.Mode IndeterminateTintMode { get; set; }
-        public Drawable ProgressDrawable { get; set; }
-        public Drawable IndeterminateDrawable { get; set; }
     }
 
     [Register("android/widget/LinearLayout")]
@@ -139,14 +119,9 @@ namespace Android.Widget
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
         public GravityFlags Gravity { get; private set; }
         public void SetGravity(GravityFlags gravity) => Gravity = gravity;
-        public void SetHorizontalGravity(GravityFlags gravity) => Gravity = gravity;
-        public void SetVerticalGravity(GravityFlags gravity) => Gravity = gravity;
         public ShowDividers ShowDividers { get; set; }
         public Drawable DividerDrawable { get; private set; }
         public void SetDividerDrawable(Drawable divider) => DividerDrawable = divider;
-        public int DividerPadding { get; set; }
-        public float WeightSum { get; set; } = -1;
-        public bool BaselineAligned { get; set; } = true;
 
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() =>
             Orientation == Orientation.Horizontal
@@ -169,7 +144,6 @@ namespace Android.Widget
             {
                 if (float.TryParse(XmlAttributeSet.Get(attrs, "layout_weight"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var w)) Weight = w;
             }
-            protected LayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             public float Weight { get; set; }
             public GravityFlags Gravity { get; set; } = (GravityFlags)(-1);
         }
@@ -181,11 +155,8 @@ namespace Android.Widget
         public FrameLayout(Context context) : base(context) { }
         public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        public FrameLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected FrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public Drawable Foreground { get; set; }
-        public bool MeasureAllChildren { get; set; }
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
         protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => new LayoutParams(p);
@@ -195,13 +166,11 @@ namespace Android.Widget
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, GravityFlags gravity) : base(width, height) { Gravity = gravity; }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source)
             {
                 if (source is LayoutParams l) Gravity = l.Gravity;
             }
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
-            protected LayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             public GravityFlags Gravity { get; set; } = (GravityFlags)(-1);
         }
     }
@@ -212,11 +181,9 @@ namespace Android.Widget
         public RelativeLayout(Context context) : base(context) { }
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected RelativeLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public GravityFlags Gravity { get; private set; }
-        public void SetGravity(GravityFlags gravity) => Gravity = gravity;
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
         protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => new LayoutParams(p);
@@ -232,32 +199,23 @@ namespace Android.Widget
                 if (source is LayoutParams l) Array.Copy(l._rules, _rules, _rules.Length);
             }
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
-            protected LayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
             public void AddRule(LayoutRules verb) => _rules[(int)verb] = -1;
             public void AddRule(LayoutRules verb, int subject) => _rules[(int)verb] = subject;
-            public void RemoveRule(LayoutRules verb) => _rules[(int)verb] = 0;
-            public int GetRule(LayoutRules verb) => _rules[(int)verb];
-            public int[] GetRules() => (int[])_rules.Clone();
         }
     }
 
     [Register("android/widget/ScrollView")]
     public class ScrollView : FrameLayout
     {
-        public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ScrollView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected ScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int ScrollX { get; private set; }
         public int ScrollY { get; private set; }
-        public bool FillViewport { get; set; }
         public void ScrollTo(int x, int y) { ScrollX = Math.Max(0, x); ScrollY = Math.Max(0, y); }
         public void ScrollBy(int x, int y) => ScrollTo(ScrollX + x, ScrollY + y);
         public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
         public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
-        public bool FullScroll(FocusSearchDirection direction) => true;
 
         /// <summary>Moves the rectangle from the descendant's coordinates into this view's, summing child offsets.</summary>
         public void OffsetDescendantRectToMyCoords(View descendant, Rect rect)
@@ -265,21 +223,6 @@ namespace Android.Widget
             for (var v = descendant; v != null && v != this; v = v.Parent as View)
                 rect.Offset(v.Left, v.Top);
         }
-    }
-
-    [Register("android/widget/HorizontalScrollView")]
-    public class HorizontalScrollView : FrameLayout
-    {
-        public HorizontalScrollView(Context context) : base(context) { }
-        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected HorizontalScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-    }
-
-    [Register("android/widget/Space")]
-    public sealed class Space : View
-    {
-        public Space(Context context) : base(context) { }
-        public Space(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     /// <summary>A popup: while shown it is listed in <see cref="ShowingPopups"/> with its content view,
@@ -290,7 +233,6 @@ namespace Android.Widget
         static readonly List<PopupWindow> _showing = new List<PopupWindow>();
 
         public PopupWindow(Context context) { Context = context; }
-        public PopupWindow(View contentView, int width, int height) { ContentView = contentView; Width = width; Height = height; Context = contentView?.Context; }
         public PopupWindow(Context context, IAttributeSet attrs) { Context = context; }
         protected PopupWindow(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
@@ -302,18 +244,12 @@ namespace Android.Widget
         public int Width { get; set; }
         public int Height { get; set; }
         public bool Focusable { get; set; }
-        public bool OutsideTouchable { get; set; }
-        public bool Touchable { get; set; } = true;
-        public float Elevation { get; set; }
         public Drawable Background { get; private set; }
-        public void SetBackgroundDrawable(Drawable background) => Background = background;
         public bool IsShowing { get; private set; }
         public event EventHandler DismissEvent;
 
         public void ShowAsDropDown(View anchor) => ShowAsDropDown(anchor, 0, 0);
         public void ShowAsDropDown(View anchor, int xoff, int yoff) { Anchor = anchor; Show(); }
-        public void ShowAsDropDown(View anchor, int xoff, int yoff, GravityFlags gravity) { Anchor = anchor; Show(); }
-        public void ShowAtLocation(View parent, GravityFlags gravity, int x, int y) { Anchor = parent; Show(); }
         void Show()
         {
             if (IsShowing) return;
@@ -337,7 +273,6 @@ namespace Android.Widget
     {
         public MediaController(Context context) : base(context) { }
         public MediaController(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public MediaController(Context context, bool useFastForward) : base(context) { }
         protected MediaController(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public bool IsShowing { get; private set; }
@@ -346,7 +281,6 @@ namespace Android.Widget
         public virtual void SetMediaPlayer(IMediaPlayerControl player) => MediaPlayer = player;
         public virtual void SetAnchorView(View view) => AnchorView = view;
         public virtual void Show() => IsShowing = true;
-        public virtual void Show(int timeout) => IsShowing = true;
         public virtual void Hide() => IsShowing = false;
 
         [Register("android/widget/MediaController$MediaPlayerControl", DoNotGenerateAcw = true)]
@@ -370,32 +304,14 @@ namespace Android.Widget
     [Register("android/widget/RemoteViews")]
     public class RemoteViews : Java.Lang.Object
     {
-        public RemoteViews(string packageName, int layoutId) { Package = packageName; LayoutId = layoutId; }
-        protected RemoteViews(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public string Package { get; }
         public int LayoutId { get; }
         public Dictionary<int, string> Texts { get; } = new Dictionary<int, string>();
-        public void SetTextViewText(int viewId, Java.Lang.ICharSequence text) => Texts[viewId] = text?.ToString();
-        public void SetImageViewResource(int viewId, int srcId) { }
-        public void SetImageViewBitmap(int viewId, Bitmap bitmap) { }
-        public void SetViewVisibility(int viewId, ViewStates visibility) { }
     }
 
     [Register("android/widget/AdapterView")]
     public abstract class AdapterView : ViewGroup
     {
-        public const int InvalidPosition = -1;
-        protected AdapterView(Context context) : base(context) { }
         protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected AdapterView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public class ItemClickEventArgs : EventArgs
-        {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
-            public AdapterView Parent { get; }
-            public View View { get; }
-            public int Position { get; }
-            public long Id { get; }
-        }
     }
 }

@@ -20,8 +20,6 @@ namespace AndroidX.AppCompat.App
         protected AppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public AndroidX.AppCompat.Widget.Toolbar SupportToolbar { get; private set; }
-        public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar) => SupportToolbar = toolbar;
-        public virtual bool OnSupportNavigateUp() { OnBackPressed(); return true; }
     }
 }
 
@@ -40,36 +38,18 @@ namespace AndroidX.AppCompat.Widget
             _menu.ItemSelected = OnMenuItemSelected;
             if (attrs != null && XmlAttributeSet.Get(attrs, "title") is string title) Title = title;
         }
-        protected Toolbar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { _menu.ItemSelected = OnMenuItemSelected; }
 
         public event EventHandler<NavigationClickEventArgs> NavigationClick;
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
 
         public string Title { get; set; }
-        public string Subtitle { get; set; }
-        public void SetTitle(int resId) => Title = Context?.GetString(resId);
         public Color TitleTextColor { get; private set; }
         public Color SubtitleTextColor { get; private set; }
         public void SetTitleTextColor(Color color) => TitleTextColor = color;
         public void SetSubtitleTextColor(Color color) => SubtitleTextColor = color;
         public Drawable Logo { get; set; }
-        public void SetLogo(int resId) => Logo = resId == 0 ? null : new Drawable { ResourceId = resId };
         public Drawable NavigationIcon { get; set; }
-        public void SetNavigationIcon(int resId) => NavigationIcon = resId == 0 ? null : new Drawable { ResourceId = resId };
-        public string NavigationContentDescription { get; set; }
-        public int ContentInsetStartWithNavigation { get; set; }
-        public void SetContentInsetsAbsolute(int contentInsetLeft, int contentInsetRight) { }
         public IMenu Menu => _menu;
-        public void InflateMenu(int resId) { }
-        public void SetOnMenuItemClickListener(IOnMenuItemClickListener listener) => _menuItemClickListener = listener;
-
-        /// <summary>Taps the navigation (back/close) button; false when no icon is shown.</summary>
-        public bool PerformNavigationClick()
-        {
-            if (NavigationIcon == null) return false;
-            NavigationClick?.Invoke(this, new NavigationClickEventArgs(this));
-            return true;
-        }
 
         bool OnMenuItemSelected(IMenuItem item)
         {
@@ -106,7 +86,6 @@ namespace AndroidX.AppCompat.Widget
     {
         readonly EditText _searchSrcText;
 
-        public SearchView(Context context) : this(context, null) { }
         public SearchView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
         public SearchView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
@@ -124,11 +103,9 @@ namespace AndroidX.AppCompat.Widget
             AddView(_searchSrcText);
             if (attrs != null && XmlAttributeSet.Get(attrs, "queryHint") is string hint) QueryHint = hint;
         }
-        protected SearchView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
         public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
-        public event EventHandler<CloseEventArgs> Close;
 
         public string Query => _searchSrcText?.Text ?? string.Empty;
         public string QueryHint
@@ -137,9 +114,6 @@ namespace AndroidX.AppCompat.Widget
             set { if (_searchSrcText != null) _searchSrcText.Hint = value; }
         }
         public bool Iconified { get; set; }
-        public void SetIconifiedByDefault(bool iconified) => Iconified = iconified;
-        public bool SubmitButtonEnabled { get; set; }
-        public int MaxWidth { get; set; }
 
         /// <summary>Sets the query text and, when submit is true, submits it as the keyboard's search key would.</summary>
         public void SetQuery(string query, bool submit)
@@ -166,77 +140,36 @@ namespace AndroidX.AppCompat.Widget
 
         public class CloseEventArgs : EventArgs
         {
-            public CloseEventArgs(bool handled) { Handled = handled; }
             public bool Handled { get; set; }
         }
-    }
-
-    [Register("androidx/appcompat/widget/ContentFrameLayout")]
-    public class ContentFrameLayout : FrameLayout
-    {
-        public ContentFrameLayout(Context context) : base(context) { }
-        public ContentFrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected ContentFrameLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("androidx/appcompat/widget/AppCompatTextView")]
     public class AppCompatTextView : TextView
     {
-        public AppCompatTextView(Context context) : base(context) { }
         public AppCompatTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public AppCompatTextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected AppCompatTextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-    }
-
-    [Register("androidx/appcompat/widget/AppCompatEditText")]
-    public class AppCompatEditText : EditText
-    {
-        public AppCompatEditText(Context context) : base(context) { }
-        public AppCompatEditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public AppCompatEditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected AppCompatEditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("androidx/appcompat/widget/AppCompatButton")]
     public class AppCompatButton : Button
     {
-        public AppCompatButton(Context context) : base(context) { }
         public AppCompatButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public AppCompatButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected AppCompatButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
-    [Register("androidx/appcompat/widget/AppCompatImageView")]
-    public class AppCompatImageView : ImageView
-    {
-        public AppCompatImageView(Context context) : base(context) { }
-        public AppCompatImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public AppCompatImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected AppCompatImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-    }
-
     [Register("androidx/appcompat/widget/AppCompatImageButton")]
     public class AppCompatImageButton : ImageButton
     {
-        public AppCompatImageButton(Context context) : base(context) { }
         public AppCompatImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public AppCompatImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected AppCompatImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("androidx/appcompat/widget/SwitchCompat")]
     public class SwitchCompat : CompoundButton
     {
-        public SwitchCompat(Context context) : base(context) { }
         public SwitchCompat(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public SwitchCompat(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected SwitchCompat(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public string TextOn { get; set; }
-        public string TextOff { get; set; }
         public ColorStateList ThumbTintList { get; set; }
         public ColorStateList TrackTintList { get; set; }
-        public Drawable ThumbDrawable { get; set; }
-        public Drawable TrackDrawable { get; set; }
     }
 }
 

@@ -28,11 +28,9 @@ namespace AndroidX.Fragment.App
         public FragmentActivity Activity => Manager?.HostActivity;
         public Context Context => Manager?.HostActivity;
         public FragmentManager FragmentManager => Manager;
-        public FragmentManager ParentFragmentManager => Manager ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not associated with a fragment manager.");
         public FragmentManager ChildFragmentManager => _childManager ??= new FragmentManager(this);
         internal FragmentManager ChildManagerIfCreated => _childManager;
         public Fragment ParentFragment => Manager?.ParentFragment;
-        public Bundle Arguments { get; set; }
         public string Tag { get; internal set; }
         public int Id { get; internal set; }
         public View View { get; private set; }
@@ -43,27 +41,16 @@ namespace AndroidX.Fragment.App
         public bool IsHidden { get; internal set; }
         public bool IsRemoving { get; internal set; }
         public bool IsResumed => State >= Resumed;
-        public bool IsStateSaved => false;
-        public bool IsInLayout => false;
-        public bool IsVisible => IsAdded && !IsHidden && View != null && View.Visibility == ViewStates.Visible;
         public virtual bool UserVisibleHint { get; set; } = true;
-        public bool RetainInstance { get; set; }
         public bool HasOptionsMenu { get; private set; }
-        public void SetHasOptionsMenu(bool hasMenu) => HasOptionsMenu = hasMenu;
         public bool IsMenuVisible { get; private set; } = true;
         public virtual void SetMenuVisibility(bool menuVisible) => IsMenuVisible = menuVisible;
 
         public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not attached to an activity.");
         public Context RequireContext() => Context ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not attached to a context.");
-        public View RequireView() => View ?? throw new Java.Lang.IllegalStateException($"Fragment {this} did not return a View from onCreateView().");
-        public Fragment RequireParentFragment() => ParentFragment ?? throw new Java.Lang.IllegalStateException($"Fragment {this} is not a child Fragment.");
-        public string GetString(int resId) => RequireContext().GetString(resId);
 
         public LayoutInflater LayoutInflater => _layoutInflater ??= OnGetLayoutInflater(null);
         public virtual LayoutInflater OnGetLayoutInflater(Bundle savedInstanceState) => LayoutInflater.From(RequireContext());
-
-        public void StartActivity(Intent intent) => RequireActivity().StartActivity(intent);
-        public void StartActivityForResult(Intent intent, int requestCode) => RequireActivity().StartActivityForResult(intent, requestCode);
 
         // Lifecycle callbacks, called by the FragmentManager in this order.
         public virtual void OnAttach(Context context) { }
@@ -81,11 +68,6 @@ namespace AndroidX.Fragment.App
         public virtual void OnDestroy() { }
         public virtual void OnDetach() { }
         public virtual void OnHiddenChanged(bool hidden) { }
-        public virtual void OnSaveInstanceState(Bundle outState) { }
-        public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
-        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
-        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
-        public virtual void OnLowMemory() { }
 
         // Steps run by the FragmentManager; DialogFragment hooks its dialog in here.
         internal void PerformAttach(Context context) => OnAttach(context);

@@ -74,7 +74,6 @@ namespace AndroidX.Fragment.App
         bool _cancelable = true, _dismissed, _viewDestroyed;
 
         public DialogFragment() { }
-        public DialogFragment(int contentLayoutId) : base(contentLayoutId) { }
         protected DialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public Dialog Dialog { get; private set; }
@@ -97,8 +96,6 @@ namespace AndroidX.Fragment.App
             if (theme != 0) Theme = theme;
         }
 
-        public Dialog RequireDialog() => Dialog ?? throw new Java.Lang.IllegalStateException($"DialogFragment {this} does not have a Dialog.");
-
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(RequireContext(), Theme);
         public virtual void OnCancel(IDialogInterface dialog) { }
         public virtual void OnDismiss(IDialogInterface dialog)
@@ -119,14 +116,7 @@ namespace AndroidX.Fragment.App
             return transaction.Commit();
         }
 
-        public void ShowNow(FragmentManager manager, string tag)
-        {
-            _dismissed = false;
-            manager.BeginTransaction().Add(this, tag).CommitNow();
-        }
-
         public virtual void Dismiss() => DismissInternal(false);
-        public virtual void DismissAllowingStateLoss() => DismissInternal(false);
 
         void DismissInternal(bool fromOnDismiss)
         {

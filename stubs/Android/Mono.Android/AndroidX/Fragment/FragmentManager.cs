@@ -40,17 +40,12 @@ namespace AndroidX.Fragment.App
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
-        public Fragment FindFragmentById(int id) =>
-            _added.LastOrDefault(f => f.Id == id) ?? _backStack.SelectMany(r => r.Fragments).LastOrDefault(f => f.Id == id);
         public Fragment FindFragmentByTag(string tag) =>
             tag == null ? null : _added.LastOrDefault(f => f.Tag == tag) ?? _backStack.SelectMany(r => r.Fragments).LastOrDefault(f => f.Tag == tag);
 
         public void AddOnBackStackChangedListener(IOnBackStackChangedListener listener) => _listeners.Add(listener);
-        public void RemoveOnBackStackChangedListener(IOnBackStackChangedListener listener) => _listeners.Remove(listener);
 
         public void PopBackStack() => Enqueue(() => PopInternal(null, -1, 0));
-        public void PopBackStack(string name, int flags) => Enqueue(() => PopInternal(name, -1, flags));
-        public void PopBackStack(int id, int flags) => Enqueue(() => PopInternal(null, id, flags));
         public bool PopBackStackImmediate()
         {
             ExecutePendingTransactions();
@@ -413,7 +408,6 @@ namespace AndroidX.Fragment.App
         internal IEnumerable<Fragment> Fragments => Ops.Select(o => o.Fragment).Concat(Ops.SelectMany(o => o.Removed)).Where(f => f != null);
         public int Id { get; internal set; } = -1;
         public string Name { get; private set; }
-        public bool IsEmpty => Ops.Count == 0;
         public bool IsAddToBackStackAllowed { get; private set; } = true;
 
         FragmentTransaction Op(FragmentManager.OpCommand command, Fragment fragment, int containerId = 0, string tag = null)
@@ -425,15 +419,11 @@ namespace AndroidX.Fragment.App
 
         public FragmentTransaction Add(Fragment fragment, string tag) => Op(FragmentManager.OpCommand.Add, fragment, 0, tag);
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => Op(FragmentManager.OpCommand.Add, fragment, containerViewId);
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Op(FragmentManager.OpCommand.Add, fragment, containerViewId, tag);
         public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Op(FragmentManager.OpCommand.Replace, fragment, containerViewId);
         public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Op(FragmentManager.OpCommand.Replace, fragment, containerViewId, tag);
         public FragmentTransaction Remove(Fragment fragment) => Op(FragmentManager.OpCommand.Remove, fragment);
-        public FragmentTransaction Hide(Fragment fragment) => Op(FragmentManager.OpCommand.Hide, fragment);
-        public FragmentTransaction Show(Fragment fragment) => Op(FragmentManager.OpCommand.Show, fragment);
         public FragmentTransaction Detach(Fragment fragment) => Op(FragmentManager.OpCommand.Detach, fragment);
         public FragmentTransaction Attach(Fragment fragment) => Op(FragmentManager.OpCommand.Attach, fragment);
-        public FragmentTransaction SetPrimaryNavigationFragment(Fragment fragment) => Op(FragmentManager.OpCommand.SetPrimaryNavigation, fragment);
 
         public FragmentTransaction AddToBackStack(string name)
         {
@@ -442,10 +432,6 @@ namespace AndroidX.Fragment.App
             Name = name;
             return this;
         }
-        public FragmentTransaction DisallowAddToBackStack() { IsAddToBackStackAllowed = false; return this; }
-        public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
-        public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
-        public FragmentTransaction SetTransition(int transit) => this;
         public FragmentTransaction SetReorderingAllowed(bool reorderingAllowed) => this;
 
         public int Commit() => CommitInternal(false);

@@ -18,8 +18,6 @@ namespace AndroidX.RecyclerView.Widget
     public class RecyclerView : ViewGroup
     {
         public const int NoPosition = -1;
-        public const int Horizontal = 0;
-        public const int Vertical = 1;
         public const int ScrollStateIdle = 0, ScrollStateDragging = 1, ScrollStateSettling = 2;
 
         /// <summary>How many items the stand-in screen shows at once (for visible-position queries).</summary>
@@ -34,7 +32,6 @@ namespace AndroidX.RecyclerView.Widget
         bool _rebuilding, _dirty, _layoutPending, _rebuildOnAttach;
         int _firstVisible;
 
-        public RecyclerView(Context context) : this(context, null) { }
         public RecyclerView(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
         public RecyclerView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { _observer = new Observer(this); }
         protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { _observer = new Observer(this); }
@@ -95,21 +92,14 @@ namespace AndroidX.RecyclerView.Widget
         }
 
         public bool HasFixedSize { get; private set; }
-        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
-        public bool NestedScrollingEnabled { get; set; } = true;
-        public ItemAnimator GetItemAnimator() => _itemAnimator;
-        public void SetItemAnimator(ItemAnimator animator) => _itemAnimator = animator;
         ItemAnimator _itemAnimator;
-        public int ScrollState { get; private set; }
 
         public void AddItemDecoration(ItemDecoration decor) => _decorations.Add(decor);
-        public void AddItemDecoration(ItemDecoration decor, int index) => _decorations.Insert(index < 0 ? _decorations.Count : index, decor);
         public void RemoveItemDecoration(ItemDecoration decor) => _decorations.Remove(decor);
         public int ItemDecorationCount => _decorations.Count;
         public ItemDecoration GetItemDecorationAt(int index) => _decorations[index];
 
         public void AddOnScrollListener(OnScrollListener listener) => _scrollListeners.Add(listener);
-        public void RemoveOnScrollListener(OnScrollListener listener) => _scrollListeners.Remove(listener);
         public void ClearOnScrollListeners() => _scrollListeners.Clear();
 
         internal int ItemCount => _adapter?.ItemCount ?? 0;
@@ -129,7 +119,6 @@ namespace AndroidX.RecyclerView.Widget
         }
         public virtual void SmoothScrollToPosition(int position) => ScrollToPosition(position);
         public void ScrollBy(int x, int y) => ScrollToPosition(y > 0 ? LastVisible + 1 : FirstVisible - 1);
-        public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
 
         void DispatchScrolled(int dx, int dy)
         {
@@ -138,15 +127,7 @@ namespace AndroidX.RecyclerView.Widget
 
         public ViewHolder GetChildViewHolder(View child) => _holders.FirstOrDefault(h => h.ItemView == child);
         public int GetChildAdapterPosition(View child) => GetChildViewHolder(child)?.AdapterPosition ?? NoPosition;
-        public int GetChildLayoutPosition(View child) => GetChildViewHolder(child)?.LayoutPosition ?? NoPosition;
         public ViewHolder FindViewHolderForAdapterPosition(int position) => _holders.FirstOrDefault(h => h.AdapterPosition == position);
-        public ViewHolder FindViewHolderForLayoutPosition(int position) => FindViewHolderForAdapterPosition(position);
-        public ViewHolder FindContainingViewHolder(View view)
-        {
-            for (var v = view; v != null; v = v.Parent as View)
-                if (v.Parent == this) return GetChildViewHolder(v);
-            return null;
-        }
 
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
@@ -266,11 +247,9 @@ namespace AndroidX.RecyclerView.Widget
             public virtual void OnViewRecycled(Java.Lang.Object holder) { }
             public virtual void OnViewAttachedToWindow(Java.Lang.Object holder) { }
             public virtual void OnViewDetachedFromWindow(Java.Lang.Object holder) { }
-            public virtual bool OnFailedToRecycleView(Java.Lang.Object holder) => false;
             public virtual void OnAttachedToRecyclerView(RecyclerView recyclerView) { }
             public virtual void OnDetachedFromRecyclerView(RecyclerView recyclerView) { }
 
-            public bool HasObservers => _observers.Count > 0;
             public virtual void RegisterAdapterDataObserver(AdapterDataObserver observer) { if (!_observers.Contains(observer)) _observers.Add(observer); }
             public virtual void UnregisterAdapterDataObserver(AdapterDataObserver observer) => _observers.Remove(observer);
 
@@ -280,12 +259,8 @@ namespace AndroidX.RecyclerView.Widget
             }
             public void NotifyDataSetChanged() => Notify(o => o.OnChanged());
             public void NotifyItemChanged(int position) => Notify(o => o.OnItemRangeChanged(position, 1));
-            public void NotifyItemChanged(int position, Java.Lang.Object payload) => Notify(o => o.OnItemRangeChanged(position, 1));
             public void NotifyItemRangeChanged(int positionStart, int itemCount) => Notify(o => o.OnItemRangeChanged(positionStart, itemCount));
-            public void NotifyItemRangeChanged(int positionStart, int itemCount, Java.Lang.Object payload) => Notify(o => o.OnItemRangeChanged(positionStart, itemCount));
-            public void NotifyItemInserted(int position) => Notify(o => o.OnItemRangeInserted(position, 1));
             public void NotifyItemRangeInserted(int positionStart, int itemCount) => Notify(o => o.OnItemRangeInserted(positionStart, itemCount));
-            public void NotifyItemRemoved(int position) => Notify(o => o.OnItemRangeRemoved(position, 1));
             public void NotifyItemRangeRemoved(int positionStart, int itemCount) => Notify(o => o.OnItemRangeRemoved(positionStart, itemCount));
             public void NotifyItemMoved(int fromPosition, int toPosition) => Notify(o => o.OnItemRangeMoved(fromPosition, toPosition, 1));
         }
@@ -304,20 +279,16 @@ namespace AndroidX.RecyclerView.Widget
         public abstract class ViewHolder : Java.Lang.Object
         {
             protected ViewHolder(View itemView) { ItemView = itemView ?? throw new ArgumentNullException(nameof(itemView)); }
-            protected ViewHolder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
             public View ItemView { get; }
             internal RecyclerView Owner { get; set; }
             internal int Position { get; set; } = NoPosition;
             public int AdapterPosition => Position;
             public int BindingAdapterPosition => Position;
-            public int AbsoluteAdapterPosition => Position;
             public int LayoutPosition => Position;
-            public int OldPosition => NoPosition;
             public long ItemId { get; internal set; } = NoPosition;
             public int ItemViewType { get; internal set; }
             public bool IsRecyclable { get; private set; } = true;
-            public void SetIsRecyclable(bool recyclable) => IsRecyclable = recyclable;
             public override string ToString() => $"ViewHolder{{position={Position} type={ItemViewType}}}";
         }
 
@@ -328,12 +299,7 @@ namespace AndroidX.RecyclerView.Widget
             protected LayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             internal RecyclerView RecyclerView { get; set; }
             public int ItemCount => RecyclerView?.ItemCount ?? 0;
-            public int ChildCount => RecyclerView?.ChildCount ?? 0;
-            public View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
-            public View FindViewByPosition(int position) => RecyclerView?.FindViewHolderForAdapterPosition(position)?.ItemView;
             public virtual void ScrollToPosition(int position) => RecyclerView?.ScrollToPosition(position);
-            public virtual bool CanScrollVertically() => false;
-            public virtual bool CanScrollHorizontally() => false;
         }
 
         [Register("androidx/recyclerview/widget/RecyclerView$State")]
@@ -348,8 +314,6 @@ namespace AndroidX.RecyclerView.Widget
             protected ItemDecoration() { }
             protected ItemDecoration(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             public virtual void OnDraw(Canvas c, RecyclerView parent, State state) { }
-            public virtual void OnDrawOver(Canvas c, RecyclerView parent, State state) { }
-            public virtual void GetItemOffsets(Rect outRect, View view, RecyclerView parent, State state) => outRect.Set(0, 0, 0, 0);
         }
 
         [Register("androidx/recyclerview/widget/RecyclerView$OnScrollListener")]
@@ -358,14 +322,11 @@ namespace AndroidX.RecyclerView.Widget
             protected OnScrollListener() { }
             protected OnScrollListener(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
-            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
         }
 
         [Register("androidx/recyclerview/widget/RecyclerView$ItemAnimator")]
         public abstract class ItemAnimator : Java.Lang.Object
         {
-            public long ChangeDuration { get; set; }
-            public long MoveDuration { get; set; }
         }
 
         [Register("androidx/recyclerview/widget/RecyclerView$LayoutParams")]
@@ -374,7 +335,6 @@ namespace AndroidX.RecyclerView.Widget
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs) { }
-            protected LayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         }
     }
 
@@ -385,27 +345,18 @@ namespace AndroidX.RecyclerView.Widget
 
         public LinearLayoutManager(Context context) : this(context, Vertical, false) { }
         public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { Orientation = orientation; ReverseLayout = reverseLayout; }
-        public LinearLayoutManager(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context) { }
         protected LinearLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int Orientation { get; set; }
         public bool ReverseLayout { get; set; }
-        public bool StackFromEnd { get; set; }
-        public override bool CanScrollVertically() => Orientation == Vertical;
-        public override bool CanScrollHorizontally() => Orientation == Horizontal;
         public int FindFirstVisibleItemPosition() => RecyclerView?.FirstVisible ?? RecyclerView.NoPosition;
         public int FindLastVisibleItemPosition() => RecyclerView?.LastVisible ?? RecyclerView.NoPosition;
-        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
-        public int FindLastCompletelyVisibleItemPosition() => FindLastVisibleItemPosition();
-        public void ScrollToPositionWithOffset(int position, int offset) => ScrollToPosition(position);
     }
 
     [Register("androidx/recyclerview/widget/GridLayoutManager")]
     public class GridLayoutManager : LinearLayoutManager
     {
         public GridLayoutManager(Context context, int spanCount) : base(context) { SpanCount = spanCount; }
-        public GridLayoutManager(Context context, int spanCount, int orientation, bool reverseLayout) : base(context, orientation, reverseLayout) { SpanCount = spanCount; }
-        protected GridLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public int SpanCount { get; set; }
     }
 
@@ -417,7 +368,6 @@ namespace AndroidX.RecyclerView.Widget
         protected DividerItemDecoration(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public int Orientation { get; set; }
         public Drawable Drawable { get; set; }
-        public void SetDrawable(Drawable drawable) => Drawable = drawable;
     }
 
     /// <summary>Drag and swipe support; <see cref="Drag"/> and <see cref="Swipe"/> act as a finger would.</summary>
@@ -436,8 +386,6 @@ namespace AndroidX.RecyclerView.Widget
             _recyclerView = recyclerView;
             recyclerView?.AddItemDecoration(this);
         }
-        public void StartDrag(RecyclerView.ViewHolder viewHolder) { }
-        public void StartSwipe(RecyclerView.ViewHolder viewHolder) { }
 
         /// <summary>Drags the item at one position to another as a finger would: passing over each
         /// item on the way, the callback is asked to move it one place; returns false when the
@@ -457,12 +405,6 @@ namespace AndroidX.RecyclerView.Widget
             return moved;
         }
 
-        public void Swipe(int position, int direction)
-        {
-            var holder = _recyclerView?.FindViewHolderForAdapterPosition(position);
-            if (holder != null) _callback.OnSwiped(holder, direction);
-        }
-
         [Register("androidx/recyclerview/widget/ItemTouchHelper$Callback")]
         public abstract class Callback : Java.Lang.Object
         {
@@ -473,9 +415,6 @@ namespace AndroidX.RecyclerView.Widget
             public abstract void OnSwiped(RecyclerView.ViewHolder viewHolder, int direction);
             public virtual void OnMoved(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, int fromPos, RecyclerView.ViewHolder target, int toPos, int x, int y) { }
             public virtual void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) { }
-            public virtual void OnSelectedChanged(RecyclerView.ViewHolder viewHolder, int actionState) { }
-            public virtual bool IsLongPressDragEnabled => true;
-            public virtual bool IsItemViewSwipeEnabled => true;
             public static int MakeMovementFlags(int dragFlags, int swipeFlags) => (swipeFlags << 8) | (dragFlags << 16);
         }
 

@@ -32,10 +32,6 @@ namespace AndroidX.ViewPager.Widget
         public virtual void FinishUpdate(ViewGroup container) { }
         public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
         public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
-        public string GetPageTitle(int position) => GetPageTitleFormatted(position)?.ToString();
-        public virtual float GetPageWidth(int position) => 1f;
-        public virtual IParcelable SaveState() => null;
-        public virtual void RestoreState(IParcelable state, Java.Lang.ClassLoader loader) { }
         public virtual void NotifyDataSetChanged() => DataSetChanged?.Invoke(this, EventArgs.Empty);
     }
 
@@ -48,9 +44,7 @@ namespace AndroidX.ViewPager.Widget
         int _currentItem, _offscreenPageLimit = 1;
         Java.Lang.Object _primary;
 
-        public ViewPager(Context context) : base(context) { }
         public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected ViewPager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public event EventHandler<PageSelectedEventArgs> PageSelected;
         public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
@@ -119,10 +113,6 @@ namespace AndroidX.ViewPager.Widget
             foreach (var l in _listeners.ToArray()) l.OnPageSelected(item);
         }
 
-        public void AddOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Add(listener);
-        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => _listeners.Remove(listener);
-        public void ClearOnPageChangeListeners() => _listeners.Clear();
-
         void Adapter_DataSetChanged(object sender, EventArgs e)
         {
             _adapter.StartUpdate(this);
@@ -171,9 +161,7 @@ namespace AndroidX.ViewPager.Widget
         [Register("androidx/viewpager/widget/ViewPager$OnPageChangeListener", DoNotGenerateAcw = true)]
         public interface IOnPageChangeListener
         {
-            void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
             void OnPageSelected(int position);
-            void OnPageScrollStateChanged(int state);
         }
 
         public class PageSelectedEventArgs : EventArgs
@@ -184,7 +172,6 @@ namespace AndroidX.ViewPager.Widget
 
         public class PageScrollStateChangedEventArgs : EventArgs
         {
-            public PageScrollStateChangedEventArgs(int state) { State = state; }
             public int State { get; }
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for Java.Interop.EventHelper, TypeManager and JavaObjectExtensions of Mono.Android:
-// the helpers generated bindings use for listener events, Java-to-managed type lookup and casts.
+// Stand-in for Java.Interop.EventHelper and TypeManager of Mono.Android: the helpers generated
+// bindings use for listener events and Java-to-managed type lookup.
 using System;
 using System.Collections.Generic;
 using Android.Runtime;
@@ -57,33 +57,5 @@ namespace Java.Interop
 					return mapping.Substring(prefix.Length);
 			return null;
 		}
-
-		/// <summary>The managed type registered for a Java class name ("pkg/Name"), or null.</summary>
-		public static Type GetJavaToManagedType(string javaType)
-		{
-			var slash = javaType.LastIndexOf('/');
-			var package = slash < 0 ? string.Empty : javaType.Substring(0, slash);
-			lock (Registrations)
-				foreach (var (packages, lookups) in Registrations)
-					for (var i = 0; i < packages.Length; i++)
-						if (packages[i] == package)
-							return lookups[i](javaType);
-			return null;
-		}
-	}
-
-	public static class JavaObjectExtensions
-	{
-		public static TResult JavaCast<TResult>(this IJavaPeerable instance) where TResult : class, IJavaPeerable
-			=> instance == null ? null : instance as TResult ?? throw new InvalidCastException("Unable to convert instance of type '" + instance.GetType().FullName + "' to type '" + typeof(TResult).FullName + "'.");
-	}
-}
-
-namespace Android.Runtime
-{
-	public static class Extensions
-	{
-		public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
-			=> instance == null ? null : instance as TResult ?? throw new InvalidCastException("Unable to convert instance of type '" + instance.GetType().FullName + "' to type '" + typeof(TResult).FullName + "'.");
 	}
 }

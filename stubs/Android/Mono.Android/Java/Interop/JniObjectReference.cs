@@ -10,7 +10,6 @@ namespace Java.Interop
 	{
 		public IntPtr Handle { get; }
 		public JniObjectReferenceType Type { get; }
-		public bool IsValid => Handle != IntPtr.Zero;
 
 		public JniObjectReference(IntPtr handle, JniObjectReferenceType type = JniObjectReferenceType.Local)
 		{
@@ -25,16 +24,10 @@ namespace Java.Interop
 		readonly long _bits;
 
 		public JniArgumentValue(bool value) { _bits = value ? 1 : 0; }
-		public JniArgumentValue(sbyte value) { _bits = value; }
-		public JniArgumentValue(char value) { _bits = value; }
-		public JniArgumentValue(short value) { _bits = value; }
 		public JniArgumentValue(int value) { _bits = value; }
 		public JniArgumentValue(long value) { _bits = value; }
 		public JniArgumentValue(float value) { _bits = BitConverter.SingleToInt32Bits(value); }
-		public JniArgumentValue(double value) { _bits = BitConverter.DoubleToInt64Bits(value); }
 		public JniArgumentValue(IntPtr value) { _bits = (long)value; }
-		public JniArgumentValue(JniObjectReference value) { _bits = (long)value.Handle; }
-		public JniArgumentValue(IJavaPeerable value) { _bits = value == null ? 0 : (long)value.PeerReference.Handle; }
 
 		internal IntPtr Handle => new IntPtr(_bits);
 

@@ -29,12 +29,6 @@ namespace Java.Lang
 			return Classes.GetOrAdd(type, t => new Class(t));
 		}
 
-		public static Class ForName(string className)
-		{
-			var type = Type.GetType(className);
-			return type == null ? throw new ClassNotFoundException(className) : FromType(type);
-		}
-
 		/// <summary>The Java name: from the type's [Register] when it has one, else the managed
 		/// full name in lower-case package form.</summary>
 		public string Name
@@ -49,11 +43,8 @@ namespace Java.Lang
 			}
 		}
 
-		public string SimpleName => ManagedType.Name;
-		public string CanonicalName => Name;
 		public ClassLoader ClassLoader => ClassLoader.SystemClassLoader;
 		public bool IsInstance(Object obj) => obj != null && ManagedType.IsInstanceOfType(obj);
-		public bool IsAssignableFrom(Class cls) => cls != null && ManagedType.IsAssignableFrom(cls.ManagedType);
 		public override string ToString() => (ManagedType.IsInterface ? "interface " : "class ") + Name;
 	}
 }

@@ -62,8 +62,6 @@ namespace Java.Lang
 		public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
 			=> GetObject<T>(handle, transfer);
 
-		public static Object GetObject(IntPtr handle, JniHandleOwnership transfer) => GetObject<Object>(handle, transfer);
-
 		public void Dispose()
 		{
 			Dispose(true);
@@ -81,10 +79,5 @@ namespace Java.Lang
 
 		public static implicit operator Object(string value) => value == null ? null : new String(value);
 		public static implicit operator Object(bool value) => new Boolean(value);
-		public static implicit operator Object(int value) => new Integer(value);
-		public static implicit operator Object(long value) => new Long(value);
-		public static implicit operator Object(float value) => new Float(value);
-		public static implicit operator Object(double value) => new Double(value);
-		public static explicit operator string(Object value) => value?.ToString();
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for java.lang.Runnable, java.lang.System, java.lang.annotation.Annotation and the
-// small java.lang helpers Mono.Android offers.
+// Stand-in for java.lang.Runnable, java.lang.System and java.lang.annotation.Annotation as
+// Mono.Android binds them.
 using System;
 using Android.Runtime;
 using Java.Interop;
@@ -12,27 +12,10 @@ namespace Java.Lang
 		void Run();
 	}
 
-	/// <summary>A Runnable that runs a managed action.</summary>
-	[Register("mono/java/lang/Runnable")]
-	public sealed class Runnable : Object, IRunnable
-	{
-		readonly Action _handler;
-		public Runnable(Action handler) { _handler = handler ?? throw new ArgumentNullException(nameof(handler)); }
-		public void Run() => _handler();
-	}
-
-	[Register("java/lang/Iterable", "", "Java.Lang.IIterableInvoker")]
-	public interface IIterable : IJavaObject, IJavaPeerable
-	{
-	}
-
 	[Register("java/lang/System", DoNotGenerateAcw = true)]
 	public static class JavaSystem
 	{
 		public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-		public static long NanoTime() => System.Diagnostics.Stopwatch.GetTimestamp() * (1_000_000_000L / System.Diagnostics.Stopwatch.Frequency);
-		public static string GetProperty(string key) => null;
-		public static string LineSeparator() => "\n";
 	}
 }
 

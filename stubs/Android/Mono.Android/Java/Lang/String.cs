@@ -16,13 +16,6 @@ namespace Java.Lang
 		string ToString();
 	}
 
-	public static class ICharSequenceExtensions
-	{
-		public static string SubSequence(this ICharSequence self, int start, int end) => self.SubSequenceFormatted(start, end)?.ToString();
-		public static string[] ToStringArray(this ICharSequence[] sequences)
-			=> sequences == null ? null : Array.ConvertAll(sequences, s => s?.ToString());
-	}
-
 	[Register("java/lang/String", DoNotGenerateAcw = true)]
 	public sealed class String : Object, ICharSequence, IComparable
 	{
@@ -30,7 +23,6 @@ namespace Java.Lang
 
 		public String() : this(string.Empty) { }
 		public String(string value) { _value = value ?? string.Empty; }
-		public String(char[] value) : this(new string(value)) { }
 
 		public char CharAt(int index) => _value[index];
 		public int Length() => _value.Length;
@@ -46,15 +38,4 @@ namespace Java.Lang
 
 namespace Android.Runtime
 {
-	/// <summary>Conversions between .NET strings and Java char sequences.</summary>
-	public static class CharSequence
-	{
-		public static Java.Lang.ICharSequence[] ArrayFromStringArray(string[] val)
-			=> val == null ? null : Array.ConvertAll(val, s => s == null ? null : (Java.Lang.ICharSequence)new Java.Lang.String(s));
-	}
-
-	public static class StringExtensions
-	{
-		public static Java.Lang.ICharSequence ToJavaString(this string self) => self == null ? null : new Java.Lang.String(self);
-	}
 }

@@ -22,8 +22,6 @@ namespace Java.Lang
 		public JniObjectReference PeerReference => new JniObjectReference(_handle);
 		public virtual JniPeerMembers JniPeerMembers => _members;
 		public Throwable Cause => InnerException as Throwable;
-		public virtual string LocalizedMessage => Message;
-		public void PrintStackTrace() => Console.Error.WriteLine(ToString());
 
 		public void Dispose()
 		{
@@ -32,8 +30,6 @@ namespace Java.Lang
 		}
 
 		protected virtual void Dispose(bool disposing) { _handle = IntPtr.Zero; }
-
-		public static Throwable FromException(System.Exception e) => e as Throwable ?? new Throwable(e?.Message);
 	}
 
 	[Register("java/lang/Exception", DoNotGenerateAcw = true)]
@@ -41,8 +37,6 @@ namespace Java.Lang
 	{
 		public Exception() { }
 		public Exception(string message) : base(message) { }
-		public Exception(string message, Throwable cause) : base(message, cause) { }
-		public Exception(Throwable cause) : base(cause) { }
 		protected Exception(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 	}
 
@@ -51,7 +45,6 @@ namespace Java.Lang
 	{
 		public RuntimeException() { }
 		public RuntimeException(string message) : base(message) { }
-		protected RuntimeException(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 	}
 
 	[Register("java/lang/IllegalStateException", DoNotGenerateAcw = true)]

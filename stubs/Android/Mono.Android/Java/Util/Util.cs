@@ -15,12 +15,7 @@ namespace Java.Util
 		Locale(CultureInfo culture) { _culture = culture; }
 
 		public static Locale Default => new Locale(CultureInfo.CurrentCulture);
-		public static Locale English => new Locale("en");
-		public static Locale Us => new Locale("en", "US");
-		public string Language => _culture.TwoLetterISOLanguageName;
 		public string Country => _culture.Name.Contains('-') ? _culture.Name.Substring(_culture.Name.IndexOf('-') + 1) : string.Empty;
-		public string DisplayName => _culture.DisplayName;
-		public string ToLanguageTag() => _culture.Name;
 		public override string ToString() => _culture.Name.Replace('-', '_');
 	}
 }
@@ -33,28 +28,18 @@ namespace Java.Util.Concurrent
 		readonly long _nanos;
 		TimeUnit(long nanos) { _nanos = nanos; }
 
-		public static TimeUnit Nanoseconds { get; } = new TimeUnit(1);
-		public static TimeUnit Microseconds { get; } = new TimeUnit(1_000);
-		public static TimeUnit Milliseconds { get; } = new TimeUnit(1_000_000);
 		public static TimeUnit Seconds { get; } = new TimeUnit(1_000_000_000);
-		public static TimeUnit Minutes { get; } = new TimeUnit(60_000_000_000);
-		public static TimeUnit Hours { get; } = new TimeUnit(3_600_000_000_000);
 		public static TimeUnit Days { get; } = new TimeUnit(86_400_000_000_000);
-
-		public long ToMillis(long duration) => duration * _nanos / 1_000_000;
 	}
 
 	[Register("java/util/concurrent/Executor", "", "Java.Util.Concurrent.IExecutorInvoker")]
 	public interface IExecutor : IJavaObject, IJavaPeerable
 	{
-		void Execute(Java.Lang.IRunnable command);
 	}
 
 	[Register("java/util/concurrent/ExecutorService", "", "Java.Util.Concurrent.IExecutorServiceInvoker")]
 	public interface IExecutorService : IExecutor
 	{
-		bool IsShutdown { get; }
-		void Shutdown();
 	}
 
 	[Register("java/util/concurrent/Future", "", "Java.Util.Concurrent.IFutureInvoker")]

@@ -11,10 +11,5 @@ namespace Org.Json
 		readonly Dictionary<string, Java.Lang.Object> _values = new Dictionary<string, Java.Lang.Object>();
 
 		public JSONObject() { }
-
-		public int Length() => _values.Count;
-		public bool Has(string name) => _values.ContainsKey(name);
-		public Java.Lang.Object Opt(string name) => _values.TryGetValue(name, out var v) ? v : null;
-		public JSONObject Put(string name, Java.Lang.Object value) { _values[name] = value; return this; }
 	}
 }

@@ -7,6 +7,5 @@ namespace Org.W3c.Dom.Xpath
 	[Register("org/w3c/dom/xpath/XPathResult", "", "Org.W3c.Dom.Xpath.IXPathResultInvoker")]
 	public interface IXPathResult : IJavaObject, IJavaPeerable
 	{
-		string StringValue { get; }
 	}
 }

@@ -49,7 +49,6 @@ namespace Android.Content.PM
 		public string PackageName { get; set; }
 		public string VersionName { get; set; }
 		public int VersionCode { get; set; }
-		public long LongVersionCode => VersionCode;
 	}
 
 	[Register("android/content/pm/PackageManager", DoNotGenerateAcw = true)]
@@ -64,7 +63,6 @@ namespace Android.Content.PM
 		public static int AppVersionCode { get; set; } = 1;
 
 		public PackageManager() { }
-		protected PackageManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
 			=> InstalledActivities.Where(a => a.Action == intent?.Action).Select(a => new ResolveInfo { ActivityInfo = a.Activity }).ToList();
@@ -79,13 +77,6 @@ namespace Android.Content.PM
 			var intent = new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).SetPackage(packageName);
 			return intent.AddFlags(ActivityFlags.NewTask);
 		}
-
-		public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
-			=> packageName == Context.AppPackageName
-				? new PackageInfo { PackageName = packageName, VersionName = AppVersionName, VersionCode = AppVersionCode }
-				: throw new NameNotFoundException(packageName);
-
-		public bool HasSystemFeature(string name) => false;
 
 		public class NameNotFoundException : Java.Lang.Exception
 		{

@@ -13,12 +13,5 @@ namespace Android.Content.Res
 		public static string AssetsFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Assets");
 
 		internal AssetManager() { }
-
-		public Stream Open(string fileName) => File.OpenRead(Path.Combine(AssetsFolder, fileName));
-		public string[] List(string path)
-		{
-			var dir = Path.Combine(AssetsFolder, path ?? string.Empty);
-			return Directory.Exists(dir) ? Array.ConvertAll(Directory.GetFileSystemEntries(dir), Path.GetFileName) : Array.Empty<string>();
-		}
 	}
 }

@@ -17,17 +17,10 @@ namespace Android.Content.Res
 			_colors = colors ?? throw new ArgumentNullException(nameof(colors));
 		}
 
-		protected ColorStateList(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-		{
-			_states = new[] { Array.Empty<int>() };
-			_colors = new[] { 0 };
-		}
-
 		public static ColorStateList ValueOf(Color color) => new ColorStateList(new[] { Array.Empty<int>() }, new int[] { color });
 
 		/// <summary>The colour of the first entry whose state set matches the empty state.</summary>
 		public int DefaultColor => GetColorForState(Array.Empty<int>(), new Color(_colors.Length > 0 ? _colors[0] : 0));
-		public bool IsStateful => _states.Length > 1 || (_states.Length == 1 && _states[0].Length > 0);
 
 		/// <summary>The colour of the first entry whose states (positive ids required, negative ids
 		/// forbidden) all agree with the given state set.</summary>
@@ -46,8 +39,5 @@ namespace Android.Content.Res
 			}
 			return defaultColor;
 		}
-
-		public ColorStateList WithAlpha(int alpha)
-			=> new ColorStateList(_states, Array.ConvertAll(_colors, c => (c & 0x00FFFFFF) | (alpha << 24)));
 	}
 }

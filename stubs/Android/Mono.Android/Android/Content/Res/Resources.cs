@@ -27,7 +27,6 @@ namespace Android.Content.Res
 		static readonly Dictionary<string, Dictionary<(string, string), string>> ValuesByFolder = new Dictionary<string, Dictionary<(string, string), string>>();
 
 		public Resources() { }
-		protected Resources(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public static Resources System { get; } = new Resources();
 
@@ -95,13 +94,6 @@ namespace Android.Content.Res
 			=> GetRawValue(id, out type) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
 
 		public virtual float GetDimension(int id) => ParseDimension(Require(id, out _), DisplayMetrics);
-		public virtual int GetDimensionPixelSize(int id)
-		{
-			var px = GetDimension(id);
-			var size = (int)(px + 0.5f);
-			return size != 0 ? size : px == 0 ? 0 : px > 0 ? 1 : -1;
-		}
-		public virtual int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
 
 		internal static float ParseDimension(string value, DisplayMetrics metrics)
 		{
@@ -129,12 +121,7 @@ namespace Android.Content.Res
 
 		static string Unescape(string s) => s.Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\n", "\n").Trim('"');
 
-		public virtual bool GetBoolean(int id) => Require(id, out _) == "true";
-		public virtual int GetInteger(int id) => int.Parse(Require(id, out _), CultureInfo.InvariantCulture);
-
-		public virtual Color GetColor(int id) => GetColor(id, null);
 		public virtual Color GetColor(int id, Theme theme) => Color.ParseColor(Require(id, out _));
-		public virtual ColorStateList GetColorStateList(int id) => GetColorStateList(id, null);
 		public virtual ColorStateList GetColorStateList(int id, Theme theme)
 		{
 			var raw = GetRawValue(id, out _);
@@ -163,16 +150,6 @@ namespace Android.Content.Res
 			if (slash >= 0) { defType = name.Substring(0, slash); name = name.Substring(slash + 1); }
 			return defType == null ? 0 : ResourceIdRegistry.GetId(defType, name);
 		}
-
-		public virtual string GetResourceName(int id)
-		{
-			var name = ResourceIdRegistry.GetName(id);
-			return name == null ? throw new NotFoundException("Resource ID #0x" + id.ToString("x")) : Context.AppPackageName + ":" + ResourceIdRegistry.GetTypeName(id) + "/" + name;
-		}
-
-		public virtual string GetResourceEntryName(int id) => ResourceIdRegistry.GetName(id) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
-
-		public TypedArray ObtainAttributes(IAttributeSet set, int[] attrs) => new TypedArray(this, set, attrs);
 
 		[Register("android/content/res/Resources$Theme", DoNotGenerateAcw = true)]
 		public sealed class Theme : Java.Lang.Object
@@ -210,11 +187,6 @@ namespace Android.Content.Res
 			}
 		}
 
-		protected TypedArray(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-		public int Length() => _values.Length;
-		public int IndexCount => _values.Count(v => v != null);
-		public bool HasValue(int index) => Get(index) != null;
 		string Get(int index) => index >= 0 && index < _values.Length ? _values[index] : null;
 
 		public string GetString(int index)
@@ -229,11 +201,8 @@ namespace Android.Content.Res
 		}
 
 		public string GetText(int index) => GetString(index);
-		public Java.Lang.ICharSequence GetTextFormatted(int index) => GetString(index) is string s ? new Java.Lang.String(s) : null;
 		public bool GetBoolean(int index, bool defValue) => Get(index) is string v ? v == "true" : defValue;
 		public int GetInt(int index, int defValue) => int.TryParse(Get(index), NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defValue;
-		public int GetInteger(int index, int defValue) => GetInt(index, defValue);
-		public float GetFloat(int index, float defValue) => float.TryParse(Get(index), NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defValue;
 		public int GetResourceId(int index, int defValue) => Get(index) is string v && v.StartsWith("@") ? ResourceIdRegistry.ResolveReference(v) : defValue;
 		public Color GetColor(int index, int defValue) => Get(index) is string v && v.StartsWith("#") ? Color.ParseColor(v) : new Color(defValue);
 
@@ -247,15 +216,6 @@ namespace Android.Content.Res
 
 		public int GetDimensionPixelSize(int index, int defValue) => (int)(GetDimension(index, defValue) + 0.5f);
 
-		public Drawable GetDrawable(int index)
-		{
-			var v = Get(index);
-			if (v == null) return null;
-			if (v.StartsWith("#")) return new ColorDrawable(Color.ParseColor(v));
-			var id = ResourceIdRegistry.ResolveReference(v);
-			return id == 0 ? null : _resources.GetDrawable(id);
-		}
-
 		public void Recycle() { }
 	}
 
@@ -263,7 +223,6 @@ namespace Android.Content.Res
 	public sealed class Configuration : Java.Lang.Object
 	{
 		public Configuration() { }
-		public Configuration(Configuration other) { Locale = other.Locale; ScreenWidthDp = other.ScreenWidthDp; ScreenHeightDp = other.ScreenHeightDp; FontScale = other.FontScale; }
 		public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
 		public int ScreenWidthDp { get; set; } = 411;
 		public int ScreenHeightDp { get; set; } = 731;

@@ -26,7 +26,6 @@ namespace Android.Text.Style
 	public class URLSpan : ClickableSpan
 	{
 		public URLSpan(string url) { URL = url; }
-		protected URLSpan(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public virtual string URL { get; }
 

@@ -9,12 +9,5 @@ namespace Org.Xml.Sax
 	public interface IAttributes : IJavaObject, IJavaPeerable
 	{
 		int Length { get; }
-		int GetIndex(string qName);
-		string GetLocalName(int index);
-		string GetQName(int index);
-		string GetType(int index);
-		string GetURI(int index);
-		string GetValue(int index);
-		string GetValue(string qName);
 	}
 }
