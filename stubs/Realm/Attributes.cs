@@ -27,8 +27,6 @@ namespace Realms
     {
         public bool AllMembers;
 
-        public bool Conditional;
-
         public PreserveAttribute()
         {
         }

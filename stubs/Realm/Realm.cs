@@ -49,12 +49,6 @@ namespace Realms
             lock (_store.Sync) return (T)_store.Add(obj, update, ActiveTransaction.Undo);
         }
 
-        public void Add<T>(IEnumerable<T> objs, bool update = false) where T : RealmObject
-        {
-            if (objs == null) throw new ArgumentNullException(nameof(objs));
-            foreach (var obj in objs) Add(obj, update);
-        }
-
         public void Remove(RealmObject obj)
         {
             if (obj == null) throw new ArgumentNullException(nameof(obj));
@@ -84,13 +78,6 @@ namespace Realms
             _store.WriteGate.Wait();
             ActiveTransaction = new Transaction(this);
             return ActiveTransaction;
-        }
-
-        /// <summary>Handles always see the current state; nothing to refresh.</summary>
-        public bool Refresh()
-        {
-            EnsureOpen();
-            return true;
         }
 
         public void Dispose()

@@ -27,11 +27,6 @@ namespace Xamarin.Essentials
             return Task.FromResult(uri.IsAbsoluteUri && OpenableSchemes.Contains(uri.Scheme));
         }
 
-        public static async Task OpenAsync(Uri uri)
-        {
-            if (!await TryOpenAsync(uri)) throw new InvalidOperationException($"No app can open {uri}.");
-        }
-
         public static Task<bool> TryOpenAsync(string uri) => TryOpenAsync(new Uri(uri));
 
         public static async Task<bool> TryOpenAsync(Uri uri)

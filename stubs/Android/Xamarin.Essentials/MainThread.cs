@@ -20,34 +20,5 @@ namespace Xamarin.Essentials
             if (IsMainThread || Dispatcher == null) action();
             else Dispatcher(action);
         }
-
-        public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func)
-        {
-            if (IsMainThread || Dispatcher == null)
-            {
-                try
-                {
-                    return Task.FromResult(func());
-                }
-                catch (Exception e)
-                {
-                    return Task.FromException<T>(e);
-                }
-            }
-
-            var tcs = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
-            Dispatcher(() =>
-            {
-                try
-                {
-                    tcs.TrySetResult(func());
-                }
-                catch (Exception e)
-                {
-                    tcs.TrySetException(e);
-                }
-            });
-            return tcs.Task;
-        }
     }
 }

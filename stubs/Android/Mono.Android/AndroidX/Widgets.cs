@@ -104,10 +104,8 @@ namespace AndroidX.CardView.Widget
     [Register("androidx/cardview/widget/CardView")]
     public class CardView : FrameLayout
     {
-        public CardView(Context context) : base(context) { }
         public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public float Radius { get; set; }
-        public ColorStateList CardBackgroundColor { get; private set; }
     }
 }
 
@@ -124,7 +122,7 @@ namespace AndroidX.SwipeRefreshLayout.Widget
         public virtual bool Refreshing { get; set; }
 
         [Register("androidx/swiperefreshlayout/widget/SwipeRefreshLayout$OnRefreshListener", DoNotGenerateAcw = true)]
-        public interface IOnRefreshListener { void OnRefresh(); }
+        public interface IOnRefreshListener { }
     }
 }
 

@@ -180,7 +180,6 @@ namespace ZXing.Mobile
 
         public bool IsScanning { get; private set; }
         public bool IsAnalyzing { get; private set; }
-        public bool IsTorchOn { get; private set; }
         public CameraResolution SelectedResolution { get; private set; }
 
         public void StartScanning(Action<Result> scanResultCallback, MobileBarcodeScanningOptions options = null)

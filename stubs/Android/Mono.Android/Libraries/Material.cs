@@ -68,7 +68,6 @@ namespace Google.Android.Material.Snackbar
         public View View { get; }
         public string Text { get; private set; }
         public int Duration { get; }
-        public bool IsShown { get; private set; }
     }
 }
 

@@ -13,7 +13,6 @@ namespace Android.Runtime
 		protected readonly ICollection<T> Items;
 
 		protected JavaCollectionBase(ICollection<T> items) { Items = items; }
-		protected JavaCollectionBase(IntPtr handle, JniHandleOwnership transfer, ICollection<T> items) : base(handle, transfer) { Items = items; }
 
 		public int Count => Items.Count;
 		public bool IsReadOnly => false;

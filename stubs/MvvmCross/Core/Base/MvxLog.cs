@@ -16,7 +16,6 @@ namespace MvvmCross.Logging
 
     public interface IMvxLogProvider
     {
-        IMvxLog GetLogFor(Type type);
         IMvxLog GetLogFor(string name);
     }
 
@@ -24,7 +23,6 @@ namespace MvvmCross.Logging
     {
         public MvxLogLevel MinimumLevel { get; set; } = MvxLogLevel.Info;
 
-        public IMvxLog GetLogFor(Type type) => GetLogFor(type.Name);
         public IMvxLog GetLogFor(string name) => new TraceLog(this, name);
 
         sealed class TraceLog : IMvxLog
@@ -49,9 +47,7 @@ namespace MvvmCross.Logging
 
     public static class MvxLogExtensions
     {
-        public static void Debug(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Debug, () => message, null, args);
         public static void Warn(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Warn, () => message, null, args);
-        public static void Error(this IMvxLog log, string message, params object[] args) => log.Log(MvxLogLevel.Error, () => message, null, args);
         public static void Error(this IMvxLog log, Exception exception, string message, params object[] args) => log.Log(MvxLogLevel.Error, () => message, exception, args);
     }
 

@@ -47,8 +47,6 @@ namespace MvvmCross.ViewModels
 
         public Type ViewModelType { get; set; }
 
-        public IDictionary<string, string> ParameterValues { get; set; } = new Dictionary<string, string>();
-
         public IDictionary<string, string> PresentationValues { get; set; } = new Dictionary<string, string>();
     }
 

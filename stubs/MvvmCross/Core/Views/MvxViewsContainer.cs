@@ -23,7 +23,6 @@ namespace MvvmCross.Views
     public interface IMvxViewsContainer : IMvxViewFinder
     {
         void Add(Type viewModelType, Type viewType);
-        void Add<TViewModel, TView>() where TViewModel : IMvxViewModel;
         void AddAll(IDictionary<Type, Type> viewModelViewLookup);
         bool TryGetViewType(Type viewModelType, out Type viewType);
     }
@@ -36,8 +35,6 @@ namespace MvvmCross.Views
         {
             lock (_bindingMap) _bindingMap[viewModelType] = viewType;
         }
-
-        public void Add<TViewModel, TView>() where TViewModel : IMvxViewModel => Add(typeof(TViewModel), typeof(TView));
 
         public void AddAll(IDictionary<Type, Type> viewModelViewLookup)
         {

@@ -40,18 +40,5 @@ namespace MvvmCross.Binding.Extensions
                 if (index++ == position) return item;
             return null;
         }
-
-        /// <summary>Index of the item (by Equals), or -1.</summary>
-        public static int GetPosition(this IEnumerable source, object item)
-        {
-            if (source is IList list) return list.IndexOf(item);
-            var index = 0;
-            foreach (var candidate in source ?? Array.Empty<object>())
-            {
-                if (Equals(candidate, item)) return index;
-                index++;
-            }
-            return -1;
-        }
     }
 }

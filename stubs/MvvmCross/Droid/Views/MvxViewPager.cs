@@ -96,11 +96,5 @@ namespace MvvmCross.Platforms.Android.Views.ViewPager
             var index = FragmentsInfo.FindIndex(info => info.CachedFragment == @object);
             return index < 0 ? AndroidViewPager.PagerAdapter.PositionNone : index;
         }
-
-        public override Java.Lang.ICharSequence GetPageTitleFormatted(int position)
-        {
-            var title = position >= 0 && position < FragmentsInfo.Count ? FragmentsInfo[position].Title : null;
-            return title == null ? null : new Java.Lang.String(title);
-        }
     }
 }

@@ -43,7 +43,6 @@ namespace Amazon.CognitoIdentityProvider
     {
         public static readonly AuthFlowType REFRESH_TOKEN_AUTH = new AuthFlowType("REFRESH_TOKEN_AUTH");
         public static readonly AuthFlowType USER_PASSWORD_AUTH = new AuthFlowType("USER_PASSWORD_AUTH");
-        public static readonly AuthFlowType USER_SRP_AUTH = new AuthFlowType("USER_SRP_AUTH");
 
         public AuthFlowType(string value) : base(value)
         {

@@ -12,7 +12,6 @@ namespace Android.Animation
     {
         readonly List<IAnimatorListener> _listeners = new List<IAnimatorListener>();
         protected Animator() { }
-        protected Animator(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public virtual long Duration { get; protected set; } = 300;
         public virtual Animator SetDuration(long duration) { Duration = duration; return this; }

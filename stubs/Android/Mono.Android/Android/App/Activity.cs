@@ -79,17 +79,9 @@ namespace Android.App
 
 		public ISharedPreferences GetPreferences(FileCreationMode mode) => GetSharedPreferences(LocalClassName, mode);
 
-		public void RunOnUiThread(Action action)
-		{
-			if (Looper.MainLooper.IsCurrentThread) action();
-			else new Handler(Looper.MainLooper).Post(action);
-		}
-
 		public override void StartActivity(Intent intent) => StartActivityForResult(intent, -1);
 
 		public virtual void StartActivityForResult(Intent intent, int requestCode) => RequestStart(intent, requestCode);
-
-		public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
 
 		public virtual void Finish()
 		{
@@ -108,7 +100,6 @@ namespace Android.App
 		protected virtual void OnPause() { IsResumed = false; Application?.Dispatch(c => c.OnActivityPaused(this)); }
 		protected virtual void OnStop() { IsStarted = false; Application?.Dispatch(c => c.OnActivityStopped(this)); }
 		protected virtual void OnDestroy() { IsDestroyed = true; Application?.Dispatch(c => c.OnActivityDestroyed(this)); }
-		protected virtual void OnSaveInstanceState(Bundle outState) => Application?.Dispatch(c => c.OnActivitySaveInstanceState(this, outState));
 		protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
 		protected virtual void OnNewIntent(Intent intent) { }
 		protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }

@@ -1,6 +1,6 @@
 // Stand-in for the smaller android.app pieces (Mono.Android binding): the manifest attributes,
-// Service, Notification, NotificationManager (which keeps the posted notifications),
-// PendingIntent and the dialog fragment style constants.
+// Service, Notification, NotificationManager (which keeps the posted notifications), the job
+// service and the dialog fragment style constants.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -83,22 +83,6 @@ namespace Android.App
 
 		/// <summary>The notifications on the status bar.</summary>
 		public IReadOnlyCollection<Notification> Posted { get { lock (_posted) return new List<Notification>(_posted.Values); } }
-
-		public void Notify(string tag, int id, Notification notification) { lock (_posted) _posted[(tag, id)] = notification; }
-		public void Cancel(string tag, int id) { lock (_posted) _posted.Remove((tag, id)); }
-	}
-
-	[Flags]
-	public enum PendingIntentFlags { OneShot = 1073741824, NoCreate = 536870912, CancelCurrent = 268435456, UpdateCurrent = 134217728, Immutable = 67108864, Mutable = 33554432 }
-
-	[Register("android/app/PendingIntent", DoNotGenerateAcw = true)]
-	public sealed class PendingIntent : Java.Lang.Object, IParcelable
-	{
-		PendingIntent(Context context, Intent intent, bool activity) { Context = context; Intent = intent; IsActivity = activity; }
-
-		public Context Context { get; }
-		public Intent Intent { get; }
-		public bool IsActivity { get; }
 	}
 }
 
@@ -107,7 +91,6 @@ namespace Android.App.Job
 	[Register("android/app/job/JobParameters", DoNotGenerateAcw = true)]
 	public class JobParameters : Java.Lang.Object
 	{
-		public int JobId { get; }
 	}
 
 	[Register("android/app/job/JobService", DoNotGenerateAcw = true)]

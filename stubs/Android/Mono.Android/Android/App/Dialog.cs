@@ -65,8 +65,6 @@ namespace Android.App
 			}
 		}
 
-		public View FindViewById(int id) => Window.DecorView?.FindViewById(id);
-
 		public void SetContentView(View view)
 		{
 			ContentParent.RemoveAllViews();

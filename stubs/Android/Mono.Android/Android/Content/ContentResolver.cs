@@ -47,7 +47,6 @@ namespace Android.Content
 	public abstract class ContentProvider : Java.Lang.Object
 	{
 		protected ContentProvider() { }
-		protected ContentProvider(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 		public Context Context { get; internal set; }
 	}
 

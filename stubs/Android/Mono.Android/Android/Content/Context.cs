@@ -72,9 +72,7 @@ namespace Android.Content
 			return new Java.IO.File(path);
 		}
 
-		public string GetString(int resId) => Resources.GetString(resId);
 		public Drawable GetDrawable(int id) => Resources.GetDrawable(id, Theme);
-		public Color GetColor(int id) => Resources.GetColor(id, Theme);
 		public ColorStateList GetColorStateList(int id) => Resources.GetColorStateList(id, Theme);
 
 		public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => Theme.ObtainStyledAttributes(set, attrs, 0, 0);
@@ -83,7 +81,6 @@ namespace Android.Content
 			=> Preferences.GetOrAdd(name ?? string.Empty, n => new SharedPreferences(System.IO.Path.Combine(AppDataDirectory, "shared_prefs", n + ".json")));
 
 		public virtual void StartActivity(Intent intent) => RequestStart(intent, -1);
-		public virtual void SendBroadcast(Intent intent) { }
 
 		public virtual Java.Lang.Object GetSystemService(string name)
 		{

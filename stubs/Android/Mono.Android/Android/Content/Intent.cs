@@ -124,8 +124,6 @@ namespace Android.Content
 	{
 		readonly List<Item> _items = new List<Item>();
 
-		public ClipData(string label, string[] mimeTypes, Item item) { Label = label; _items.Add(item); }
-
 		public string Label { get; }
 		public int ItemCount => _items.Count;
 		public Item GetItemAt(int index) => _items[index];
@@ -133,8 +131,6 @@ namespace Android.Content
 		[Register("android/content/ClipData$Item", DoNotGenerateAcw = true)]
 		public class Item : Java.Lang.Object
 		{
-			public Item(string text) { Text = text; }
-			public Item(Android.Net.Uri uri) { Uri = uri; }
 			public string Text { get; }
 			public Android.Net.Uri Uri { get; }
 			public Intent Intent { get; }

@@ -27,8 +27,6 @@ namespace Android.Graphics
         public override int GetHashCode() => _argb;
         public override string ToString() => $"Color [A={A}, R={R}, G={G}, B={B}]";
 
-        public static int Argb(int alpha, int red, int green, int blue) => (alpha << 24) | (red << 16) | (green << 8) | blue;
-
         /// <summary>Parses #RRGGBB, #AARRGGBB or a colour name, as android.graphics.Color.parseColor.</summary>
         public static Color ParseColor(string colorString)
         {

@@ -25,12 +25,9 @@ namespace Android.Graphics.Drawables
         public virtual int IntrinsicWidth { get; protected set; } = -1;
         public virtual int IntrinsicHeight { get; protected set; } = -1;
         public virtual int Alpha { get; set; } = 255;
-        public bool IsVisible { get; private set; } = true;
 
         public ColorFilter ColorFilter { get; private set; }
         public virtual void SetColorFilter(ColorFilter colorFilter) => ColorFilter = colorFilter;
-        public ColorStateList TintList { get; private set; }
-        public PorterDuff.Mode TintMode { get; private set; }
 
         public int[] State { get; private set; } = Array.Empty<int>();
         public virtual Drawable Current => this;
@@ -59,8 +56,6 @@ namespace Android.Graphics.Drawables
     {
         public GradientDrawable() { }
 
-        public Orientation GradientOrientation { get; set; }
-        public int[] Colors { get; set; }
         public ColorStateList Color { get; private set; }
         public ShapeType Shape { get; private set; }
         public float CornerRadius { get; private set; }
@@ -151,8 +146,6 @@ namespace Android.Graphics.Drawables.Shapes
     [Register("android/graphics/drawable/shapes/Shape")]
     public abstract class Shape : Java.Lang.Object
     {
-        public float Width { get; private set; }
-        public float Height { get; private set; }
     }
 
     [Register("android/graphics/drawable/shapes/RectShape")]

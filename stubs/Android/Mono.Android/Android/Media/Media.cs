@@ -20,7 +20,6 @@ namespace Android.Media
 	{
 		AudioAttributes() { }
 		public AudioContentType ContentType { get; private set; }
-		public AudioUsageKind Usage { get; private set; }
 
 		[Register("android/media/AudioAttributes$Builder", DoNotGenerateAcw = true)]
 		public class Builder : Java.Lang.Object

@@ -30,20 +30,10 @@ namespace Android.OS
 	{
 	}
 
-	[Flags]
-	public enum WakeLockFlags { Partial = 1, ScreenDim = 6, ScreenBright = 10, Full = 26, AcquireCausesWakeup = 268435456, OnAfterRelease = 536870912 }
-
 	[Register("android/os/PowerManager", DoNotGenerateAcw = true)]
 	public sealed class PowerManager : Java.Lang.Object
 	{
 		internal static readonly PowerManager Instance = new PowerManager();
 		PowerManager() { }
-
-		[Register("android/os/PowerManager$WakeLock", DoNotGenerateAcw = true)]
-		public sealed class WakeLock : Java.Lang.Object
-		{
-			internal WakeLock() { }
-			public bool IsHeld { get; private set; }
-		}
 	}
 }

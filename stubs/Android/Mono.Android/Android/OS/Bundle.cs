@@ -21,7 +21,6 @@ namespace Android.OS
 		public BaseBundle() { }
 		protected BaseBundle(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-		public bool ContainsKey(string key) => key != null && Map.ContainsKey(key);
 		public ICollection<string> KeySet() => Map.Keys.ToList();
 		public void Remove(string key) { if (key != null) Map.Remove(key); }
 
@@ -46,10 +45,7 @@ namespace Android.OS
 		T Read<T>(string key, T defaultValue) => key != null && Map.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
 
 		public string GetString(string key) => Read<string>(key, null);
-		public bool GetBoolean(string key, bool defaultValue) => Read(key, defaultValue);
 		public int GetInt(string key, int defaultValue) => Read(key, defaultValue);
-		public long GetLong(string key, long defaultValue) => Read(key, defaultValue);
-		public string[] GetStringArray(string key) => Read<string[]>(key, null);
 
 		public void PutString(string key, string value) => Map[key] = value;
 	}
@@ -61,19 +57,7 @@ namespace Android.OS
 		public Bundle(Bundle b) { if (b != null) foreach (var kv in b.Map) Map[kv.Key] = kv.Value; }
 		Bundle(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-		public float GetFloat(string key, float defaultValue) => key != null && Map.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-		public Bundle GetBundle(string key) => key != null && Map.TryGetValue(key, out var v) ? v as Bundle : null;
-		public Java.Lang.Object GetParcelable(string key) => key != null && Map.TryGetValue(key, out var v) ? v as Java.Lang.Object : null;
-		public IParcelable[] GetParcelableArray(string key) => key != null && Map.TryGetValue(key, out var v) ? v as IParcelable[] : null;
-
-		public void PutAll(Bundle bundle) { if (bundle != null) foreach (var kv in bundle.Map) Map[kv.Key] = kv.Value; }
-
 		internal void PutObject(string key, object value) => Map[key] = value;
 		internal object GetObject(string key) => key != null && Map.TryGetValue(key, out var v) ? v : null;
-	}
-
-	[Register("android/os/PersistableBundle", DoNotGenerateAcw = true)]
-	public sealed class PersistableBundle : BaseBundle
-	{
 	}
 }

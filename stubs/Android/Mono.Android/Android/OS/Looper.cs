@@ -181,12 +181,5 @@ namespace Android.OS
 			Looper.Enqueue(this, action, action, delayMillis);
 			return true;
 		}
-
-		public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis)
-		{
-			if (r == null) throw new ArgumentNullException(nameof(r));
-			Looper.Enqueue(this, r, r.Run, delayMillis);
-			return true;
-		}
 	}
 }

@@ -49,7 +49,6 @@ namespace Android.Text
 	public interface IEditable : ISpannable
 	{
 		IEditable Append(ICharSequence text);
-		IEditable Insert(int where, ICharSequence text);
 		IEditable Delete(int st, int en);
 		IEditable Replace(int st, int en, ICharSequence text);
 	}
@@ -93,14 +92,6 @@ namespace Android.Text
 		public override string ToString() => Text.ToString();
 		public IEnumerator<char> GetEnumerator() => Text.ToString().GetEnumerator();
 		IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-
-		public ICharSequence SubSequenceFormatted(int start, int end)
-		{
-			var sub = new SpannableStringBuilder(new Java.Lang.String(Text.ToString(start, end - start)));
-			foreach (var s in Spans.Where(s => s.End > start && s.Start < end))
-				sub.SetSpan(s.What, System.Math.Max(0, s.Start - start), System.Math.Min(end, s.End) - start, s.Flags);
-			return sub;
-		}
 
 		Span Find(Java.Lang.Object what) => Spans.FirstOrDefault(s => ReferenceEquals(s.What, what));
 
@@ -169,7 +160,6 @@ namespace Android.Text
 		}
 
 		public IEditable Append(ICharSequence text) => Replace(Text.Length, Text.Length, text);
-		public IEditable Insert(int where, ICharSequence text) => Replace(where, where, text);
 		public IEditable Delete(int st, int en) => Replace(st, en, null);
 	}
 }

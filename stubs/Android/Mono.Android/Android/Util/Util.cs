@@ -81,6 +81,4 @@ namespace Android.Util
         public override int GetHashCode() => Width * 31 + Height;
         public override string ToString() => $"{Width}x{Height}";
     }
-
-    public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
 }

@@ -130,9 +130,6 @@ namespace Android.Views
                 return _byId.TryGetValue(id, out var e) ? e[0].Type : _generatedIds.ContainsValue(id) ? "id" : null;
         }
 
-        /// <summary>The file of a resource id of the given folder type (layout, menu, xml...), or null.</summary>
-        public static string GetResourcePath(int id, string folderType) => FindResource(id, folderType).Path;
-
         /// <summary>The first registration declaring this id under the folder type whose folder holds the file.</summary>
         internal static (string Path, Registration Owner) FindResource(int id, string folderType)
         {

@@ -94,7 +94,6 @@ namespace Android.Views
             set => _enabled = value;
         }
         public virtual bool Clickable { get; set; }
-        public virtual bool LongClickable { get; set; }
         public virtual bool Focusable { get; set; }
         public virtual bool FocusableInTouchMode { get; set; }
         public virtual bool Selected { get; set; }
@@ -102,9 +101,6 @@ namespace Android.Views
         public virtual float Alpha { get; set; } = 1f;
         public virtual float ScaleX { get; set; } = 1f;
         public virtual float ScaleY { get; set; } = 1f;
-        public virtual float TranslationX { get; set; }
-        public virtual float TranslationY { get; set; }
-        public virtual float Rotation { get; set; }
         public virtual float Elevation { get; set; }
         public virtual bool ClipToOutline { get; set; }
         public Android.Animation.StateListAnimator StateListAnimator { get; set; }
@@ -152,18 +148,14 @@ namespace Android.Views
             PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
         }
 
-        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) =>
-            SetMeasuredDimension(MeasureSpec.GetSize(widthMeasureSpec), MeasureSpec.GetSize(heightMeasureSpec));
         protected void SetMeasuredDimension(int measuredWidth, int measuredHeight)
         {
             MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight;
         }
-        protected virtual void OnLayout(bool changed, int left, int top, int right, int bottom) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
         public void GetDrawingRect(Rect outRect) => outRect.Set(0, 0, Width, Height);
         public virtual void Invalidate() { }
         public virtual void RequestLayout() { }
-        protected virtual void OnDraw(Canvas canvas) { }
 
         /// <summary>Called by LayoutInflater once all children of this view were inflated.</summary>
         protected internal virtual void OnFinishInflate() { }
@@ -250,29 +242,20 @@ namespace Android.Views
             return handled;
         }
 
-        public virtual bool OnTouchEvent(MotionEvent e)
-        {
-            if (!Enabled) return Clickable;
-            if (e.Action == MotionEventActions.Up && (Clickable || HasOnClickListeners)) return PerformClick();
-            return false;
-        }
-
         internal void RaiseLayoutChange() =>
             LayoutChange?.Invoke(this, new LayoutChangeEventArgs(Left, Top, Right, Bottom, Left, Top, Right, Bottom));
 
         public interface IOnClickListener { void OnClick(View v); }
-        public interface IOnLongClickListener { bool OnLongClick(View v); }
-        public interface IOnTouchListener { bool OnTouch(View v, MotionEvent e); }
+        public interface IOnLongClickListener { }
+        public interface IOnTouchListener { }
         public interface IOnFocusChangeListener { void OnFocusChange(View v, bool hasFocus); }
 
         public class LongClickEventArgs : EventArgs
         {
-            public LongClickEventArgs(bool handled) { Handled = handled; }
             public bool Handled { get; set; }
         }
         public class TouchEventArgs : EventArgs
         {
-            public TouchEventArgs(bool handled, MotionEvent e) { Handled = handled; Event = e; }
             public bool Handled { get; set; }
             public MotionEvent Event { get; }
         }
@@ -295,6 +278,5 @@ namespace Android.Views
         }
     }
 
-    public enum MeasureSpecMode { Unspecified = 0, Exactly = 0x40000000, AtMost = unchecked((int)0x80000000) }
     public enum FocusSearchDirection { Backward = 1, Forward = 2, Left = 17, Up = 33, Right = 66, Down = 130 }
 }

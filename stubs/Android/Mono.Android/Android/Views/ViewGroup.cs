@@ -153,7 +153,6 @@ namespace Android.Views
                 TopMargin = Dim(attrs, "layout_marginTop", null, m);
                 BottomMargin = Dim(attrs, "layout_marginBottom", null, m);
             }
-            protected MarginLayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
             static int Dim(IAttributeSet attrs, string name, string alt, int fallback)
             {

@@ -28,7 +28,6 @@ namespace Android.Views
     public class KeyEvent : Java.Lang.Object
     {
         public KeyEventActions Action { get; }
-        public Keycode KeyCode { get; }
     }
 
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4 }
@@ -38,8 +37,6 @@ namespace Android.Views
     {
         float _x, _y;
         public MotionEventActions Action { get; private set; }
-        public long DownTime { get; private set; }
-        public long EventTime { get; private set; }
     }
 
     [Register("android/view/MenuItem", DoNotGenerateAcw = true)]
@@ -179,7 +176,6 @@ namespace Android.Views
         public WindowManagerFlags Flags { get; private set; }
         public SoftInput SoftInputMode { get; private set; }
         public Color StatusBarColor { get; private set; }
-        public Color NavigationBarColor { get; private set; }
         View _decorView;
         /// <summary>The window's root view, attached to the window.</summary>
         public View DecorView
@@ -192,14 +188,11 @@ namespace Android.Views
                 value?.SetWindowRoot(true);
             }
         }
-        public Drawable BackgroundDrawable { get; private set; }
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
         public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
         public void SetStatusBarColor(Color color) => StatusBarColor = color;
         public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
     }
-
-    public enum WindowFeatures { NoTitle = 1, ActionBar = 8 }
 
     public class WindowManagerLayoutParams : ViewGroup.LayoutParams
     {
@@ -227,8 +220,6 @@ namespace Android.Views
         public static DisplayMetrics Metrics { get; } = new DisplayMetrics();
         public void GetMetrics(DisplayMetrics outMetrics) => outMetrics.SetTo(Metrics);
     }
-
-    public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
 
     [Register("android/view/Surface")]
     public class Surface : Java.Lang.Object

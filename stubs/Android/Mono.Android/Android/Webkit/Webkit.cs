@@ -61,11 +61,6 @@ namespace Android.Webkit
 		public virtual void OnPageFinished(WebView view, string url) { }
 	}
 
-	[Register("android/webkit/WebChromeClient", DoNotGenerateAcw = true)]
-	public class WebChromeClient : Java.Lang.Object
-	{
-	}
-
 	[Register("android/webkit/WebView", DoNotGenerateAcw = true)]
 	public class WebView : ViewGroup
 	{
@@ -94,11 +89,5 @@ namespace Android.Webkit
 				_client?.OnPageFinished(this, url);
 			});
 		}
-	}
-
-	[Register("android/webkit/ValueCallback", "", "Android.Webkit.IValueCallbackInvoker")]
-	public interface IValueCallback : IJavaObject, Java.Interop.IJavaPeerable
-	{
-		void OnReceiveValue(Java.Lang.Object value);
 	}
 }

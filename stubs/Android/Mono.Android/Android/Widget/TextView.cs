@@ -45,7 +45,6 @@ namespace Android.Widget
         public TextView(Context context) : base(context) { }
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        public TextView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         internal override void ReadAttributes(IAttributeSet attrs)
@@ -115,7 +114,6 @@ namespace Android.Widget
         public float TextSize { get; set; } = 14f;
         public void SetTextColor(Color color) => _textColors = ColorStateList.ValueOf(color);
         public void SetTextColor(ColorStateList colors) => _textColors = colors;
-        public ColorStateList LinkTextColors { get; private set; }
 
         public Typeface Typeface { get; set; } = Typeface.Default;
         public virtual void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = Typeface.Create(tf, style);
@@ -143,8 +141,6 @@ namespace Android.Widget
         static Drawable Res(int id) => id == 0 ? null : new Drawable { ResourceId = id };
         public virtual ColorStateList CompoundDrawableTintList { get; set; }
 
-        public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
-
         public class EditorActionEventArgs : EventArgs
         {
             public EditorActionEventArgs(bool handled, Android.Views.InputMethods.ImeAction actionId, KeyEvent e) { Handled = handled; ActionId = actionId; Event = e; }
@@ -159,12 +155,9 @@ namespace Android.Widget
     {
         public EditText(Context context) : base(context) { Focusable = true; FocusableInTouchMode = true; }
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Focusable = true; FocusableInTouchMode = true; }
-        public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Focusable = true; FocusableInTouchMode = true; }
-        protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int SelectionStart { get; private set; }
         public int SelectionEnd { get; private set; }
-        public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
     }
 
     [Register("android/widget/Button")]
@@ -180,10 +173,7 @@ namespace Android.Widget
     public abstract class CompoundButton : Button
     {
         bool _checked;
-        protected CompoundButton(Context context) : base(context) { }
         protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected CompoundButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected CompoundButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         internal override void ReadAttributes(IAttributeSet attrs)
         {
@@ -216,7 +206,6 @@ namespace Android.Widget
         }
 
         public ColorStateList ButtonTintList { get; set; }
-        public Drawable ButtonDrawable { get; private set; }
 
         public interface IOnCheckedChangeListener { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
 

@@ -71,8 +71,6 @@ namespace Android.Widget
     {
         public ImageButton(Context context) : base(context) { Clickable = true; Focusable = true; }
         public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; Focusable = true; }
-        public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; Focusable = true; }
-        protected ImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
     [Register("android/widget/ProgressBar")]
@@ -183,7 +181,6 @@ namespace Android.Widget
         public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         protected RelativeLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
-        public GravityFlags Gravity { get; private set; }
         protected override ViewGroup.LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
         public override ViewGroup.LayoutParams GenerateLayoutParams(IAttributeSet attrs) => new LayoutParams(Context, attrs);
         protected override ViewGroup.LayoutParams GenerateLayoutParams(ViewGroup.LayoutParams p) => new LayoutParams(p);
@@ -304,9 +301,6 @@ namespace Android.Widget
     [Register("android/widget/RemoteViews")]
     public class RemoteViews : Java.Lang.Object
     {
-        public string Package { get; }
-        public int LayoutId { get; }
-        public Dictionary<int, string> Texts { get; } = new Dictionary<int, string>();
     }
 
     [Register("android/widget/AdapterView")]

@@ -18,8 +18,6 @@ namespace AndroidX.AppCompat.App
     {
         public AppCompatActivity() { }
         protected AppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public AndroidX.AppCompat.Widget.Toolbar SupportToolbar { get; private set; }
     }
 }
 
@@ -67,7 +65,6 @@ namespace AndroidX.AppCompat.Widget
 
         public class NavigationClickEventArgs : EventArgs
         {
-            public NavigationClickEventArgs(global::Android.Views.View v) { View = v; }
             public global::Android.Views.View View { get; }
         }
 
@@ -113,7 +110,6 @@ namespace AndroidX.AppCompat.Widget
             get => _searchSrcText?.Hint;
             set { if (_searchSrcText != null) _searchSrcText.Hint = value; }
         }
-        public bool Iconified { get; set; }
 
         /// <summary>Sets the query text and, when submit is true, submits it as the keyboard's search key would.</summary>
         public void SetQuery(string query, bool submit)
@@ -136,11 +132,6 @@ namespace AndroidX.AppCompat.Widget
             public QueryTextSubmitEventArgs(bool handled, string query) { Handled = handled; Query = query; }
             public bool Handled { get; set; }
             public string Query { get; }
-        }
-
-        public class CloseEventArgs : EventArgs
-        {
-            public bool Handled { get; set; }
         }
     }
 

@@ -18,7 +18,6 @@ namespace AndroidX.Fragment.App
         LayoutInflater _layoutInflater;
 
         public Fragment() { }
-        public Fragment(int contentLayoutId) { _contentLayoutId = contentLayoutId; }
         protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         internal int State { get; set; }
@@ -42,11 +41,9 @@ namespace AndroidX.Fragment.App
         public bool IsRemoving { get; internal set; }
         public bool IsResumed => State >= Resumed;
         public virtual bool UserVisibleHint { get; set; } = true;
-        public bool HasOptionsMenu { get; private set; }
         public bool IsMenuVisible { get; private set; } = true;
         public virtual void SetMenuVisibility(bool menuVisible) => IsMenuVisible = menuVisible;
 
-        public FragmentActivity RequireActivity() => Activity ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not attached to an activity.");
         public Context RequireContext() => Context ?? throw new Java.Lang.IllegalStateException($"Fragment {this} not attached to a context.");
 
         public LayoutInflater LayoutInflater => _layoutInflater ??= OnGetLayoutInflater(null);

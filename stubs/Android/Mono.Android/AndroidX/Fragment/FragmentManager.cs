@@ -436,7 +436,6 @@ namespace AndroidX.Fragment.App
 
         public int Commit() => CommitInternal(false);
         public int CommitAllowingStateLoss() => CommitInternal(false);
-        public void CommitNow() => CommitInternal(true);
         public void CommitNowAllowingStateLoss() => CommitInternal(true);
 
         int CommitInternal(bool now)

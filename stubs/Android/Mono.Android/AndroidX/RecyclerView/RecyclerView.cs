@@ -91,7 +91,6 @@ namespace AndroidX.RecyclerView.Widget
             if (layout != null) layout.RecyclerView = this;
         }
 
-        public bool HasFixedSize { get; private set; }
         ItemAnimator _itemAnimator;
 
         public void AddItemDecoration(ItemDecoration decor) => _decorations.Add(decor);
@@ -118,7 +117,6 @@ namespace AndroidX.RecyclerView.Widget
             if (old != _firstVisible) DispatchScrolled(0, _firstVisible - old);
         }
         public virtual void SmoothScrollToPosition(int position) => ScrollToPosition(position);
-        public void ScrollBy(int x, int y) => ScrollToPosition(y > 0 ? LastVisible + 1 : FirstVisible - 1);
 
         void DispatchScrolled(int dx, int dy)
         {
@@ -285,7 +283,6 @@ namespace AndroidX.RecyclerView.Widget
             internal int Position { get; set; } = NoPosition;
             public int AdapterPosition => Position;
             public int BindingAdapterPosition => Position;
-            public int LayoutPosition => Position;
             public long ItemId { get; internal set; } = NoPosition;
             public int ItemViewType { get; internal set; }
             public bool IsRecyclable { get; private set; } = true;
@@ -299,7 +296,6 @@ namespace AndroidX.RecyclerView.Widget
             protected LayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             internal RecyclerView RecyclerView { get; set; }
             public int ItemCount => RecyclerView?.ItemCount ?? 0;
-            public virtual void ScrollToPosition(int position) => RecyclerView?.ScrollToPosition(position);
         }
 
         [Register("androidx/recyclerview/widget/RecyclerView$State")]
@@ -345,7 +341,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public LinearLayoutManager(Context context) : this(context, Vertical, false) { }
         public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { Orientation = orientation; ReverseLayout = reverseLayout; }
-        protected LinearLayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int Orientation { get; set; }
         public bool ReverseLayout { get; set; }

@@ -9,7 +9,6 @@ namespace Java.IO
 	public class File : Java.Lang.Object
 	{
 		public File(string pathname) { Path = pathname ?? throw new ArgumentNullException(nameof(pathname)); }
-		public File(string parent, string child) : this(System.IO.Path.Combine(parent ?? string.Empty, child)) { }
 
 		public string Path { get; }
 		public string AbsolutePath => System.IO.Path.GetFullPath(Path);

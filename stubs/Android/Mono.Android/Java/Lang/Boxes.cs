@@ -6,7 +6,6 @@ namespace Java.Lang
 {
 	public abstract class Number : Object
 	{
-		public abstract double DoubleValue();
 	}
 
 	[Register("java/lang/Boolean", DoNotGenerateAcw = true)]
@@ -25,7 +24,6 @@ namespace Java.Lang
 	{
 		readonly int _value;
 		public Integer(int value) { _value = value; }
-		public override double DoubleValue() => _value;
 		public override string ToString() => _value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		public override bool Equals(object obj) => obj is Integer i && i._value == _value;
 		public override int GetHashCode() => _value;
@@ -36,7 +34,6 @@ namespace Java.Lang
 	{
 		readonly long _value;
 		public Long(long value) { _value = value; }
-		public override double DoubleValue() => _value;
 		public override string ToString() => _value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		public override bool Equals(object obj) => obj is Long l && l._value == _value;
 		public override int GetHashCode() => _value.GetHashCode();
@@ -47,7 +44,6 @@ namespace Java.Lang
 	{
 		readonly float _value;
 		public Float(float value) { _value = value; }
-		public override double DoubleValue() => _value;
 		public override string ToString() => _value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		public override bool Equals(object obj) => obj is Float f && f._value.Equals(_value);
 		public override int GetHashCode() => _value.GetHashCode();
@@ -58,7 +54,6 @@ namespace Java.Lang
 	{
 		readonly double _value;
 		public Double(double value) { _value = value; }
-		public override double DoubleValue() => _value;
 		public override string ToString() => _value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		public override bool Equals(object obj) => obj is Double d && d._value.Equals(_value);
 		public override int GetHashCode() => _value.GetHashCode();

@@ -32,7 +32,6 @@ namespace Java.Lang
 		internal static IntPtr class_ref => _members.JniPeerType.PeerReference.Handle;
 
 		public IntPtr Handle => _handle;
-		public JniObjectReference PeerReference => new JniObjectReference(_handle);
 		public virtual JniPeerMembers JniPeerMembers => _members;
 		protected virtual IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
 		protected virtual Type ThresholdType => _members.ManagedPeerType;

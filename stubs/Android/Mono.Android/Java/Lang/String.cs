@@ -12,7 +12,6 @@ namespace Java.Lang
 	{
 		char CharAt(int index);
 		int Length();
-		ICharSequence SubSequenceFormatted(int start, int end);
 		string ToString();
 	}
 
@@ -26,7 +25,6 @@ namespace Java.Lang
 
 		public char CharAt(int index) => _value[index];
 		public int Length() => _value.Length;
-		public ICharSequence SubSequenceFormatted(int start, int end) => new String(_value.Substring(start, end - start));
 		public override string ToString() => _value;
 		public override bool Equals(object obj) => obj is String s ? s._value == _value : obj is string t && t == _value;
 		public override int GetHashCode() => _value.GetHashCode();

@@ -14,12 +14,9 @@ namespace Java.Lang
 
 		public Throwable() { }
 		public Throwable(string message) : base(message) { }
-		public Throwable(string message, Throwable cause) : base(message, cause) { }
-		public Throwable(Throwable cause) : base(cause?.Message, cause) { }
 		protected Throwable(IntPtr handle, JniHandleOwnership transfer) { _handle = handle; }
 
 		public IntPtr Handle => _handle;
-		public JniObjectReference PeerReference => new JniObjectReference(_handle);
 		public virtual JniPeerMembers JniPeerMembers => _members;
 		public Throwable Cause => InnerException as Throwable;
 
@@ -37,7 +34,6 @@ namespace Java.Lang
 	{
 		public Exception() { }
 		public Exception(string message) : base(message) { }
-		protected Exception(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 	}
 
 	[Register("java/lang/RuntimeException", DoNotGenerateAcw = true)]
@@ -59,11 +55,5 @@ namespace Java.Lang
 	{
 		public IllegalArgumentException() { }
 		public IllegalArgumentException(string message) : base(message) { }
-	}
-
-	[Register("java/lang/ClassNotFoundException", DoNotGenerateAcw = true)]
-	public class ClassNotFoundException : Exception
-	{
-		public ClassNotFoundException(string message) : base(message) { }
 	}
 }

@@ -10,7 +10,6 @@ namespace Java.Util
 	public sealed class Locale : Java.Lang.Object
 	{
 		readonly CultureInfo _culture;
-		public Locale(string language) : this(language, string.Empty) { }
 		public Locale(string language, string country) { _culture = CultureInfo.GetCultureInfo(string.IsNullOrEmpty(country) ? language : language + "-" + country); }
 		Locale(CultureInfo culture) { _culture = culture; }
 

@@ -103,12 +103,6 @@ namespace MvvmCross.Binding.BindingContext
             Description.FallbackValue = fallback;
             return this;
         }
-
-        public MvxFluentBindingDescription<TTarget, TSource> Mode(MvxBindingMode mode)
-        {
-            Description.Mode = mode;
-            return this;
-        }
     }
 
     public class MvxFluentBindingDescriptionSet<TOwningTarget, TSource> where TOwningTarget : class, IMvxBindingContextOwner

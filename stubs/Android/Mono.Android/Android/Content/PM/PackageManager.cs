@@ -43,24 +43,12 @@ namespace Android.Content.PM
 		public ActivityInfo ActivityInfo { get; set; }
 	}
 
-	[Register("android/content/pm/PackageInfo", DoNotGenerateAcw = true)]
-	public class PackageInfo : Java.Lang.Object
-	{
-		public string PackageName { get; set; }
-		public string VersionName { get; set; }
-		public int VersionCode { get; set; }
-	}
-
 	[Register("android/content/pm/PackageManager", DoNotGenerateAcw = true)]
 	public class PackageManager : Java.Lang.Object
 	{
 		/// <summary>Activities of other apps on the stand-in phone, with the intent action each handles
 		/// (none unless the phone stand-in adds some).</summary>
 		public static IList<(string Action, ActivityInfo Activity)> InstalledActivities { get; } = new List<(string, ActivityInfo)>();
-
-		/// <summary>The version the app reports for itself.</summary>
-		public static string AppVersionName { get; set; } = "1.0";
-		public static int AppVersionCode { get; set; } = 1;
 
 		public PackageManager() { }
 
@@ -76,11 +64,6 @@ namespace Android.Content.PM
 				return null;
 			var intent = new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).SetPackage(packageName);
 			return intent.AddFlags(ActivityFlags.NewTask);
-		}
-
-		public class NameNotFoundException : Java.Lang.Exception
-		{
-			public NameNotFoundException(string name) : base(name) { }
 		}
 	}
 }

@@ -9,9 +9,6 @@ namespace Android.Content.Res
 	[Register("android/content/res/AssetManager", DoNotGenerateAcw = true)]
 	public sealed class AssetManager : Java.Lang.Object
 	{
-		/// <summary>The folder assets are read from.</summary>
-		public static string AssetsFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Assets");
-
 		internal AssetManager() { }
 	}
 }

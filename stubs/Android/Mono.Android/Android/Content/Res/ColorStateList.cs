@@ -19,9 +19,6 @@ namespace Android.Content.Res
 
 		public static ColorStateList ValueOf(Color color) => new ColorStateList(new[] { Array.Empty<int>() }, new int[] { color });
 
-		/// <summary>The colour of the first entry whose state set matches the empty state.</summary>
-		public int DefaultColor => GetColorForState(Array.Empty<int>(), new Color(_colors.Length > 0 ? _colors[0] : 0));
-
 		/// <summary>The colour of the first entry whose states (positive ids required, negative ids
 		/// forbidden) all agree with the given state set.</summary>
 		public int GetColorForState(int[] stateSet, Color defaultColor)

@@ -105,19 +105,6 @@ namespace Android.Content.Res
 		}
 
 		public virtual string GetString(int id) => Unescape(Require(id, out _));
-		public virtual string GetString(int id, params Java.Lang.Object[] formatArgs)
-		{
-			var format = GetString(id);
-			var i = 0;
-			// Java format specifiers (%s, %d, %1$s ...) are replaced by the arguments in order.
-			return global::System.Text.RegularExpressions.Regex.Replace(format, @"%(\d+\$)?[sdf]", m =>
-			{
-				var index = m.Groups[1].Success ? int.Parse(m.Groups[1].Value.TrimEnd('$')) - 1 : i++;
-				return formatArgs != null && index < formatArgs.Length ? formatArgs[index]?.ToString() : m.Value;
-			});
-		}
-		public virtual string GetText(int id) => GetString(id);
-		public virtual Java.Lang.ICharSequence GetTextFormatted(int id) => new Java.Lang.String(GetString(id));
 
 		static string Unescape(string s) => s.Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\n", "\n").Trim('"');
 
@@ -128,9 +115,6 @@ namespace Android.Content.Res
 			return raw != null && raw.StartsWith("#") ? ColorStateList.ValueOf(Color.ParseColor(raw)) : ColorStateList.ValueOf(Color.Black);
 		}
 
-		/// <summary>A drawable resource: a colour value gives a ColorDrawable, anything else a blank
-		/// placeholder drawable that remembers its resource id.</summary>
-		public virtual Drawable GetDrawable(int id) => GetDrawable(id, null);
 		public virtual Drawable GetDrawable(int id, Theme theme)
 		{
 			if (id == 0)
@@ -156,7 +140,6 @@ namespace Android.Content.Res
 		{
 			internal Theme(Resources resources) { Resources = resources; }
 			public Resources Resources { get; }
-			public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(Resources, null, attrs);
 			public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(Resources, set, attrs);
 			public bool ResolveAttribute(int resid, TypedValue outValue, bool resolveRefs) => false;
 		}
@@ -202,7 +185,6 @@ namespace Android.Content.Res
 
 		public string GetText(int index) => GetString(index);
 		public bool GetBoolean(int index, bool defValue) => Get(index) is string v ? v == "true" : defValue;
-		public int GetInt(int index, int defValue) => int.TryParse(Get(index), NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defValue;
 		public int GetResourceId(int index, int defValue) => Get(index) is string v && v.StartsWith("@") ? ResourceIdRegistry.ResolveReference(v) : defValue;
 		public Color GetColor(int index, int defValue) => Get(index) is string v && v.StartsWith("#") ? Color.ParseColor(v) : new Color(defValue);
 
@@ -224,8 +206,5 @@ namespace Android.Content.Res
 	{
 		public Configuration() { }
 		public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
-		public int ScreenWidthDp { get; set; } = 411;
-		public int ScreenHeightDp { get; set; } = 731;
-		public float FontScale { get; set; } = 1f;
 	}
 }
