@@ -1,7 +1,6 @@
 // Stand-in for Xamarin.Essentials (platform-neutral part): MainThread. Work goes through Dispatcher
 // (the phone stand-in plugs in its UI thread, together with IsMainThreadCheck); without one it runs inline.
 using System;
-using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
 {

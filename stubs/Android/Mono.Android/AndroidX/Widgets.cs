@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.Content.Res;
-using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Util;
@@ -115,7 +114,6 @@ namespace AndroidX.SwipeRefreshLayout.Widget
     [Register("androidx/swiperefreshlayout/widget/SwipeRefreshLayout")]
     public class SwipeRefreshLayout : ViewGroup
     {
-        IOnRefreshListener _listener;
         public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public event EventHandler Refresh;

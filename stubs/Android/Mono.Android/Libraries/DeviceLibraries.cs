@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -82,7 +81,6 @@ namespace Plugin.CurrentActivity
             public void OnActivityResumed(Activity activity) => _owner.Raise(activity, ActivityEvent.Resumed, true);
             public void OnActivityPaused(Activity activity) => _owner.Raise(activity, ActivityEvent.Paused, true);
             public void OnActivityStopped(Activity activity) => _owner.Raise(activity, ActivityEvent.Stopped, false);
-            public void OnActivitySaveInstanceState(Activity activity, Bundle outState) => _owner.Raise(activity, ActivityEvent.SaveInstanceState, false);
             public void OnActivityDestroyed(Activity activity)
             {
                 if (_owner.Activity == activity) _owner.Activity = null;

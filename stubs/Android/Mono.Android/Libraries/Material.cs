@@ -1,6 +1,5 @@
 // Stand-in for Google Material components used by the app: BottomNavigationView (a real menu whose
 // item taps go to the selection listener) and Snackbar (records the shown message).
-using System;
 using Android.Content;
 using Android.Content.Res;
 using Android.Runtime;

@@ -2,7 +2,6 @@
 // extensions); the default provider writes to System.Diagnostics.Trace.
 using System;
 using System.Diagnostics;
-using MvvmCross.IoC;
 
 namespace MvvmCross.Logging
 {

@@ -1,5 +1,5 @@
 // Stand-in for MvvmCross.ViewModels application start-up types: IMvxApplication/MvxApplication
-// and IMvxAppStart/MvxAppStart (+MvxAppStart<TViewModel>).
+// and IMvxAppStart/MvxAppStart.
 using System.Threading;
 using System.Threading.Tasks;
 using MvvmCross.Navigation;

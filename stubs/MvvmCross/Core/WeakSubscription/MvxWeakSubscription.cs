@@ -1,11 +1,7 @@
-// Stand-in for MvvmCross.WeakSubscription: WeakSubscribe extensions for named events,
-// INotifyPropertyChanged, INotifyCollectionChanged and ICommand.CanExecuteChanged. The handler's
+// Stand-in for MvvmCross.WeakSubscription: a WeakSubscribe extension for named events. The handler's
 // target is held weakly; disposing the returned token unsubscribes.
 using System;
-using System.Collections.Specialized;
-using System.ComponentModel;
 using System.Reflection;
-using System.Windows.Input;
 
 namespace MvvmCross.WeakSubscription
 {

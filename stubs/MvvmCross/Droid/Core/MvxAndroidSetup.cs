@@ -71,7 +71,6 @@ namespace MvvmCross.Platforms.Android
         public void OnActivityResumed(Activity activity) => MoveToTop(activity);
         public void OnActivityPaused(Activity activity) { }
         public void OnActivityStopped(Activity activity) { }
-        public void OnActivitySaveInstanceState(Activity activity, Bundle outState) { }
 
         public void OnActivityDestroyed(Activity activity)
         {

@@ -1,6 +1,5 @@
 // Stand-in for FFImageLoading (platform-neutral part): FFImageLoading.Work types (sources, results,
 // scheduled work, transformations interface).
-using System;
 using System.Threading;
 using System.Threading.Tasks;
 

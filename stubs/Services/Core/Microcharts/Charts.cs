@@ -45,8 +45,6 @@ namespace Microcharts
     {
         private IEnumerable<ChartEntry> _entries = Enumerable.Empty<ChartEntry>();
         private float _labelTextSize = 16;
-        private float _margin = 20;
-        private SKColor _backgroundColor = SKColors.White;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -73,8 +71,6 @@ namespace Microcharts
     public class LineChart : Chart
     {
         private Orientation _labelOrientation = Orientation.Default;
-        private Orientation _valueLabelOrientation = Orientation.Default;
-        private float _lineSize = 3;
 
         public Orientation LabelOrientation
         {
@@ -85,7 +81,6 @@ namespace Microcharts
 
     public class DonutChart : Chart
     {
-        private float _holeRadius = 0.5f;
         private LabelMode _labelMode = LabelMode.LeftAndRight;
 
         public LabelMode LabelMode

@@ -1,6 +1,5 @@
 // Stand-in for Microcharts.Droid.ChartView: a view showing a Microcharts chart; it redraws (nothing is
 // drawn on the stand-in phone) whenever the chart or one of its properties changes.
-using System;
 using System.ComponentModel;
 using Android.Content;
 using Android.Runtime;

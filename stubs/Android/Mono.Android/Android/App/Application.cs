@@ -2,7 +2,6 @@
 // stand-in phone; it hands activity lifecycle events to the registered callbacks.
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
@@ -53,7 +52,6 @@ namespace Android.App
 			void OnActivityResumed(Activity activity);
 			void OnActivityPaused(Activity activity);
 			void OnActivityStopped(Activity activity);
-			void OnActivitySaveInstanceState(Activity activity, Bundle outState);
 			void OnActivityDestroyed(Activity activity);
 		}
 	}

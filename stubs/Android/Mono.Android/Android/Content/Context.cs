@@ -3,10 +3,8 @@
 // every context; ContextWrapper hands everything to its base context when it has one.
 using System;
 using System.Collections.Concurrent;
-using System.IO;
 using Android.Content.PM;
 using Android.Content.Res;
-using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Runtime;
@@ -42,7 +40,6 @@ namespace Android.Content
 
 		static readonly ConcurrentDictionary<string, SharedPreferences> Preferences = new ConcurrentDictionary<string, SharedPreferences>();
 		static readonly Resources SharedResources = new Resources();
-		static readonly AssetManager SharedAssets = new AssetManager();
 		static readonly PackageManager SharedPackageManager = new PackageManager();
 		static readonly ContentResolver SharedContentResolver = new ContentResolver();
 
@@ -59,18 +56,10 @@ namespace Android.Content
 		public virtual Context ApplicationContext => Android.App.Application.Instance ?? this;
 		public virtual string PackageName => AppPackageName;
 		public virtual Resources Resources => SharedResources;
-		public virtual AssetManager Assets => SharedAssets;
 		public virtual Resources.Theme Theme => Resources.NewTheme();
 		public virtual PackageManager PackageManager => SharedPackageManager;
 		public virtual ContentResolver ContentResolver => SharedContentResolver;
 		public virtual ApplicationInfo ApplicationInfo => new ApplicationInfo { PackageName = PackageName, DataDir = AppDataDirectory };
-
-		static Java.IO.File Folder(string name)
-		{
-			var path = System.IO.Path.Combine(AppDataDirectory, name);
-			Directory.CreateDirectory(path);
-			return new Java.IO.File(path);
-		}
 
 		public Drawable GetDrawable(int id) => Resources.GetDrawable(id, Theme);
 		public ColorStateList GetColorStateList(int id) => Resources.GetColorStateList(id, Theme);

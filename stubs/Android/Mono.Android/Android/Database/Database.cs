@@ -1,8 +1,6 @@
 // Stand-in for android.database (Mono.Android binding): the SQLite database type a bound library
 // names (nothing runs SQL here).
-using System;
 using Android.Runtime;
-using Java.Interop;
 
 namespace Android.Database
 {
@@ -13,6 +11,5 @@ namespace Android.Database.Sqlite
 	[Register("android/database/sqlite/SQLiteDatabase", DoNotGenerateAcw = true)]
 	public sealed class SQLiteDatabase : Java.Lang.Object
 	{
-		SQLiteDatabase(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 	}
 }

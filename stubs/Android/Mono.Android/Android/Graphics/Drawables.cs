@@ -67,12 +67,6 @@ namespace Android.Graphics.Drawables
         public void SetShape(ShapeType shape) => Shape = shape;
         public void SetCornerRadius(float radius) { CornerRadius = radius; CornerRadii = null; }
         public void SetStroke(int width, Color color) { StrokeWidth = width; StrokeColor = ColorStateList.ValueOf(color); }
-
-        public sealed class Orientation : Java.Lang.Object
-        {
-            Orientation(string name) { Name = name; }
-            public string Name { get; }
-        }
     }
 
     [Register("android/graphics/drawable/ShapeDrawable")]

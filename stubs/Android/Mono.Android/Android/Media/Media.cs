@@ -12,7 +12,6 @@ namespace Android.Media
 {
 	public enum Stream { VoiceCall = 0, System = 1, Ring = 2, Music = 3, Alarm = 4, Notification = 5, Dtmf = 8 }
 	public enum AudioContentType { Unknown = 0, Speech = 1, Music = 2, Movie = 3, Sonification = 4 }
-	public enum AudioUsageKind { Unknown = 0, Media = 1, Notification = 5, Game = 14 }
 	public enum Tone { CdmaPip = 35, PropBeep = 24, PropAck = 25, CdmaAlertCallGuard = 93 }
 
 	[Register("android/media/AudioAttributes", DoNotGenerateAcw = true)]

@@ -1,6 +1,5 @@
 // Stand-in for android.os.Build, BuildVersionCodes, IBinder and PowerManager (Mono.Android
 // binding), describing the stand-in phone: a device (not an emulator image) on a recent Android.
-using System;
 using Android.Runtime;
 using Java.Interop;
 

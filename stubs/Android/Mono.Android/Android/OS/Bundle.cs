@@ -55,9 +55,7 @@ namespace Android.OS
 	{
 		public Bundle() { }
 		public Bundle(Bundle b) { if (b != null) foreach (var kv in b.Map) Map[kv.Key] = kv.Value; }
-		Bundle(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		internal void PutObject(string key, object value) => Map[key] = value;
-		internal object GetObject(string key) => key != null && Map.TryGetValue(key, out var v) ? v : null;
 	}
 }

@@ -127,12 +127,6 @@ namespace Android.OS
 			}
 		}
 
-		internal void Remove(Handler owner, object token)
-		{
-			lock (_lock)
-				_queue.RemoveAll(e => e.Owner == owner && (token == null || Equals(e.Token, token)));
-		}
-
 		sealed class LooperSynchronizationContext : SynchronizationContext
 		{
 			readonly Handler _handler;

@@ -124,7 +124,6 @@ namespace Android.Text
 	public class SpannableStringBuilder : SpannableBase, IEditable
 	{
 		public SpannableStringBuilder() : base(null) { }
-		public SpannableStringBuilder(ICharSequence text) : base(text) { }
 		public SpannableStringBuilder(string text) : base(new Java.Lang.String(text ?? string.Empty)) { }
 
 		/// <summary>Replaces [st, en) by text. Span boundaries after the range move by the change in

@@ -1,7 +1,6 @@
 // Stand-in for android.text.Html (its image-getter interface), TextUtils and InputTypes
 // (Mono.Android binding).
 using System;
-using Android.Graphics.Drawables;
 using Android.Runtime;
 using Java.Interop;
 

@@ -1,6 +1,5 @@
 // Stand-in for Android's android.util types used by the app: IAttributeSet, DisplayMetrics,
 // TypedValue and Size.
-using System;
 using Android.Runtime;
 
 namespace Android.Util

@@ -2,7 +2,6 @@
 // state (id, tag, visibility, enabled, alpha, layout params, parent, focus, listeners) and is told
 // when it is attached to a window or detached from it. Nothing is drawn.
 using System;
-using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -22,13 +21,10 @@ namespace Android.Views
     public partial class View : Java.Lang.Object
     {
         static int _nextGeneratedId = 1;
-        readonly Dictionary<int, Java.Lang.Object> _keyedTags = new Dictionary<int, Java.Lang.Object>();
         ViewStates _visibility = ViewStates.Visible;
         bool _enabled = true;
         bool _focused, _windowRoot;
         IOnClickListener _clickListener;
-        IOnLongClickListener _longClickListener;
-        IOnTouchListener _touchListener;
 
         public View(Context context) { Context = context; }
         public View(Context context, IAttributeSet attrs) : this(context, attrs, 0) { }
@@ -148,10 +144,6 @@ namespace Android.Views
             PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
         }
 
-        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight)
-        {
-            MeasuredWidth = measuredWidth; MeasuredHeight = measuredHeight;
-        }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
         public void GetDrawingRect(Rect outRect) => outRect.Set(0, 0, Width, Height);
         public virtual void Invalidate() { }
@@ -242,9 +234,6 @@ namespace Android.Views
             return handled;
         }
 
-        internal void RaiseLayoutChange() =>
-            LayoutChange?.Invoke(this, new LayoutChangeEventArgs(Left, Top, Right, Bottom, Left, Top, Right, Bottom));
-
         public interface IOnClickListener { void OnClick(View v); }
         public interface IOnLongClickListener { }
         public interface IOnTouchListener { }
@@ -270,11 +259,6 @@ namespace Android.Views
             { Left = l; Top = t; Right = r; Bottom = b; OldLeft = ol; OldTop = ot; OldRight = or; OldBottom = ob; }
             public int Left { get; } public int Top { get; } public int Right { get; } public int Bottom { get; }
             public int OldLeft { get; } public int OldTop { get; } public int OldRight { get; } public int OldBottom { get; }
-        }
-
-        public static class MeasureSpec
-        {
-            public static int GetSize(int measureSpec) => measureSpec & 0x3FFFFFFF;
         }
     }
 

@@ -114,7 +114,6 @@ namespace Android.Views
                 Width = ParseSize(XmlAttributeSet.Get(attrs, "layout_width"));
                 Height = ParseSize(XmlAttributeSet.Get(attrs, "layout_height"));
             }
-            protected LayoutParams(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
             public int Width { get; set; }
             public int Height { get; set; }

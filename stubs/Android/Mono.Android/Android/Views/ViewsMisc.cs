@@ -20,8 +20,6 @@ namespace Android.Views
 
     public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4, CollapseActionView = 8 }
 
-    public enum Keycode { Back = 4, Enter = 66, Del = 67 }
-
     public enum KeyEventActions { Down = 0, Up = 1 }
 
     [Register("android/view/KeyEvent")]

@@ -2,7 +2,6 @@
 // WebView that loads nothing but tells its client a page started and finished, as a phone would.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;

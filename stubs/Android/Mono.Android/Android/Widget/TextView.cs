@@ -138,7 +138,6 @@ namespace Android.Widget
         }
         public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) =>
             SetCompoundDrawables(left, top, right, bottom);
-        static Drawable Res(int id) => id == 0 ? null : new Drawable { ResourceId = id };
         public virtual ColorStateList CompoundDrawableTintList { get; set; }
 
         public class EditorActionEventArgs : EventArgs
@@ -155,9 +154,6 @@ namespace Android.Widget
     {
         public EditText(Context context) : base(context) { Focusable = true; FocusableInTouchMode = true; }
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Focusable = true; FocusableInTouchMode = true; }
-
-        public int SelectionStart { get; private set; }
-        public int SelectionEnd { get; private set; }
     }
 
     [Register("android/widget/Button")]

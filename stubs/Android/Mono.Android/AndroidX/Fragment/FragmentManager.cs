@@ -1,5 +1,5 @@
 // Stand-in for AndroidX FragmentManager/FragmentTransaction: a working manager. Commits run on the
-// UI thread (or at once with CommitNow/ExecutePendingTransactions), move fragments through their
+// UI thread (or at once with ExecutePendingTransactions), move fragments through their
 // lifecycle up to the host's state, put fragment views into the container view found by id, and
 // keep a back stack that PopBackStack reverses.
 using System;

@@ -91,8 +91,6 @@ namespace AndroidX.RecyclerView.Widget
             if (layout != null) layout.RecyclerView = this;
         }
 
-        ItemAnimator _itemAnimator;
-
         public void AddItemDecoration(ItemDecoration decor) => _decorations.Add(decor);
         public void RemoveItemDecoration(ItemDecoration decor) => _decorations.Remove(decor);
         public int ItemDecorationCount => _decorations.Count;
@@ -293,7 +291,6 @@ namespace AndroidX.RecyclerView.Widget
         public abstract class LayoutManager : Java.Lang.Object
         {
             protected LayoutManager() { }
-            protected LayoutManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
             internal RecyclerView RecyclerView { get; set; }
             public int ItemCount => RecyclerView?.ItemCount ?? 0;
         }

@@ -5,11 +5,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
-using Android.OS;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
-using AndroidX.Fragment.App;
 
 namespace AndroidX.ViewPager.Widget
 {

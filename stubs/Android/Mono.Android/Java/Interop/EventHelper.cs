@@ -2,7 +2,6 @@
 // bindings use for listener events and Java-to-managed type lookup.
 using System;
 using System.Collections.Generic;
-using Android.Runtime;
 
 namespace Java.Interop
 {

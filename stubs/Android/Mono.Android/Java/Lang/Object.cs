@@ -29,8 +29,6 @@ namespace Java.Lang
 			SetHandle(handle, transfer);
 		}
 
-		internal static IntPtr class_ref => _members.JniPeerType.PeerReference.Handle;
-
 		public IntPtr Handle => _handle;
 		public virtual JniPeerMembers JniPeerMembers => _members;
 		protected virtual IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;

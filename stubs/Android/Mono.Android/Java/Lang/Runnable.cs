@@ -9,7 +9,6 @@ namespace Java.Lang
 	[Register("java/lang/Runnable", "", "Java.Lang.IRunnableInvoker")]
 	public interface IRunnable : IJavaObject, IJavaPeerable
 	{
-		void Run();
 	}
 
 	[Register("java/lang/System", DoNotGenerateAcw = true)]

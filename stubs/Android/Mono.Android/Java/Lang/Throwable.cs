@@ -14,7 +14,6 @@ namespace Java.Lang
 
 		public Throwable() { }
 		public Throwable(string message) : base(message) { }
-		protected Throwable(IntPtr handle, JniHandleOwnership transfer) { _handle = handle; }
 
 		public IntPtr Handle => _handle;
 		public virtual JniPeerMembers JniPeerMembers => _members;

@@ -1,5 +1,4 @@
 // Stand-in for java.util.Locale and the java.util.concurrent types the bindings name.
-using System;
 using System.Globalization;
 using Android.Runtime;
 using Java.Interop;
@@ -10,7 +9,6 @@ namespace Java.Util
 	public sealed class Locale : Java.Lang.Object
 	{
 		readonly CultureInfo _culture;
-		public Locale(string language, string country) { _culture = CultureInfo.GetCultureInfo(string.IsNullOrEmpty(country) ? language : language + "-" + country); }
 		Locale(CultureInfo culture) { _culture = culture; }
 
 		public static Locale Default => new Locale(CultureInfo.CurrentCulture);

@@ -1,6 +1,5 @@
 // Stand-in for org.json.JSONObject as bound by Mono.Android (the app only imports the namespace):
 // a string-keyed map of values.
-using System.Collections.Generic;
 using Android.Runtime;
 
 namespace Org.Json
@@ -8,8 +7,6 @@ namespace Org.Json
 	[Register("org/json/JSONObject", DoNotGenerateAcw = true)]
 	public class JSONObject : Java.Lang.Object
 	{
-		readonly Dictionary<string, Java.Lang.Object> _values = new Dictionary<string, Java.Lang.Object>();
-
 		public JSONObject() { }
 	}
 }

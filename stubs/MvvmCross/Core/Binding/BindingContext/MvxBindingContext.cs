@@ -4,9 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using MvvmCross.Base;
-using MvvmCross.Binding.Attributes;
 using MvvmCross.Binding.Bindings;
 
 namespace MvvmCross.Binding.Attributes

@@ -1,9 +1,8 @@
 // Stand-in for MvvmCross's fluent bindings (MvvmCross.Binding.BindingContext):
 // MvxFluentBindingDescriptionSet<TOwningTarget,TSource> and MvxFluentBindingDescription<TTarget,TSource>
-// (Bind(target).For(...).To(...).WithConversion(...).WithFallback(...).Mode..., then Apply()).
+// (Bind(target).For(...).To(...).WithConversion(...).WithFallback(...), then Apply()).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Linq.Expressions;
 using MvvmCross.Binding.Bindings;
 using MvvmCross.Converters;

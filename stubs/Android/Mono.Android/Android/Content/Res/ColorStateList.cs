@@ -18,23 +18,5 @@ namespace Android.Content.Res
 		}
 
 		public static ColorStateList ValueOf(Color color) => new ColorStateList(new[] { Array.Empty<int>() }, new int[] { color });
-
-		/// <summary>The colour of the first entry whose states (positive ids required, negative ids
-		/// forbidden) all agree with the given state set.</summary>
-		public int GetColorForState(int[] stateSet, Color defaultColor)
-		{
-			stateSet ??= Array.Empty<int>();
-			for (var i = 0; i < _states.Length && i < _colors.Length; i++)
-			{
-				var match = true;
-				foreach (var s in _states[i])
-				{
-					var present = Array.IndexOf(stateSet, Math.Abs(s)) >= 0;
-					if (s > 0 ? !present : present) { match = false; break; }
-				}
-				if (match) return _colors[i];
-			}
-			return defaultColor;
-		}
 	}
 }

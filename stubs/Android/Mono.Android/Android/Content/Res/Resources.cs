@@ -108,7 +108,6 @@ namespace Android.Content.Res
 
 		static string Unescape(string s) => s.Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\n", "\n").Trim('"');
 
-		public virtual Color GetColor(int id, Theme theme) => Color.ParseColor(Require(id, out _));
 		public virtual ColorStateList GetColorStateList(int id, Theme theme)
 		{
 			var raw = GetRawValue(id, out _);
