@@ -118,9 +118,6 @@ namespace AndroidX.SwipeRefreshLayout.Widget
 
         public event EventHandler Refresh;
         public virtual bool Refreshing { get; set; }
-
-        [Register("androidx/swiperefreshlayout/widget/SwipeRefreshLayout$OnRefreshListener", DoNotGenerateAcw = true)]
-        public interface IOnRefreshListener { }
     }
 }
 

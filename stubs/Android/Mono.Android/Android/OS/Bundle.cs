@@ -19,7 +19,6 @@ namespace Android.OS
 		internal readonly Dictionary<string, object> Map = new Dictionary<string, object>();
 
 		public BaseBundle() { }
-		protected BaseBundle(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public ICollection<string> KeySet() => Map.Keys.ToList();
 		public void Remove(string key) { if (key != null) Map.Remove(key); }

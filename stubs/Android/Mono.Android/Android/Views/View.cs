@@ -129,8 +129,6 @@ namespace Android.Views
         public int Bottom { get; private set; }
         public int Width => Right - Left;
         public int Height => Bottom - Top;
-        public int MeasuredWidth { get; private set; }
-        public int MeasuredHeight { get; private set; }
         public int MinimumWidth { get; private set; }
         public int MinimumHeight { get; private set; }
         public void SetMinimumWidth(int w) => MinimumWidth = w;
@@ -216,7 +214,6 @@ namespace Android.Views
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
-        public event EventHandler<LayoutChangeEventArgs> LayoutChange;
 
         public void SetOnClickListener(IOnClickListener l)
         {
@@ -235,8 +232,6 @@ namespace Android.Views
         }
 
         public interface IOnClickListener { void OnClick(View v); }
-        public interface IOnLongClickListener { }
-        public interface IOnTouchListener { }
         public interface IOnFocusChangeListener { void OnFocusChange(View v, bool hasFocus); }
 
         public class LongClickEventArgs : EventArgs
@@ -252,13 +247,6 @@ namespace Android.Views
         {
             public FocusChangeEventArgs(bool hasFocus) { HasFocus = hasFocus; }
             public bool HasFocus { get; }
-        }
-        public class LayoutChangeEventArgs : EventArgs
-        {
-            public LayoutChangeEventArgs(int l, int t, int r, int b, int ol, int ot, int or, int ob)
-            { Left = l; Top = t; Right = r; Bottom = b; OldLeft = ol; OldTop = ot; OldRight = or; OldBottom = ob; }
-            public int Left { get; } public int Top { get; } public int Right { get; } public int Bottom { get; }
-            public int OldLeft { get; } public int OldTop { get; } public int OldRight { get; } public int OldBottom { get; }
         }
     }
 

@@ -317,11 +317,6 @@ namespace AndroidX.RecyclerView.Widget
             public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
         }
 
-        [Register("androidx/recyclerview/widget/RecyclerView$ItemAnimator")]
-        public abstract class ItemAnimator : Java.Lang.Object
-        {
-        }
-
         [Register("androidx/recyclerview/widget/RecyclerView$LayoutParams")]
         public new class LayoutParams : MarginLayoutParams
         {
