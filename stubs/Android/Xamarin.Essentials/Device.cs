@@ -79,8 +79,6 @@ namespace Xamarin.Essentials
 
         public static DeviceType DeviceType { get; set; } = DeviceType.Physical;
 
-        public static string Model { get; set; } = "Pixel 5";
-
         public static string Name { get; set; } = "Pixel 5";
 
         public static string VersionString { get; set; } = "11";

@@ -104,7 +104,6 @@ namespace AndroidX.CardView.Widget
     public class CardView : FrameLayout
     {
         public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public float Radius { get; set; }
     }
 }
 

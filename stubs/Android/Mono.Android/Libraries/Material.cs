@@ -62,8 +62,6 @@ namespace Google.Android.Material.Snackbar
         public const int LengthIndefinite = -2, LengthShort = -1, LengthLong = 0;
         Snackbar(View view, string text, int duration) { View = view; Text = text; Duration = duration; }
 
-        /// <summary>The last snackbar shown.</summary>
-        public static Snackbar Current { get; private set; }
         public View View { get; }
         public string Text { get; private set; }
         public int Duration { get; }

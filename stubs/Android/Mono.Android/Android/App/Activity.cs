@@ -30,7 +30,6 @@ namespace Android.App
 
 		public Application Application => Android.App.Application.Instance;
 		public Intent Intent { get; set; } = new Intent();
-		public ComponentName ComponentName => new ComponentName(this, GetType());
 		public string LocalClassName => GetType().Name;
 		public virtual Java.Lang.ICharSequence TitleFormatted { get; set; }
 		public string Title { get => TitleFormatted?.ToString(); set => TitleFormatted = value == null ? null : new Java.Lang.String(value); }

@@ -29,8 +29,6 @@ namespace Android.App
 	{
 		public string Name { get; set; }
 		public string Label { get; set; }
-		public string Icon { get; set; }
-		public string Theme { get; set; }
 		public string NetworkSecurityConfig { get; set; }
 	}
 
@@ -69,7 +67,6 @@ namespace Android.App
 		public Notification() { }
 		public string Title { get; set; }
 		public string Text { get; set; }
-		public int Icon { get; set; }
 		public int Color { get; set; }
 	}
 

@@ -36,7 +36,6 @@ namespace Android.App
 		public bool IsShowing { get; private set; }
 		public bool Cancelable { get; private set; } = true;
 		public bool CanceledOnTouchOutside { get; private set; } = true;
-		public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
 
 		public event EventHandler CancelEvent;
 		public event EventHandler DismissEvent;
@@ -187,8 +186,6 @@ namespace Android.App
 
 			public Builder(Context context) : this(context, 0) { }
 			public Builder(Context context, int themeResId) { _context = context; _theme = themeResId; }
-
-			public Context Context => _context;
 
 			public Builder SetTitle(string title) { _title = title; return this; }
 			public Builder SetTitle(Java.Lang.ICharSequence title) => SetTitle(title?.ToString());

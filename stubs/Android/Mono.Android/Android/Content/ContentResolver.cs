@@ -47,7 +47,6 @@ namespace Android.Content
 	public abstract class ContentProvider : Java.Lang.Object
 	{
 		protected ContentProvider() { }
-		public Context Context { get; internal set; }
 	}
 
 	[Register("android/content/DialogInterface", "", "Android.Content.IDialogInterfaceInvoker")]

@@ -59,7 +59,6 @@ namespace Android.Content
 		public virtual Resources.Theme Theme => Resources.NewTheme();
 		public virtual PackageManager PackageManager => SharedPackageManager;
 		public virtual ContentResolver ContentResolver => SharedContentResolver;
-		public virtual ApplicationInfo ApplicationInfo => new ApplicationInfo { PackageName = PackageName, DataDir = AppDataDirectory };
 
 		public Drawable GetDrawable(int id) => Resources.GetDrawable(id, Theme);
 		public ColorStateList GetColorStateList(int id) => Resources.GetColorStateList(id, Theme);

@@ -14,7 +14,6 @@ namespace Android.Content
 	[Register("android/content/SharedPreferences", "", "Android.Content.ISharedPreferencesInvoker")]
 	public interface ISharedPreferences : IJavaObject, IJavaPeerable
 	{
-		IDictionary<string, object> All { get; }
 		bool Contains(string key);
 		bool GetBoolean(string key, bool defValue);
 		string GetString(string key, string defValue);
@@ -64,7 +63,6 @@ namespace Android.Content
 			}
 		}
 
-		public IDictionary<string, object> All { get { lock (_values) return new Dictionary<string, object>(_values); } }
 		public bool Contains(string key) { lock (_values) return _values.ContainsKey(key); }
 
 		T Get<T>(string key, T defValue)

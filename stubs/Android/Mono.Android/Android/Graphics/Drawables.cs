@@ -29,8 +29,6 @@ namespace Android.Graphics.Drawables
         public ColorFilter ColorFilter { get; private set; }
         public virtual void SetColorFilter(ColorFilter colorFilter) => ColorFilter = colorFilter;
 
-        public int[] State { get; private set; } = Array.Empty<int>();
-        public virtual Drawable Current => this;
         public virtual Drawable Mutate() => this;
 
         public virtual bool GetPadding(Rect padding)
@@ -106,18 +104,6 @@ namespace Android.Graphics.Drawables
     {
         readonly List<(int[] States, Drawable Drawable)> _states = new List<(int[], Drawable)>();
         public void AddState(int[] stateSet, Drawable drawable) => _states.Add((stateSet ?? Array.Empty<int>(), drawable));
-
-        /// <summary>The first drawable whose states all match the current state (negative ids must be absent).</summary>
-        public override Drawable Current
-        {
-            get
-            {
-                foreach (var (states, drawable) in _states)
-                    if (states.All(s => s >= 0 ? State.Contains(s) : !State.Contains(-s)))
-                        return drawable;
-                return null;
-            }
-        }
     }
 
     [Register("android/graphics/drawable/BitmapDrawable")]

@@ -56,7 +56,6 @@ namespace Android.Media
 		public int CurrentPosition => _prepared ? (int)Math.Min(DefaultDurationMillis, _startPosition + _clock.ElapsedMilliseconds) : 0;
 
 		public event EventHandler Prepared;
-		public event EventHandler Completion;
 
 		public void SetDataSource(string path) { _dataSource = path ?? throw new ArgumentNullException(nameof(path)); _prepared = false; }
 		public void SetSurface(Android.Views.Surface surface) => Surface = surface;

@@ -13,7 +13,6 @@ namespace Android.OS
 	public static class Build
 	{
 		public static string Model { get; set; } = "PrivoDex stand-in phone";
-		public static string Device { get; set; } = "standin";
 		public static string Fingerprint { get; set; } = "privodex/standin/standin:14/UP1A/1:user/release-keys";
 
 		public static class VERSION

@@ -240,7 +240,6 @@ namespace Android.Views
         }
         public class TouchEventArgs : EventArgs
         {
-            public bool Handled { get; set; }
             public MotionEvent Event { get; }
         }
         public class FocusChangeEventArgs : EventArgs

@@ -189,12 +189,6 @@ namespace Android.Views
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
         public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
         public void SetStatusBarColor(Color color) => StatusBarColor = color;
-        public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
-    }
-
-    public class WindowManagerLayoutParams : ViewGroup.LayoutParams
-    {
-        public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
     }
 
     [Register("android/view/WindowManager", DoNotGenerateAcw = true)]
@@ -268,7 +262,6 @@ namespace Android.Views
         {
             public SurfaceTextureDestroyedEventArgs(SurfaceTexture surface) { Surface = surface; }
             public SurfaceTexture Surface { get; }
-            public bool Handled { get; set; } = true;
         }
     }
 

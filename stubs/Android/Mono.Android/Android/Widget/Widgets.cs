@@ -52,7 +52,6 @@ namespace Android.Widget
         public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
         public ColorStateList ImageTintList { get; set; }
         public PorterDuff.Mode ImageTintMode { get; set; }
-        public ColorFilter ColorFilter { get; private set; }
 
         [Register("android/widget/ImageView$ScaleType")]
         public sealed class ScaleType : Java.Lang.Object

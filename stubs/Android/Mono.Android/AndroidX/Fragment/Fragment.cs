@@ -33,7 +33,6 @@ namespace AndroidX.Fragment.App
         public string Tag { get; internal set; }
         public int Id { get; internal set; }
         public View View { get; private set; }
-        public Android.Content.Res.Resources Resources => RequireContext().Resources;
 
         public bool IsAdded => Manager != null && AddedToManager;
         public bool IsDetached { get; internal set; }

@@ -292,13 +292,11 @@ namespace AndroidX.RecyclerView.Widget
         {
             protected LayoutManager() { }
             internal RecyclerView RecyclerView { get; set; }
-            public int ItemCount => RecyclerView?.ItemCount ?? 0;
         }
 
         [Register("androidx/recyclerview/widget/RecyclerView$State")]
         public class State : Java.Lang.Object
         {
-            public int ItemCount { get; internal set; }
         }
 
         [Register("androidx/recyclerview/widget/RecyclerView$ItemDecoration")]

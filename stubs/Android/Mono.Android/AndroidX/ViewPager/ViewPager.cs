@@ -169,7 +169,6 @@ namespace AndroidX.ViewPager.Widget
 
         public class PageScrollStateChangedEventArgs : EventArgs
         {
-            public int State { get; }
         }
     }
 }

@@ -14,7 +14,6 @@ namespace Java.IO
 		public string AbsolutePath => System.IO.Path.GetFullPath(Path);
 		public File AbsoluteFile => new File(AbsolutePath);
 		public string Name => System.IO.Path.GetFileName(Path);
-		public string Parent => System.IO.Path.GetDirectoryName(Path);
 		public bool IsDirectory => Directory.Exists(Path);
 		public bool IsFile => System.IO.File.Exists(Path);
 

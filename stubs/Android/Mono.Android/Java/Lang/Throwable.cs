@@ -17,7 +17,6 @@ namespace Java.Lang
 
 		public IntPtr Handle => _handle;
 		public virtual JniPeerMembers JniPeerMembers => _members;
-		public Throwable Cause => InnerException as Throwable;
 
 		public void Dispose()
 		{

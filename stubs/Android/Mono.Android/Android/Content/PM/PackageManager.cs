@@ -26,12 +26,6 @@ namespace Android.Content.PM
 		public string PackageName { get; set; }
 	}
 
-	[Register("android/content/pm/ApplicationInfo", DoNotGenerateAcw = true)]
-	public class ApplicationInfo : PackageItemInfo
-	{
-		public string DataDir { get; set; }
-	}
-
 	[Register("android/content/pm/ActivityInfo", DoNotGenerateAcw = true)]
 	public class ActivityInfo : PackageItemInfo
 	{

@@ -28,10 +28,7 @@ namespace Android.Content.Res
 
 		public Resources() { }
 
-		public static Resources System { get; } = new Resources();
-
 		public virtual DisplayMetrics DisplayMetrics => Display.Metrics;
-		public virtual Configuration Configuration { get; } = new Configuration();
 
 		public Theme NewTheme() => new Theme(this);
 
@@ -204,6 +201,5 @@ namespace Android.Content.Res
 	public sealed class Configuration : Java.Lang.Object
 	{
 		public Configuration() { }
-		public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
 	}
 }

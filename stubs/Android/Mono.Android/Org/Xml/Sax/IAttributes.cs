@@ -8,6 +8,5 @@ namespace Org.Xml.Sax
 	[Register("org/xml/sax/Attributes", "", "Org.Xml.Sax.IAttributesInvoker")]
 	public interface IAttributes : IJavaObject, IJavaPeerable
 	{
-		int Length { get; }
 	}
 }
