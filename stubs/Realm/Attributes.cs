@@ -21,28 +21,14 @@ namespace Realms
     {
     }
 
-    /// <summary>Accepted for compatibility; not enforced.</summary>
-    [AttributeUsage(AttributeTargets.Property)]
-    public class RequiredAttribute : Attribute
-    {
-    }
-
     /// <summary>Linker hint on the device; no effect here.</summary>
     [AttributeUsage(AttributeTargets.All)]
     public sealed class PreserveAttribute : Attribute
     {
         public bool AllMembers;
 
-        public bool Conditional;
-
         public PreserveAttribute()
         {
-        }
-
-        public PreserveAttribute(bool allMembers, bool conditional)
-        {
-            AllMembers = allMembers;
-            Conditional = conditional;
         }
     }
 }

@@ -25,16 +25,9 @@ namespace Realms
             return new Realm(config ?? RealmConfiguration.DefaultConfiguration);
         }
 
-        public static Realm GetInstance(string databasePath)
-        {
-            return new Realm(new RealmConfiguration(databasePath));
-        }
-
         public RealmConfiguration Config { get; }
 
         public bool IsClosed { get; private set; }
-
-        public bool IsInTransaction => ActiveTransaction != null;
 
         internal RealmStore Store => _store;
 
@@ -47,10 +40,6 @@ namespace Realms
 
         public T Find<T>(string primaryKey) where T : RealmObject => FindCore<T>(primaryKey);
 
-        public T Find<T>(long? primaryKey) where T : RealmObject => FindCore<T>(primaryKey);
-
-        public T Find<T>(Guid? primaryKey) where T : RealmObject => FindCore<T>(primaryKey);
-
         /// <summary>Adds obj (and the unmanaged objects it links to). With update, an object with the
         /// same primary key takes obj's values and is returned; without, that case throws.</summary>
         public T Add<T>(T obj, bool update = false) where T : RealmObject
@@ -58,12 +47,6 @@ namespace Realms
             if (obj == null) throw new ArgumentNullException(nameof(obj));
             EnsureWritable();
             lock (_store.Sync) return (T)_store.Add(obj, update, ActiveTransaction.Undo);
-        }
-
-        public void Add<T>(IEnumerable<T> objs, bool update = false) where T : RealmObject
-        {
-            if (objs == null) throw new ArgumentNullException(nameof(objs));
-            foreach (var obj in objs) Add(obj, update);
         }
 
         public void Remove(RealmObject obj)
@@ -95,22 +78,6 @@ namespace Realms
             _store.WriteGate.Wait();
             ActiveTransaction = new Transaction(this);
             return ActiveTransaction;
-        }
-
-        public void Write(Action action)
-        {
-            using (var transaction = BeginWrite())
-            {
-                action();
-                transaction.Commit();
-            }
-        }
-
-        /// <summary>Handles always see the current state; nothing to refresh.</summary>
-        public bool Refresh()
-        {
-            EnsureOpen();
-            return true;
         }
 
         public void Dispose()

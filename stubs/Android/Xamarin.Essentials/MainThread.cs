@@ -1,7 +1,6 @@
 // Stand-in for Xamarin.Essentials (platform-neutral part): MainThread. Work goes through Dispatcher
 // (the phone stand-in plugs in its UI thread, together with IsMainThreadCheck); without one it runs inline.
 using System;
-using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
 {
@@ -20,45 +19,5 @@ namespace Xamarin.Essentials
             if (IsMainThread || Dispatcher == null) action();
             else Dispatcher(action);
         }
-
-        public static Task InvokeOnMainThreadAsync(Action action) =>
-            InvokeOnMainThreadAsync(() =>
-            {
-                action();
-                return true;
-            });
-
-        public static Task<T> InvokeOnMainThreadAsync<T>(Func<T> func)
-        {
-            if (IsMainThread || Dispatcher == null)
-            {
-                try
-                {
-                    return Task.FromResult(func());
-                }
-                catch (Exception e)
-                {
-                    return Task.FromException<T>(e);
-                }
-            }
-
-            var tcs = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);
-            Dispatcher(() =>
-            {
-                try
-                {
-                    tcs.TrySetResult(func());
-                }
-                catch (Exception e)
-                {
-                    tcs.TrySetException(e);
-                }
-            });
-            return tcs.Task;
-        }
-
-        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => InvokeOnMainThreadAsync<Task>(funcTask).Unwrap();
-
-        public static Task<T> InvokeOnMainThreadAsync<T>(Func<Task<T>> funcTask) => InvokeOnMainThreadAsync<Task<T>>(funcTask).Unwrap();
     }
 }

@@ -31,15 +31,11 @@ namespace MvvmCross.ViewModels
             Body = body ?? new MvxBundle();
         }
 
-        protected MvxPresentationHint(IDictionary<string, string> hints) : this(new MvxBundle(hints)) { }
-
         public MvxBundle Body { get; private set; }
     }
 
     public class MvxClosePresentationHint : MvxPresentationHint
     {
-        public MvxClosePresentationHint(IMvxViewModel viewModelToClose) { ViewModelToClose = viewModelToClose; }
-
         public IMvxViewModel ViewModelToClose { get; }
     }
 
@@ -49,16 +45,7 @@ namespace MvvmCross.ViewModels
 
         public MvxViewModelRequest(Type viewModelType) { ViewModelType = viewModelType; }
 
-        public MvxViewModelRequest(Type viewModelType, IMvxBundle parameterBundle, IMvxBundle presentationBundle)
-        {
-            ViewModelType = viewModelType;
-            ParameterValues = parameterBundle?.Data ?? new Dictionary<string, string>();
-            PresentationValues = presentationBundle?.Data ?? new Dictionary<string, string>();
-        }
-
         public Type ViewModelType { get; set; }
-
-        public IDictionary<string, string> ParameterValues { get; set; } = new Dictionary<string, string>();
 
         public IDictionary<string, string> PresentationValues { get; set; } = new Dictionary<string, string>();
     }

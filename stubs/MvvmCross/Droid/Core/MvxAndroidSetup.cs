@@ -71,7 +71,6 @@ namespace MvvmCross.Platforms.Android
         public void OnActivityResumed(Activity activity) => MoveToTop(activity);
         public void OnActivityPaused(Activity activity) { }
         public void OnActivityStopped(Activity activity) { }
-        public void OnActivitySaveInstanceState(Activity activity, Bundle outState) { }
 
         public void OnActivityDestroyed(Activity activity)
         {
@@ -184,11 +183,6 @@ namespace MvvmCross.Platforms.Android.Core
                 if (_instance == null || !ReferenceEquals(_instance._applicationContext, context)) _instance = new MvxAndroidSetupSingleton(context);
                 return _instance;
             }
-        }
-
-        public MvxAndroidSetup Setup
-        {
-            get { lock (Lock) return _setup; }
         }
 
         public virtual void EnsureInitialized()

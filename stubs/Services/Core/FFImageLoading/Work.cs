@@ -1,6 +1,5 @@
 // Stand-in for FFImageLoading (platform-neutral part): FFImageLoading.Work types (sources, results,
 // scheduled work, transformations interface).
-using System;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -60,8 +59,6 @@ namespace FFImageLoading.Work
     {
         bool IsCancelled { get; }
 
-        bool IsCompleted { get; }
-
         void Cancel();
     }
 
@@ -80,8 +77,6 @@ namespace FFImageLoading.Work
         public Task Task { get; internal set; }
 
         public bool IsCancelled => _cancellation.IsCancellationRequested;
-
-        public bool IsCompleted => Task?.IsCompleted ?? false;
 
         public void Cancel() => _cancellation.Cancel();
     }

@@ -1,6 +1,5 @@
 // Stand-in for Microcharts.Droid.ChartView: a view showing a Microcharts chart; it redraws (nothing is
 // drawn on the stand-in phone) whenever the chart or one of its properties changes.
-using System;
 using System.ComponentModel;
 using Android.Content;
 using Android.Runtime;
@@ -14,10 +13,7 @@ namespace Microcharts.Droid
     {
         Chart _chart;
 
-        public ChartView(Context context) : base(context) { }
         public ChartView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public ChartView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected ChartView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public Chart Chart
         {

@@ -2,7 +2,6 @@
 // stand-in phone; it hands activity lifecycle events to the registered callbacks.
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
@@ -23,15 +22,9 @@ namespace Android.App
 		/// <summary>The application context (Xamarin's static Application.Context).</summary>
 		public static Context Context => Instance;
 
-		/// <summary>The UI thread's synchronization context (posts to the main looper).</summary>
-		public static SynchronizationContext SynchronizationContext { get; } = Looper.MainSynchronizationContext;
-
 		public override Context ApplicationContext => this;
 
 		public virtual void OnCreate() { }
-		public virtual void OnTerminate() { }
-		public virtual void OnLowMemory() { }
-		public virtual void OnTrimMemory(TrimMemory level) { }
 
 		public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback)
 		{
@@ -59,10 +52,7 @@ namespace Android.App
 			void OnActivityResumed(Activity activity);
 			void OnActivityPaused(Activity activity);
 			void OnActivityStopped(Activity activity);
-			void OnActivitySaveInstanceState(Activity activity, Bundle outState);
 			void OnActivityDestroyed(Activity activity);
 		}
 	}
-
-	public enum TrimMemory { Complete = 80, Moderate = 60, Background = 40, UiHidden = 20, RunningCritical = 15, RunningLow = 10, RunningModerate = 5 }
 }

@@ -1,5 +1,5 @@
-// Stand-in for android.widget.TextView and its family (EditText, Button, CompoundButton, CheckBox,
-// Switch, RadioButton): text, hint, colours, typeface and checked state are kept; text changes raise
+// Stand-in for android.widget.TextView and its family (EditText, Button, CompoundButton, CheckBox):
+// text, hint, colours, typeface and checked state are kept; text changes raise
 // the TextChanged/AfterTextChanged events and checked changes raise CheckedChange.
 using System;
 using System.Collections.Generic;
@@ -45,7 +45,6 @@ namespace Android.Widget
         public TextView(Context context) : base(context) { }
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        public TextView(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
         protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         internal override void ReadAttributes(IAttributeSet attrs)
@@ -67,9 +66,6 @@ namespace Android.Widget
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
-
-        public void AddTextChangedListener(ITextWatcher watcher) => _watchers.Add(watcher);
-        public void RemoveTextChangedListener(ITextWatcher watcher) => _watchers.Remove(watcher);
 
         public string Text
         {
@@ -100,11 +96,6 @@ namespace Android.Widget
         }
         protected virtual void OnTextChanged(ICharSequence text, int start, int lengthBefore, int lengthAfter) { }
 
-        public void SetText(string text, BufferType type) => Text = text;
-        public void SetText(ICharSequence text, BufferType type) => TextFormatted = text;
-        public void SetText(int resid) => Text = Context?.GetString(resid);
-        public void Append(string text) => Text += text;
-        public int Length() => Text.Length;
         public virtual IEditable EditableText => new SpannableStringBuilder(Text);
 
         /// <summary>Raises EditorAction as pressing the keyboard's action key would.</summary>
@@ -119,16 +110,10 @@ namespace Android.Widget
         public ICharSequence HintFormatted { get; set; }
         public ColorStateList HintTextColors { get; private set; }
         public void SetHintTextColor(Color color) => HintTextColors = ColorStateList.ValueOf(color);
-        public void SetHintTextColor(ColorStateList colors) => HintTextColors = colors;
 
         public float TextSize { get; set; } = 14f;
-        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
-        public ColorStateList TextColors => _textColors;
-        public int CurrentTextColor => _textColors?.DefaultColor ?? Color.Black;
         public void SetTextColor(Color color) => _textColors = ColorStateList.ValueOf(color);
         public void SetTextColor(ColorStateList colors) => _textColors = colors;
-        public ColorStateList LinkTextColors { get; private set; }
-        public void SetLinkTextColor(Color color) => LinkTextColors = ColorStateList.ValueOf(color);
 
         public Typeface Typeface { get; set; } = Typeface.Default;
         public virtual void SetTypeface(Typeface tf, TypefaceStyle style) => Typeface = Typeface.Create(tf, style);
@@ -137,23 +122,14 @@ namespace Android.Widget
         public TextUtils.TruncateAt Ellipsize { get; set; }
         public int MaxLines { get; set; } = int.MaxValue;
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;
-        public void SetMinLines(int minLines) { }
-        public void SetLines(int lines) => MaxLines = lines;
         public bool IsSingleLine { get; private set; }
-        public void SetSingleLine() => SetSingleLine(true);
         public void SetSingleLine(bool singleLine) { IsSingleLine = singleLine; if (singleLine) MaxLines = 1; }
         public bool IsAllCaps { get; private set; }
         public void SetAllCaps(bool allCaps) => IsAllCaps = allCaps;
-        public void SetLineSpacing(float add, float mult) { }
-        public float LetterSpacing { get; set; }
-        public PaintFlags PaintFlags { get; set; }
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
         public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
         public Android.Text.Util.MatchOptions AutoLinkMask { get; set; }
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
-        public bool LinksClickable { get; set; } = true;
-        public int LineCount => Text.Split('\n').Length;
-        public void SetHorizontallyScrolling(bool whether) { }
 
         public Drawable[] GetCompoundDrawables() => (Drawable[])_compoundDrawables.Clone();
         public void SetCompoundDrawables(Drawable left, Drawable top, Drawable right, Drawable bottom)
@@ -162,13 +138,7 @@ namespace Android.Widget
         }
         public void SetCompoundDrawablesWithIntrinsicBounds(Drawable left, Drawable top, Drawable right, Drawable bottom) =>
             SetCompoundDrawables(left, top, right, bottom);
-        public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom) =>
-            SetCompoundDrawables(Res(left), Res(top), Res(right), Res(bottom));
-        static Drawable Res(int id) => id == 0 ? null : new Drawable { ResourceId = id };
-        public int CompoundDrawablePadding { get; set; }
         public virtual ColorStateList CompoundDrawableTintList { get; set; }
-
-        public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
 
         public class EditorActionEventArgs : EventArgs
         {
@@ -184,14 +154,6 @@ namespace Android.Widget
     {
         public EditText(Context context) : base(context) { Focusable = true; FocusableInTouchMode = true; }
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Focusable = true; FocusableInTouchMode = true; }
-        public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Focusable = true; FocusableInTouchMode = true; }
-        protected EditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-        public int SelectionStart { get; private set; }
-        public int SelectionEnd { get; private set; }
-        public void SetSelection(int index) { SelectionStart = SelectionEnd = index; }
-        public void SetSelection(int start, int stop) { SelectionStart = start; SelectionEnd = stop; }
-        public void SelectAll() => SetSelection(0, Text.Length);
     }
 
     [Register("android/widget/Button")]
@@ -200,7 +162,6 @@ namespace Android.Widget
         public Button(Context context) : base(context) { Clickable = true; Focusable = true; }
         public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; Focusable = true; }
         public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { Clickable = true; Focusable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { Clickable = true; Focusable = true; }
         protected Button(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 
@@ -208,10 +169,7 @@ namespace Android.Widget
     public abstract class CompoundButton : Button
     {
         bool _checked;
-        protected CompoundButton(Context context) : base(context) { }
         protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected CompoundButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected CompoundButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         internal override void ReadAttributes(IAttributeSet attrs)
         {
@@ -221,7 +179,6 @@ namespace Android.Widget
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
         IOnCheckedChangeListener _listener;
-        public void SetOnCheckedChangeListener(IOnCheckedChangeListener listener) => _listener = listener;
 
         public virtual bool Checked
         {
@@ -245,9 +202,6 @@ namespace Android.Widget
         }
 
         public ColorStateList ButtonTintList { get; set; }
-        public PorterDuff.Mode ButtonTintMode { get; set; }
-        public Drawable ButtonDrawable { get; private set; }
-        public void SetButtonDrawable(Drawable drawable) => ButtonDrawable = drawable;
 
         public interface IOnCheckedChangeListener { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
 
@@ -261,31 +215,6 @@ namespace Android.Widget
     [Register("android/widget/CheckBox")]
     public class CheckBox : CompoundButton
     {
-        public CheckBox(Context context) : base(context) { }
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public CheckBox(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected CheckBox(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-    }
-
-    [Register("android/widget/RadioButton")]
-    public class RadioButton : CompoundButton
-    {
-        public RadioButton(Context context) : base(context) { }
-        public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected RadioButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public override void Toggle() { if (!Checked) Checked = true; }
-    }
-
-    [Register("android/widget/Switch")]
-    public class Switch : CompoundButton
-    {
-        public Switch(Context context) : base(context) { }
-        public Switch(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public Switch(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected Switch(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-        public string TextOn { get; set; }
-        public string TextOff { get; set; }
-        public ColorStateList ThumbTintList { get; set; }
-        public ColorStateList TrackTintList { get; set; }
     }
 }

@@ -29,10 +29,7 @@ namespace Java.Lang
 			SetHandle(handle, transfer);
 		}
 
-		internal static IntPtr class_ref => _members.JniPeerType.PeerReference.Handle;
-
 		public IntPtr Handle => _handle;
-		public JniObjectReference PeerReference => new JniObjectReference(_handle);
 		public virtual JniPeerMembers JniPeerMembers => _members;
 		protected virtual IntPtr ThresholdClass => _members.JniPeerType.PeerReference.Handle;
 		protected virtual Type ThresholdType => _members.ManagedPeerType;
@@ -62,8 +59,6 @@ namespace Java.Lang
 		public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
 			=> GetObject<T>(handle, transfer);
 
-		public static Object GetObject(IntPtr handle, JniHandleOwnership transfer) => GetObject<Object>(handle, transfer);
-
 		public void Dispose()
 		{
 			Dispose(true);
@@ -81,10 +76,5 @@ namespace Java.Lang
 
 		public static implicit operator Object(string value) => value == null ? null : new String(value);
 		public static implicit operator Object(bool value) => new Boolean(value);
-		public static implicit operator Object(int value) => new Integer(value);
-		public static implicit operator Object(long value) => new Long(value);
-		public static implicit operator Object(float value) => new Float(value);
-		public static implicit operator Object(double value) => new Double(value);
-		public static explicit operator string(Object value) => value?.ToString();
 	}
 }

@@ -14,16 +14,9 @@ namespace Java.Lang
 
 		public Throwable() { }
 		public Throwable(string message) : base(message) { }
-		public Throwable(string message, Throwable cause) : base(message, cause) { }
-		public Throwable(Throwable cause) : base(cause?.Message, cause) { }
-		protected Throwable(IntPtr handle, JniHandleOwnership transfer) { _handle = handle; }
 
 		public IntPtr Handle => _handle;
-		public JniObjectReference PeerReference => new JniObjectReference(_handle);
 		public virtual JniPeerMembers JniPeerMembers => _members;
-		public Throwable Cause => InnerException as Throwable;
-		public virtual string LocalizedMessage => Message;
-		public void PrintStackTrace() => Console.Error.WriteLine(ToString());
 
 		public void Dispose()
 		{
@@ -32,8 +25,6 @@ namespace Java.Lang
 		}
 
 		protected virtual void Dispose(bool disposing) { _handle = IntPtr.Zero; }
-
-		public static Throwable FromException(System.Exception e) => e as Throwable ?? new Throwable(e?.Message);
 	}
 
 	[Register("java/lang/Exception", DoNotGenerateAcw = true)]
@@ -41,9 +32,6 @@ namespace Java.Lang
 	{
 		public Exception() { }
 		public Exception(string message) : base(message) { }
-		public Exception(string message, Throwable cause) : base(message, cause) { }
-		public Exception(Throwable cause) : base(cause) { }
-		protected Exception(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 	}
 
 	[Register("java/lang/RuntimeException", DoNotGenerateAcw = true)]
@@ -51,7 +39,6 @@ namespace Java.Lang
 	{
 		public RuntimeException() { }
 		public RuntimeException(string message) : base(message) { }
-		protected RuntimeException(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 	}
 
 	[Register("java/lang/IllegalStateException", DoNotGenerateAcw = true)]
@@ -66,11 +53,5 @@ namespace Java.Lang
 	{
 		public IllegalArgumentException() { }
 		public IllegalArgumentException(string message) : base(message) { }
-	}
-
-	[Register("java/lang/ClassNotFoundException", DoNotGenerateAcw = true)]
-	public class ClassNotFoundException : Exception
-	{
-		public ClassNotFoundException(string message) : base(message) { }
 	}
 }

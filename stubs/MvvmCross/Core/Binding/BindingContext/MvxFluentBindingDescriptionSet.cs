@@ -1,9 +1,8 @@
 // Stand-in for MvvmCross's fluent bindings (MvvmCross.Binding.BindingContext):
 // MvxFluentBindingDescriptionSet<TOwningTarget,TSource> and MvxFluentBindingDescription<TTarget,TSource>
-// (Bind(target).For(...).To(...).WithConversion(...).WithFallback(...).Mode..., then Apply()).
+// (Bind(target).For(...).To(...).WithConversion(...).WithFallback(...), then Apply()).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Linq.Expressions;
 using MvvmCross.Binding.Bindings;
 using MvvmCross.Converters;
@@ -64,12 +63,6 @@ namespace MvvmCross.Binding.BindingContext
     {
         public MvxFluentBindingDescription(TTarget target) : base(target) { }
 
-        public MvxFluentBindingDescription<TTarget, TSource> For(string targetPropertyName)
-        {
-            Description.TargetName = targetPropertyName;
-            return this;
-        }
-
         public MvxFluentBindingDescription<TTarget, TSource> For(Expression<Func<TTarget, object>> targetPropertyPath)
         {
             Description.TargetName = GetPath(targetPropertyPath, Target);
@@ -109,17 +102,6 @@ namespace MvvmCross.Binding.BindingContext
             Description.FallbackValue = fallback;
             return this;
         }
-
-        public MvxFluentBindingDescription<TTarget, TSource> Mode(MvxBindingMode mode)
-        {
-            Description.Mode = mode;
-            return this;
-        }
-
-        public MvxFluentBindingDescription<TTarget, TSource> OneWay() => Mode(MvxBindingMode.OneWay);
-        public MvxFluentBindingDescription<TTarget, TSource> TwoWay() => Mode(MvxBindingMode.TwoWay);
-        public MvxFluentBindingDescription<TTarget, TSource> OneTime() => Mode(MvxBindingMode.OneTime);
-        public MvxFluentBindingDescription<TTarget, TSource> OneWayToSource() => Mode(MvxBindingMode.OneWayToSource);
     }
 
     public class MvxFluentBindingDescriptionSet<TOwningTarget, TSource> where TOwningTarget : class, IMvxBindingContextOwner
@@ -131,8 +113,6 @@ namespace MvvmCross.Binding.BindingContext
         {
             _bindingContextOwner = bindingContextOwner;
         }
-
-        public MvxFluentBindingDescription<TOwningTarget, TSource> Bind() => Bind(_bindingContextOwner);
 
         public MvxFluentBindingDescription<TChildTarget, TSource> Bind<TChildTarget>(TChildTarget childTarget) where TChildTarget : class
         {

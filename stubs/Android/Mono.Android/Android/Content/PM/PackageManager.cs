@@ -26,12 +26,6 @@ namespace Android.Content.PM
 		public string PackageName { get; set; }
 	}
 
-	[Register("android/content/pm/ApplicationInfo", DoNotGenerateAcw = true)]
-	public class ApplicationInfo : PackageItemInfo
-	{
-		public string DataDir { get; set; }
-	}
-
 	[Register("android/content/pm/ActivityInfo", DoNotGenerateAcw = true)]
 	public class ActivityInfo : PackageItemInfo
 	{
@@ -43,15 +37,6 @@ namespace Android.Content.PM
 		public ActivityInfo ActivityInfo { get; set; }
 	}
 
-	[Register("android/content/pm/PackageInfo", DoNotGenerateAcw = true)]
-	public class PackageInfo : Java.Lang.Object
-	{
-		public string PackageName { get; set; }
-		public string VersionName { get; set; }
-		public int VersionCode { get; set; }
-		public long LongVersionCode => VersionCode;
-	}
-
 	[Register("android/content/pm/PackageManager", DoNotGenerateAcw = true)]
 	public class PackageManager : Java.Lang.Object
 	{
@@ -59,12 +44,7 @@ namespace Android.Content.PM
 		/// (none unless the phone stand-in adds some).</summary>
 		public static IList<(string Action, ActivityInfo Activity)> InstalledActivities { get; } = new List<(string, ActivityInfo)>();
 
-		/// <summary>The version the app reports for itself.</summary>
-		public static string AppVersionName { get; set; } = "1.0";
-		public static int AppVersionCode { get; set; } = 1;
-
 		public PackageManager() { }
-		protected PackageManager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
 		public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
 			=> InstalledActivities.Where(a => a.Action == intent?.Action).Select(a => new ResolveInfo { ActivityInfo = a.Activity }).ToList();
@@ -78,18 +58,6 @@ namespace Android.Content.PM
 				return null;
 			var intent = new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).SetPackage(packageName);
 			return intent.AddFlags(ActivityFlags.NewTask);
-		}
-
-		public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
-			=> packageName == Context.AppPackageName
-				? new PackageInfo { PackageName = packageName, VersionName = AppVersionName, VersionCode = AppVersionCode }
-				: throw new NameNotFoundException(packageName);
-
-		public bool HasSystemFeature(string name) => false;
-
-		public class NameNotFoundException : Java.Lang.Exception
-		{
-			public NameNotFoundException(string name) : base(name) { }
 		}
 	}
 }

@@ -27,12 +27,8 @@ namespace Android.Content.Res
 		static readonly Dictionary<string, Dictionary<(string, string), string>> ValuesByFolder = new Dictionary<string, Dictionary<(string, string), string>>();
 
 		public Resources() { }
-		protected Resources(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-		public static Resources System { get; } = new Resources();
 
 		public virtual DisplayMetrics DisplayMetrics => Display.Metrics;
-		public virtual Configuration Configuration { get; } = new Configuration();
 
 		public Theme NewTheme() => new Theme(this);
 
@@ -95,13 +91,6 @@ namespace Android.Content.Res
 			=> GetRawValue(id, out type) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
 
 		public virtual float GetDimension(int id) => ParseDimension(Require(id, out _), DisplayMetrics);
-		public virtual int GetDimensionPixelSize(int id)
-		{
-			var px = GetDimension(id);
-			var size = (int)(px + 0.5f);
-			return size != 0 ? size : px == 0 ? 0 : px > 0 ? 1 : -1;
-		}
-		public virtual int GetDimensionPixelOffset(int id) => (int)GetDimension(id);
 
 		internal static float ParseDimension(string value, DisplayMetrics metrics)
 		{
@@ -113,37 +102,15 @@ namespace Android.Content.Res
 		}
 
 		public virtual string GetString(int id) => Unescape(Require(id, out _));
-		public virtual string GetString(int id, params Java.Lang.Object[] formatArgs)
-		{
-			var format = GetString(id);
-			var i = 0;
-			// Java format specifiers (%s, %d, %1$s ...) are replaced by the arguments in order.
-			return global::System.Text.RegularExpressions.Regex.Replace(format, @"%(\d+\$)?[sdf]", m =>
-			{
-				var index = m.Groups[1].Success ? int.Parse(m.Groups[1].Value.TrimEnd('$')) - 1 : i++;
-				return formatArgs != null && index < formatArgs.Length ? formatArgs[index]?.ToString() : m.Value;
-			});
-		}
-		public virtual string GetText(int id) => GetString(id);
-		public virtual Java.Lang.ICharSequence GetTextFormatted(int id) => new Java.Lang.String(GetString(id));
 
 		static string Unescape(string s) => s.Replace("\\'", "'").Replace("\\\"", "\"").Replace("\\n", "\n").Trim('"');
 
-		public virtual bool GetBoolean(int id) => Require(id, out _) == "true";
-		public virtual int GetInteger(int id) => int.Parse(Require(id, out _), CultureInfo.InvariantCulture);
-
-		public virtual Color GetColor(int id) => GetColor(id, null);
-		public virtual Color GetColor(int id, Theme theme) => Color.ParseColor(Require(id, out _));
-		public virtual ColorStateList GetColorStateList(int id) => GetColorStateList(id, null);
 		public virtual ColorStateList GetColorStateList(int id, Theme theme)
 		{
 			var raw = GetRawValue(id, out _);
 			return raw != null && raw.StartsWith("#") ? ColorStateList.ValueOf(Color.ParseColor(raw)) : ColorStateList.ValueOf(Color.Black);
 		}
 
-		/// <summary>A drawable resource: a colour value gives a ColorDrawable, anything else a blank
-		/// placeholder drawable that remembers its resource id.</summary>
-		public virtual Drawable GetDrawable(int id) => GetDrawable(id, null);
 		public virtual Drawable GetDrawable(int id, Theme theme)
 		{
 			if (id == 0)
@@ -164,22 +131,11 @@ namespace Android.Content.Res
 			return defType == null ? 0 : ResourceIdRegistry.GetId(defType, name);
 		}
 
-		public virtual string GetResourceName(int id)
-		{
-			var name = ResourceIdRegistry.GetName(id);
-			return name == null ? throw new NotFoundException("Resource ID #0x" + id.ToString("x")) : Context.AppPackageName + ":" + ResourceIdRegistry.GetTypeName(id) + "/" + name;
-		}
-
-		public virtual string GetResourceEntryName(int id) => ResourceIdRegistry.GetName(id) ?? throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
-
-		public TypedArray ObtainAttributes(IAttributeSet set, int[] attrs) => new TypedArray(this, set, attrs);
-
 		[Register("android/content/res/Resources$Theme", DoNotGenerateAcw = true)]
 		public sealed class Theme : Java.Lang.Object
 		{
 			internal Theme(Resources resources) { Resources = resources; }
 			public Resources Resources { get; }
-			public TypedArray ObtainStyledAttributes(int[] attrs) => new TypedArray(Resources, null, attrs);
 			public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs, int defStyleAttr, int defStyleRes) => new TypedArray(Resources, set, attrs);
 			public bool ResolveAttribute(int resid, TypedValue outValue, bool resolveRefs) => false;
 		}
@@ -210,11 +166,6 @@ namespace Android.Content.Res
 			}
 		}
 
-		protected TypedArray(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
-
-		public int Length() => _values.Length;
-		public int IndexCount => _values.Count(v => v != null);
-		public bool HasValue(int index) => Get(index) != null;
 		string Get(int index) => index >= 0 && index < _values.Length ? _values[index] : null;
 
 		public string GetString(int index)
@@ -229,11 +180,7 @@ namespace Android.Content.Res
 		}
 
 		public string GetText(int index) => GetString(index);
-		public Java.Lang.ICharSequence GetTextFormatted(int index) => GetString(index) is string s ? new Java.Lang.String(s) : null;
 		public bool GetBoolean(int index, bool defValue) => Get(index) is string v ? v == "true" : defValue;
-		public int GetInt(int index, int defValue) => int.TryParse(Get(index), NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defValue;
-		public int GetInteger(int index, int defValue) => GetInt(index, defValue);
-		public float GetFloat(int index, float defValue) => float.TryParse(Get(index), NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defValue;
 		public int GetResourceId(int index, int defValue) => Get(index) is string v && v.StartsWith("@") ? ResourceIdRegistry.ResolveReference(v) : defValue;
 		public Color GetColor(int index, int defValue) => Get(index) is string v && v.StartsWith("#") ? Color.ParseColor(v) : new Color(defValue);
 
@@ -247,15 +194,6 @@ namespace Android.Content.Res
 
 		public int GetDimensionPixelSize(int index, int defValue) => (int)(GetDimension(index, defValue) + 0.5f);
 
-		public Drawable GetDrawable(int index)
-		{
-			var v = Get(index);
-			if (v == null) return null;
-			if (v.StartsWith("#")) return new ColorDrawable(Color.ParseColor(v));
-			var id = ResourceIdRegistry.ResolveReference(v);
-			return id == 0 ? null : _resources.GetDrawable(id);
-		}
-
 		public void Recycle() { }
 	}
 
@@ -263,10 +201,5 @@ namespace Android.Content.Res
 	public sealed class Configuration : Java.Lang.Object
 	{
 		public Configuration() { }
-		public Configuration(Configuration other) { Locale = other.Locale; ScreenWidthDp = other.ScreenWidthDp; ScreenHeightDp = other.ScreenHeightDp; FontScale = other.FontScale; }
-		public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
-		public int ScreenWidthDp { get; set; } = 411;
-		public int ScreenHeightDp { get; set; } = 731;
-		public float FontScale { get; set; } = 1f;
 	}
 }
