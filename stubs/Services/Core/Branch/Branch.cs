@@ -1,5 +1,5 @@
-// Stand-in for the Branch deep-linking SDK (platform-neutral part). The referring parameters of the
-// last session are whatever a test hands to SetLastReferringParams (the Android part hands none).
+// Stand-in for the Branch deep-linking SDK (platform-neutral part). No link has referred this install,
+// so the last session's referring parameters are empty.
 using System.Collections.Generic;
 
 namespace BranchXamarinSDK
@@ -14,19 +14,10 @@ namespace BranchXamarinSDK
     public class Branch
     {
         private static readonly Branch Instance = new Branch();
-        private Dictionary<string, object> _lastReferringParams = new Dictionary<string, object>();
 
         public static Branch GetInstance() => Instance;
 
-        public Dictionary<string, object> GetLastReferringParams()
-        {
-            lock (this) return new Dictionary<string, object>(_lastReferringParams);
-        }
-
-        public void SetLastReferringParams(IDictionary<string, object> referringParams)
-        {
-            lock (this) _lastReferringParams = new Dictionary<string, object>(referringParams ?? new Dictionary<string, object>());
-        }
+        public Dictionary<string, object> GetLastReferringParams() => new Dictionary<string, object>();
     }
 
     /// <summary>The content a link points at (the app reads nothing from it).</summary>
