@@ -117,6 +117,13 @@ namespace AndroidX.SwipeRefreshLayout.Widget
 
         public event EventHandler Refresh;
         public virtual bool Refreshing { get; set; }
+
+        public void PerformRefresh()
+        {
+            if (!Enabled) return;
+            Refreshing = true;
+            Refresh?.Invoke(this, EventArgs.Empty);
+        }
     }
 }
 

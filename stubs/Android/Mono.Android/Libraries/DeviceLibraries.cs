@@ -197,6 +197,25 @@ namespace ZXing.Mobile
 
         public void PauseAnalysis() => IsAnalyzing = false;
         public void ResumeAnalysis() => IsAnalyzing = IsScanning;
+
+        /// <summary>Shows a code to every scanner that is analysing; returns how many received it.</summary>
+        public static int Scan(string text, BarcodeFormat format = BarcodeFormat.QR_CODE)
+        {
+            var receivers = new List<ZXingSurfaceView>();
+            lock (_views)
+            {
+                _views.RemoveAll(w => !w.TryGetTarget(out _));
+                foreach (var w in _views)
+                    if (w.TryGetTarget(out var v) && v.IsAnalyzing && v._callback != null) receivers.Add(v);
+            }
+            foreach (var v in receivers)
+            {
+                var formats = v._options?.PossibleFormats;
+                if (formats != null && formats.Count > 0 && !formats.Contains(format)) continue;
+                v._callback(new Result(text, System.Text.Encoding.UTF8.GetBytes(text ?? string.Empty), Array.Empty<ResultPoint>(), format));
+            }
+            return receivers.Count;
+        }
     }
 }
 
