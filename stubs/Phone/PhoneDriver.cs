@@ -237,7 +237,7 @@ namespace PrivoDex.Phone
                         return "no item " + n + " in a shown list " + words[1];
                     return null;
                 default:
-                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, pull <list id>, photo <path>, back, push <json>, tap-push, open <url>, offline, online, quit";
+                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, pull <list id>, photo <path>, scan <text>, back, push <json>, tap-push, open <url>, offline, online, quit";
             }
         }
 
