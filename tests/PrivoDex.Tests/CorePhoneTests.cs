@@ -43,15 +43,12 @@ namespace PrivoDex.Tests
         /// <summary>Staff at the till (another device) stamp this phone's card through the server.</summary>
         void StampAtTheTill(int count)
         {
-            using var http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5080") };
-            var signIn = http.PostAsync("/cognito/InitiateAuth", new StringContent("{\"AuthFlow\":\"USER_PASSWORD_AUTH\",\"ClientId\":\"privodex-local-client\",\"AuthParameters\":{\"USERNAME\":\"ben@privodex.test\",\"PASSWORD\":\"Staff1234!\"}}")).Result;
-            var token = (string)JsonNode.Parse(signIn.Content.ReadAsStringAsync().Result)["AuthenticationResult"]["AccessToken"];
-            http.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
-            Assert.True(http.PostAsync("/api/loyaltycard/stamps", new StringContent($"{{\"qrCode\":\"{Qr}\",\"stampCount\":{count}}}", System.Text.Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode);
+            using var http = SignedIn("ben@privodex.test", "Staff1234!");
+            Assert.True(http.PostAsync("api/loyaltycard/stamps", new StringContent($"{{\"qrCode\":\"{Qr}\",\"stampCount\":{count}}}", System.Text.Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode);
         }
 
         /// <summary>This phone's loyalty card's QR code: the app's device id, as the server registered it.</summary>
-        string Qr => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "server", "state.json")))["Devices"].AsObject().First().Key;
+        string Qr => Server["Devices"].AsObject().First().Key;
 
         /// <summary>Signs in as staff (Ben) and opens the scanner tab, which takes the card's place.</summary>
         string SignInAsStaff() => Steps("pick BottomNavigationView 5", "pick ListView 12", "tap SignInButton", "type EmailEditText ben@privodex.test",

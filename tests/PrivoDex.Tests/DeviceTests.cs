@@ -34,7 +34,7 @@ namespace PrivoDex.Tests
             }
         }
 
-        private JsonNode ServerDevices => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "server", "state.json")))["Devices"];
+        private JsonNode ServerDevices => Server["Devices"];
 
         [Fact]
         public void J01_EachStartRunsTheStartChainOnceAndReachesTheChannels()
@@ -133,8 +133,8 @@ namespace PrivoDex.Tests
         [Fact]
         public void J15_ASignedInUserIsSignedInSilentlyAfterARestart()
         {
-            Steps(DontAllow, "pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton",
-                "type EmailEditText anna@privodex.test", "type PasswordEditText Member123!", "tap SignInButton");
+            Step(DontAllow);
+            SignIn("anna@privodex.test Member123!");
             Assert.Contains("Sign out", Screen);
             Restart();
             Assert.Contains("UserName TextView \"Anna Member\"", Steps("pick BottomNavigationView 4", "pick ListView 7"));

@@ -59,7 +59,7 @@ namespace PrivoDex.Tests
         public void J04_J16_J20_SigningInAndOutFromMoreChangesItsMenuAndTheTabsGoBackToTheChannels()
         {
             Assert.Contains("[4] (icon moretabicon25)", Step("tap button2"));
-            Steps(JobsBTests.SignIn("admin@privodex.test Admin123!"));
+            SignIn("admin@privodex.test Admin123!");
             Assert.Contains("[5] Analytics", Screen);
             var screen = Step("pick ListView 15");
             Assert.Contains("TabNavigationPage > ChannelsPage", screen);

@@ -14,12 +14,8 @@ namespace PrivoDex.Tests
         /// <summary>The first start asks for push notifications; not allowing them lets it go on.</summary>
         public JobsBTests() : base(Path.Combine(Path.GetTempPath(), "privodex-jobsb-" + Guid.NewGuid().ToString("N"))) => Step("tap button2");
 
-        /// <summary>The steps that sign in from the More tab as "email password".</summary>
-        internal static string[] SignIn(string user) => new[] { "pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton",
-            "type EmailEditText " + user.Split(' ')[0], "type PasswordEditText " + user.Split(' ')[1], "tap SignInButton" };
-
         /// <summary>Anna's record in the server stand-in's state.</summary>
-        private JsonNode AnnaOnTheServer => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "server", "state.json")))["Users"]["a0000000-0000-0000-0000-000000000002"];
+        private JsonNode AnnaOnTheServer => Server["Users"]["a0000000-0000-0000-0000-000000000002"];
 
         [Fact] // J09, J13, J60
         public void J09_J60_AGuestIsAskedToSignInForAReasonMayDeclineAndSeesTheOpenPostsOnAUsersPage()
@@ -40,7 +36,7 @@ namespace PrivoDex.Tests
         [Fact] // J54, J55, J56
         public void J54_J55_J56_MyProfileShowsMeItsEditorSavesANameOnlyWhenOneIsGivenAndThePasswordChangeNeedsTheCurrentOne()
         {
-            Steps(SignIn(Anna));
+            SignIn(Anna);
             var screen = Step("pick ListView 7");
             Assert.Contains("UserName TextView \"Anna Member\"", screen);
             Assert.Contains("UserDescription TextView \"Season ticket holder\"", screen);
@@ -62,7 +58,7 @@ namespace PrivoDex.Tests
         [Fact] // J58, J59, J61
         public void J58_J59_J61_AFollowedUsersPageShowsTheirPostsAndIsWhereTheyAreUnfollowedFollowedAndBlocked()
         {
-            Steps(SignIn(Anna));
+            SignIn(Anna);
             Assert.Contains("[0] Alex Admin | Club secretary", Step("pick ListView 6"));
             var screen = Step("pick ListView 0");
             Assert.Contains("UserFeedPage", screen);

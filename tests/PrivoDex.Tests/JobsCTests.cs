@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Xunit;
@@ -17,25 +16,16 @@ namespace PrivoDex.Tests
 
         protected JobsPhoneTest(bool push = false) : base(Path.Combine(Path.GetTempPath(), "privodex-jobs-" + Guid.NewGuid().ToString("N"))) => Step(push ? "tap button1" : "tap button2");
 
-        /// <summary>Signs in from the More tab as "email password".</summary>
-        protected string SignIn(string user) => Steps("pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton",
-            "type EmailEditText " + user.Split(' ')[0], "type PasswordEditText " + user.Split(' ')[1], "tap SignInButton");
-
         /// <summary>Finds the item by a word of its title in the search and opens it.</summary>
         protected string Open(string term) => Steps("pick BottomNavigationView 4", "pick ListView 3", "type search_src_text " + term, "enter search_src_text", "pick ListView 0");
-
-        /// <summary>The server stand-in's saved state.</summary>
-        protected JsonNode Server => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "server", "state.json")));
 
         /// <summary>The admin publishes a one-title page to a channel from the web console (outside the
         /// app), with the console's flags (such as isForcedPopup=true).</summary>
         internal static void Publish(string title, string channel = "c0000000-0000-0000-0000-000000000002", string flags = "")
         {
-            using var http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5080/") };
+            using var http = SignedIn("admin@privodex.test", "Admin123!");
             string Post(string path, object body) => http.PostAsync(path, body == null ? null : new StringContent(JsonSerializer.Serialize(body)))
                 .Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
-            var auth = Post("cognito/InitiateAuth", new { AuthFlow = "USER_PASSWORD_AUTH", ClientId = "privodex-local-client", AuthParameters = new { USERNAME = "admin@privodex.test", PASSWORD = "Admin123!" } });
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)JsonNode.Parse(auth)["AuthenticationResult"]["AccessToken"]);
             var page = Post("api/contentPages", new { title, blocks = new object[] { new { type = "titleBlock", orderIndex = 0, titleBlock = new { title } } } });
             Post($"api/channels/{channel}/contentPages/{JsonNode.Parse(page)["data"]["id"]}?{flags}", null);
         }

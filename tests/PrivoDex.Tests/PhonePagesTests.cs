@@ -11,10 +11,6 @@ namespace PrivoDex.Tests
         /// <summary>The first start asks for push notifications; not allowing them lets it go on.</summary>
         public PhonePagesTests() => Step("tap button2");
 
-        /// <summary>Signs in from the More tab as "email password"; returns the screen after the sign-in tap.</summary>
-        string SignIn(string user) => Steps("pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton",
-            "type EmailEditText " + user.Split(' ')[0], "type PasswordEditText " + user.Split(' ')[1], "tap SignInButton");
-
         /// <summary>The public channels as the server stand-in lists them to a guest, in their order.</summary>
         static string OpenChannels()
         {

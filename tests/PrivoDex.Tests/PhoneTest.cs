@@ -1,8 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Reflection;
 using System.Runtime.Loader;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace PrivoDex.Tests
@@ -37,6 +40,23 @@ namespace PrivoDex.Tests
         {
             foreach (var line in lines) Step(line);
             return Screen;
+        }
+
+        /// <summary>Signs in from the More tab as "email password"; returns the screen after the sign-in tap.</summary>
+        protected string SignIn(string user) => Steps("pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton",
+            "type EmailEditText " + user.Split(' ')[0], "type PasswordEditText " + user.Split(' ')[1], "tap SignInButton");
+
+        /// <summary>The server stand-in's saved state (in the data folder).</summary>
+        protected JsonNode Server => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "server", "state.json")));
+
+        /// <summary>A client of the server stand-in signed in through its user pool as another person (the
+        /// web console's admin, staff at a till), outside the app.</summary>
+        protected static HttpClient SignedIn(string email, string password)
+        {
+            var http = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:5080/") };
+            var auth = http.PostAsync("cognito/InitiateAuth", new StringContent($"{{\"AuthFlow\":\"USER_PASSWORD_AUTH\",\"ClientId\":\"privodex-local-client\",\"AuthParameters\":{{\"USERNAME\":\"{email}\",\"PASSWORD\":\"{password}\"}}}}")).Result;
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", (string)JsonNode.Parse(auth.Content.ReadAsStringAsync().Result)["AuthenticationResult"]["AccessToken"]);
+            return http;
         }
 
         /// <summary>Reads the screen again, as a person looks again after a while, until it shows what
