@@ -92,12 +92,13 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J75_APushIsReceivedWhileTheAppRuns()
+        public void J75_APushReceivedWhileAFeedIsShownBringsItsNewItemIntoTheFeed()
         {
-            Assert.Contains("(the push reaches no one", Step(StandPush));
-            Step(Allow);
-            Assert.Contains("(notification: New stand)", Step(StandPush));
-            Assert.Contains("TabNavigationPage > ChannelsPage", Screen);
+            Steps(Allow, "pick ListView 0", "pick ListView 0");
+            var id = JobsPhoneTest.Publish("Season tickets on sale");
+            Step("push {\"alert\":\"Tickets\",\"notificationType\":\"newContent\",\"lordalixContentLibraryId\":\"11111111-1111-1111-1111-111111111111\","
+                + $"\"lordalixChannelId\":\"c0000000-0000-0000-0000-000000000002\",\"lordalixRelatedIds\":\"{id}\"}}");
+            Assert.Matches("\\[0\\] [^\\n]*Season tickets on sale", Until(s => s.Contains("Season tickets on sale")));
         }
 
         [Fact]

@@ -20,14 +20,16 @@ namespace PrivoDex.Tests
         protected string Open(string term) => Steps("pick BottomNavigationView 4", "pick ListView 3", "type search_src_text " + term, "enter search_src_text", "pick ListView 0");
 
         /// <summary>The admin publishes a one-title page to a channel from the web console (outside the
-        /// app), with the console's flags (such as isForcedPopup=true).</summary>
-        internal static void Publish(string title, string channel = "c0000000-0000-0000-0000-000000000002", string flags = "")
+        /// app), with the console's flags (such as isForcedPopup=true); returns the page's id.</summary>
+        internal static string Publish(string title, string channel = "c0000000-0000-0000-0000-000000000002", string flags = "")
         {
             using var http = SignedIn("admin@privodex.test", "Admin123!");
             string Post(string path, object body) => http.PostAsync(path, body == null ? null : new StringContent(JsonSerializer.Serialize(body)))
                 .Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
             var page = Post("api/contentPages", new { title, blocks = new object[] { new { type = "titleBlock", orderIndex = 0, titleBlock = new { title } } } });
-            Post($"api/channels/{channel}/contentPages/{JsonNode.Parse(page)["data"]["id"]}?{flags}", null);
+            var id = (string)JsonNode.Parse(page)["data"]["id"];
+            Post($"api/channels/{channel}/contentPages/{id}?{flags}", null);
+            return id;
         }
     }
 
