@@ -71,9 +71,11 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J31_TheStartsScheduledRefreshFillsTheFeedsBeforeOneIsPulled()
+        public void J31_TheStartsScheduledRefreshFillsTheStoreBeforeAChannelIsOpened()
         {
-            Assert.Contains("Rovers 3 - 1 United", Steps("pick ListView 0", "pick ListView 0"));
+            JsonArray Stored() => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "files", "default.realm")))["objects"]["PrivoDex.Core.PersistentStore.ChannelFeedItemEntity"]?.AsArray();
+            Until(_ => Stored()?.Count > 0);
+            Assert.Contains(Stored(), i => (string)i["Title"] == "Rovers 3 - 1 United");
         }
 
         [Fact]
