@@ -54,7 +54,7 @@ namespace PrivoDex.Tests
         {
             Steps("pick ListView 0", "pick ListView 0");
             Publish("Season tickets on sale");
-            Assert.DoesNotContain("Season tickets", Screen);
+            Assert.DoesNotContain("Season tickets", (string)Phone.Settle());
             Assert.Matches("\\[0\\] [^\\n]*Season tickets on sale[^\\n]*\\n\\s+\\[1\\] [^\\n]*Rovers 3 - 1 United", Step("pull ListView"));
         }
 

@@ -83,7 +83,8 @@ namespace PrivoDex.Tests
             Assert.Contains("dialog AlertDialog \"Volunteer rota for May\"", Until(s => s.Contains("AlertDialog \"Volunteer rota")));
             Assert.DoesNotContain("ChannelFeedItemDetailPage", Step("tap button2"));
             Assert.DoesNotContain("Volunteer rota", Screen);
-            Assert.Null(Server["Pages"]["d0000000-0000-0000-0000-000000000004"]);
+            using var anna = SignedIn("anna@privodex.test", "Member123!");
+            Assert.DoesNotContain("Volunteer rota", anna.GetStringAsync("api/channels/c0000000-0000-0000-0000-000000000004/contentPages").Result);
         }
 
         string[] Saved() => Directory.GetFiles(Path.Combine((string)Phone.DataFolder, "files"), "*", SearchOption.AllDirectories);

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace PrivoDex.Tests
@@ -33,9 +35,12 @@ namespace PrivoDex.Tests
             Assert.Contains("[1] News | [on]", Step("pick ChannelList 1"));
             Assert.Empty(Server["OptOuts"].AsArray());
 
-            Assert.Contains("MuteAllNotificationsCheckbox CheckBox [on]", Step("tap MuteAllNotificationsCheckbox"));
-            Assert.Contains("[1] News | [on]", Step("pick ChannelList 1"));
-            Assert.Contains("MuteAllNotificationsCheckbox CheckBox [off]", Step("tap MuteAllNotificationsCheckbox"));
+            bool Enabled() => (bool)JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "shared_prefs", "com.elnonix.json")))["user_notifications_enabled"]["v"];
+            Steps("tap MuteAllNotificationsCheckbox", "pick ChannelList 1");
+            Assert.False(Enabled());
+            Assert.Empty(Server["OptOuts"].AsArray());
+            Step("tap MuteAllNotificationsCheckbox");
+            Assert.True(Enabled());
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Net.Http;
 using Xunit;
 
@@ -243,14 +245,21 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J70_TheAnalyticsReportFillsItsLabels()
+        public void J70_TheAnalyticsReportShowsTheViewsAndUsersOfThePeriod()
         {
+            // Three other phones upload views of the match report: Anna's (signed in) one, two guests' one and two.
+            using var anna = SignedIn("anna@privodex.test", "Member123!");
+            var annasPhone = Guid.NewGuid();
+            anna.PostAsync("api/appdevices/mobileapp", new StringContent($"{{\"appDeviceId\":\"{annasPhone}\"}}")).Result.EnsureSuccessStatusCode();
+            foreach (var (phone, views) in new[] { (annasPhone, 1), (Guid.NewGuid(), 1), (Guid.NewGuid(), 2) })
+                anna.PostAsync("api/open/analytics", new StringContent($"{{\"userDeviceId\":\"{phone}\",\"viewingSessions\":["
+                    + string.Join(",", Enumerable.Repeat("{\"contentPageId\":\"d0000000-0000-0000-0000-000000000002\"}", views)) + "]}")).Result.EnsureSuccessStatusCode();
+
             SignIn(Admin);
             var screen = Steps("pick BottomNavigationView 4", "pick ListView 5");
-            Assert.Contains("UniqueUsersSubtitleLabel AppCompatTextView \"Unique users\"", screen);
-            Assert.Contains("RecentActiveUsersGraphMaxTimescaleLabel AppCompatTextView \"7\"", screen);
-            Assert.Matches("RecentActiveUsersSubtitleLabel AppCompatTextView \"\\d+ (No change|Up \\d+%|Down \\d+%)\"", screen);
-            Assert.Matches("RegisteredUsersSubtitleLabel AppCompatTextView \"\\d+%\"", screen);
+            Assert.Contains("UniqueUsersTitleLabel AppCompatTextView \"4\"", screen);
+            Assert.Contains("RecentActiveUsersSubtitleLabel AppCompatTextView \"3 Up 100%\"", screen);
+            Assert.Contains("RegisteredUsersSubtitleLabel AppCompatTextView \"66%\"", screen);
         }
     }
 }
