@@ -24,6 +24,16 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
+        public void J07_ChannelTapsAndAnItemsViewingReachTheServersAnalyticsOnTheAppsTimer()
+        {
+            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "back");
+            JsonArray Activities() => Server["Activities"].AsArray();
+            Until(_ => Activities().Count >= 3, 45);
+            Assert.Equal(new[] { null, null, "d0000000-0000-0000-0000-000000000002" }, Activities().Select(a => (string)a["pageId"]).OrderBy(p => p));
+            Assert.All(Activities(), a => Assert.Equal(Server["Devices"].AsObject().Single().Key, (string)a["deviceId"]));
+        }
+
+        [Fact]
         public void J44_ACommentWrittenAsAGuestIsListedOnceTheGuestSignsIn()
         {
             Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "type CommentEditText Great game", "tap PostButton");

@@ -60,10 +60,10 @@ namespace PrivoDex.Tests
         }
 
         /// <summary>Reads the screen again, as a person looks again after a while, until it shows what
-        /// is awaited (at most 20 seconds); returns it.</summary>
-        protected string Until(Func<string, bool> shows)
+        /// is awaited (at most <paramref name="seconds"/>); returns it.</summary>
+        protected string Until(Func<string, bool> shows, int seconds = 20)
         {
-            for (var clock = Stopwatch.StartNew(); !shows(Screen) && clock.Elapsed.TotalSeconds < 20;) Screen = Phone.Settle();
+            for (var clock = Stopwatch.StartNew(); !shows(Screen) && clock.Elapsed.TotalSeconds < seconds;) Screen = Phone.Settle();
             return Screen;
         }
 
