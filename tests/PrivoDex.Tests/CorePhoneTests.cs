@@ -64,14 +64,6 @@ namespace PrivoDex.Tests
         string SignInAsStaff() => Steps("pick BottomNavigationView 5", "pick ListView 12", "tap SignInButton", "type EmailEditText ben@privodex.test",
             "type PasswordEditText Staff1234!", "tap SignInButton", "pick BottomNavigationView 4");
 
-        /// <summary>Scans this phone's card and issues nine stamps (a full card: one reward).</summary>
-        string StampACard()
-        {
-            Steps("scan " + Qr, "tap StampButton");
-            Until(s => s.Contains("[8] 9"));
-            return Step("pick NumberedButtonCollection 8");
-        }
-
         [Fact]
         public void J82_TheCardPageShowsTheQrCodeStampsAndRedeemableCount()
         {
@@ -123,9 +115,8 @@ namespace PrivoDex.Tests
         [Fact]
         public void J86_StaffRedeemRewardsAndTheResultIsReRead()
         {
+            StampAtTheTill(18);
             SignInAsStaff();
-            StampACard();
-            StampACard();
             Steps("scan " + Qr, "tap RedeemButton");
             Assert.Matches("NumberedButtonCollection MvxRecyclerView\\s+\\[0\\] 1\\s+\\[1\\] 2(\\r?\\n|$)", Until(s => s.Contains("[1] 2")));
             Assert.Contains("RedeemButton Button \"1\"\r", Step("pick NumberedButtonCollection 0").Replace("\n", "\r"));

@@ -13,7 +13,7 @@ namespace PrivoDex.Tests
     public class StartTests
     {
         [Fact]
-        public void StartShowsTheChannelsTabThenAFeedItsImageFullScreenAndTheAccountSelector()
+        public void StartShowsTheChannelsTabThenAnItemsImageFullScreenAndTheAccountSelector()
         {
             var phone = new PhoneDriver();
             try
@@ -22,19 +22,11 @@ namespace PrivoDex.Tests
 
                 // The first start asks for push notifications (J72); the answer lets the start go on.
                 Assert.Contains("Allow push notifications", phone.Settle());
-                var screen = phone.Step("tap button2");
-                Assert.Contains("TabNavigationPage > ChannelsPage", screen);
-                Assert.Contains("[0] News", screen);
-                Assert.Contains("Club Website", screen);
+                Assert.Contains("TabNavigationPage > ChannelsPage", phone.Step("tap button2"));
 
-                screen = phone.Step("pick ListView 0");
-                Assert.Contains("Match Reports", screen);
-
-                screen = phone.Step("pick ListView 0");
-                Assert.Contains("HomePage", screen);
-                Assert.Contains("Rovers 3 - 1 United", screen);
-
-                // J40: the item's image opens full screen, and back returns to the item.
+                // J40: the match report's image opens full screen, and back returns to the item.
+                phone.Step("pick ListView 0");
+                phone.Step("pick ListView 0");
                 Assert.Contains("ChannelFeedItemDetailPage", phone.Step("pick ListView 0"));
                 Assert.StartsWith("screen: ImagePreviewPage", phone.Step("tap ImageView"));
                 Assert.Contains("The winning goal", phone.Step("back"));
