@@ -24,6 +24,16 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
+        public void J07_ChannelTapsAndAnItemsViewingReachTheServersAnalyticsOnTheAppsTimer()
+        {
+            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "back");
+            JsonArray Activities() => Server["Activities"].AsArray();
+            Until(_ => Activities().Count >= 3, 45);
+            Assert.Equal(new[] { null, null, "d0000000-0000-0000-0000-000000000002" }, Activities().Select(a => (string)a["pageId"]).OrderBy(p => p));
+            Assert.All(Activities(), a => Assert.Equal(Server["Devices"].AsObject().Single().Key, (string)a["deviceId"]));
+        }
+
+        [Fact]
         public void J44_ACommentWrittenAsAGuestIsListedOnceTheGuestSignsIn()
         {
             Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "type CommentEditText Great game", "tap PostButton");
@@ -53,14 +63,6 @@ namespace PrivoDex.Tests
         /// <summary>Signs in as staff (Ben) and opens the scanner tab, which takes the card's place.</summary>
         string SignInAsStaff() => Steps("pick BottomNavigationView 5", "pick ListView 12", "tap SignInButton", "type EmailEditText ben@privodex.test",
             "type PasswordEditText Staff1234!", "tap SignInButton", "pick BottomNavigationView 4");
-
-        /// <summary>Scans this phone's card and issues nine stamps (a full card: one reward).</summary>
-        string StampACard()
-        {
-            Steps("scan " + Qr, "tap StampButton");
-            Until(s => s.Contains("[8] 9"));
-            return Step("pick NumberedButtonCollection 8");
-        }
 
         [Fact]
         public void J82_TheCardPageShowsTheQrCodeStampsAndRedeemableCount()
@@ -113,9 +115,8 @@ namespace PrivoDex.Tests
         [Fact]
         public void J86_StaffRedeemRewardsAndTheResultIsReRead()
         {
+            StampAtTheTill(18);
             SignInAsStaff();
-            StampACard();
-            StampACard();
             Steps("scan " + Qr, "tap RedeemButton");
             Assert.Matches("NumberedButtonCollection MvxRecyclerView\\s+\\[0\\] 1\\s+\\[1\\] 2(\\r?\\n|$)", Until(s => s.Contains("[1] 2")));
             Assert.Contains("RedeemButton Button \"1\"\r", Step("pick NumberedButtonCollection 0").Replace("\n", "\r"));

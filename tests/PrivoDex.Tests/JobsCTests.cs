@@ -20,14 +20,16 @@ namespace PrivoDex.Tests
         protected string Open(string term) => Steps("pick BottomNavigationView 4", "pick ListView 3", "type search_src_text " + term, "enter search_src_text", "pick ListView 0");
 
         /// <summary>The admin publishes a one-title page to a channel from the web console (outside the
-        /// app), with the console's flags (such as isForcedPopup=true).</summary>
-        internal static void Publish(string title, string channel = "c0000000-0000-0000-0000-000000000002", string flags = "")
+        /// app), with the console's flags (such as isForcedPopup=true); returns the page's id.</summary>
+        internal static string Publish(string title, string channel = "c0000000-0000-0000-0000-000000000002", string flags = "")
         {
             using var http = SignedIn("admin@privodex.test", "Admin123!");
             string Post(string path, object body) => http.PostAsync(path, body == null ? null : new StringContent(JsonSerializer.Serialize(body)))
                 .Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
             var page = Post("api/contentPages", new { title, blocks = new object[] { new { type = "titleBlock", orderIndex = 0, titleBlock = new { title } } } });
-            Post($"api/channels/{channel}/contentPages/{JsonNode.Parse(page)["data"]["id"]}?{flags}", null);
+            var id = (string)JsonNode.Parse(page)["data"]["id"];
+            Post($"api/channels/{channel}/contentPages/{id}?{flags}", null);
+            return id;
         }
     }
 
@@ -52,7 +54,7 @@ namespace PrivoDex.Tests
         {
             Steps("pick ListView 0", "pick ListView 0");
             Publish("Season tickets on sale");
-            Assert.DoesNotContain("Season tickets", Screen);
+            Assert.DoesNotContain("Season tickets", (string)Phone.Settle());
             Assert.Matches("\\[0\\] [^\\n]*Season tickets on sale[^\\n]*\\n\\s+\\[1\\] [^\\n]*Rovers 3 - 1 United", Step("pull ListView"));
         }
 
@@ -69,9 +71,11 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J31_TheStartsScheduledRefreshFillsTheFeedsBeforeOneIsPulled()
+        public void J31_TheStartsScheduledRefreshFillsTheStoreBeforeAChannelIsOpened()
         {
-            Assert.Contains("Rovers 3 - 1 United", Steps("pick ListView 0", "pick ListView 0"));
+            JsonArray Stored() => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "files", "default.realm")))["objects"]["PrivoDex.Core.PersistentStore.ChannelFeedItemEntity"]?.AsArray();
+            Until(_ => Stored()?.Count > 0);
+            Assert.Contains(Stored(), i => (string)i["Title"] == "Rovers 3 - 1 United");
         }
 
         [Fact]
