@@ -49,12 +49,12 @@ namespace PrivoDex.Phone
             return "screen: " + string.Join(" > ", chain) + Environment.NewLine + string.Join(Environment.NewLine, lines);
         }
 
-        /// <summary>The first shown view with this id name, in the popups and dialogs (newest first), then the activity.</summary>
+        /// <summary>The first shown view with this id name, in the popups (newest first), then the window that takes input.</summary>
         public static View Find(PhoneDriver phone, string idName) => Roots(phone).FirstOrDefault(v => Name(v) == idName);
 
         /// <summary>What a person taps by its shown text (a toolbar's menu item by title or icon
         /// name, a link in a text, a view showing that text where a tap does something), in the
-        /// popups and dialogs (newest first), then the activity; null when nothing shown has it.</summary>
+        /// popups (newest first), then the window that takes input; null when nothing shown has it.</summary>
         public static Func<string> FindPressable(PhoneDriver phone, string text)
         {
             foreach (var view in Roots(phone))
@@ -70,8 +70,10 @@ namespace PrivoDex.Phone
         }
 
         static IEnumerable<View> Roots(PhoneDriver phone) =>
-            PopupWindow.ShowingPopups.Reverse().Select(p => p.ContentView).Concat(Dialog.Showing.Reverse().Select(d => d.Window.DecorView))
-                .Append(phone.Top?.Window.DecorView).Where(r => r != null).SelectMany(Shown);
+            PopupWindow.ShowingPopups.Reverse().Select(p => p.ContentView)
+                .Append(Dialog.Showing.LastOrDefault()?.Window.DecorView ?? phone.Top?.Window.DecorView).Where(r => r != null).SelectMany(Shown);
+        /// <summary>What takes input: the popups, then the newest dialog or, with none shown, the activity
+        /// (as on a phone, a dialog keeps touches from the windows under it).</summary>
 
         /// <summary>Whether a tap on the view does something: it or a parent handles it.</summary>
         static bool Taps(View view) => view is CompoundButton || view.HasOnClickListeners || view.Parent is View parent && Taps(parent);

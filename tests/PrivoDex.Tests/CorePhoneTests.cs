@@ -26,9 +26,9 @@ namespace PrivoDex.Tests
         [Fact]
         public void J44_ACommentWrittenAsAGuestIsListedOnceTheGuestSignsIn()
         {
-            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "type CommentEditText Great game", "tap PostButton");
+            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "type CommentEditText Great game");
             Assert.Contains("Sign-in or create an account to add a comment!", Screen);
-            Steps("tap SignInButton", "type EmailEditText anna@privodex.test", "type PasswordEditText Member123!", "tap SignInButton");
+            Steps("tap SignInButton", "type EmailEditText anna@privodex.test", "type PasswordEditText Member123!", "tap SignInButton", "tap PostButton");
             Assert.Contains("CommentText TextView \"Great game\"", Until(s => s.Contains("CommentText")));
             Assert.Contains("CommentEditText EditText\r", Screen.Replace("\n", "\r"));
         }
