@@ -2,7 +2,7 @@
 // service and the network do): starts the server stand-in (its state kept in the data folder),
 // gives the app its data folders and UI thread, creates MainApplication and the launcher activity,
 // starts and finishes activities on request (an intent without a component goes to the activity
-// whose filter in the app's manifest takes it), plays the gallery and the user's mailbox, delivers
+// whose filter in the app's manifest takes it), plays the gallery, the camera and the user's mailbox, delivers
 // pushes and links, takes the phone off line and back, runs input steps on the UI thread and waits
 // until the app is idle before the screen is read.
 using System;
@@ -110,9 +110,12 @@ namespace PrivoDex.Phone
             if (_appMode != null && PrivoDex.Core.Utilities.AppConfigManager.Initialize("app.config.json", typeof(PrivoDex.BrandedApp.Shared.Framework.BrandedApp).Assembly).StaticConfig is var config)
                 config.GetType().GetProperty("AppMode").SetValue(config, Enum.Parse<PrivoDex.Core.ApiLib.Models.ValueObjects.AppFeatureModes>(_appMode));
             Context.ActivityStartRequested += (s, e) => _ui.Post(() => Launch(e.Intent, e.RequestCode));
-            // The phone's gallery answers pick requests (see Launch).
+            // The phone's gallery answers pick requests, its camera capture requests (see Launch).
             if (!Android.Content.PM.PackageManager.InstalledActivities.Any(a => a.Action == Intent.ActionPick))
                 Android.Content.PM.PackageManager.InstalledActivities.Add((Intent.ActionPick, new Android.Content.PM.ActivityInfo { Name = "Gallery", PackageName = "com.android.gallery" }));
+            foreach (var capture in new[] { Android.Provider.MediaStore.ActionImageCapture, Android.Provider.MediaStore.ActionVideoCapture })
+                if (!Android.Content.PM.PackageManager.InstalledActivities.Any(a => a.Action == capture))
+                    Android.Content.PM.PackageManager.InstalledActivities.Add((capture, new Android.Content.PM.ActivityInfo { Name = "Camera", PackageName = "com.android.camera" }));
             Activity.FinishRequested += (s, e) => _ui.Post(() => Close((Activity)s));
             // The phone has a browser for the links that the app hands on.
             Android.Content.PM.PackageManager.InstalledActivities.Add((Intent.ActionView, new Android.Content.PM.ActivityInfo { PackageName = "com.android.browser", Name = "com.android.browser.BrowserActivity" }));
@@ -188,7 +191,7 @@ namespace PrivoDex.Phone
                     field.OnEditorAction(field.ImeOptions & Android.Views.InputMethods.ImeAction.ImeMaskAction);
                     return null;
                 case "photo" when words.Length >= 2:
-                    // The file the person will choose in the gallery at the app's next pick.
+                    // The file the person will choose in the gallery, or take with the camera, at the app's next pick or capture.
                     var photo = Path.GetFullPath(string.Join(" ", words.Skip(1)));
                     if (!File.Exists(photo)) return "no file " + photo;
                     _photo = photo;
@@ -332,15 +335,23 @@ namespace PrivoDex.Phone
         void Launch(Intent intent, int requestCode)
         {
             var type = intent.Component?.ManagedType ?? Resolve(intent);
-            if (intent.Action == Intent.ActionPick && requestCode >= 0 && Top != null)
+            var camera = intent.Action == Android.Provider.MediaStore.ActionImageCapture || intent.Action == Android.Provider.MediaStore.ActionVideoCapture;
+            if ((intent.Action == Intent.ActionPick || camera) && requestCode >= 0 && Top != null)
             {
-                // The gallery comes up over the app and hands back the file named by 'photo', or
-                // nothing when the person backs out (no file named).
+                // The gallery or the camera comes up over the app and hands back the file named by 'photo'
+                // (the camera also writes it where the app asks for its output), or nothing when the
+                // person backs out (no file named).
                 var (caller, photo) = (Top, _photo);
                 _photo = null;
                 caller.PerformPause();
                 caller.PerformStop();
-                lock (_notes) _notes.Add(photo == null ? "(gallery: nothing chosen; name a file with photo <path> first)" : "(gallery: chose " + photo + ")");
+                if (photo != null && intent.Extras?.Get(Android.Provider.MediaStore.ExtraOutput) is Android.Net.Uri output)
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(ContentResolver.LocalPath(output)));
+                    File.Copy(photo, ContentResolver.LocalPath(output), true);
+                }
+                var app = camera ? "camera" : "gallery";
+                lock (_notes) _notes.Add(photo == null ? $"({app}: nothing chosen; name a file with photo <path> first)" : $"({app}: chose {photo})");
                 caller.PerformActivityResult(requestCode, photo == null ? Result.Canceled : Result.Ok, photo == null ? null : new Intent().SetData(Android.Net.Uri.FromFile(new Java.IO.File(photo))));
                 caller.PerformRestart();
                 caller.PerformResume();

@@ -17,12 +17,12 @@ namespace PrivoDex.Tests
 
         int ServerCount(string kind) => Server[kind].AsObject().Count;
 
-        /// <summary>Attaches the file from the library as a photo ("Image") or a video, waits until the
-        /// server has its image or media source and posts the comment.</summary>
-        string AttachAndPost(string file, string kind, string choice)
+        /// <summary>Attaches the file from the library (or the camera) as a photo ("Image") or a video, waits
+        /// until the server has its image or media source and posts the comment.</summary>
+        string AttachAndPost(string file, string kind, string choice, string source = "Choose from library")
         {
             var before = ServerCount(kind);
-            Steps("tap AttachButton", "photo " + file, "press Choose from library", choice);
+            Steps("tap AttachButton", "photo " + file, "press " + source, choice);
             Until(_ => ServerCount(kind) > before);
             return Step("tap PostButton");
         }
@@ -33,7 +33,7 @@ namespace PrivoDex.Tests
             SignIn(Anna);
             MatchReport();
             var png = Path.Combine(AppContext.BaseDirectory, "../../../../../002_PrivoDexDroid/Resources/drawable/backbutton.png");
-            AttachAndPost(png, "Images", "tap button2");
+            AttachAndPost(png, "Images", "tap button2", "Use camera");
             Assert.DoesNotContain("Attachments Not Ready", Screen);
             Assert.Matches("\"imageIds\":\\[\"[0-9a-f-]{36}\"\\]", Server["Pages"][Rovers]["comments"][0].ToJsonString());
         }
