@@ -359,7 +359,11 @@ namespace PrivoDex.Phone
             }
             if (type == null || !typeof(Activity).IsAssignableFrom(type))
             {
-                lock (_notes) _notes.Add($"(intent {intent.Action} {intent.DataString} {intent.GetStringExtra(Intent.ExtraText)})".Replace("  ", " "));
+                // A chooser shows what it offers: the offered intent's link, subject and text.
+                var offered = intent.Extras?.Get(Intent.ExtraIntent) as Intent ?? intent;
+                var subject = offered.GetStringExtra(Intent.ExtraSubject) is string about ? $"subject \"{about}\"" : null;
+                var text = offered.GetStringExtra(Intent.ExtraText) is string shared ? $"text \"{shared}\"" : null;
+                lock (_notes) _notes.Add("(intent " + string.Join(" ", new[] { intent.Action, offered.DataString, subject, text }.Where(p => p != null)) + ")");
                 return;
             }
             var existing = _stack.FindLastIndex(e => e.Activity.GetType() == type);

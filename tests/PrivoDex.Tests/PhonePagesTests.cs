@@ -41,7 +41,7 @@ namespace PrivoDex.Tests
             screen = Step("tap CopyLinkButton");
             Assert.Contains("CopyLinkButton Button \"http://127.0.0.1:5080/install\"", screen);
             Assert.DoesNotContain("\"Copied!\" [gone]", screen);
-            Assert.Contains("(intent android.intent.action.CHOOSER", Step("tap ShareButton"));
+            Assert.Contains("(intent android.intent.action.CHOOSER subject \"Share\" text \"Share How would you like to share this app?\")", Step("tap ShareButton"));
             Assert.DoesNotContain("ShareThisAppPage", Screen);
         }
 
