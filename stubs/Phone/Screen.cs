@@ -1,12 +1,15 @@
 // Part of the phone stand-in: reads the screen (what a person would see): the top activity, the
 // fragments shown in it and the dialogs and popups over it, with every shown view that has an id
 // name (or a name as its tag), the texts without one, toolbars with their menus and the links in a
-// text; lists print their items' texts. A view faded out (alpha 0) is not seen. Also finds a shown
-// view by id name, or what a person taps by its shown text, for the input commands.
+// text, and what a camera reads from a QR code an image shows; lists print their items' texts. A
+// view faded out (alpha 0) is not seen. Also finds a shown view by id name, or what a person taps
+// by its shown text, in the window that takes input, for the input commands.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Android.App;
+using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Text;
 using Android.Text.Style;
@@ -69,11 +72,11 @@ namespace PrivoDex.Phone
             return null;
         }
 
+        /// <summary>What takes input: the popups, then the newest dialog or, with none shown, the activity
+        /// (as on a phone, a dialog keeps touches from the windows under it).</summary>
         static IEnumerable<View> Roots(PhoneDriver phone) =>
             PopupWindow.ShowingPopups.Reverse().Select(p => p.ContentView)
                 .Append(Dialog.Showing.LastOrDefault()?.Window.DecorView ?? phone.Top?.Window.DecorView).Where(r => r != null).SelectMany(Shown);
-        /// <summary>What takes input: the popups, then the newest dialog or, with none shown, the activity
-        /// (as on a phone, a dialog keeps touches from the windows under it).</summary>
 
         /// <summary>Whether a tap on the view does something: it or a parent handles it.</summary>
         static bool Taps(View view) => view is CompoundButton || view.HasOnClickListeners || view.Parent is View parent && Taps(parent);
@@ -167,9 +170,26 @@ namespace PrivoDex.Phone
 
         static string Describe(View view, string name)
         {
-            var text = view is TextView t && !string.IsNullOrEmpty(t.Text) ? $" \"{Clip(t.Text)}\"" : "";
+            var text = view is TextView t && !string.IsNullOrEmpty(t.Text) ? $" \"{Clip(t.Text)}\""
+                : view is ImageView image && image.Drawable is BitmapDrawable drawn && drawn.Bitmap != null && Codes.GetValue(drawn.Bitmap, Read) is string code ? $" (QR code \"{Clip(code)}\")" : "";
             var state = view.Visibility != ViewStates.Visible ? $" [{view.Visibility.ToString().ToLowerInvariant()}]" : view.Alpha <= 0 ? " [faded out]" : !view.Enabled ? " [disabled]" : "";
             return $"{name} {view.GetType().Name}{text}{Checked(view)}{state}";
+        }
+
+        /// <summary>What a camera reads from each image shown, once per image (null: no QR code).</summary>
+        static readonly ConditionalWeakTable<Android.Graphics.Bitmap, string> Codes = new ConditionalWeakTable<Android.Graphics.Bitmap, string>();
+
+        static string Read(Android.Graphics.Bitmap bitmap)
+        {
+            var light = new byte[bitmap.Width * bitmap.Height];
+            for (var y = 0; y < bitmap.Height; y++)
+                for (var x = 0; x < bitmap.Width; x++)
+                {
+                    var pixel = bitmap.GetPixel(x, y);
+                    light[y * bitmap.Width + x] = (byte)(((pixel >> 16 & 0xFF) * 3 + (pixel >> 8 & 0xFF) * 6 + (pixel & 0xFF)) / 10);
+                }
+            var image = new ZXing.BinaryBitmap(new ZXing.Common.HybridBinarizer(new ZXing.RGBLuminanceSource(light, bitmap.Width, bitmap.Height, ZXing.RGBLuminanceSource.BitmapFormat.Gray8)));
+            return new ZXing.QrCode.QRCodeReader().decode(image)?.Text;
         }
 
         static string Checked(View view) => view is CompoundButton button ? (button.Checked ? " [on]" : " [off]") : "";

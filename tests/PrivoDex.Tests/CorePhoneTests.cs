@@ -67,7 +67,7 @@ namespace PrivoDex.Tests
         {
             Assert.Contains("[4] My Loyalty Card", Screen);
             var screen = Step("pick BottomNavigationView 4");
-            Assert.Contains("QRImageView ImageView", screen);
+            Assert.Contains($"QRImageView ImageView (QR code \"{Qr}\")", screen);
             Assert.Matches("StampCollection MvxRecyclerView(\\s+\\[\\d\\] ){9}\\s+RefreshButton", screen);
             Assert.Contains("FreeItemsLabel TextView \"Free items to redeem: 0\"", screen);
             StampAtTheTill(9);

@@ -35,7 +35,7 @@ namespace PrivoDex.Tests
         public void J22_ShareThisAppShowsTheInstallLinkAsAQrCodeCopiesAndSharesIt()
         {
             var screen = Step("pick BottomNavigationView 3");
-            Assert.Contains("QRImageView ImageView", screen);
+            Assert.Contains("QRImageView ImageView (QR code \"http://127.0.0.1:5080/install\")", screen);
             Assert.Contains("CopiedLabel TextView \"Copied!\" [gone]", screen);
 
             screen = Step("tap CopyLinkButton");
