@@ -1,6 +1,8 @@
-// Stand-in for Microsoft App Center (core, Analytics, Crashes): records what the app reports, in memory.
+// Stand-in for Microsoft App Center (core, Analytics, Crashes): records what the app reports, in memory,
+// once App Center has been started with that service (any app secret is taken).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Microsoft.AppCenter
 {
@@ -32,6 +34,7 @@ namespace Microsoft.AppCenter.Analytics
 
         public static void TrackEvent(string name, IDictionary<string, string> properties = null)
         {
+            if (!AppCenter.StartedServices.Contains(typeof(Analytics))) return;
             lock (Events) Events.Add((name, properties));
         }
     }
@@ -50,6 +53,7 @@ namespace Microsoft.AppCenter.Crashes
 
         public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
         {
+            if (!AppCenter.StartedServices.Contains(typeof(Crashes))) return;
             lock (Errors) Errors.Add(exception);
         }
     }
