@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Loader;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
@@ -36,6 +39,10 @@ namespace PrivoDex.Tests
 
         private JsonNode ServerDevices => Server["Devices"];
 
+        /// <summary>The Google Analytics hits the app sent in this start (the Play-services stand-in records them).</summary>
+        private List<IDictionary<string, string>> Hits => (List<IDictionary<string, string>>)AssemblyLoadContext.GetLoadContext(((object)Phone).GetType().Assembly)
+            .LoadFromAssemblyName(new AssemblyName("Mono.Android")).GetType("Android.Gms.Analytics.Tracker").GetProperty("SentHits").GetValue(null);
+
         [Fact]
         public void J01_EachStartRunsTheStartChainOnceAndReachesTheChannels()
         {
@@ -59,6 +66,16 @@ namespace PrivoDex.Tests
             Assert.True(Shown(Until(Shown)));
             Step("online");
             Assert.False(Shown(Until(s => !Shown(s))));
+        }
+
+        [Fact]
+        public void J08_TheFirstStartSendsOneCampaignHitFromTheInstallReferrer()
+        {
+            Step(DontAllow);
+            var hit = Assert.Single(Hits);
+            Assert.Equal(("UA-12345678-1", "Campaign", "google-play", "organic"), (hit["&tid"], hit["&cd"], hit["&cs"], hit["&cm"]));
+            Restart();
+            Assert.Empty(Hits);
         }
 
         [Fact]
