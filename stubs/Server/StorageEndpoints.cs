@@ -1,7 +1,8 @@
 // Stand-in for the app's file storage: a path-style S3 endpoint (PUT/GET/HEAD object under
 // /s3/{bucket}/{key}, bytes kept in memory; the app's S3 client is pointed here by its service URL)
 // and the static assets under /assets (the brand images and the files the seed names; others are not
-// found), served as placeholders. Only the upload user the app is configured with may write.
+// found), served as placeholders. A PUT is taken when its signature's credential names the upload
+// user's access key id (the signature itself is not checked).
 using System;
 using System.IO;
 using System.Linq;
