@@ -36,9 +36,9 @@ namespace PrivoDex.Tests
         [Fact]
         public void J44_ACommentWrittenAsAGuestIsListedOnceTheGuestSignsIn()
         {
-            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "type CommentEditText Great game", "tap PostButton");
+            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "type CommentEditText Great game");
             Assert.Contains("Sign-in or create an account to add a comment!", Screen);
-            Steps("tap SignInButton", "type EmailEditText anna@privodex.test", "type PasswordEditText Member123!", "tap SignInButton");
+            Steps("tap SignInButton", "type EmailEditText anna@privodex.test", "type PasswordEditText Member123!", "tap SignInButton", "tap PostButton");
             Assert.Contains("CommentText TextView \"Great game\"", Until(s => s.Contains("CommentText")));
             Assert.Contains("CommentEditText EditText\r", Screen.Replace("\n", "\r"));
         }
@@ -69,7 +69,7 @@ namespace PrivoDex.Tests
         {
             Assert.Contains("[4] My Loyalty Card", Screen);
             var screen = Step("pick BottomNavigationView 4");
-            Assert.Contains("QRImageView ImageView", screen);
+            Assert.Contains($"QRImageView ImageView (QR code \"{Qr}\")", screen);
             Assert.Matches("StampCollection MvxRecyclerView(\\s+\\[\\d\\] ){9}\\s+RefreshButton", screen);
             Assert.Contains("FreeItemsLabel TextView \"Free items to redeem: 0\"", screen);
             StampAtTheTill(9);

@@ -37,13 +37,13 @@ namespace PrivoDex.Tests
         public void J22_ShareThisAppShowsTheInstallLinkAsAQrCodeCopiesAndSharesIt()
         {
             var screen = Step("pick BottomNavigationView 3");
-            Assert.Contains("QRImageView ImageView", screen);
+            Assert.Contains("QRImageView ImageView (QR code \"http://127.0.0.1:5080/install\")", screen);
             Assert.Contains("CopiedLabel TextView \"Copied!\" [gone]", screen);
 
             screen = Step("tap CopyLinkButton");
             Assert.Contains("CopyLinkButton Button \"http://127.0.0.1:5080/install\"", screen);
             Assert.DoesNotContain("\"Copied!\" [gone]", screen);
-            Assert.Contains("(intent android.intent.action.CHOOSER", Step("tap ShareButton"));
+            Assert.Contains("(intent android.intent.action.CHOOSER subject \"Share\" text \"Share How would you like to share this app?\")", Step("tap ShareButton"));
             Assert.DoesNotContain("ShareThisAppPage", Screen);
         }
 
