@@ -53,7 +53,7 @@ namespace PrivoDex.Server
             seedPath ??= Path.Combine(Path.GetDirectoryName(typeof(ServerHost).Assembly.Location), "seed.json");
             var state = new State(seedPath, port, statePath);
 
-            var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory });
+            var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { ContentRootPath = AppContext.BaseDirectory, Args = new[] { "--hostBuilder:reloadConfigOnChange=false" } });
             builder.Logging.ClearProviders();
             builder.WebHost.ConfigureKestrel(k => k.Listen(IPAddress.Loopback, port));
             builder.Services.AddSingleton(state);
