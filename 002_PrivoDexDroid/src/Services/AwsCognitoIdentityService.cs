@@ -74,7 +74,12 @@ namespace PrivoDex.Droid.Services
 			{
 				return new AwsAuthenticationResponse(AwsAuthenticaitonStatus.PasswordResetRequired);
 			}
-			catch (Exception e) when (e is NotAuthorizedException || e is UserNotFoundException)
+			catch (NotAuthorizedException e)
+			{
+				Logger.Debug(e.Message);
+				return new AwsAuthenticationResponse(AwsAuthenticaitonStatus.IncorrectUsernameOrPassword);
+			}
+			catch (UserNotFoundException e)
 			{
 				Logger.Debug(e.Message);
 				return new AwsAuthenticationResponse(AwsAuthenticaitonStatus.IncorrectUsernameOrPassword);

@@ -9,6 +9,7 @@ using PrivoDex.Core.Messaging;
 using PrivoDex.Core.Messaging.Messages;
 using PrivoDex.Core.Models;
 using PrivoDex.Core.Models.ValueObjects;
+using PrivoDex.LoyaltyCard.Shared;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
@@ -119,8 +120,10 @@ namespace PrivoDex.Core.ViewModels
             };
 
             // A loyalty-card app also has the loyalty module's tab before More: the scanner for staff, the card for others.
-            if (Mvx.IoCProvider.TryResolve<PrivoDex.LoyaltyCard.Shared.LoyaltyCardModule>(out var loyaltyCardModule))
+            if (Mvx.IoCProvider.TryResolve<LoyaltyCardModule>(out var loyaltyCardModule))
+            {
                 newTabsCollection.Insert(newTabsCollection.Count - 1, loyaltyCardModule.CreateTabNavigationItem(_userModel.CurrentUser?.IsLoyaltyCardStaff == true));
+            }
 
             // Only update the tabs collection if it has changed  
             if (Tabs.Select(tab => tab.ViewModelType).SequenceEqual(newTabsCollection.Select(tab => tab.ViewModelType)))

@@ -3,8 +3,7 @@
  * view exists, SetupView styles the title, free-items label, QR container and refresh button from
  * the remote color theme and fills their text from localized resources. SetBindings then ties the
  * free-items label color to the view model. Stamps sit in a three-column grid. The free-items
- * count is written into its label only once, so later view model changes update only the label's
- * color.
+ * count is written into its label again whenever the view model's count changes.
  */
 using System;
 using Android.App;
@@ -46,6 +45,12 @@ namespace PrivoDex.LoyaltyCard.Android.Views
         /// Looked up through AppConfigManager on every access instead of being stored in a field.
         /// </summary>
         private IAppColorTheme Colors => AppConfigManager.RemoteConfig.Colors;
+
+        /// <summary>
+        /// The count replaces the {0} placeholder through a plain string replace, so a count of 2
+        /// puts 2 in its place.
+        /// </summary>
+        private string FreeItemsText => LocalizationResources.FreeItemsToRedeemLabel.Replace("{0}", ViewModel.TotalRedeemableItemsCount.ToString());
 
         #endregion
 
@@ -93,9 +98,8 @@ namespace PrivoDex.LoyaltyCard.Android.Views
             loyaltyCardTitle.SetCustomTypeFace(TypefaceStyle.Bold);
 
             var freeItemsLabel = FindViewById<TextView>(Resource.Id.FreeItemsLabel);
-            // The count replaces the {0} placeholder through a plain string replace, so a count of
-            // 2 puts 2 in its place; SetBindings writes it again when the count changes.
-            freeItemsLabel.Text = LocalizationResources.FreeItemsToRedeemLabel.Replace("{0}", ViewModel.TotalRedeemableItemsCount.ToString());
+            // SetBindings writes the text again when the count changes.
+            freeItemsLabel.Text = FreeItemsText;
             freeItemsLabel.SetTextColor(Colors.DefaultTextColor.ToPlatformColor());
             freeItemsLabel.TextSize = (float)AppFontSizes.XL;
             freeItemsLabel.SetCustomTypeFace(TypefaceStyle.Bold);
@@ -153,7 +157,9 @@ namespace PrivoDex.LoyaltyCard.Android.Views
             ViewModel.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName == nameof(CardViewModel.TotalRedeemableItemsCount))
-                    freeItemsLabel.Text = LocalizationResources.FreeItemsToRedeemLabel.Replace("{0}", ViewModel.TotalRedeemableItemsCount.ToString());
+                {
+                    freeItemsLabel.Text = FreeItemsText;
+                }
             };
         }
         #endregion
