@@ -53,6 +53,7 @@ namespace PrivoDex.Tests
             Steps("type search_src_text derby", "enter search_src_text");
             Assert.Contains("SearchResultsCount TextView \"2 Results for \"derby\"\"", Screen);
             Assert.Contains("HtmlText HtmlTextView \"Rovers 3 - 1 United\"", Step("pick ListView 0"));
+            Assert.StartsWith("screen: MainActivity > TabNavigationPage > MorePage", Steps("back", "back"));
         }
 
         [Fact]

@@ -31,6 +31,7 @@ namespace PrivoDex.Droid.Views
     /// </summary>
     [Preserve(AllMembers = true)]
     [Register("SearchPage")]
+    [ViewPagerFragmentPresentation(false, null, "ViewPager", null, true, typeof(TabNavigationPage))]
     public class SearchPage : ContentFragment<SearchViewModel>
     {
         private TextView _searchResultsCount;
@@ -94,6 +95,13 @@ namespace PrivoDex.Droid.Views
             {
                 base.UserVisibleHint = value;
                 
+                // The pager sets the hint before the page's view is made; then there is no search
+                // box to focus yet.
+                if (_searchView == null)
+                {
+                    return;
+                }
+
                 var inputMethodManager = Context.GetSystemService("input_method") as InputMethodManager;
                 if (value)
                 {
