@@ -66,6 +66,8 @@ namespace PrivoDex.Tests
             Assert.Contains("[0] News", screen);
             Assert.Contains("[12] Sign in", Step("pick BottomNavigationView 4"));
             Assert.DoesNotContain("Analytics", Screen);
+            Assert.Contains("[4] (icon moretabicon25) *", Step("pick ListView 5"));
+            Assert.Contains("TabNavigationPage > MorePage", Step("back"));
         }
 
         [Fact] // J02, J23

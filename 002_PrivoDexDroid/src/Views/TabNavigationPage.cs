@@ -48,6 +48,11 @@ namespace PrivoDex.Droid.Views
         /// change.
         /// </summary>
         private Dictionary<int, int> _tabPageIndexMapping = new Dictionary<int, int>();
+        /// <summary>
+        /// The pager index that pages pushed from the selected tab start at; pages below it were
+        /// pushed from a tab that was left, and Back does not step into them.
+        /// </summary>
+        private int _firstPushedPageIndex;
         private bool _disposed;
 
         private IAppColorTheme Colors => AppConfigManager.Current.RemoteConfig.Colors;
@@ -99,8 +104,9 @@ namespace PrivoDex.Droid.Views
 
         /// <summary>
         /// A page pushed past the tabs' pages (a sub-channel list, a channel's feed) closes and the
-        /// page below it, or the selected tab's page, is shown; a tab's own page leaves the back press
-        /// unhandled.
+        /// page below it, when pushed from the same tab, or the selected tab's page, is shown; a tab's
+        /// own page leaves the back press unhandled. The page closes while it is shown, as a page the
+        /// pager has let go off screen has no view to be found by.
         /// </summary>
         public bool OnBackPressed()
         {
@@ -108,8 +114,10 @@ namespace PrivoDex.Droid.Views
             var pageIndex = _viewPager.CurrentItem;
             if (pageIndex < tabPageCount || !((_viewPager.Adapter as AppMvxCachingFragmentStatePagerAdapter)?.FragmentsInfo[pageIndex].CachedFragment is PrivoDex.Controls.Droid.Controls.IOnBackPressHandlerFragment page))
                 return false;
-            _viewPager.SetCurrentItem(pageIndex > tabPageCount ? pageIndex - 1 : _tabPageIndexMapping.GetValueOrDefault(_bottomNavigationView.SelectedItemId - 1), false);
-            return page.OnBackPressed();
+            var shownPageIndex = pageIndex > Math.Max(tabPageCount, _firstPushedPageIndex) ? pageIndex - 1 : _tabPageIndexMapping.GetValueOrDefault(_bottomNavigationView.SelectedItemId - 1);
+            var handled = page.OnBackPressed();
+            _viewPager.SetCurrentItem(shownPageIndex, false);
+            return handled;
         }
 
         /// <summary>
@@ -248,10 +256,14 @@ namespace PrivoDex.Droid.Views
 
         /// <summary>
         /// Syncs the menu after a swipe. Modal tabs map to -1 and never match a pager position, so
-        /// only regular tabs are found.
+        /// only regular tabs are found; a page pushed past the tabs' pages keeps the tab it was
+        /// opened from selected.
         /// </summary>
         private void ViewPager_PageSelected(object sender, ViewPager.PageSelectedEventArgs e)
         {
+            if (!_tabPageIndexMapping.ContainsValue(e.Position))
+                return;
+
             var tabIndex = _tabPageIndexMapping.FirstOrDefault(m => m.Value == e.Position).Key;
             var tabMenuItem = GetMenuItem(tabIndex);
             if (tabMenuItem.IsChecked)
@@ -296,6 +308,7 @@ namespace PrivoDex.Droid.Views
             // Every non-modal tab index is present in the mapping, so this lookup returns its real
             // page index.
             var viewPagerCurrentItemIndex = _tabPageIndexMapping.GetValueOrDefault(tabIndex);
+            _firstPushedPageIndex = _viewPager.Adapter.Count;
             if (_viewPager.CurrentItem != viewPagerCurrentItemIndex)
                 _viewPager.SetCurrentItem(viewPagerCurrentItemIndex, smoothScroll);
             var menuItem = GetMenuItem(tabIndex);

@@ -81,13 +81,14 @@ namespace PrivoDex.Droid.Views
         }
 
         /// <summary>
-        /// When nested in a parent fragment, Back pops the parent's child back stack and reports
-        /// the press as handled; only a page with no parent falls through to the base handling.
+        /// When pushed onto a parent fragment's child back stack (the feed item detail host), Back
+        /// pops it and reports the press as handled; a page of the tabs' pager, which has no entry
+        /// there, falls through to the base handling, which closes it.
         /// </summary>
         public override bool OnBackPressed()
         {
             var manager = ParentFragment?.ChildFragmentManager;
-            if (manager != null)
+            if (manager?.BackStackEntryCount > 0)
             {
                 manager.PopBackStack();
 
