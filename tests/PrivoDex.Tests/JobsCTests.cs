@@ -94,6 +94,8 @@ namespace PrivoDex.Tests
             sheet = Steps(match);
             Assert.Matches($"{remove}\\s+{edit}", sheet);
             Assert.DoesNotContain("Button \"Report", sheet);
+            Assert.Matches("Toolbar \"Match Reports\"\\s+menu \\(icon morebuttonicon24\\)\\s+<ChannelFeedItemDetailPage>", Steps("tap button2", "tap AuthorName", "back"));
+            Assert.Matches($"{remove}\\s+{edit}", Step("press morebuttonicon24"));
         }
 
         [Fact]

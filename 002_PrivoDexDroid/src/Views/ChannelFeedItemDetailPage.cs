@@ -214,9 +214,10 @@ namespace PrivoDex.Droid.Views
                     ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
             }
 
-            // The "more" toolbar item is added only before content is first initialised, so
-            // repeated rebuilds don't add duplicates.
-            if (!ViewModel.IsContentInitialised)
+            // The "more" toolbar item is added once per view: the items are cleared when the view
+            // is created again (coming back from a page opened from this one), and repeated
+            // rebuilds don't add duplicates.
+            if (NavigationToolbarItems.Count == 0)
             {
                 var moreToolbarItem = new NavigationToolbarItem(() => { ViewModel.OpenChannelFeedItemActionsCommand.Execute(); })
                 {
