@@ -71,7 +71,7 @@ namespace PrivoDex.Tests
             Assert.Contains(Admin, AnnaOnTheServer["following"].ToJsonString());
 
             Steps("press morebuttonicon24", "tap BlockUserButton");
-            Assert.DoesNotContain("by Alex Admin", Step("tap button1"));
+            Assert.StartsWith("screen: MainActivity > TabNavigationPage > MorePage", Step("tap button1"));
             Assert.Contains(Admin, AnnaOnTheServer["blocked"].ToJsonString());
             Assert.DoesNotContain(Admin, AnnaOnTheServer["following"].ToJsonString());
         }

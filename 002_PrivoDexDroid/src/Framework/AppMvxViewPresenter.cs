@@ -4,6 +4,7 @@
  * (a navigation fragment hosting the screen under its own toolbar), and a page of a host's
  * ViewPager. A plain fragment whose host screen sits in a navigation fragment is pushed onto that
  * navigation fragment's stack, and closing the root screen of a navigation fragment dismisses it.
+ * A tab pop-to-root hint closes the modals over the tabs and the pages pushed onto them.
  */
 using System;
 using System.Collections.Generic;
@@ -16,8 +17,10 @@ using PrivoDex.Controls.Droid.Controls;
 using PrivoDex.Controls.Droid.Extensions;
 using PrivoDex.Controls.Droid.Framework;
 using PrivoDex.Controls.Droid.Framework.Attributes;
+using PrivoDex.Core.Framework.PresentationHints;
 using PrivoDex.Droid;
 using PrivoDex.Droid.Controls;
+using PrivoDex.Droid.Views;
 using MvvmCross.Logging;
 using MvvmCross.Platforms.Android.Presenters;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
@@ -33,6 +36,7 @@ namespace PrivoDex.Core.Shared
     {
         public AppMvxViewPresenter(IEnumerable<Assembly> androidViewAssemblies) : base(androidViewAssemblies)
         {
+            AddPresentationHintHandler<TabPopToRootPresentationHint>(PopTabToRoot);
         }
 
         /// <summary>
@@ -231,6 +235,25 @@ namespace PrivoDex.Core.Shared
 
             pager.SetCurrentItem(pageIndex, smoothScroll);
             return Task.FromResult(true);
+        }
+
+        /// <summary>
+        /// Dismisses the modals over the tab page (such as an item whose author's page is shown)
+        /// and steps the tab page back, as Back does, until the selected tab's own page shows.
+        /// </summary>
+        protected virtual Task<bool> PopTabToRoot(TabPopToRootPresentationHint hint)
+        {
+            foreach (var modal in CurrentFragmentManager?.Fragments.OfType<NavigationModalFragment>().Where(m => m.IsAdded && !m.IsRemoving).ToList() ?? new List<NavigationModalFragment>())
+            {
+                modal.Dismiss();
+            }
+
+            var tabNavigationPage = FindFragment(f => f is TabNavigationPage).Fragment as TabNavigationPage;
+            while (tabNavigationPage?.OnBackPressed() == true)
+            {
+            }
+
+            return Task.FromResult(tabNavigationPage != null);
         }
 
         private int GetStyleId(string styleName)

@@ -53,6 +53,9 @@ namespace MvvmCross.Presenters
         public abstract Task<bool> Show(MvxViewModelRequest request);
         public abstract Task<bool> Close(IMvxViewModel viewModel);
 
+        public void AddPresentationHintHandler<THint>(Func<THint, Task<bool>> action) where THint : MvxPresentationHint
+            => _hintHandlers[typeof(THint)] = hint => action((THint)hint);
+
         /// <summary>Runs the handler registered for the hint's type (or a base type).</summary>
         public virtual async Task<bool> ChangePresentation(MvxPresentationHint hint)
         {
