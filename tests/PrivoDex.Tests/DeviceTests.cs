@@ -125,6 +125,9 @@ namespace PrivoDex.Tests
             Assert.Contains("(the browser opens https://example.org/share/stand24)", Step("open https://example.org/share/stand24"));
             Step($"open {Site}/share/stand24");
             Assert.Contains(StandItem, Until(s => s.Contains(StandItem)));
+            Assert.StartsWith("screen: (none", Restart(launch: false));
+            Step($"open {Site}/share/stand24");
+            Assert.Contains(StandItem, Until(s => s.Contains(StandItem)));
             Step("back");
             Assert.Contains("(intent android.intent.action.CHOOSER", Step($"open {Site}/about"));
             Assert.DoesNotContain("ChannelFeedItemDetailPage", Screen);

@@ -16,7 +16,9 @@ using PrivoDex.Droid.Logging;
 using PrivoDex.Droid.Services;
 using PrivoDex.Droid.Utilities;
 using PrivoDex.Droid.Utilities.Platform;
+using MvvmCross;
 using MvvmCross.Platforms.Android.Views;
+using MvvmCross.Presenters;
 using Plugin.CurrentActivity;
 
 namespace PrivoDex.BrandedApp.Droid
@@ -88,8 +90,11 @@ namespace PrivoDex.BrandedApp.Droid
 
                 if (isLordalixShareUrl)
                 {
-                    // go to main activity and pass this url to be processed
-                    Task.Run(() => ViewPresenterReadyAwaiterUtility.WaitWhenReady().ContinueWith(task =>
+                    // go to main activity and pass this url to be processed; with the app not running
+                    // there is no view presenter to wait for, and the main activity's first start
+                    // hands the url on
+                    var isAppRunning = Mvx.IoCProvider?.CanResolve(typeof(IMvxViewPresenter)) ?? false;
+                    Task.Run(() => (isAppRunning ? ViewPresenterReadyAwaiterUtility.WaitWhenReady() : Task.FromResult(true)).ContinueWith(task =>
                     {
                         if (task.Result)
                         {
