@@ -48,6 +48,7 @@ namespace PrivoDex.Tests
             Steps("tap AttachButton", "photo " + file, "press Choose from library", "tap button2");
             Assert.Contains("message TextView \"Sorry, something unexpected occurred when selecting the media.\"", Screen);
             Assert.Contains("AttachmentsCollection MvxRecyclerView [gone]", Step("tap button2"));
+            Assert.DoesNotContain("BusyAlertDialog", Screen);
         }
 
         [Fact]

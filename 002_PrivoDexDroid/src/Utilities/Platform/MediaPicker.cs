@@ -272,12 +272,15 @@ namespace PrivoDex.Droid.Utilities.Platform
 
             await dialog.Display();
 
-            // The compressed copy is returned, so the image the camera saved stays in the gallery.
-            var compressedImageUri = await CompressImageAsync(capturedImageUri, options);
-
-            await dialog.Cancel();
-            
-            return compressedImageUri;
+            try
+            {
+                // The compressed copy is returned, so the image the camera saved stays in the gallery.
+                return await CompressImageAsync(capturedImageUri, options);
+            }
+            finally
+            {
+                await dialog.Cancel();
+            }
         }
 
         private async Task<Uri> CaptureVideoAsync(MediaPickerOptions options)
@@ -310,11 +313,14 @@ namespace PrivoDex.Droid.Utilities.Platform
 
             await dialog.Display();
 
-            var compressedVideoUri = await CompressVideoAsync(result.Data.Data, options, progressAction);
-
-            await dialog.Cancel();
-
-            return compressedVideoUri;
+            try
+            {
+                return await CompressVideoAsync(result.Data.Data, options, progressAction);
+            }
+            finally
+            {
+                await dialog.Cancel();
+            }
         }
 
         private async Task<IList<Uri>> PickImageAsync(MediaPickerOptions options)
@@ -339,14 +345,26 @@ namespace PrivoDex.Droid.Utilities.Platform
 
             await dialog.Display();
 
-            // With multiple selection, several items arrive in ClipData and Data is unused. A
-            // single pick may come only in Data.
-            if (result.Data.ClipData != null)
+            try
             {
-                for (var i = 0; i < result.Data.ClipData.ItemCount; i++)
+                // With multiple selection, several items arrive in ClipData and Data is unused. A
+                // single pick may come only in Data.
+                if (result.Data.ClipData != null)
                 {
-                    var clipDataItem = result.Data.ClipData.GetItemAt(i);
-                    var compressedImageUri = await CompressImageAsync(clipDataItem.Uri, options);
+                    for (var i = 0; i < result.Data.ClipData.ItemCount; i++)
+                    {
+                        var clipDataItem = result.Data.ClipData.GetItemAt(i);
+                        var compressedImageUri = await CompressImageAsync(clipDataItem.Uri, options);
+
+                        if (compressedImageUri != null)
+                        {
+                            resultUris.Add(compressedImageUri);
+                        }
+                    }
+                }
+                else
+                {
+                    var compressedImageUri = await CompressImageAsync(result.Data.Data, options);
 
                     if (compressedImageUri != null)
                     {
@@ -354,17 +372,10 @@ namespace PrivoDex.Droid.Utilities.Platform
                     }
                 }
             }
-            else
+            finally
             {
-                var compressedImageUri = await CompressImageAsync(result.Data.Data, options);
-
-                if (compressedImageUri != null)
-                {
-                    resultUris.Add(compressedImageUri);
-                }
+                await dialog.Cancel();
             }
-
-            await dialog.Cancel();
 
             return resultUris;
         }
@@ -416,17 +427,22 @@ namespace PrivoDex.Droid.Utilities.Platform
 
             await dialog.Display();
 
-            foreach (var sourceUri in sourceUris)
+            try
             {
-                var compressedVideoUri = await CompressVideoAsync(sourceUri, options, progressAction);
-
-                if (compressedVideoUri != null)
+                foreach (var sourceUri in sourceUris)
                 {
-                    resultUris.Add(compressedVideoUri);
+                    var compressedVideoUri = await CompressVideoAsync(sourceUri, options, progressAction);
+
+                    if (compressedVideoUri != null)
+                    {
+                        resultUris.Add(compressedVideoUri);
+                    }
                 }
             }
-
-            await dialog.Cancel();
+            finally
+            {
+                await dialog.Cancel();
+            }
 
             return resultUris;
         }
