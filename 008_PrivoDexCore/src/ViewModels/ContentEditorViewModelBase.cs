@@ -237,7 +237,8 @@ namespace PrivoDex.Core.ViewModels
 
     protected async Task<bool> CheckPostHasContent()
     {
-      if (!string.IsNullOrEmpty(SimplePostModel.Title))
+      // Title reads the first text block even once it is removed, so the text blocks still in the post are asked.
+      if (SimplePostModel.ContentBlocks.OfType<ChannelFeedItemTextBlock>().Any(b => !string.IsNullOrEmpty(b.Text)))
       {
         return true;
       }
