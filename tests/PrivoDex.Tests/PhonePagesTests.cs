@@ -1,3 +1,4 @@
+using System;
 using System.Net.Http;
 using Xunit;
 
@@ -134,11 +135,14 @@ namespace PrivoDex.Tests
             SignIn(Anna);
             Steps("pick BottomNavigationView 0", "pick ListView 1", "tap PostButton");
             Assert.Contains("SimplePostPage", Screen);
-            Assert.Contains("\"Empty Post\"", Step("press postbuttonicon24"));
-            Steps("press Ok", "tap AddTextBlockButton", "type HtmlText Bring a flask", "press postbuttonicon24", "press Post silently");
+            Assert.Contains("\"Empty Post\"", Steps("type HtmlText Bring a flask", "tap DeleteButton", "press postbuttonicon24"));
+            Steps("press Ok", "tap MoreButton", "tap AddImageBlockButton", "photo " + AppContext.BaseDirectory + "../../../../../002_PrivoDexDroid/Resources/drawable/backbutton.png", "press Choose from library");
+            Assert.Contains("AlertDialog \"Replace Attachment\"", Step("tap Thumbnail"));
+            Steps("press Cancel", "tap DeleteButton", "tap MoreButton", "tap AddTextBlockButton", "type HtmlText Bring a flask", "press postbuttonicon24", "press Post silently");
             Assert.Contains("[1] Members Area | 7 May 2024 | Volunteer rota for May", Screen);
             Assert.Matches("Members Area \\| [^|]+ \\| Bring a flask \\| by Anna Member", Screen);
             Assert.Contains("HtmlText HtmlTextView \"Bring a flask\"", Step("pick ListView 0"));
+            Assert.DoesNotContain("ImageView SizeAwareCachedImageView", Screen);
         }
 
         [Fact]

@@ -85,7 +85,8 @@ namespace PrivoDex.Droid.Extensions
 
         /// <summary>
         /// Builds editor views for advanced posts; only title, text, image, media and button blocks
-        /// get an editor, and any other block becomes an empty placeholder view.
+        /// get an editor, and any other block becomes an empty placeholder view. A simple post's image
+        /// and video get the same editors; its image's data context can also replace the image.
         /// </summary>
         public static View ToAdvancedPostBlockView(this ChannelFeedItemContentBlock contentBlock, IMvxBindingContext bindingContext, IAdvancedPostToolkitViewModel viewModel, ViewGroup parent)
         {
@@ -104,14 +105,26 @@ namespace PrivoDex.Droid.Extensions
             }
             else if (contentBlock is AdvancedPostImageBlock imageBlock)
             {
-                var view = AdvancedPostImageBlockView.LoadView(parent, context);
+                var view = AdvancedPostImageBlockView<AdvancedPostImageBlock>.LoadView(parent, context);
                 view.DataContext = imageBlock.ToAdvancedPostContentBlockDataContext(viewModel);
                 return view;
             }
             else if (contentBlock is AdvancedPostMediaBlock videoBlock)
             {
-                var view = AdvancedPostMediaBlockView.LoadView(parent, context);
+                var view = AdvancedPostMediaBlockView<AdvancedPostMediaBlock>.LoadView(parent, context);
                 view.DataContext = videoBlock.ToAdvancedPostContentBlockDataContext(viewModel);
+                return view;
+            }
+            else if (contentBlock is SimplePostImageBlock simpleImageBlock)
+            {
+                var view = AdvancedPostImageBlockView<SimplePostImageBlock>.LoadView(parent, context);
+                view.DataContext = new SimplePostContentBlockDataContext<SimplePostImageBlock>((ISimplePostDataViewModel)viewModel, simpleImageBlock);
+                return view;
+            }
+            else if (contentBlock is SimplePostMediaBlock simpleVideoBlock)
+            {
+                var view = AdvancedPostMediaBlockView<SimplePostMediaBlock>.LoadView(parent, context);
+                view.DataContext = simpleVideoBlock.ToAdvancedPostContentBlockDataContext(viewModel);
                 return view;
             }
             else if (contentBlock is ChannelFeedItemButtonBlock buttonBlock)

@@ -4,7 +4,7 @@ using MvvmCross.Commands;
 
 namespace PrivoDex.Core.ViewModels
 {
-    public class SimplePostContentBlockDataContext<TContentBlock> : ISimplePostContentBlockDataContext<TContentBlock>
+    public class SimplePostContentBlockDataContext<TContentBlock> : ISimplePostContentBlockDataContext<TContentBlock>, IAdvancedPostContentBlockDataContext<TContentBlock>
     where TContentBlock: ChannelFeedItemContentBlock
     {
         private readonly ISimplePostDataViewModel _viewModel;

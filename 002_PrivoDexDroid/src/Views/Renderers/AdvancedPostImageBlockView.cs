@@ -1,7 +1,8 @@
 /*
  * Editor of an advanced post's image block: the picked image with its upload progress (the media
  * attachment cell bound to the block's attachment), a caption and an external link, both bound
- * two way to the block, and the delete button.
+ * two way to the block, and the delete button. It also edits a simple post's image, which a tap on
+ * the image replaces.
  */
 using System;
 using Android.Content;
@@ -16,7 +17,8 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace PrivoDex.Droid.Views.Renderers
 {
-    public class AdvancedPostImageBlockView : AdvancedPostMediaAttachmentBlockView<AdvancedPostImageBlock>
+    public class AdvancedPostImageBlockView<TImageBlock> : AdvancedPostMediaAttachmentBlockView<TImageBlock>
+        where TImageBlock : ChannelFeedItemImageBlock, IAdvancedPostMediaBlock
     {
         public AdvancedPostImageBlockView(Context context, IMvxAndroidBindingContext parentBindingContext) : base(context, parentBindingContext)
         {
@@ -25,7 +27,9 @@ namespace PrivoDex.Droid.Views.Renderers
             var linkEditText = AddEditText(Resource.Id.LinkEditText, LocalizationResources.AdvancedPostImageBlockLinkPlaceholder, AppFontSizes.S);
             AddDeleteButton();
 
-            var set = this.CreateBindingSet<AdvancedPostImageBlockView, IAdvancedPostContentBlockDataContext<AdvancedPostImageBlock>>();
+            FindViewById(Resource.Id.Thumbnail).Click += (sender, e) => (DataContext as ISimplePostContentBlockDataContext<TImageBlock>)?.EditImageBlockCommand.Execute(null);
+
+            var set = this.CreateBindingSet<AdvancedPostImageBlockView<TImageBlock>, IAdvancedPostContentBlockDataContext<TImageBlock>>();
             set.Bind(captionEditText).To(vm => vm.ContentBlock.CaptionText);
             set.Bind(linkEditText).To(vm => vm.ContentBlock.HyperlinkUrl);
             set.Apply();
@@ -35,9 +39,9 @@ namespace PrivoDex.Droid.Views.Renderers
         {
         }
 
-        public static AdvancedPostImageBlockView LoadView(ViewGroup parent, IMvxAndroidBindingContext bindingContext)
+        public static AdvancedPostImageBlockView<TImageBlock> LoadView(ViewGroup parent, IMvxAndroidBindingContext bindingContext)
         {
-            return new AdvancedPostImageBlockView(parent.Context, bindingContext);
+            return new AdvancedPostImageBlockView<TImageBlock>(parent.Context, bindingContext);
         }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Editor of an advanced post's video block: the picked video's preview with its upload progress
  * (the media attachment cell bound to the block's attachment), a caption bound two way to the
- * block, and the delete button.
+ * block, and the delete button. It also edits a simple post's video.
  */
 using System;
 using Android.Content;
@@ -16,14 +16,15 @@ using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace PrivoDex.Droid.Views.Renderers
 {
-    public class AdvancedPostMediaBlockView : AdvancedPostMediaAttachmentBlockView<AdvancedPostMediaBlock>
+    public class AdvancedPostMediaBlockView<TMediaBlock> : AdvancedPostMediaAttachmentBlockView<TMediaBlock>
+        where TMediaBlock : ChannelFeedItemMediaBlock, IAdvancedPostMediaBlock
     {
         public AdvancedPostMediaBlockView(Context context, IMvxAndroidBindingContext parentBindingContext) : base(context, parentBindingContext)
         {
             var captionEditText = AddEditText(Resource.Id.Caption, LocalizationResources.AdvancedPostMediaBlockCaptionPlaceholder, AppFontSizes.S);
             AddDeleteButton();
 
-            var set = this.CreateBindingSet<AdvancedPostMediaBlockView, IAdvancedPostContentBlockDataContext<AdvancedPostMediaBlock>>();
+            var set = this.CreateBindingSet<AdvancedPostMediaBlockView<TMediaBlock>, IAdvancedPostContentBlockDataContext<TMediaBlock>>();
             set.Bind(captionEditText).To(vm => vm.ContentBlock.CaptionText);
             set.Apply();
         }
@@ -32,9 +33,9 @@ namespace PrivoDex.Droid.Views.Renderers
         {
         }
 
-        public static AdvancedPostMediaBlockView LoadView(ViewGroup parent, IMvxAndroidBindingContext bindingContext)
+        public static AdvancedPostMediaBlockView<TMediaBlock> LoadView(ViewGroup parent, IMvxAndroidBindingContext bindingContext)
         {
-            return new AdvancedPostMediaBlockView(parent.Context, bindingContext);
+            return new AdvancedPostMediaBlockView<TMediaBlock>(parent.Context, bindingContext);
         }
     }
 }

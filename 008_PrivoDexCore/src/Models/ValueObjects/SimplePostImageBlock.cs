@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace PrivoDex.Core.Models.ValueObjects
 {
-    public class SimplePostImageBlock : ChannelFeedItemImageBlock, ISimplePostMediaBlock
+    public class SimplePostImageBlock : ChannelFeedItemImageBlock, ISimplePostMediaBlock, IAdvancedPostMediaBlock
     {
         public SimplePostImageBlock(Guid blockId, int orderIndex, IMediaAttachment mediaAttachment) : base(blockId, orderIndex)
         {

@@ -5,7 +5,7 @@ namespace PrivoDex.Core.Models.ValueObjects
 {
     // Video block of a simple post, tied to a media attachment whose remote ids it copies as they
     // change.
-    public class SimplePostMediaBlock : ChannelFeedItemMediaBlock, ISimplePostMediaBlock
+    public class SimplePostMediaBlock : ChannelFeedItemMediaBlock, ISimplePostMediaBlock, IAdvancedPostMediaBlock
     {
         public SimplePostMediaBlock(Guid blockId, int orderIndex, IMediaAttachment mediaAttachment) : base(blockId, orderIndex)
         {
