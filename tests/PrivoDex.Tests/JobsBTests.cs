@@ -58,6 +58,7 @@ namespace PrivoDex.Tests
         [Fact] // J58, J59, J61
         public void J58_J59_J61_AFollowedUsersPageShowsTheirPostsAndIsWhereTheyAreUnfollowedFollowedAndBlocked()
         {
+            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "tap AuthorName", "back", "back");
             SignIn(Anna);
             Assert.Contains("[0] Alex Admin | Club secretary", Step("pick ListView 6"));
             var screen = Step("pick ListView 0");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using PrivoDex.Core.Collections;
@@ -33,7 +34,7 @@ namespace PrivoDex.Core.ViewModels
             _navigationService = navigationService;
             _openUserFeedPageCommandFactory = openUserFeedPageCommandFactory;
 
-            FollowedUsers = new SynchronizedFilterAndSortCollection<User>(userModel.Users)
+            FollowedUsers = new SynchronizedFilterAndSortCollection<User>(userModel.Users, new List<string> { nameof(User.IsFollowedByMe) })
             {
                 Filter = user => user.IsFollowedByMe,
                 IsSorted = true,
