@@ -1,7 +1,5 @@
 using System.Windows.Input;
 
-using MvvmCross.Commands;
-
 using PrivoDex.Core.Models.ValueObjects;
 
 namespace PrivoDex.Core.ViewModels
@@ -16,13 +14,13 @@ namespace PrivoDex.Core.ViewModels
         }
 
         /// <summary>
-        /// Tunnels to <see cref="BaseChannelFeedItemContentViewModel.ExecuteButtonActionCommand"/>, passing this block.
+        /// Tunnels to <see cref="BaseChannelFeedItemContentViewModel.ExecuteButtonActionCommand"/>.
         /// </summary>
         public ICommand ActionCommand
         {
             get
             {
-                return new MvxCommand(() => ContentViewModel.ExecuteButtonActionCommand.Execute(ContentBlock));
+                return ContentViewModel.ExecuteButtonActionCommand;
             }
         }
     }
