@@ -134,8 +134,8 @@ namespace PrivoDex.Tests
             SignIn(Anna);
             Steps("pick BottomNavigationView 0", "pick ListView 1", "tap PostButton");
             Assert.Contains("SimplePostPage", Screen);
-            Assert.Contains("\"Empty Post\"", Step("press postbuttonicon24"));
-            Steps("press Ok", "tap AddTextBlockButton", "type HtmlText Bring a flask", "press postbuttonicon24", "press Post silently");
+            Assert.Contains("\"Empty Post\"", Step("press nextbuttonicon24"));
+            Steps("press Ok", "tap AddTextBlockButton", "type HtmlText Bring a flask", "press nextbuttonicon24", "press postbuttonicon24", "press Post silently");
             Assert.Contains("[1] Members Area | 7 May 2024 | Volunteer rota for May", Screen);
             Assert.Matches("Members Area \\| [^|]+ \\| Bring a flask \\| by Anna Member", Screen);
             Assert.Contains("HtmlText HtmlTextView \"Bring a flask\"", Step("pick ListView 0"));

@@ -68,9 +68,10 @@ namespace MvvmCross.Presenters
     }
 
     /// <summary>
-    /// Finds the presentation attribute of the view registered for a request's view model (an
-    /// IMvxOverridePresentationAttribute view may decide per request, else the class attribute,
-    /// else CreatePresentationAttribute) and runs the action registered for its attribute type.
+    /// Finds the presentation attribute of the view registered for a request's view model (the first
+    /// whose host is there; an IMvxOverridePresentationAttribute view may decide per request, else
+    /// the class attribute, else CreatePresentationAttribute) and runs the action registered for its
+    /// attribute type.
     /// </summary>
     public abstract class MvxAttributeViewPresenter : MvxViewPresenter
     {
@@ -98,7 +99,8 @@ namespace MvvmCross.Presenters
 
         public virtual MvxBasePresentationAttribute GetPresentationAttribute(MvxViewModelRequest request)
         {
-            var viewType = ViewsContainer.GetViewType(request.ViewModelType);
+            // A view model with views in several hosts is shown by the first view whose host is there.
+            var viewType = ViewsContainer.GetViewTypes(request.ViewModelType).FirstOrDefault(CanHost) ?? ViewsContainer.GetViewType(request.ViewModelType);
             var attribute = GetOverridePresentationAttribute(request, viewType)
                 ?? viewType.GetCustomAttributes(typeof(MvxBasePresentationAttribute), true).Cast<MvxBasePresentationAttribute>().FirstOrDefault()
                 ?? CreatePresentationAttribute(request.ViewModelType, viewType);
@@ -106,6 +108,9 @@ namespace MvvmCross.Presenters
             attribute.ViewModelType ??= request.ViewModelType;
             return attribute;
         }
+
+        /// <summary>Whether the view's host is there to show it in (platforms look for the host view).</summary>
+        protected virtual bool CanHost(Type viewType) => true;
 
         public virtual MvxBasePresentationAttribute GetOverridePresentationAttribute(MvxViewModelRequest request, Type viewType)
         {

@@ -112,7 +112,7 @@ namespace MvvmCross.Core
 
         protected virtual IMvxViewsContainer CreateViewsContainer() => new MvxViewsContainer();
 
-        protected virtual IDictionary<Type, Type> InitializeLookupDictionary()
+        protected virtual IList<KeyValuePair<Type, Type>> InitializeLookupDictionary()
             => new MvxViewModelViewLookupBuilder().Build(GetViewAssemblies(), GetViewModelAssemblies());
 
         /// <summary>Registers the presenter from CreateViewPresenter as IMvxViewPresenter (none: navigation only runs view-model lifecycles).</summary>

@@ -1,5 +1,6 @@
 // Stand-in for MvvmCross.Views: IMvxView, IMvxViewsContainer/MvxViewsContainer and the lookup
-// builder that pairs view types with their view-model types.
+// builder that pairs view types with their view-model types (a view model may have views in
+// several hosts).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,27 +24,39 @@ namespace MvvmCross.Views
     public interface IMvxViewsContainer : IMvxViewFinder
     {
         void Add(Type viewModelType, Type viewType);
-        void AddAll(IDictionary<Type, Type> viewModelViewLookup);
+        void AddAll(IEnumerable<KeyValuePair<Type, Type>> viewModelViewLookup);
         bool TryGetViewType(Type viewModelType, out Type viewType);
+        IReadOnlyList<Type> GetViewTypes(Type viewModelType);
     }
 
     public class MvxViewsContainer : IMvxViewsContainer
     {
-        readonly Dictionary<Type, Type> _bindingMap = new Dictionary<Type, Type>();
+        readonly Dictionary<Type, List<Type>> _bindingMap = new Dictionary<Type, List<Type>>();
 
+        /// <summary>The first view added for a view model is its view; others serve it in other hosts.</summary>
         public void Add(Type viewModelType, Type viewType)
         {
-            lock (_bindingMap) _bindingMap[viewModelType] = viewType;
+            lock (_bindingMap)
+            {
+                if (!_bindingMap.TryGetValue(viewModelType, out var views)) _bindingMap[viewModelType] = views = new List<Type>();
+                if (!views.Contains(viewType)) views.Add(viewType);
+            }
         }
 
-        public void AddAll(IDictionary<Type, Type> viewModelViewLookup)
+        public void AddAll(IEnumerable<KeyValuePair<Type, Type>> viewModelViewLookup)
         {
             foreach (var pair in viewModelViewLookup) Add(pair.Key, pair.Value);
         }
 
         public bool TryGetViewType(Type viewModelType, out Type viewType)
         {
-            lock (_bindingMap) return _bindingMap.TryGetValue(viewModelType, out viewType);
+            viewType = GetViewTypes(viewModelType).FirstOrDefault();
+            return viewType != null;
+        }
+
+        public IReadOnlyList<Type> GetViewTypes(Type viewModelType)
+        {
+            lock (_bindingMap) return _bindingMap.TryGetValue(viewModelType, out var views) ? views.ToArray() : Array.Empty<Type>();
         }
 
         public virtual Type GetViewType(Type viewModelType)
@@ -61,18 +74,18 @@ namespace MvvmCross.Views
     {
         static readonly string[] ViewSuffixes = { "Page", "View", "Activity", "Fragment" };
 
-        public virtual IDictionary<Type, Type> Build(IEnumerable<Assembly> viewAssemblies, IEnumerable<Assembly> viewModelAssemblies)
+        public virtual IList<KeyValuePair<Type, Type>> Build(IEnumerable<Assembly> viewAssemblies, IEnumerable<Assembly> viewModelAssemblies)
         {
             var viewModelsByName = viewModelAssemblies.Distinct().SelectMany(SafeGetTypes)
                 .Where(IsConcreteViewModel)
                 .GroupBy(t => t.Name).ToDictionary(g => g.Key, g => g.First());
-            var result = new Dictionary<Type, Type>();
+            var result = new List<KeyValuePair<Type, Type>>();
             var views = viewAssemblies.Distinct().SelectMany(SafeGetTypes)
                 .Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters && typeof(IMvxView).IsAssignableFrom(t));
             foreach (var viewType in views)
             {
                 var viewModelType = GetViewModelType(viewType, viewModelsByName);
-                if (viewModelType != null && !result.ContainsKey(viewModelType)) result[viewModelType] = viewType;
+                if (viewModelType != null) result.Add(new KeyValuePair<Type, Type>(viewModelType, viewType));
             }
             return result;
         }

@@ -196,6 +196,11 @@ namespace MvvmCross.Platforms.Android.Presenters
             return Task.FromResult(true);
         }
 
+        /// <summary>A fragment whose presentation names a host view can be shown while that host is.</summary>
+        protected override bool CanHost(Type viewType)
+            => !(viewType.GetCustomAttributes(typeof(MvxFragmentPresentationAttribute), true).FirstOrDefault() is MvxFragmentPresentationAttribute fragment)
+               || fragment.FragmentHostViewType == null || GetFragmentManagerForHost(fragment) != null;
+
         /// <summary>The child manager of the shown FragmentHostViewType fragment, else the top activity's manager.</summary>
         protected virtual FragmentManager GetFragmentManagerForHost(MvxFragmentPresentationAttribute attribute)
         {
