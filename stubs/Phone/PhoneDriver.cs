@@ -170,6 +170,8 @@ namespace PrivoDex.Phone
             switch (words[0])
             {
                 case "back":
+                    // Backing out of a sign-in page the app opened cancels the sign-in.
+                    if (Xamarin.Essentials.WebAuthenticator.Cancel()) return null;
                     var dialog = Dialog.Showing.LastOrDefault();
                     if (dialog != null) dialog.OnBackPressed();
                     else Top?.OnBackPressed();
@@ -208,6 +210,9 @@ namespace PrivoDex.Phone
                     // The app's process starts to take a push, as the push service wakes it on Android.
                     StartAppProcess();
                     return ElnoNix.PushLibrary.Deliver(string.Join(" ", words.Skip(1)));
+                case "continue":
+                    // Goes through the web sign-in page the app opened in the browser.
+                    return Xamarin.Essentials.WebAuthenticator.Continue();
                 case "tap-push":
                     return ElnoNix.PushLibrary.Tap();
                 case "open" when words.Length == 2 && Uri.IsWellFormedUriString(words[1], UriKind.Absolute):
@@ -237,7 +242,7 @@ namespace PrivoDex.Phone
                         return "no item " + n + " in a shown list " + words[1];
                     return null;
                 default:
-                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, pull <list id>, photo <path>, scan <text>, back, push <json>, tap-push, open <url>, offline, online, quit";
+                    return "commands: tap <id>, press <shown text>, type <id> <text>, enter <id>, pick <id> <n>, drag <list id> <from> <to>, pull <list id>, photo <path>, scan <text>, continue, back, push <json>, tap-push, open <url>, offline, online, quit";
             }
         }
 

@@ -1,8 +1,9 @@
 // Part of the phone stand-in: reads the screen (what a person would see): the top activity, the
 // fragments shown in it and the dialogs and popups over it, with every shown view that has an id
 // name (or a name as its tag), the texts without one, toolbars with their menus and the links in a
-// text; lists print their items' texts. A view faded out (alpha 0) is not seen. Also finds a shown
-// view by id name, or what a person taps by its shown text, for the input commands.
+// text, and the web sign-in page the browser shows over them; lists print their items' texts. A
+// view faded out (alpha 0) is not seen. Also finds a shown view by id name, or what a person taps by
+// its shown text, for the input commands.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +47,8 @@ namespace PrivoDex.Phone
                 lines.Add("  popup");
                 Print(popup.ContentView, 2, lines, fragments, chain);
             }
+            if (Xamarin.Essentials.WebAuthenticator.ShownPage is Uri page)
+                lines.Add($"  browser sign-in page \"{Clip(page.ToString())}\"");
             return "screen: " + string.Join(" > ", chain) + Environment.NewLine + string.Join(Environment.NewLine, lines);
         }
 

@@ -1,7 +1,8 @@
 // Stand-in for the app's backend host: starts the server stand-in on 127.0.0.1 in-process (for the
 // phone and the tests), and runs each request against the shared in-memory state: secure API under
 // /api (Bearer token required, else 401), open API under /api/open, user pool under /cognito, S3
-// under /s3, static assets under /assets.
+// under /s3, static assets under /assets, the social network's sign-in dialog and graph API under
+// /facebook and /graph.
 using System;
 using System.IO;
 using System.Linq;
@@ -69,6 +70,7 @@ namespace PrivoDex.Server
             ApiEndpoints.Map(app, state);
             CognitoEndpoints.Map(app, state);
             StorageEndpoints.Map(app, state);
+            GraphEndpoints.Map(app, state);
 
             await app.StartAsync();
             return app;

@@ -1,7 +1,8 @@
 // Stand-in for the app's backend data store: the server stand-in's in-memory state (library, users,
-// channels, content pages, media, devices, tokens, loyalty cards, analytics, S3 objects), loaded
-// from seed.json (or, when it has one, from its state file, which keeps every change), and the
-// translation of that state into the JSON shapes the app reads.
+// channels, content pages, media, devices, tokens, loyalty cards, analytics, S3 objects, and what the
+// social network's graph API made, with its tokens), loaded from seed.json (or, when it has one, from
+// its state file, which keeps every change), and the translation of that state into the JSON shapes
+// the app reads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -120,6 +121,7 @@ namespace PrivoDex.Server
         public List<MediaRec> MediaSources = new();
         public List<PageRec> ContentPages = new();
         public List<StockRec> StockImages = new();
+        public SocialUserRec SocialUser;
     }
 
     public class State
@@ -153,6 +155,8 @@ namespace PrivoDex.Server
         public readonly HashSet<(Guid Channel, string PnChannel)> OptOuts = new();
         public readonly List<Activity> Activities = new();
         public readonly Dictionary<string, S3Object> Objects = new(StringComparer.Ordinal);
+        public readonly Dictionary<string, GraphTokenRec> GraphTokens = new();
+        public readonly Dictionary<string, GraphRec> Graph = new();
 
         private static readonly FieldInfo[] Kept = typeof(State).GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => f.FieldType.IsGenericType).ToArray();
         private readonly string _path;

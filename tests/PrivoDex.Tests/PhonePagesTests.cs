@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Net.Http;
 using Xunit;
 
@@ -139,6 +142,25 @@ namespace PrivoDex.Tests
             Assert.Contains("[1] Members Area | 7 May 2024 | Volunteer rota for May", Screen);
             Assert.Matches("Members Area \\| [^|]+ \\| Bring a flask \\| by Anna Member", Screen);
             Assert.Contains("HtmlText HtmlTextView \"Bring a flask\"", Step("pick ListView 0"));
+        }
+
+        [Fact]
+        public void J49_APostSharedToTheLinkedPageReachesItAndItsInstagramAccountAndACancelledSignInLinksNothing()
+        {
+            SignIn(Anna);
+            var png = Path.Combine(AppContext.BaseDirectory, "../../../../../002_PrivoDexDroid/Resources/drawable/backbutton.png");
+            var images = Server["Images"].AsObject().Count;
+            Steps("pick BottomNavigationView 0", "pick ListView 1", "tap PostButton", "photo " + png, "tap AddImageBlockButton", "press Choose from library");
+            Until(_ => Server["Images"].AsObject().Count > images);
+            var photo = (string)Server["Images"].AsObject().Last().Value["url"];
+            Assert.Contains("browser sign-in page", Steps("type HtmlText Match day photos", "press nextbuttonicon24", "tap EnableFacebookSharingSwitch"));
+            Assert.Contains("EnableFacebookSharingSwitch SwitchCompat \"Tap me to link\" [off]", Step("back"));
+            Assert.Contains("EnableInstagramSharingSwitch SwitchCompat \"Linked\" [on]", Steps("tap EnableFacebookSharingSwitch", "continue"));
+            Assert.Matches("Members Area \\| [^|]+ \\| Match day photos \\| by Anna Member", Steps("press postbuttonicon24", "press Post silently"));
+            bool Made(string owner, string type) => Server["Graph"].AsObject().Any(n => (string)n.Value["owner"] == owner && (string)n.Value["type"] == type
+                && ((string)n.Value["text"]).Contains("Match day photos") && (string)n.Value["urls"][0] == photo);
+            Assert.True(Made("20000001", "post"), "the post with its photo on the club's page");
+            Assert.True(Made("30000001", "media"), "the photo with its caption on the page's Instagram account");
         }
 
         [Fact]

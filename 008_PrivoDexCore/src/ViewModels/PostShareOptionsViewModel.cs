@@ -46,6 +46,10 @@ namespace PrivoDex.Core.ViewModels
         private const string SecureStorageFBPageName = "FBPageName";
         private const string SecureStorageFBUserId = "FBUserId";
 
+        // The hosts of the social network's graph API and sign-in dialog, from app.config.json.
+        private static string GraphBaseUrl => MvvmCross.Mvx.IoCProvider.Resolve<IAppConfigManager>().StaticConfig.FacebookGraphBaseUrl;
+        private static string DialogBaseUrl => MvvmCross.Mvx.IoCProvider.Resolve<IAppConfigManager>().StaticConfig.FacebookDialogBaseUrl;
+
         private bool _instagramSharingEnabled;
         private bool _facebookSharingEnabled;
         private string _connectToFacebookButtonTitle;
@@ -412,7 +416,7 @@ namespace PrivoDex.Core.ViewModels
         {
             (string postText, IList<string> mediaIds, MediaAttachmentType? attachmentType) = GetContent();
             var fbPageId = await GetSecureAccessItem(SecureStorageFBPageId);
-            var baseFacebookUrl = "https://graph.facebook.com/" + fbPageId;
+            var baseFacebookUrl = GraphBaseUrl + "/" + fbPageId;
             if (mediaIds.Any())
             {
                 if (attachmentType != null && attachmentType.Value == MediaAttachmentType.Video)
@@ -472,7 +476,7 @@ namespace PrivoDex.Core.ViewModels
         {
             (string postText, IList<string> mediaIds, MediaAttachmentType? attachmentType) = GetContent();
             var pageId = await GetSecureAccessItem(SecureStorageInstagramBusinessId);
-            string baseUrl = "https://graph.facebook.com/v15.0/" + pageId + "/";
+            string baseUrl = GraphBaseUrl + "/v15.0/" + pageId + "/";
 
             if (!mediaIds.Any())
             {
@@ -636,7 +640,7 @@ namespace PrivoDex.Core.ViewModels
 
             var callbackScheme = "fb" + clientId + "://authorize";
 
-            var authUrl = "https://m.facebook.com/v7.0/dialog/oauth";
+            var authUrl = DialogBaseUrl + "/v7.0/dialog/oauth";
             url += authUrl + "?client_id=" + clientId + "&redirect_uri=" + callbackScheme + "&scope=" +
                    string.Join(",", scopes) +
                    "&response_type=token%20granted_scopes" + $"&state={stateGuid}";
@@ -670,13 +674,13 @@ namespace PrivoDex.Core.ViewModels
                                                                  _userModel.CurrentUser.Email + ", Account: " +
                                                                  _accountsModel.SelectedAccount.Name);
             SetSecureAccessItem(SecureStorageUserAccessToken, accessToken);
-            var requestUrl = "https://graph.facebook.com/me?fields=id&access_token=" + accessToken;
+            var requestUrl = GraphBaseUrl + "/me?fields=id&access_token=" + accessToken;
             var response = await DoRequest(requestUrl, "GET");
             var fbUserId = response["id"].ToString();
             SetSecureAccessItem(SecureStorageFBUserId, fbUserId);
             //Now lets get the page and page access token
             var userId = await GetSecureAccessItem(SecureStorageFBUserId);
-            var pagesUrl = "https://graph.facebook.com/" + userId +
+            var pagesUrl = GraphBaseUrl + "/" + userId +
                            "/accounts?fields=name,access_token&access_token=" +
                            accessToken;
             JArray data = (JArray)((JObject)(await DoRequest(pagesUrl, "GET")))["data"];
@@ -691,7 +695,7 @@ namespace PrivoDex.Core.ViewModels
 
                 //Lets check the permissions were granted
                 var userAccessToken2 = await GetSecureAccessItem(SecureStorageUserAccessToken);
-                var permissionsUrl = "https://graph.facebook.com/me/permissions?access_token=" + userAccessToken2;
+                var permissionsUrl = GraphBaseUrl + "/me/permissions?access_token=" + userAccessToken2;
                 JObject permissionsResp = await DoRequest(permissionsUrl, "GET");
 
                 SetSecureAccessItem(SecureStorageFacebookEnabled, "yes");
@@ -703,7 +707,7 @@ namespace PrivoDex.Core.ViewModels
                 {
                     var pageId = await GetSecureAccessItem(SecureStorageFBPageId);
                     userAccessToken2 = await GetSecureAccessItem(SecureStorageUserAccessToken);
-                    var instagramAccountUrl = "https://graph.facebook.com/" + pageId +
+                    var instagramAccountUrl = GraphBaseUrl + "/" + pageId +
                                               "?fields=instagram_business_account&access_token=" +
                                               userAccessToken2;
                     try

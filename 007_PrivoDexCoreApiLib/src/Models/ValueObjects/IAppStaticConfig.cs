@@ -45,6 +45,13 @@ namespace PrivoDex.Core.ApiLib.Models.ValueObjects
         AppFeatureModes AppMode { get; }
 
         /// <summary>
+        /// The social network's graph API and sign-in dialog hosts that a post is shared through.
+        /// </summary>
+        string FacebookGraphBaseUrl { get; }
+
+        string FacebookDialogBaseUrl { get; }
+
+        /// <summary>
         /// Unlike the members above, this and the five members after it have setters, so these
         /// values can change after the config is created.
         /// </summary>

@@ -23,6 +23,8 @@ namespace PrivoDex.Core.Models.ValueObjects
         public string CustomFontBaseUrl { get; set; }
         public string CustomFontName { get; set; }
         public AppFeatureModes AppMode { get; set; }
+        public string FacebookGraphBaseUrl { get; set; }
+        public string FacebookDialogBaseUrl { get; set; }
         public Guid UniAppId { get; set; }
         public Guid OrganisationAccountId { get; set; }
         public string OrgNavButtonText { get; set; }
