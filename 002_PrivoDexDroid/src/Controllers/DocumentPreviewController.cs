@@ -154,7 +154,7 @@ namespace PrivoDex.Droid.Controllers
             var oldFileName = Path.GetFileNameWithoutExtension(uri.AbsoluteUri);
             var extension = Path.GetExtension(uri.AbsoluteUri);
 
-            var uriFixed = new Uri(uri.AbsoluteUri.Replace(oldFileName + extension, title.Replace(" ", "_") + extension));
+            var uriFixed = new Uri(uri.AbsoluteUri.Replace(oldFileName + extension, title.Replace(" ", "_").Replace("/", "_").Replace("#", "_").Replace("?", "_") + extension));
             // File.Move throws if the target name already exists; that error is reported as a load
             // error by the caller.
             File.Move(uri.AbsolutePath, uriFixed.AbsolutePath);
