@@ -93,7 +93,7 @@ namespace PrivoDex.Droid.Controls
 
             if (disposing)
             {
-                _messageTextView.Dispose();
+                _messageTextView?.Dispose();
                 _messageTextView = null;
             }
 
