@@ -170,6 +170,10 @@ namespace PrivoDex.Droid.Controls
             if (disposing)
             {
                 Click -= BusyButton_Click;
+                if (_clickCommand != null)
+                {
+                    _clickCommand.CanExecuteChanged -= ClickCommand_CanExecuteChanged;
+                }
                 _clickCommand = null;
 
                 _spinner.Dispose();
@@ -255,8 +259,7 @@ namespace PrivoDex.Droid.Controls
                 IconResource = array.GetResourceId(Resource.Styleable.BusyBytton_icon, 0);
                 IconTint = array.GetColor(Resource.Styleable.BusyBytton_iconTint, (int) Color.Black);
                 Text = array.GetText(Resource.Styleable.BusyBytton_text);
-                // Default of 18 pixels; the value is later applied to TextSize, which Android
-                // reads in scaled pixels.
+                // Default of 18 pixels; the value is later applied to the label in pixels.
                 TextSize = array.GetDimensionPixelSize(Resource.Styleable.BusyBytton_textSize, 18);
                 SetTextColor (array.GetColor(Resource.Styleable.BusyBytton_textColor, (int)Color.Black));
 
@@ -326,7 +329,7 @@ namespace PrivoDex.Droid.Controls
 
         private void OnTextSizeChanged()
         {
-            _label.TextSize = TextSize;
+            _label.SetTextSize(ComplexUnitType.Px, TextSize);
         }
 
         private void OnTextChanged()

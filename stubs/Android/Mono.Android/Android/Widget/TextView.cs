@@ -112,6 +112,7 @@ namespace Android.Widget
         public void SetHintTextColor(Color color) => HintTextColors = ColorStateList.ValueOf(color);
 
         public float TextSize { get; set; } = 14f;
+        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
         public void SetTextColor(Color color) => _textColors = ColorStateList.ValueOf(color);
         public void SetTextColor(ColorStateList colors) => _textColors = colors;
 
