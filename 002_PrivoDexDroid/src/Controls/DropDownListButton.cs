@@ -169,6 +169,13 @@ namespace PrivoDex.Droid.Controls
 
                 var adapter = (RecyclerAdapter)recyclerView.Adapter;
                 adapter.ItemSelected += RecyclerViewPopupWindow_ItemSelected;
+                this.DismissEvent += RecyclerViewPopupWindow_DismissEvent;
+            }
+
+            void RecyclerViewPopupWindow_DismissEvent(object sender, EventArgs e)
+            {
+                var adapter = (RecyclerAdapter)RecyclerView.Adapter;
+                adapter.ItemSelected -= RecyclerViewPopupWindow_ItemSelected;
             }
 
             protected RecyclerViewPopupWindow(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
