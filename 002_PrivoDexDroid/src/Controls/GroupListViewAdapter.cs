@@ -32,7 +32,7 @@ public class GroupListViewAdapter : ListViewAdapter
     {
         // Positions not in the map, or a null map before any items source is set, read as ordinary
         // rows.
-        return _sections?.GetValueOrDefault(viewPosition) ?? false;
+        return _sections?.GetValueOrDefault(GetItemsSourcePosition(viewPosition)) ?? false;
     }
 
     public IEnumerable FlattenItemsSource => _flattenItemsSource;
