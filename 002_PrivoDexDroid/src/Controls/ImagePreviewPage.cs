@@ -7,6 +7,9 @@ using Android.OS;
 using Android.Runtime;
 using Android.Widget;
 using FFImageLoading;
+using MvvmCross;
+using PrivoDex.Core.ApiLib.Localization;
+using PrivoDex.Core.ApiLib.Utilities.Platform;
 using Com.Davemorrissey.Labs.Subscaleview;
 using PrivoDex.Droid.Extensions;
 using PrivoDex.Droid.ViewModels;
@@ -39,7 +42,7 @@ namespace PrivoDex.Droid.Controls
         public override void OnAttachedToWindow()
         {
             base.OnAttachedToWindow();
-            // Runs without being awaited, so an exception here is not observed. The load starts
+            // Runs without being awaited; StartPreview handles its own exceptions. The load starts
             // once the window exists, after OnCreate has set the layout the FindViewById calls
             // depend on.
             StartPreview();
@@ -53,15 +56,26 @@ namespace PrivoDex.Droid.Controls
 
         private async Task StartPreview()
         {
-            var container = new ImageView(this);
-            // FFImageLoading loads and downsamples into an ImageView that is never shown, only to
-            // get a Bitmap for SubsamplingScaleImageView.
-            await ImageService.Instance.LoadUrl(ViewModel.ImagePath).DownSample(DownsampleSize, DownsampleSize).IntoAsync(container);
+            try
+            {
+                var container = new ImageView(this);
+                // FFImageLoading loads and downsamples into an ImageView that is never shown, only to
+                // get a Bitmap for SubsamplingScaleImageView.
+                await ImageService.Instance.LoadUrl(ViewModel.ImagePath).DownSample(DownsampleSize, DownsampleSize).IntoAsync(container);
 
-            var bitmap = (container.Drawable as Android.Graphics.Drawables.BitmapDrawable).Bitmap;
+                var bitmap = (container.Drawable as Android.Graphics.Drawables.BitmapDrawable).Bitmap;
 
-            FindViewById<SubsamplingScaleImageView>(Resource.Id.ImageView).SetImage(ImageSource.InvokeBitmap(bitmap));
-            FindViewById<ProgressBar>(Resource.Id.ProgressBar).RemoveFromParent(false);
+                FindViewById<SubsamplingScaleImageView>(Resource.Id.ImageView).SetImage(ImageSource.InvokeBitmap(bitmap));
+                FindViewById<ProgressBar>(Resource.Id.ProgressBar).RemoveFromParent(false);
+            }
+            catch (Exception)
+            {
+                FindViewById<ProgressBar>(Resource.Id.ProgressBar)?.RemoveFromParent(false);
+                await Mvx.IoCProvider.Resolve<IPlatformServices>().DialogProvider.DisplayAlert(
+                    LocalizationResources.DialogErrorTitle,
+                    LocalizationResources.UnableCompleteRequestMessage,
+                    LocalizationResources.DialogCancelButtonText);
+            }
         }
     }
 }
