@@ -18,7 +18,7 @@ namespace PrivoDex.Droid.Controls;
 public class OutlinedButton : Button
 {
     private Color _tint = Color.Black;
-    private int _cornerRadius;
+    private int _cornerRadius = 5;
 
     public OutlinedButton(Context context)
         : this(context, null)
@@ -69,7 +69,7 @@ public class OutlinedButton : Button
 
             _cornerRadius = value;
 
-            // Stored but not passed to the drawable builder, which uses its default radius of 5.
+            // Rebuild the background so the new radius is applied to the drawable.
             UpdateBackgroundDrawable();
         }
     }
@@ -100,9 +100,9 @@ public class OutlinedButton : Button
 
         // Define the states and corresponding drawables
         drawable.AddState(new[] { -global::Android.Resource.Attribute.StateEnabled },
-            CreateRoundRectShareDrawable(Tint.ToSystemColor().MultiplyAlpha(0.4f).ToPlatformColor()));
+            CreateRoundRectShareDrawable(Tint.ToSystemColor().MultiplyAlpha(0.4f).ToPlatformColor(), CornerRadius));
         // Catch-all entry must come after the disabled entry, since the first matching state wins.
-        drawable.AddState(new int[] { }, CreateRoundRectShareDrawable(Tint));
+        drawable.AddState(new int[] { }, CreateRoundRectShareDrawable(Tint, CornerRadius));
 
 
         return drawable;
