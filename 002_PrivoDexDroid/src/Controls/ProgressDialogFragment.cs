@@ -82,7 +82,7 @@ namespace PrivoDex.Droid.Controls
 
             if (disposing)
             {
-                _progressBar.Dispose();
+                _progressBar?.Dispose();
                 _progressBar = null;
             }
 
@@ -105,7 +105,7 @@ namespace PrivoDex.Droid.Controls
         {
             InvocationHelper.InvokeOnMainThreadAsync(() =>
             {
-                _progressBar.SetProgress(PercentProgress, true);
+                _progressBar?.SetProgress(PercentProgress, true);
             });
         }
         #endregion
