@@ -31,7 +31,7 @@ namespace PrivoDex.Droid.Logging
 		{
 			var message = Layout.Render(logEvent);
 
-			if (logEvent.Level == LogLevel.Debug)
+			if (logEvent.Level == LogLevel.Debug || logEvent.Level == LogLevel.Trace)
 			{
 				Syslog.Debug("{0}", message);
 			}
