@@ -23,18 +23,33 @@ namespace PrivoDex.Droid.Services
     {
 		private static readonly ILogger Logger = Mvx.IoCProvider.Resolve<ILogManager>().GetLog();
 
+		private readonly object _cognitoIdentityProviderClientLock = new object();
+		private AmazonCognitoIdentityProviderClient _cognitoIdentityProviderClient;
+		private string _cognitoIdentityProviderClientRegion;
+
 		private AmazonCognitoIdentityProviderClient CognitoIdentityProviderClient
 		{
 			get
 			{
-				var anonymousCredentials = new Amazon.Runtime.AnonymousAWSCredentials();
-				var providerClientConfig = new AmazonCognitoIdentityProviderConfig
+				lock (_cognitoIdentityProviderClientLock)
 				{
-					RegionEndpoint = RegionEndpoint.GetBySystemName(Config.Region),
-					HttpClientFactory = new AndroidClientFactory()
-				};
+					var region = Config.Region;
+					if (_cognitoIdentityProviderClient != null && _cognitoIdentityProviderClientRegion == region)
+					{
+						return _cognitoIdentityProviderClient;
+					}
 
-				return new AmazonCognitoIdentityProviderClient(anonymousCredentials, providerClientConfig);
+					var anonymousCredentials = new Amazon.Runtime.AnonymousAWSCredentials();
+					var providerClientConfig = new AmazonCognitoIdentityProviderConfig
+					{
+						RegionEndpoint = RegionEndpoint.GetBySystemName(region),
+						HttpClientFactory = new AndroidClientFactory()
+					};
+
+					_cognitoIdentityProviderClientRegion = region;
+					_cognitoIdentityProviderClient = new AmazonCognitoIdentityProviderClient(anonymousCredentials, providerClientConfig);
+					return _cognitoIdentityProviderClient;
+				}
 			}
 		}
 
