@@ -20,7 +20,8 @@ namespace PrivoDex.Droid.Utilities
             };
 
             // This first pass only reads the image size into options; no pixels are decoded.
-            await BitmapFactory.DecodeStreamAsync(context.ContentResolver.OpenInputStream(uri), null, options);
+            using (var boundsStream = context.ContentResolver.OpenInputStream(uri))
+                await BitmapFactory.DecodeStreamAsync(boundsStream, null, options);
 
             var outWidth = options.OutWidth;
             var outHeight = options.OutHeight;
@@ -40,7 +41,8 @@ namespace PrivoDex.Droid.Utilities
             options.InJustDecodeBounds = false;
 
             // The second pass opens the URI again, because the first stream was already consumed.
-            return await BitmapFactory.DecodeStreamAsync(context.ContentResolver.OpenInputStream(uri), null, options);
+            using (var stream = context.ContentResolver.OpenInputStream(uri))
+                return await BitmapFactory.DecodeStreamAsync(stream, null, options);
         }
 
         public static void RestoreBitmapOrientationExifTag(string sourcePath, string targetPath)
