@@ -45,7 +45,7 @@ namespace PrivoDex.Droid.Utilities
             {
                 // An already cancelled token runs the callback at once, cancelling the task before
                 // the connection is started.
-                cancellationToken.Register(() => _taskCompletionSource.TrySetCanceled(cancellationToken));
+                _registration = cancellationToken.Register(() => _taskCompletionSource.TrySetCanceled(cancellationToken));
                 _client.StartConnection(this);
                 return _taskCompletionSource.Task;
             }
@@ -116,6 +116,8 @@ namespace PrivoDex.Droid.Utilities
 
                 if (disposing)
                 {
+                    _registration.Dispose();
+                    _client?.EndConnection();
                     _client?.Dispose();
                     _client = null;
                 }
@@ -137,6 +139,7 @@ namespace PrivoDex.Droid.Utilities
 
             private readonly TaskCompletionSource< ReferrerDetails > _taskCompletionSource;
             private InstallReferrerClient _client;
+            private CancellationTokenRegistration _registration;
             private bool _disposed;
         }
     }
