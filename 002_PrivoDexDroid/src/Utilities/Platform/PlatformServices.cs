@@ -155,7 +155,7 @@ namespace PrivoDex.Droid.Utilities.Platform
                         PreferredControlColor = Colors.AppPrimaryContrastColor,
                     };
 
-                    Browser.OpenAsync(validatedUrl, browserOptions);
+                    await Browser.OpenAsync(validatedUrl, browserOptions);
                 }
                 else
                 {
