@@ -112,14 +112,14 @@ namespace PrivoDex.Droid.Utilities
 				var fileInfo = new FileInfo(sourcePath);
 				var compressedFileInfo = new FileInfo(targetPath);
 				var uncompressedFileSize = fileInfo.Length;
-				var compressedFileSize = compressedFileInfo.Length;
+				var compressedFileSize = compressedFileInfo.Exists ? compressedFileInfo.Length : 0;
 				// Integer percent saved: 50,000,000 bytes in and 12,000,000 out gives 100 - 24 =
 				// 76.
 				var compressionReduction = 100 - (compressedFileSize * 100 / uncompressedFileSize);
 
 				// An empty target is reported as failure even when the transcoder reported
 				// success.
-				if (compressedFileSize <= 0)
+				if (compressedFileSize <= 0 && taskCompletionSource.Task.Status == TaskStatus.RanToCompletion)
 				{
 					throw new Exception("Video compression failed: empty output file");
 				}
