@@ -52,9 +52,15 @@ namespace PrivoDex.Droid.Views
             SetupView();
             SetBindings();
 
-            // The phone field border follows the view model's validation state; Dispose detaches
-            // this handler.
+            // The phone field border follows the view model's validation state; OnDestroyView
+            // detaches this handler.
             ViewModel.PropertyChanged += ViewModel_PropertyChanged;
+        }
+
+        public override void OnDestroyView()
+        {
+            ViewModel.PropertyChanged -= ViewModel_PropertyChanged;
+            base.OnDestroyView();
         }
 
         protected override void Dispose(bool disposing)
