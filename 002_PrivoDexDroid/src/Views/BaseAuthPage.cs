@@ -172,9 +172,10 @@ namespace PrivoDex.Droid.Views
             SetBindings();
 
             // The handler is added for every view creation. Dispose and OnBackPressed remove it,
-            // but a view that is created again without either adds it once more.
+            // and it is removed before being added so a recreated view holds one subscription.
             if (ParentFragment is NavigationPageSheetFragment navigationPageSheetFragment)
             {
+                navigationPageSheetFragment.DismissEvent -= PageSheetFragment_DismissEvent;
                 navigationPageSheetFragment.DismissEvent += PageSheetFragment_DismissEvent;
             }
         }
