@@ -160,7 +160,7 @@ namespace PrivoDex.Droid.Views
                 return;
 
             // Scrolls so the comment's bottom edge lines up with the bottom of the viewport.
-            _scrollView?.PostDelayed(() => { _scrollView.SmoothScrollTo(viewBounds.Left, viewBounds.Bottom - _scrollView.Height); }, 500);
+            _scrollView?.PostDelayed(() => { if (_scrollView != null) _scrollView.SmoothScrollTo(viewBounds.Left, viewBounds.Bottom - _scrollView.Height); }, 500);
         }
 
         #endregion
