@@ -44,6 +44,7 @@ namespace PrivoDex.Droid.Views
             SetupView();
 
             // register for parent fragment dismiss event
+            ((PrivoDex.Droid.Controls.NavigationPageSheetFragment)ParentFragment).DismissEvent -= StartupWelcomeContentPage_DismissEvent;
             ((PrivoDex.Droid.Controls.NavigationPageSheetFragment)ParentFragment).DismissEvent += StartupWelcomeContentPage_DismissEvent;
         }
 
