@@ -69,6 +69,12 @@ namespace PrivoDex.Droid.Views
             _disposed = true;
             if (disposing)
             {
+                var viewModel = ViewModel;
+                if (viewModel != null)
+                {
+                    viewModel.PropertyChanged -= ViewModel_PropertyChanged;
+                }
+
                 _listView.Dispose();
                 _listView = null;
             }
