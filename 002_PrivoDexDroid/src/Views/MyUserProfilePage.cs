@@ -70,11 +70,11 @@ namespace PrivoDex.Droid.Views
             _disposed = true;
             if (disposing)
             {
-                _postCount.Dispose();
+                _postCount?.Dispose();
                 _postCount = null;
-                _followerCount.Dispose();
+                _followerCount?.Dispose();
                 _followerCount = null;
-                _followingCount.Dispose();
+                _followingCount?.Dispose();
                 _followingCount = null;
             }
 
