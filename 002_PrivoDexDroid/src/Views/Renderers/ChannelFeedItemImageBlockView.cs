@@ -148,6 +148,9 @@ namespace PrivoDex.Droid.Views.Renderers
             // changed on the main thread.
             InvocationHelper.InvokeOnMainThreadAsync(() =>
             {
+                if (_disposed)
+                    return;
+
                 var displayWidth = DeviceDisplay.MainDisplayInfo.Width;
                 var displayHeight = 0d;
                 var calculateAspectRatio = e.GetPreviewThumbnailCompatibleAspectRatioAsDecimal();
