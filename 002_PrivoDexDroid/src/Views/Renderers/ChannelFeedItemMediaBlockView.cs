@@ -131,6 +131,9 @@ namespace PrivoDex.Droid.Views.Renderers
         {
             InvocationHelper.InvokeOnMainThreadAsync(() =>
             {
+                if (_disposed)
+                    return;
+
                 // MainDisplayInfo.Width is in physical pixels, so it can go straight into layout
                 // params and downsample sizes.
                 var deviceWidth = DeviceDisplay.MainDisplayInfo.Width;
