@@ -135,12 +135,12 @@ namespace PrivoDex.Droid.Views.Renderers
 
             if (disposing)
             {
-                _count.Dispose();
+                _count?.Dispose();
                 // Nulling the fields makes the property setters and UpdateTextColor skip these
                 // views from now on.
                 _count = null;
 
-                _title.Dispose();
+                _title?.Dispose();
                 _title = null;
             }
 
