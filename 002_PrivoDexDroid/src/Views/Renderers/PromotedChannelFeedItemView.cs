@@ -59,7 +59,8 @@ namespace PrivoDex.Droid.Views.Renderers
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            _feedItemThumbnail.OnSuccess -= FeedItemThumbnail_OnSuccess;
+            if (_feedItemThumbnail != null)
+                _feedItemThumbnail.OnSuccess -= FeedItemThumbnail_OnSuccess;
             base.Dispose(disposing);
         }
         protected override void OnFinishInflate()
