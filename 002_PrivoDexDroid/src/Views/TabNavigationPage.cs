@@ -84,6 +84,8 @@ namespace PrivoDex.Droid.Views
             _viewPager = view.FindViewById<ViewPager>(Resource.Id.ViewPager);
             NavigationToolbar = view.FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.ActionBar);
             SetupView();
+            ViewModel.UserSignedOut -= ViewModel_UserSignedOut;
+            ViewModel.Tabs.CollectionChanged -= Tabs_CollectionChanged;
             ViewModel.UserSignedOut += ViewModel_UserSignedOut;
             ViewModel.Tabs.CollectionChanged += Tabs_CollectionChanged;
             SelectDefaultTab();
