@@ -242,7 +242,10 @@ namespace PrivoDex.Droid.Views
                         return;
                     }
 
-                    _ = InitVideoPreviewAsync();
+                    RunOnUiThread(() =>
+                    {
+                        _ = InitVideoPreviewAsync();
+                    });
                 });
         }
 

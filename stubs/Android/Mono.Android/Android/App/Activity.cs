@@ -76,6 +76,11 @@ namespace Android.App
 		public View FindViewById(int id) => Window.DecorView?.FindViewById(id);
 		public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
 
+		public void RunOnUiThread(Action action)
+		{
+			if (Looper.MainLooper.IsCurrentThread) action(); else new Handler(Looper.MainLooper).Post(action);
+		}
+
 		public ISharedPreferences GetPreferences(FileCreationMode mode) => GetSharedPreferences(LocalClassName, mode);
 
 		public override void StartActivity(Intent intent) => StartActivityForResult(intent, -1);
