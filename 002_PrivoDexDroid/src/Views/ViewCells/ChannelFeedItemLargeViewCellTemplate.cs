@@ -479,8 +479,8 @@ namespace PrivoDex.Droid.Views.ViewCells
          {
             var constraintSet = new ConstraintSet();
             constraintSet.Connect(_itemTitleTextView.Id, (int) ConstraintSet.Top, (int) ConstraintSet.ParentId, (int) ConstraintSet.Top, (int) ContextExtensions.ConvertDpToPx(Context, 10));
-            // The title's bottom is connected to its own top.
-            constraintSet.Connect(_itemTitleTextView.Id, (int) ConstraintSet.Bottom, _itemTitleTextView.Id, (int) ConstraintSet.Top);
+            // The title's bottom is connected to the author row's top.
+            constraintSet.Connect(_itemTitleTextView.Id, (int) ConstraintSet.Bottom, _authorTextView.Id, (int) ConstraintSet.Top);
             constraintSet.Connect(_itemTitleTextView.Id, (int) ConstraintSet.Left, (int) ConstraintSet.ParentId, (int) ConstraintSet.Left, (int) ContextExtensions.ConvertDpToPx(Context, 10));
             constraintSet.Connect(_itemTitleTextView.Id, (int) ConstraintSet.Right, (int) ConstraintSet.ParentId, (int) ConstraintSet.Right, (int) ContextExtensions.ConvertDpToPx(Context, 10));
             constraintSet.ConstrainDefaultWidth(_itemTitleTextView.Id, ConstraintSet.MatchConstraintSpread);
