@@ -133,11 +133,11 @@ namespace PrivoDex.Droid.Views.ViewCells
             {
                 // The badges are disposed and cleared before the base dispose, and the binding
                 // context is dropped so the row no longer holds the data item.
-                _postCount.Dispose();
+                _postCount?.Dispose();
                 _postCount = null;
-                _followerCount.Dispose();
+                _followerCount?.Dispose();
                 _followerCount = null;
-                _followingCount.Dispose();
+                _followingCount?.Dispose();
                 _followingCount = null;
 
                 BindingContext = null;
