@@ -227,12 +227,12 @@ namespace PrivoDex.BrandedApp.Droid
                 var pushPayload = Intent.GetStringExtra("PushNotificationExtras");
                 var extras = string.IsNullOrEmpty(pushPayload) ? null : JObject.Parse(pushPayload);
                 Mvx.IoCProvider.Resolve<IAppController>().OnStart(extras);
-                // If the config has already been fetched, only the status bar is updated;
-                // install-referrer registration happens only in the event handler, that is, when
-                // the config arrives after start.
+                // If the config has already been fetched, the status bar is updated and the
+                // install referrer registered at once; otherwise the event handler does both.
                 if (AppConfigManager.Current.IsRemoteConfigFetched)
                 {
                     UpdateStatusBarTheme();
+                    RegisterInstallReferrer();
                 }
                 else
                 {
