@@ -181,6 +181,14 @@ namespace PrivoDex.Controls.Droid.Controls
 
         void NavigationToolbarItems_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
+            if (e.OldItems != null)
+            {
+                foreach (NavigationToolbarItem oldItem in e.OldItems)
+                {
+                    oldItem.PropertyChanged -= MenuItem_PropertyChanged;
+                }
+            }
+
             UpdateNavigationToolbarMenu();
         }
 
@@ -252,6 +260,19 @@ namespace PrivoDex.Controls.Droid.Controls
         /// </summary>
         void MenuItem_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            var changedItem = sender as NavigationToolbarItem;
+            if (changedItem != null && !NavigationToolbarItems.Contains(changedItem))
+            {
+                changedItem.PropertyChanged -= MenuItem_PropertyChanged;
+                return;
+            }
+
+            // The menu is rebuilt again in OnResume, so changes made while paused are applied then.
+            if (!IsResumed)
+            {
+                return;
+            }
+
             UpdateNavigationToolbarMenu();
         }
 
@@ -422,7 +443,13 @@ namespace PrivoDex.Controls.Droid.Controls
                             Title = null;
                         }
 
-                        NavigationToolbar.Logo = imageView.Drawable;
+                        var toolbar = NavigationToolbar;
+                        if (toolbar == null)
+                        {
+                            return;
+                        }
+
+                        toolbar.Logo = imageView.Drawable;
                     });
                 })
                 .Error(exception =>
