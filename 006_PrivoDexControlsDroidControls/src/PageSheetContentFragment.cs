@@ -102,6 +102,7 @@ namespace PrivoDex.Controls.Droid.Controls
 
             if (NavigationModalFragment != null)
             {
+                NavigationModalFragment.DismissEvent -= NavigationModalFragment_DismissEvent;
                 NavigationModalFragment.DismissEvent += NavigationModalFragment_DismissEvent;
             }
         }
