@@ -8,6 +8,7 @@ namespace PrivoDex.Core.ApiLib.Services
         private readonly ManualResetEventSlim _resetEvent;
         private volatile bool _isServiceReady;
         private Task _waitingTask;
+        private readonly object _waitingTaskLock = new object();
 
         protected AbstractBusyService()
         {
@@ -22,13 +23,19 @@ namespace PrivoDex.Core.ApiLib.Services
                 return true;
             }
 
-            if (_waitingTask == null)
+            Task waitingTask;
+            lock (_waitingTaskLock)
             {
-                _waitingTask = Task.Run(() => _resetEvent.Wait());
+                if (_waitingTask == null || _waitingTask.IsCompleted)
+                {
+                    _waitingTask = Task.Run(() => _resetEvent.Wait());
+                }
+
+                waitingTask = _waitingTask;
             }
 
-            await _waitingTask;
-            _waitingTask = null;
+            await waitingTask;
+            Interlocked.CompareExchange(ref _waitingTask, null, waitingTask);
             
             return true;
         }
