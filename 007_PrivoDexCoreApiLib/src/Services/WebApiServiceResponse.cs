@@ -18,7 +18,7 @@ namespace PrivoDex.Core.ApiLib.Services
 
         public bool IsSuccessStatusCode
         {
-            get { return (int)StatusCode >= 200 && (int)StatusCode <= 202; }
+            get { return (int)StatusCode >= 200 && (int)StatusCode <= 299; }
         }
         
         public HttpStatusCode StatusCode { get; }
