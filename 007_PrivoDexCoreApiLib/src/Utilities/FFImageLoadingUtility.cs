@@ -41,7 +41,7 @@ namespace PrivoDex.Core.ApiLib.Utilities
             // This is only really needed for the UI builders (so that they don't have to be specific about things like "file://").
             if (imagePath.StartsWith("res:", StringComparison.OrdinalIgnoreCase))
             {
-                var resourceName = imagePath.Split(new[] {"res:"}, StringSplitOptions.None)[1];
+                var resourceName = imagePath.Substring("res:".Length).Split(new[] {"res:"}, StringSplitOptions.None)[0];
                 
                 return new ImageSourceBinding(ImageSource.CompiledResource, resourceName);
             }
