@@ -35,8 +35,7 @@ namespace PrivoDex.Core.ApiLib.Utilities
         {
             if (ParamsStrings.Count > 0)
             {
-                UrlStringBuilder.Append("?");
-                UrlStringBuilder.Append(string.Join("&", ParamsStrings.ToArray()));
+                return UrlStringBuilder.ToString() + "?" + string.Join("&", ParamsStrings.ToArray());
             }
             
             return UrlStringBuilder.ToString();
@@ -44,7 +43,7 @@ namespace PrivoDex.Core.ApiLib.Utilities
         
         public Uri ToUri()
         {
-            return new Uri(UrlStringBuilder.ToString());
+            return new Uri(ToString());
         }
     }
 }
