@@ -17,6 +17,13 @@ namespace PrivoDex.Core.ApiLib.ViewModels
         {
             NetworkStatusController.NetworkStatusChanged -= NetworkStatusController_NetworkStatusChanged;
         }
+
+        public override void ViewDestroy(bool viewFinishing = true)
+        {
+            if (viewFinishing)
+                NetworkStatusController.NetworkStatusChanged -= NetworkStatusController_NetworkStatusChanged;
+            base.ViewDestroy(viewFinishing);
+        }
 		
         public NetworkStatus CurrentNetworkStatus
         {
