@@ -127,18 +127,25 @@ namespace PrivoDex.Core.Collections
             // The interval is captured so the callback can tell whether BufferProcessingInterval
             // has changed since this timer started.
             TimeSpan currentBufferProcessingInterval = BufferProcessingInterval;
+            // The callback holds the collection only weakly and stops once it has been collected.
+            WeakReference<BufferedRefreshObservableCollection<T>> weakSelf = new WeakReference<BufferedRefreshObservableCollection<T>>(this);
             Mvx.IoCProvider.Resolve<IPlatformServices>().StartTimer(currentBufferProcessingInterval, () =>
             {
-                if (_hasBufferedEvents)
+                if (!weakSelf.TryGetTarget(out BufferedRefreshObservableCollection<T> self))
                 {
-                    OnCollectionChanged(null);
+                    return false;
+                }
+
+                if (self._hasBufferedEvents)
+                {
+                    self.OnCollectionChanged(null);
                 }
 
                 // When the interval has changed, a new timer starts with the new value and this
                 // callback returns false. Returning true keeps the current timer ticking.
-                if (!Equals(currentBufferProcessingInterval, BufferProcessingInterval))
+                if (!Equals(currentBufferProcessingInterval, self.BufferProcessingInterval))
                 {
-                    StartEventReleaseTimer();
+                    self.StartEventReleaseTimer();
                     return false;
                 }
 
