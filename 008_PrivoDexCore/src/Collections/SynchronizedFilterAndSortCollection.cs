@@ -45,6 +45,10 @@ namespace PrivoDex.Core.Collections
         private int _limitItems;
         private bool _isSorted;
         private bool _sortDescending;
+        /// <summary>
+        /// Items that currently carry the item handler, one entry per attachment.
+        /// </summary>
+        private readonly List<T> _subscribedItems = new List<T>();
 
         public SynchronizedFilterAndSortCollection(ISynchronizedObservableCollection<T> source) : this(source, new List<string>())
         {
@@ -283,7 +287,7 @@ namespace PrivoDex.Core.Collections
                     AddItemPropertyChangedHandler(itemsToAdd);
                     // Sorting takes precedence. After filtering, new items are placed by the
                     // comparer regardless of their position in the source.
-                    if (IsSorted)
+                    if (IsSorted && Comparer != null)
                     {
                         AddWhenSorted(Filter != null ? itemsToAdd.Where(item => Filter(item)).ToList() : itemsToAdd.ToList());
                     }
@@ -300,20 +304,30 @@ namespace PrivoDex.Core.Collections
                     break;
 
                 case NotifyCollectionChangedAction.Remove:
-                    // Removed items are not filtered first; all of them are passed to Remove.
+                    // Without a limit, removed items are not filtered first; all of them are passed
+                    // to Remove.
                     List<T> itemsToRemove = e.OldItems.Cast<T>().ToList();
                     RemoveItemPropertyChangedHandler(itemsToRemove);
-                    Remove(itemsToRemove);
+                    if (LimitItems > 0)
+                    {
+                        // A rebuild pulls in the next source items that now fit within the limit.
+                        Refresh();
+                    }
+                    else
+                    {
+                        Remove(itemsToRemove);
+                    }
                     break;
 
                 default:
                     //NotifyCollectionChangedAction.Replace, .Move or .Reset
                     lock (SyncRoot)
                     {
-                        // Handlers are detached from all current source items and attached again
-                        // after the rebuild. Items that were already subscribed end up with one
-                        // handler, and items that arrived through Replace gain one.
-                        RemoveItemPropertyChangedHandler(_source);
+                        // Handlers are detached from all subscribed items and attached again to
+                        // the current source items after the rebuild. Items that were already
+                        // subscribed end up with one handler, and items that arrived through
+                        // Replace gain one.
+                        RemoveItemPropertyChangedHandler(_subscribedItems.ToList());
                     }
 
                     Refresh();
@@ -362,6 +376,15 @@ namespace PrivoDex.Core.Collections
                     }
 
                     insertIndex = itemBeforeInSourceIndex >= 0 ? _target.IndexOf(_source.ElementAt(itemBeforeInSourceIndex)) + 1 : 0;
+                }
+
+                if (LimitItems > 0)
+                {
+                    items = items.Take(Math.Max(0, LimitItems - insertIndex)).ToList();
+                    if (items.Count == 0)
+                    {
+                        return;
+                    }
                 }
 
                 int index = insertIndex;
@@ -446,6 +469,15 @@ namespace PrivoDex.Core.Collections
             int insertIndex = startingIndex;
             lock (SyncRoot)
             {
+                if (LimitItems > 0)
+                {
+                    items = items.Take(Math.Max(0, LimitItems - startingIndex)).ToList();
+                    if (items.Count == 0)
+                    {
+                        return;
+                    }
+                }
+
                 foreach (T item in items)
                 {
                     _target.Insert(insertIndex, item);
@@ -502,6 +534,7 @@ namespace PrivoDex.Core.Collections
             foreach (T item in itemsToAdd)
             {
                 item.PropertyChanged += Item_PropertyChanged;
+                _subscribedItems.Add(item);
             }
         }
 
@@ -510,6 +543,7 @@ namespace PrivoDex.Core.Collections
             foreach (T item in itemsToRemove)
             {
                 item.PropertyChanged -= Item_PropertyChanged;
+                _subscribedItems.Remove(item);
             }
         }
 
