@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
 
 namespace PrivoDex.Core.Collections
 {
@@ -164,7 +165,7 @@ namespace PrivoDex.Core.Collections
         {
             lock (SyncRoot)
             {
-                return _items.GetEnumerator();
+                return _items.ToList().GetEnumerator();
             }
         }
 
@@ -482,14 +483,15 @@ namespace PrivoDex.Core.Collections
 
             var endingIndex = startingIndex + count - 1;
 
-            if (endingIndex < 0 || endingIndex > this.Count)
-            {
-                throw new ArgumentOutOfRangeException("'endingIndex' is out of range!");
-            }
-
             var removedItems = new List<T>(count);
             lock (SyncRoot)
             {
+                CheckReentrancy();
+                if (count > _items.Count - startingIndex)
+                {
+                    throw new ArgumentOutOfRangeException("'endingIndex' is out of range!");
+                }
+
                 for (var index = startingIndex; index <= endingIndex; index++)
                 {
                     removedItems.Add(_items[index]);
@@ -560,14 +562,15 @@ namespace PrivoDex.Core.Collections
         /// </summary>
         private void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
-            if (CollectionChanged == null)
+            var handler = CollectionChanged;
+            if (handler == null)
             {
                 return;
             }
 
             using (BlockReentrancy())
             {
-                CollectionChanged(this, e);
+                handler(this, e);
             }
         }
 
@@ -625,17 +628,17 @@ namespace PrivoDex.Core.Collections
 
             public void Enter()
             {
-                _busyCount++;
+                Interlocked.Increment(ref _busyCount);
             }
 
             public void Dispose()
             {
-                _busyCount--;
+                Interlocked.Decrement(ref _busyCount);
             }
 
             public bool IsBusy
             {
-                get { return _busyCount > 0; }
+                get { return Volatile.Read(ref _busyCount) > 0; }
             }
         }
     }
