@@ -67,7 +67,7 @@ namespace PrivoDex.Core.Commands
             // OpenPageAction to clear once navigation completes.
             _messageBroker.SendRequest<ConnectivityAwareActionMessage, bool>(connectivityAwareActionMessage).ContinueWith(task =>
             {
-                if (!task.Result)
+                if (task.IsFaulted || task.IsCanceled || !task.Result)
                 {
                     _isProcessing = false;
                 }
