@@ -20,10 +20,10 @@ namespace PrivoDex.Core.Comparers
         {
             if (ReferenceEquals(obj, null)) return 0;
 
-            var hashTitle = obj.Title?.GetHashCode() ?? 0;
+            var hashChannelId = obj.ChannelId.GetHashCode();
             var hashId = obj.Id.GetHashCode();
 
-            return hashTitle ^ hashId;
+            return hashChannelId ^ hashId;
         }
     }
 }
