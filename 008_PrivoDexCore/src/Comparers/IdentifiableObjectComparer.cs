@@ -14,7 +14,7 @@ namespace PrivoDex.Core.Comparers
 
         public virtual int GetHashCode(TIdentifiableObject obj)
         {
-            return obj.GetHashCode();
+            return obj.Id.GetHashCode();
         }
     }
 
