@@ -77,14 +77,21 @@ namespace PrivoDex.Core.Controllers
             var output = new TaskCompletionSource<bool>();
             _invocationManager.InvokeOnBackgroundThreadAsync(async () =>
             {
-                var account = await TryGetOrganisationAccount(CancellationToken.None);
-                if (account == null)
+                try
                 {
-                    output.SetResult(false);
-                    return;
+                    var account = await TryGetOrganisationAccount(CancellationToken.None);
+                    if (account == null)
+                    {
+                        output.SetResult(false);
+                        return;
+                    }
+                    await SwitchAccounts(account);
+                    output.SetResult(true);
                 }
-                await SwitchAccounts(account);
-                output.SetResult(true);
+                catch (Exception e)
+                {
+                    output.TrySetException(e);
+                }
             });
             return output.Task;
         }
@@ -100,8 +107,10 @@ namespace PrivoDex.Core.Controllers
                 Guid? referredAccountId;
                 try
                 {
-                    var cts = new CancellationTokenSource(TimeSpan.FromSeconds(5));
-                    referredAccountId = await _appInstallReferringParamsService.GetReferredAccountId(cts.Token);
+                    using (var cts = new CancellationTokenSource(TimeSpan.FromSeconds(5)))
+                    {
+                        referredAccountId = await _appInstallReferringParamsService.GetReferredAccountId(cts.Token);
+                    }
                     _trackEventManager.TrackDebugEvent($"Branch referredAccountId: {referredAccountId}");
                 }
                 catch (OperationCanceledException)
