@@ -83,7 +83,7 @@ namespace PrivoDex.Core.Controllers
             try
             {
                 var channel = _adminChannelModel.CloneChannelForEditing(message.ChannelId);
-                FetchChannelPermissions(channel, CancellationToken.None);
+                await FetchChannelPermissions(channel, CancellationToken.None);
                 return channel;
             }
             catch (Exception e)
