@@ -198,9 +198,10 @@ namespace PrivoDex.Core.Controllers
 						if (currentSession != null)
 						{
 							lastSession = currentSession;
-							lastSession.EndedAt = DateTime.UtcNow;
+							lastSession.EndedAt = @event.EventTime;
 							analyticsPayload.ViewingSessions.Add(lastSession);
 							eventHistory.Clear();
+							eventHistory.Enqueue(@event);
 						}
 
 						currentSession = new ViewingSessionModelDTO
