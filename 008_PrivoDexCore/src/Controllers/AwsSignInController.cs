@@ -117,7 +117,9 @@ namespace PrivoDex.Core.Controllers
                     return result;
 
                 // cognito will throw a not authorized exception
+                case AwsAuthenticaitonStatus.InvalidSession:
                 case AwsAuthenticaitonStatus.RefreshSessionNotAuthorizedError:
+                    return await GetNewSession(authenticationContextMessage).ConfigureAwait(false);
                 default:
                     return session;
             }
