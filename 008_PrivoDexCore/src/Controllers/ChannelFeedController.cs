@@ -258,7 +258,7 @@ namespace PrivoDex.Core.Controllers
             var channel = _channelModel.Channels.FirstOrDefault(c => c.Id.ToString() == message.Item.ChannelId.ToString());
             if (channel != null)
             {
-                _channelFeedRefreshController.RefreshFeedItemsForChannel(channel, CancellationToken.None);
+                await _channelFeedRefreshController.RefreshFeedItemsForChannel(channel, CancellationToken.None);
             }
 
             return true;
