@@ -95,23 +95,40 @@ namespace PrivoDex.Core.Controllers
             
             // retrieve JSON from the web services
             string jsonString;
-            if (AppConfigManager.Current.IsOpenAccessMode)
+            try
             {
-                jsonString = await _channelFeedService.GetOpenAccessChannelFeedItemContentJson(item.Id);
+                if (AppConfigManager.Current.IsOpenAccessMode)
+                {
+                    jsonString = await _channelFeedService.GetOpenAccessChannelFeedItemContentJson(item.Id);
+                }
+                else
+                {
+                    jsonString = await _channelFeedService.GetChannelFeedItemContentJson(item.Id);
+                }
             }
-            else
+            catch (Exception e)
             {
-                jsonString = await _channelFeedService.GetChannelFeedItemContentJson(item.Id);
+                _logger.Error(e.Message);
+                jsonString = null;
+            }
+            
+            if (jsonString == null)
+            {
+                item.OfflineState = ChannelFeedItemOfflineState.Online;
+                return;
             }
             
             // save JSON to disk
             _detailJsonDataStore.WriteJson(item.Id, jsonString);
 
-            StandardResponse<ContentPageDTO> response = JsonConvert.DeserializeObject<StandardResponse<ContentPageDTO>>(jsonString);
             try {
-                item.Content = ContentPageDTOTranslator.TranslateChannelFeedItemContent(response.Data);
+                StandardResponse<ContentPageDTO> response = JsonConvert.DeserializeObject<StandardResponse<ContentPageDTO>>(jsonString);
+                item.Content = ContentPageDTOTranslator.TranslateChannelFeedItemContent(response.Data) ?? throw new InvalidOperationException("The item has no content to download.");
             } catch (Exception e) {
                 _logger.Error(e.Message);
+                _detailJsonDataStore.DeleteJson(item.Id);
+                item.OfflineState = ChannelFeedItemOfflineState.Online;
+                return;
             }
             
             // create Download Manifest
@@ -260,14 +277,14 @@ namespace PrivoDex.Core.Controllers
                 ChannelFeedItem restoredItem = task.Result;
                 if (restoredItem == null)
                 {
-                    return;
+                    return Task.CompletedTask;
                 }
 
-                _invocationManager.InvokeOnMainThreadAsync(() => {
+                return _invocationManager.InvokeOnMainThreadAsync(() => {
                     item.ThumbnailUrl = restoredItem.ThumbnailUrl;
                     item.Content = restoredItem.Content;
                 });
-            });
+            }).Unwrap();
         }
     }
 }
