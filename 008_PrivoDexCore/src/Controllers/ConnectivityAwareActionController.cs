@@ -42,7 +42,7 @@ namespace PrivoDex.Core.Controllers
                     return true;
                 }
             }
-            catch { }
+            catch when (_networkStatusController.CurrentStatus == ApiLib.Network.NetworkStatus.Offline) { }
 
             return await AskUserRetry(message) && await RetryExecuteAction(message);
         }
