@@ -97,6 +97,7 @@ namespace PrivoDex.Core.Controllers
 
                 _ = InvocationHelper.InvokeOnBackgroundThreadAsync(async () =>
                 {
+                    CancellationTokenSource cancellationTokenSource = null;
                     try
                     {
                         _logger.Debug("Open detail page requested by deep link.");
@@ -104,7 +105,7 @@ namespace PrivoDex.Core.Controllers
                         _ = await WaitAppControllerStarted(CancellationToken.None);
                         _logger.Debug("AppController started.");
 
-                        var cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(10));
+                        cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(10));
                         Tuple<Guid, Guid> itemIds = null;
 
                         var isOpenAccessContent = AppConfigManager.Current.IsOpenAccessMode;
@@ -118,7 +119,11 @@ namespace PrivoDex.Core.Controllers
                             {
                                 isOpenAccessContent = false;
                             }
-                            catch { itemIds = null; }
+                            catch (Exception ex)
+                            {
+                                _logger.Debug($"Open access item lookup failed due to error: {ex.Message}.");
+                                itemIds = null;
+                            }
                         }
 
                         if (!isOpenAccessContent)
@@ -132,6 +137,7 @@ namespace PrivoDex.Core.Controllers
                                 return;
                             }
 
+                            cancellationTokenSource.Dispose();
                             cancellationTokenSource = new CancellationTokenSource(TimeSpan.FromSeconds(10));
                             itemIds = await _channelFeedService.GetItemIdsByAppShareCode(shortCode, true, cancellationTokenSource.Token);
                         }
@@ -167,6 +173,10 @@ namespace PrivoDex.Core.Controllers
                     catch (Exception ex)
                     {
                         _logger.Debug($"Requested item cannot be open due to error: {ex.Message}.");
+                    }
+                    finally
+                    {
+                        cancellationTokenSource?.Dispose();
                     }
                 });
                 return true;
