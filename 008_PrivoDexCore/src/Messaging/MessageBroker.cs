@@ -46,7 +46,11 @@ namespace PrivoDex.Core.Messaging
                 return;
             }
 
-            var handlers = CopyHandlers<TMessage>(_handlerCaches[typeof(TMessage)].Handlers);
+            Action<TMessage>[] handlers;
+            lock (LockObject)
+            {
+                handlers = CopyHandlers<TMessage>(_handlerCaches[typeof(TMessage)].Handlers);
+            }
             foreach (var handler in handlers)
             {
                 Logger.Debug($"Handling {typeof(TMessage).FullName} with {handler.Target}.");
@@ -146,7 +150,7 @@ namespace PrivoDex.Core.Messaging
         {
             lock (LockObject)
             {
-                if (_responders.ContainsKey(typeof(TRequest)))
+                if (_responders.TryGetValue(typeof(TRequest), out var current) && ReferenceEquals(current, responder))
                 {
                     _responders.TryRemove(typeof(TRequest), out var _);
                 }
