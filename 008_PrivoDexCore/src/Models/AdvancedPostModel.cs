@@ -210,9 +210,9 @@ namespace PrivoDex.Core.Models
         #region Private Methods
         private int GetNextOrderIndex()
         {
-            // Returns the last block's order index unchanged, so an added block shares that index;
+            // Returns one past the last block's order index, so an added block follows it;
             // 0 when the collection is empty.
-            return ContentBlocks.LastOrDefault()?.OrderIndex ?? 0;
+            return (ContentBlocks.LastOrDefault()?.OrderIndex + 1) ?? 0;
         }
         #endregion
 
