@@ -219,7 +219,7 @@ namespace PrivoDex.Core.Models
         {
             public bool Equals(ChartEntry x, ChartEntry y)
             {
-                return x.Label == y.Label && x.Value == y.Value;
+                return x.Label == y.Label && x.Value == y.Value && x.Color == y.Color;
             }
 
             public int GetHashCode(ChartEntry obj)
