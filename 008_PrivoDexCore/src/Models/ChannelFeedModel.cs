@@ -64,7 +64,7 @@ namespace PrivoDex.Core.Models
                     .Union(updatedChanels, new IdentifiableObjectComparer<ChannelFeedItem>())
                     .ToList();
 
-                if (this.FeedItems.Any())
+                if (this._feedItems.Any())
                 {
                     this._feedItems.AddRange(newItems);
                 }
@@ -138,7 +138,7 @@ namespace PrivoDex.Core.Models
 
         private IEnumerable<ChannelFeedItem> UpdateChannelFeedItems(IEnumerable<ChannelFeedItem> source)
         {
-            var existingItems = this.FeedItems;
+            var existingItems = this._feedItems;
             return source
                 .Join(existingItems, sourceItem => sourceItem.Id, targetItem => targetItem.Id, (sourceItem, targetItem) => new { Source = sourceItem, Target = targetItem })
                 .ToList()
@@ -206,7 +206,7 @@ namespace PrivoDex.Core.Models
 
             if (System.DateTime.Compare(source.UpdatedDate, target.UpdatedDate) > 0)
             {
-                target.IsUpdated = System.DateTime.Compare(target.UpdatedDate, source.UpdatedDate) > 0;
+                target.IsUpdated = System.DateTime.Compare(source.UpdatedDate, target.UpdatedDate) > 0;
                 target.UpdatedDate = source.UpdatedDate;
                 hasChanges = true;
             }
