@@ -125,11 +125,6 @@ namespace PrivoDex.Core.Models
                     continue;
                 }
 
-                if (childChannel.HasSubChannels && childChannel.UserCanPublish)
-                {
-                    continue;
-                }
-
                 result.Add(childChannel);
                 result.AddRange(publishChannelHierarchy);
             }
