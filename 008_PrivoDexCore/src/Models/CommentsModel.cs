@@ -49,7 +49,7 @@ namespace PrivoDex.Core.Models
                 var updatedComments = UpdateComments(comments);
                 var modifiedComments = newComments.Union(updatedComments, new IdentifiableObjectComparer<Comment>()).ToList();
 
-                if (Comments.Any())
+                if (_comments.Any())
                 {
                     _comments.AddRange(newComments);
                 }
