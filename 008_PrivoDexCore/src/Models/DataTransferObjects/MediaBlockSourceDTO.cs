@@ -13,7 +13,7 @@ namespace PrivoDex.Core.Models.DataTransferObjects
         public IList<MediaSourceStreamDTO> MediaSourceStreams { get; set; }
 
         public MediaSourceStreamDTO GetLargestMediaSourceStream() => MediaSourceStreams?
-            .OrderByDescending(m => m.BitRate)
+            .OrderByDescending(m => long.TryParse(Convert.ToString(m.BitRate), out var rate) ? rate : 0)
             .FirstOrDefault();
     }
 }
