@@ -22,11 +22,14 @@ namespace PrivoDex.Core.Models
 
         public void AddDownloadManifest(DownloadManifest downloadManifestId)
         {
-            _downloadManifestStore.Save(downloadManifestId);
-            foreach(var asset in downloadManifestId.DownloadAssets)
+            Task.Run(async () =>
             {
-                AddDownloadAsset(asset);
-            }
+                await _downloadManifestStore.Save(downloadManifestId);
+                foreach(var asset in downloadManifestId.DownloadAssets)
+                {
+                    await AddDownloadAsset(asset);
+                }
+            }).GetAwaiter().GetResult();
         }
 
         public Task RemoveDownloadManifest(Guid downloadManifestId)
