@@ -66,10 +66,12 @@ namespace PrivoDex.Core.Models
                 switch (contentBlock)
                 {
                     case ChannelFeedItemTextBlock textBlock:
+                        _textBlock.PropertyChanged -= TitleBlock_PropertyChanged;
                         _textBlock = new ChannelFeedItemTextBlock(textBlock.Id, textBlock.OrderIndex)
                         {
                             Text = textBlock.Text.StripHtmlTags()
                         };
+                        _textBlock.PropertyChanged += TitleBlock_PropertyChanged;
 
                         contentBlocks.Add(_textBlock);
                         break;
@@ -117,7 +119,10 @@ namespace PrivoDex.Core.Models
                         contentBlocks.Add(videoBlock);
                         break;
                 }
+            }
 
+            if (contentBlocks.Any())
+            {
                 ContentBlocks.ReplaceWith(contentBlocks);
             }
         }
