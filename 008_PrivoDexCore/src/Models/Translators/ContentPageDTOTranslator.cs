@@ -248,7 +248,7 @@ namespace PrivoDex.Core.Models.Translators
                     return;
                 case BlockType.File:
                     FileBlockDTO fileBlock = item.FileBlock;
-                    if (fileBlock.FileBlockSources?.Any() == false)
+                    if (fileBlock.FileBlockSources?.Any() != true)
                     {
                         return;
                     }
