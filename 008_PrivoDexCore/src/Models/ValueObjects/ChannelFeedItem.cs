@@ -309,7 +309,7 @@ namespace PrivoDex.Core.Models.ValueObjects
             get { return _isForcedPopup; }
             set
             {
-                if (_isForcedPopup) { return; }
+                if (_isForcedPopup == value) { return; }
                 _isForcedPopup = value;
                 RaisePropertyChanged();
             }
@@ -320,7 +320,7 @@ namespace PrivoDex.Core.Models.ValueObjects
             get { return _publishedWithNotification; }
             set
             {
-                if (_publishedWithNotification) { return; }
+                if (_publishedWithNotification == value) { return; }
                 _publishedWithNotification = value;
                 RaisePropertyChanged();
             }
