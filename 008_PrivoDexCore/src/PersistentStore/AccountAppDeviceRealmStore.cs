@@ -36,7 +36,7 @@ namespace PrivoDex.Core.PersistentStore
             var deviceRegistration = new AccountAppDevice(new Guid(entity.AccountId))
             { 
                 AppDeviceId = new Guid(entity.AppDeviceId), 
-                LastUpdated = entity.LastUpdated.DateTime.ToUniversalTime() 
+                LastUpdated = entity.LastUpdated.UtcDateTime 
             };
             return deviceRegistration;
         }
