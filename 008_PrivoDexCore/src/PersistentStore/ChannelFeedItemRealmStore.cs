@@ -131,6 +131,7 @@ namespace PrivoDex.Core.PersistentStore
                 IsBookmarked = item.IsBookmarked,
                 IsLiked = item.IsLiked,
                 LikeCount = item.LikeCount,
+                UnlikeCount = item.UnlikeCount,
                 HasNewComment = item.HasNewComment,
                 CommentCount = item.CommentCount,
                 AppShareCode = item.AppShareCode,
