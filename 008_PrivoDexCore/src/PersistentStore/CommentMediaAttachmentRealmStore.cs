@@ -19,6 +19,11 @@ namespace PrivoDex.Core.PersistentStore
             {
                 var parentCommentIdStr = item.CommentId.ToString();
                 commentEntity = realm.Find<CommentEntity>(parentCommentIdStr);
+                if (commentEntity == null)
+                {
+                    Logger.Debug("CommentEntity could not be found");
+                    return false;
+                }
             }
             catch 
             {
