@@ -52,7 +52,7 @@ namespace PrivoDex.Core.PersistentStore
                 ChannelFeedItemId = new Guid(entity.ChannelFeedItemId),
                 ParentCommentId = entity.ParentComment == null ? new Guid() : new Guid(entity.ParentComment.Id),
                 CommentText = entity.CommentText,
-                PostedAt = entity.PostedAt.DateTime.ToUniversalTime(),
+                PostedAt = entity.PostedAt.UtcDateTime,
                 AuthorId = string.IsNullOrEmpty(entity.AuthorId) ? new Guid() : new Guid(entity.AuthorId),
                 AuthorFullName = entity.AuthorFullName,
                 AuthorAvatarUrl = entity.AuthorAvatarUrl
