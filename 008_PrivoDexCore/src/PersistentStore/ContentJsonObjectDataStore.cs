@@ -14,7 +14,7 @@ namespace PrivoDex.Core.PersistentStore
         public async Task<string> GetJson(Guid id)
         {
             var contentJsonObject = await _persistentStore.Restore(id);
-            return contentJsonObject.Json;
+            return contentJsonObject?.Json;
         }
 
         public void WriteJson(Guid id, string json)
@@ -30,6 +30,8 @@ namespace PrivoDex.Core.PersistentStore
         public async Task MarkDownloadComplete(Guid id)
         {
             var contentJsonObj = await _persistentStore.Restore(id);
+            if (contentJsonObj == null)
+                return;
             contentJsonObj.IsAssetDownloadComplete = true;
             await _persistentStore.Save(contentJsonObj);
         }
