@@ -25,9 +25,8 @@ namespace PrivoDex.Core.PersistentStore
             {
                 Mvx.IoCProvider.Resolve<ITrackEventManager>().TrackHandledExceptionEvent(ex);
                 Mvx.IoCProvider.Resolve<ILogManager>().GetLog().Debug("REALM init problem: " + ex.Message);
+                throw;
             }
-
-            return null;
         }
     }
 }
