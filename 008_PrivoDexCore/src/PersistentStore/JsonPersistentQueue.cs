@@ -19,12 +19,14 @@ namespace PrivoDex.Core.PersistentStore
 
         public T Peek()
         {
-            return JsonConvert.DeserializeObject<T>(_queue.Peek());
+            var data = _queue.Peek();
+            return data == null ? default(T) : JsonConvert.DeserializeObject<T>(data);
         }
 
         public T Dequeue()
         {
-            return JsonConvert.DeserializeObject<T>(_queue.Dequeue());
+            var data = _queue.Dequeue();
+            return data == null ? default(T) : JsonConvert.DeserializeObject<T>(data);
         }
 
         public void Enqueue(T data)
