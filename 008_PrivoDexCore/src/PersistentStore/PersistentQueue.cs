@@ -87,7 +87,7 @@ namespace PrivoDex.Core.PersistentStore
 
         public void Clear()
         {
-            Task.Run(() => { ClearTask(); });
+            ClearTask();
         }
 
         private void ClearTask()
