@@ -36,7 +36,7 @@ namespace PrivoDex.Core.PersistentStore
                         if (item == null)
                         {
                             Logger.Debug("Attempted to save null item!");
-                            return;
+                            continue;
                         }
 
                         //check for existing item.
@@ -72,7 +72,7 @@ namespace PrivoDex.Core.PersistentStore
 
                     taskCompletionSource.SetResult(restoredItem);
                 }
-            });
+            }).ContinueWith(t => { if (t.IsFaulted) taskCompletionSource.TrySetException(t.Exception.InnerExceptions); });
 
 
             return taskCompletionSource.Task;
