@@ -37,12 +37,19 @@ namespace PrivoDex.Core.PersistentStore
 
             Task.Run(() =>
             {
-                using (var realm = DefaultRealmHelper.GetRealmInstance())
+                try
                 {
-                    var item = realm.Find<TRealmEntity>(_storeKey);
+                    using (var realm = DefaultRealmHelper.GetRealmInstance())
+                    {
+                        var item = realm.Find<TRealmEntity>(_storeKey);
 
-                    var result = item == null ? CreateDefaultState() : TranslateBack(item);
-                    taskCompletionSource.SetResult(result);
+                        var result = item == null ? CreateDefaultState() : TranslateBack(item);
+                        taskCompletionSource.SetResult(result);
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    taskCompletionSource.TrySetException(ex);
                 }
             });
 
