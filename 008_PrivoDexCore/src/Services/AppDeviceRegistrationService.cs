@@ -103,7 +103,7 @@ namespace PrivoDex.Core.Services
             });
 
             var response = await webApiService.Post($"{_appConfigManager.StaticConfig.NoAuthApiBaseUrl}/appdevices/deregisterforpn", dto, cancellationToken);
-            return true;
+            return response?.IsSuccessStatusCode == true;
         }
 
         private async Task<bool> RegisterAppDevicesForPNs(Guid accountId, RegisterDevicesForPNsDTO dto, CancellationToken cancellationToken)
@@ -114,7 +114,7 @@ namespace PrivoDex.Core.Services
             });
 
             var response = await webApiService.Post($"{_appConfigManager.StaticConfig.NoAuthApiBaseUrl}/appdevices/registerforpn", dto, cancellationToken);
-            return true;
+            return response?.IsSuccessStatusCode == true;
         }
 
         private WebApiService CreateWebApiService(WebApiService.SetRequestHeaders setRequestHeadersDelegate)
