@@ -30,10 +30,16 @@ namespace PrivoDex.Core.Services
 
         public virtual Task<string> GetAppInstallReferringLink(CancellationToken cancellationToken)
         {
-            // NOTE - if the task has not yet completed, we need to kill it if the token is cancelled so that we don't get
-            // a memory leak. So 'register' a call to cancel the task if-and-when the token is cancelled (if ever).
-            cancellationToken.Register(() => _branchBUOSessionLinkTaskCompletionSource.TrySetCanceled(cancellationToken));
-            return _branchBUOSessionLinkTaskCompletionSource.Task;
+            // NOTE - if the task has not yet completed, we need to kill this caller's task if the token is cancelled so that we don't get
+            // a memory leak. So 'register' a call to cancel the caller's task if-and-when the token is cancelled (if ever).
+            var callerTaskCompletionSource = new TaskCompletionSource<string>();
+            var registration = cancellationToken.Register(() => callerTaskCompletionSource.TrySetCanceled(cancellationToken));
+            _branchBUOSessionLinkTaskCompletionSource.Task.ContinueWith(t =>
+            {
+                registration.Dispose();
+                callerTaskCompletionSource.TrySetResult(t.Result);
+            }, TaskScheduler.Default);
+            return callerTaskCompletionSource.Task;
         }
 
         public virtual async Task<Guid?> GetReferredAccountId(CancellationToken cancellationToken)
