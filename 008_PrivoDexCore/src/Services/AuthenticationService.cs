@@ -36,13 +36,17 @@ namespace PrivoDex.Core.Services
                 return;
 
             await _semathore.WaitAsync();
+            try
+            {
+                await _signInController.DoAuthentication(token, authenticationContextMessage);
             
-            await _signInController.DoAuthentication(token, authenticationContextMessage);
-            
-            var isAuthenticated = await CheckIsAuthenticated();
-            AppConfigManager.Current.IsOpenAccessMode = !isAuthenticated;
-            
-            _semathore.Release();
+                var isAuthenticated = await CheckIsAuthenticated();
+                AppConfigManager.Current.IsOpenAccessMode = !isAuthenticated;
+            }
+            finally
+            {
+                _semathore.Release();
+            }
         }
 
         public Task InitOpenAccess()
