@@ -25,7 +25,7 @@ namespace PrivoDex.Core.Services
 
             try
             {
-                var fileUploadData = await UploadMediaFile(imageAbsolutePath, progressCallback);
+                var fileUploadData = await UploadMediaFile(imageAbsolutePath, progressCallback, cancellationToken);
 
                 if (fileUploadData == null)
                     return null;
@@ -34,7 +34,7 @@ namespace PrivoDex.Core.Services
                                                   .GetImageSources()
                                                   .ToString();
 
-                return await _secureService.Post<FileUploadData, ImageSourceDTO>(url, fileUploadData);
+                return await _secureService.Post<FileUploadData, ImageSourceDTO>(url, fileUploadData, cancellationToken);
             }
             catch
             {
@@ -48,7 +48,7 @@ namespace PrivoDex.Core.Services
 
             try
             {
-                var fileUploadData = await UploadMediaFile(videoAbsolutePath, progressCallback);
+                var fileUploadData = await UploadMediaFile(videoAbsolutePath, progressCallback, cancellationToken);
 
                 if (fileUploadData == null)
                     return null;
@@ -57,7 +57,7 @@ namespace PrivoDex.Core.Services
                                                   .GetMediaSources()
                                                   .ToString();
 
-                return await _secureService.Post<FileUploadData, MediaBlockSourceDTO>(url, fileUploadData);
+                return await _secureService.Post<FileUploadData, MediaBlockSourceDTO>(url, fileUploadData, cancellationToken);
             }
             catch
             {
@@ -102,11 +102,11 @@ namespace PrivoDex.Core.Services
             }
         }
 
-        async Task<FileUploadData> UploadMediaFile(string mediaAbsolutePath, Action<int> progressCallback)
+        async Task<FileUploadData> UploadMediaFile(string mediaAbsolutePath, Action<int> progressCallback, CancellationToken cancellationToken)
         {
             try
             {
-                var response = await _secureService.UploadFile(mediaAbsolutePath, progressCallback);
+                var response = await _secureService.UploadFile(mediaAbsolutePath, progressCallback, cancellationToken);
                 return response as FileUploadData;
             }
             catch
