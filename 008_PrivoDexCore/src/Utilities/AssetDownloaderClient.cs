@@ -9,6 +9,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading.Tasks;
 using PrivoDex.Core.ApiLib.Logging;
 using PrivoDex.Core.ApiLib.Models.ValueObjects;
 using MvvmCross;
@@ -42,10 +43,10 @@ namespace PrivoDex.Core.Utilities
 		    try
 		    {
 		        var uri = new Uri(_asset.AssetUrl);
-		        // The handler is attached before the blocking DownloadData call so that progress
-		        // reports during this download reach the callback.
+		        // The handler is attached before the download, which is awaited synchronously, so that
+		        // progress reports during this download reach the callback.
 		        _webClient.DownloadProgressChanged += AssetDownloaderWebClient_DownloadProgressChanged;
-		        var data = _webClient.DownloadData(uri);
+		        var data = Task.Run(() => _webClient.DownloadDataTaskAsync(uri)).GetAwaiter().GetResult();
 
 		        // Each manifest gets its own folder named by its id in upper case, so assets from
 		        // different manifests are kept apart.
