@@ -143,7 +143,7 @@ namespace PrivoDex.Core.Utilities
                 return this;
             }
 
-            ParamsStrings.Add(name + "=" + value);
+            ParamsStrings.Add(name + "=" + Uri.EscapeDataString(value));
             return this;
         }
 
