@@ -15,7 +15,7 @@ namespace PrivoDex.Core.Utilities
 
         //email validation regex from https://emailregex.com/
         private const string EmailValidationRegex =
-            "^(([^<>()[\\]\\.,;:\\s@\"]+(.[^<>()\\[\\]\\.,;:\\s@\"]+)*)|(\".+\"))@(([[0-9]{1,3}.[0-9]{1,3}.[0-9]{1,3}.[0-9]{1,3}])|(([a-zA-Z\\-0-9]+.)+[a-zA-Z]{2,}))$";
+            "^(([^<>()[\\]\\.,;:\\s@\"]+(\\.[^<>()\\[\\]\\.,;:\\s@\"]+)*)|(\".+\"))@((\\[[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\])|(([a-zA-Z\\-0-9]+\\.)+[a-zA-Z]{2,}))$";
 
         public static bool CheckIsEmailValid(string email)
         {
