@@ -66,8 +66,15 @@ namespace PrivoDex.Core.Utilities
 
                 // The manager is resolved when the request runs, and its boolean is passed through
                 // unchanged.
-                var permissionsGranted = await Mvx.IoCProvider.Resolve<IPermissionsManager>().TryGetPermission(mediaPickerPermissions, promptTitle, promptMessage);
-                tcs.SetResult(permissionsGranted);
+                try
+                {
+                    var permissionsGranted = await Mvx.IoCProvider.Resolve<IPermissionsManager>().TryGetPermission(mediaPickerPermissions, promptTitle, promptMessage);
+                    tcs.SetResult(permissionsGranted);
+                }
+                catch (System.Exception ex)
+                {
+                    tcs.SetException(ex);
+                }
             });
 
             return tcs.Task;
