@@ -60,14 +60,15 @@ namespace PrivoDex.Core.Utilities
         {
             using (var fileManager = new WebClient())
             {
-                cancellationToken.Register(() =>
+                using (cancellationToken.Register(() =>
                 {
                     fileManager.CancelAsync();
-                });
+                }))
+                {
+                    var fileData = await fileManager.DownloadDataTaskAsync(sourcePath);
 
-                var fileData = await fileManager.DownloadDataTaskAsync(sourcePath);
-
-                File.WriteAllBytes(_targetFilePath, fileData);
+                    File.WriteAllBytes(_targetFilePath, fileData);
+                }
             }
         }
     }
