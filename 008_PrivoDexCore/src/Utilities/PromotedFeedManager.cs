@@ -168,6 +168,11 @@ namespace PrivoDex.Core.Utilities
         {
             List<ChannelFeedItem> sortedItems;
 
+            if (_sortedItems == null)
+            {
+                return;
+            }
+
             lock (_sortedItems.SyncRoot)
             {
                 sortedItems = _sortedItems.ToList();
