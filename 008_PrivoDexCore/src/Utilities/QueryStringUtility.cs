@@ -12,8 +12,9 @@ namespace PrivoDex.Core.Utilities
         {         
             querystring = querystring.StartsWith("?") ? querystring.Substring(1) : querystring;
 
-            dictionary =  querystring.Split('&').ToDictionary(c => c.Split('=')[0],
-                                                              c => Uri.UnescapeDataString(c.Substring(c.IndexOf('=') + 1)));
+            dictionary =  querystring.Split('&').GroupBy(c => Uri.UnescapeDataString(c.Split('=')[0]),
+                                                         c => Uri.UnescapeDataString(c.Substring(c.IndexOf('=') + 1)))
+                                                .ToDictionary(g => g.Key, g => g.Last());
         }
 
         public static void SplitQueryString(string querystring, out JObject jObject)
