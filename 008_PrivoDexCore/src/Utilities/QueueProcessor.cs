@@ -44,20 +44,25 @@ namespace PrivoDex.Core.Utilities
 
         public IEnumerable<T> CancelProcessing()
         {
-            _cancellationTokenSource?.Cancel();
+            try
+            {
+                _cancellationTokenSource?.Cancel();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
 
             T item;
             var items = new List<T>();
 
-            do
+            while (_queue.TryDequeue(out item))
             {
-                _queue.TryDequeue(out item);
                 if (item != null)
                 {
                     items.Add(item);
                 }
 
-            } while (item != null);
+            }
 
             return items;
         }
@@ -74,12 +79,17 @@ namespace PrivoDex.Core.Utilities
             _processing = true;
             _cancellationTokenSource = new CancellationTokenSource();
 
-            await _processor(item, _cancellationTokenSource);
- 
-            _cancellationTokenSource.Dispose();
-            _cancellationTokenSource = null;
+            try
+            {
+                await _processor(item, _cancellationTokenSource);
+            }
+            finally
+            {
+                _cancellationTokenSource.Dispose();
+                _cancellationTokenSource = null;
 
-            _processing = false;
+                _processing = false;
+            }
         }
     }
 }
