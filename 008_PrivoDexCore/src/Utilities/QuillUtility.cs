@@ -17,7 +17,7 @@ namespace PrivoDex.Core.Utilities
 
             // Matches either a run of line breaks or a run of non-break characters, so each text
             // run is told apart from the gap before it.
-            var pattern = @"(\r\n|\r|\n)+|([\S ]+)";
+            var pattern = @"(\r\n|\r|\n)+|([^\r\n]+)";
             var matches = Regex.Matches(rawText, pattern);
             var result = "<p>";
             var newLineCount = 0;
