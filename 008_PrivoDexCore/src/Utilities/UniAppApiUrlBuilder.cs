@@ -5,6 +5,7 @@
  * UrlStringBuilder in call order, and each parameter is added to ParamsStrings as one "name=value"
  * entry.
  */
+using System;
 using PrivoDex.Core.ApiLib.Utilities;
 
 namespace PrivoDex.Core.Utilities
@@ -96,9 +97,9 @@ namespace PrivoDex.Core.Utilities
                 return this;
             }
 
-            // Name and value are inserted unescaped, and calling it twice with the same name adds
-            // two entries.
-            ParamsStrings.Add($"{name}={value}");
+            // The value is escaped but the name is inserted as given, and calling it twice with the
+            // same name adds two entries.
+            ParamsStrings.Add($"{name}={Uri.EscapeDataString(value)}");
 
             return this;
         }
