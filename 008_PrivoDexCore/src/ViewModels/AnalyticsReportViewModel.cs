@@ -26,6 +26,7 @@ namespace PrivoDex.Core.ViewModels
         private CancellationTokenSource _recentActiveUsersCancellationTokenSource;
         private CancellationTokenSource _totalUniqueGuestUsersCancellationTokenSource;
         private bool _isRefreshingReport;
+        private MvxAsyncCommand _refreshReportCommand;
 
         public AnalyticsReportViewModel(INetworkStatusController networkStatusController,
                                         IAnalyticsReportModel analyticsReportModel,
@@ -90,6 +91,7 @@ namespace PrivoDex.Core.ViewModels
 
                 _isRefreshingReport = value;
                 RaisePropertyChanged(nameof(IsRefreshingReport));
+                _refreshReportCommand?.RaiseCanExecuteChanged();
             }
         }
 
@@ -153,8 +155,8 @@ namespace PrivoDex.Core.ViewModels
 
         #region - Commands -
 
-        public ICommand RefreshReportCommand => new MvxAsyncCommand(RefreshReportCommand_Handler,
-                                                                    RefreshReportCommand_CanExecute);
+        public ICommand RefreshReportCommand => _refreshReportCommand ?? (_refreshReportCommand = new MvxAsyncCommand(RefreshReportCommand_Handler,
+                                                                    RefreshReportCommand_CanExecute));
 
         #endregion
 
@@ -230,8 +232,14 @@ namespace PrivoDex.Core.ViewModels
             InvocationHelper.InvokeOnBackgroundThreadAsync(async () =>
             {
                 IsRefreshingReport = true;
-                await _messageBroker.SendRequest<RefreshAnalyticsReportMessage, bool>(new RefreshAnalyticsReportMessage());
-                IsRefreshingReport = false;
+                try
+                {
+                    await _messageBroker.SendRequest<RefreshAnalyticsReportMessage, bool>(new RefreshAnalyticsReportMessage());
+                }
+                finally
+                {
+                    IsRefreshingReport = false;
+                }
             });
 
         private bool RefreshReportCommand_CanExecute() => !IsRefreshingReport;
