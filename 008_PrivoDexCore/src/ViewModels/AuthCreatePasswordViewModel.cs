@@ -54,6 +54,25 @@ namespace PrivoDex.Core.ViewModels
 
         #region - Life cycle -
 
+        public override void ViewAppearing()
+        {
+            base.ViewAppearing();
+
+            AuthWizardModel.PropertyChanged -= AuthWizardModel_PropertyChanged;
+            AuthWizardModel.PropertyChanged += AuthWizardModel_PropertyChanged;
+
+            RaisePropertyChanged(nameof(Password));
+            RaisePropertyChanged(nameof(ConfirmationPassword));
+            RaisePropertyChanged(nameof(OpenNextStepCommand));
+        }
+
+        public override void ViewDisappeared()
+        {
+            base.ViewDisappeared();
+
+            AuthWizardModel.PropertyChanged -= AuthWizardModel_PropertyChanged;
+        }
+
         public override void ViewAppeared()
         {
             base.ViewAppeared();
