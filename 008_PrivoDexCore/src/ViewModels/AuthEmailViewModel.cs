@@ -46,6 +46,16 @@ namespace PrivoDex.Core.ViewModels
             AuthWizardModel.PropertyChanged -= AuthWizardModel_PropertyChanged;
         }
 
+        public override void ViewDestroy(bool viewFinishing = true)
+        {
+            if (viewFinishing)
+            {
+                AuthWizardModel.PropertyChanged -= AuthWizardModel_PropertyChanged;
+            }
+
+            base.ViewDestroy(viewFinishing);
+        }
+
         #endregion
 
         #region - Life cycle -
