@@ -42,6 +42,23 @@ namespace PrivoDex.Core.ViewModels
         #endregion
 
 
+        public override void ViewAppearing()
+        {
+            base.ViewAppearing();
+
+            AuthWizardModel.PropertyChanged -= AuthWizardModel_PropertyChanged;
+            AuthWizardModel.PropertyChanged += AuthWizardModel_PropertyChanged;
+            RaisePropertyChanged(nameof(FullName));
+            RaisePropertyChanged(nameof(OpenNextStepCommand));
+        }
+
+        public override void ViewDisappeared()
+        {
+            base.ViewDisappeared();
+
+            AuthWizardModel.PropertyChanged -= AuthWizardModel_PropertyChanged;
+        }
+
         public override void ViewAppeared()
         {
             base.ViewAppeared();
