@@ -76,6 +76,16 @@ namespace PrivoDex.Core.ViewModels
             TrackEventManager.TrackAuthSignUpWizardEvent("Enter Phone Number");
         }
 
+        public override void ViewDestroy(bool viewFinishing = true)
+        {
+            if (viewFinishing)
+            {
+                AuthWizardModel.PropertyChanged -= AuthWizardModel_PropertyChanged;
+            }
+
+            base.ViewDestroy(viewFinishing);
+        }
+
 
         #region Helpers
 
