@@ -78,6 +78,14 @@ namespace PrivoDex.Core.ViewModels
             }
         }
 
+        public override void ViewDestroy(bool viewFinishing = true)
+        {
+            if (viewFinishing)
+                AuthWizardModel.PropertyChanged -= AuthWizardModel_PropertyChanged;
+
+            base.ViewDestroy(viewFinishing);
+        }
+
 
         #region Helpers
 
