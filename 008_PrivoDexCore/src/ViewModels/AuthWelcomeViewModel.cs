@@ -55,7 +55,7 @@ namespace PrivoDex.Core.ViewModels
                 TrackEventManager.TrackAuthSignUpWizardEvent("Opened Privacy Policy Statement");
 
                 await NavigationService.Navigate<HTMLViewerViewModel, string, bool>(AppConfigManager.RemoteConfig.PrivacyStatementUrl);
-                OpenSignUpViewCommand_Handler();
+                await OpenSignUpViewCommand_Handler();
             }
             else
             {
