@@ -96,7 +96,7 @@ namespace PrivoDex.Core.ViewModels
             var clipboardText = "Available:\n" +
                 (LikeUsers.Any() ? string.Join("\n", LikeUsers.Select(u => $"{u.Name} ({u.Email})")) : "No Responses\n") +
                 "\n\nNot Available:\n" +
-                (UnlikeUsers.Any() ? string.Join("\n", UnlikeUsers.Select(u => $"{u.Name} ({u.Email})\n")) : "No Responses");
+                (UnlikeUsers.Any() ? string.Join("\n", UnlikeUsers.Select(u => $"{u.Name} ({u.Email})")) : "No Responses");
 
             CopyButtonTitle = "Copied!";
 
