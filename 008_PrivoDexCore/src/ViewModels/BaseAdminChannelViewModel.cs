@@ -183,7 +183,16 @@ namespace PrivoDex.Core.ViewModels
                 };
 
                 var message = new MediaPickerMessage(options);
-                var result = await MessageBroker.SendRequest<MediaPickerMessage, MediaPickerResult>(message);
+                MediaPickerResult result;
+                try
+                {
+                    result = await MessageBroker.SendRequest<MediaPickerMessage, MediaPickerResult>(message);
+                }
+                catch (Exception ex)
+                {
+                    tcs.TrySetException(ex);
+                    return;
+                }
 
                 if (result.Files.Any())
                 {
