@@ -3,6 +3,7 @@ using System.ComponentModel;
 using PrivoDex.Core.Attributes;
 using PrivoDex.Core.Models;
 using MvvmCross;
+using MvvmCross.WeakSubscription;
 
 namespace PrivoDex.Core.ViewModels
 {
@@ -17,12 +18,12 @@ namespace PrivoDex.Core.ViewModels
         public BaseAuthWizardViewModel()
         {
             AuthWizardModel = Mvx.IoCProvider.Resolve<IAuthWizardModel>();
-            AuthWizardModel.PropertyChanged += AuthWizardModel_PropertyChanged;
+            _authWizardModelSubscription = AuthWizardModel.WeakSubscribe(AuthWizardModel_PropertyChanged);
         }
 
         ~BaseAuthWizardViewModel()
         {
-            AuthWizardModel.PropertyChanged -= AuthWizardModel_PropertyChanged;
+            _authWizardModelSubscription?.Dispose();
         } 
 
         #endregion
@@ -37,6 +38,8 @@ namespace PrivoDex.Core.ViewModels
         public Type HostViewModelType => AuthWizardModel.HostViewModelType;
 
         protected IAuthWizardModel AuthWizardModel { get; } 
+
+        private readonly IDisposable _authWizardModelSubscription;
 
         #endregion
 
