@@ -1,6 +1,7 @@
 using System.ComponentModel;
 
 using MvvmCross.ViewModels;
+using MvvmCross.WeakSubscription;
 
 using PrivoDex.Core.Models.ValueObjects;
 
@@ -11,18 +12,19 @@ namespace PrivoDex.Core.ViewModels
     /// </summary>
     public class ChannelFeedItemContentBlockDataContext<TChannelFeedItemContentBlock> : MvxNotifyPropertyChanged where TChannelFeedItemContentBlock: ChannelFeedItemContentBlock
     {
+        private MvxNotifyPropertyChangedEventSubscription _contentViewModelSubscription;
         #region Constructors
         public ChannelFeedItemContentBlockDataContext(TChannelFeedItemContentBlock contentBlock, IChannelFeedItemContentViewModel contentViewModel)
         {
             ContentBlock = contentBlock;
             ContentViewModel = contentViewModel;
 
-            ContentViewModel.PropertyChanged += ContentViewModel_PropertyChanged;
+            _contentViewModelSubscription = ContentViewModel.WeakSubscribe(ContentViewModel_PropertyChanged);
         }
 
         ~ChannelFeedItemContentBlockDataContext()
         {
-            ContentViewModel.PropertyChanged -= ContentViewModel_PropertyChanged;
+            _contentViewModelSubscription?.Dispose();
         }
         #endregion
 

@@ -1,6 +1,7 @@
 // Stand-in for MvvmCross.WeakSubscription: a WeakSubscribe extension for named events. The handler's
 // target is held weakly; disposing the returned token unsubscribes.
 using System;
+using System.ComponentModel;
 using System.Reflection;
 
 namespace MvvmCross.WeakSubscription
@@ -69,8 +70,18 @@ namespace MvvmCross.WeakSubscription
             : base(source, eventName, targetEventHandler) { }
     }
 
+    public class MvxNotifyPropertyChangedEventSubscription : MvxWeakEventSubscription<INotifyPropertyChanged, PropertyChangedEventArgs>
+    {
+        public MvxNotifyPropertyChangedEventSubscription(INotifyPropertyChanged source, EventHandler<PropertyChangedEventArgs> targetEventHandler)
+            : base(source, nameof(INotifyPropertyChanged.PropertyChanged), targetEventHandler) { }
+    }
+
     public static class MvxWeakSubscriptionExtensions
     {
+        public static MvxNotifyPropertyChangedEventSubscription WeakSubscribe(this INotifyPropertyChanged source, EventHandler<PropertyChangedEventArgs> eventHandler)
+            => new MvxNotifyPropertyChangedEventSubscription(source, eventHandler);
+
+
         public static MvxWeakEventSubscription<TSource> WeakSubscribe<TSource>(this TSource source, string eventName, EventHandler eventHandler) where TSource : class
             => new MvxWeakEventSubscription<TSource>(source, eventName, eventHandler);
     }
