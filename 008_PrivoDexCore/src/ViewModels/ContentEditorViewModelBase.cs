@@ -162,13 +162,13 @@ namespace PrivoDex.Core.ViewModels
         return;
       }
 
-      if (mediaPickerResult != null && _selectedMediaType != null && mediaPickerResult.Files?.Count > 0 && mediaPickerResult.Files.First().Type != _selectedMediaType)
+      if (mediaPickerResult != null && mediaPickerResult.Files?.Count > 0 && ((_selectedMediaType != null && mediaPickerResult.Files.Any(f => f.Type != _selectedMediaType)) || mediaPickerResult.Files.Select(f => f.Type).Distinct().Count() > 1))
       {
         await PlatformServices.DialogProvider.DisplayAlert("Cannot mix photo / video", "Please choose just photos or videos", null, LocalizationResources.DialogButtonOk);
         return;
       }
 
-      if (ContentBlocks.Any(b => b.GetType() == typeof(SimplePostMediaBlock)) && mediaPickerResult != null && mediaPickerResult.Files.Any(f => f.Type == _selectedMediaType))
+      if ((ContentBlocks.Any(b => b.GetType() == typeof(SimplePostMediaBlock)) && mediaPickerResult != null && mediaPickerResult.Files.Any(f => f.Type == _selectedMediaType)) || mediaPickerResult.Files?.Count(f => f.Type == MediaPickerMediaType.Video) > 1)
       {
         await PlatformServices.DialogProvider.DisplayAlert("Cannot post multiple videos", "Please choose just a single video", null, LocalizationResources.DialogButtonOk);
         return;
