@@ -124,6 +124,8 @@ namespace PrivoDex.Core.ViewModels
             _scheduledRefreshController.RefreshStarted -= ScheduledRefreshController_RefreshStarted;
             _scheduledRefreshController.RefreshFinished -=
                 ScheduledRefreshController_RefreshFinished;
+            _userModel.PropertyChanged -= UserModel_PropertyChanged;
+            _channelModel.PropertyChanged -= ChannelModel_PropertyChanged;
         }
 
         private void ScheduledRefreshController_RefreshFinished(object sender, EventArgs e)
