@@ -35,6 +35,20 @@ namespace PrivoDex.Core.ViewModels
 
         public ICommand SelectMenuItemCommand => new MvxCommand<IMoreMenuItem>(item => item.Command?.Execute(null));
 
+        public override void ViewAppearing()
+        {
+            base.ViewAppearing();
+            _moreMenuModel.MenuItems.CollectionChanged -= MenuItems_CollectionChanged;
+            _moreMenuModel.MenuItems.CollectionChanged += MenuItems_CollectionChanged;
+            UpdateMenuItemsCollection();
+        }
+
+        public override void ViewDisappeared()
+        {
+            _moreMenuModel.MenuItems.CollectionChanged -= MenuItems_CollectionChanged;
+            base.ViewDisappeared();
+        }
+
         public override Task Initialize()
         {
             UpdateMenuItemsCollection();
