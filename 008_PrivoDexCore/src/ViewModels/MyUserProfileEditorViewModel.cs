@@ -189,8 +189,8 @@ namespace PrivoDex.Core.ViewModels
 			var mediaPickerResult = await _messageBroker.SendRequest<MediaPickerMessage, MediaPickerResult>(mediaPickerMessage);
 			if (mediaPickerResult.Files.Any())
 			{
-				AvatarUrl = mediaPickerResult.Files[0].Uri.AbsolutePath;
-				_newAvatarPath = mediaPickerResult.Files[0].Uri.AbsolutePath;
+				AvatarUrl = mediaPickerResult.Files[0].Uri.LocalPath;
+				_newAvatarPath = mediaPickerResult.Files[0].Uri.LocalPath;
 			}
 		}
 	}
