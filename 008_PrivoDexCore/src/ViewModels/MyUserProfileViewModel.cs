@@ -125,6 +125,16 @@ namespace PrivoDex.Core.ViewModels
 			_messageBroker.SendRequest<RefreshCurrentUserMessage, bool>(new RefreshCurrentUserMessage(true));
 		}
 
+		/// <inheritdoc />
+		public override void ViewDestroy(bool viewFinishing = true)
+		{
+			if (viewFinishing)
+			{
+				_userModel.PropertyChanged -= UserModel_PropertyChanged;
+			}
+			base.ViewDestroy(viewFinishing);
+		}
+
 		private void UserModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			if (e.PropertyName.Equals(nameof(_userModel.CurrentUser)))
