@@ -78,7 +78,7 @@ namespace PrivoDex.Core.ViewModels
                                 LocalizationResources.DialogMessageFileUploadFailed,
                                 LocalizationResources.DialogButtonOk);
                         }
-                        PostContentComplete_Handler(true);
+                        PostContentComplete_Handler(success);
                     });
                 }
 
