@@ -241,6 +241,7 @@ namespace PrivoDex.Core.ViewModels
             private readonly TaskCompletionSource<User> _taskCompletionSource;
             private readonly CancellationToken _cancellationToken;
             private readonly Guid _userId;
+            private CancellationTokenRegistration _cancellationRegistration;
             private bool _disposed;
 
             public UserAwaiter(Guid userId, IUserModel userModel, CancellationToken cancellationToken)
@@ -257,6 +258,7 @@ namespace PrivoDex.Core.ViewModels
                 _disposed = true;
 
                 _userModel.Users.CollectionChanged -= Users_CollectionChanged;
+                _cancellationRegistration.Dispose();
             }
 
             public Task<User> Wait()
@@ -268,6 +270,7 @@ namespace PrivoDex.Core.ViewModels
                 }
 
                 _userModel.Users.CollectionChanged += Users_CollectionChanged;
+                _cancellationRegistration = _cancellationToken.Register(() => _taskCompletionSource.TrySetCanceled());
                 return _taskCompletionSource.Task;
             }
 
