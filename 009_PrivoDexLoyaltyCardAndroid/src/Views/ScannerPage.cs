@@ -338,7 +338,7 @@ namespace PrivoDex.LoyaltyCard.Android.Views
                 ((ViewGroup)_frame.Parent).Visibility = ViewStates.Visible;
             }, 500);
 
-            return null;
+            return result;
         }
 
         #endregion
