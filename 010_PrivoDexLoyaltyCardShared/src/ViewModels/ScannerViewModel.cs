@@ -166,7 +166,7 @@ namespace PrivoDex.LoyaltyCard.Shared.ViewModels
             SubmitQRCode(args.QRCode)
                 .ContinueWith(task =>
                 {
-                    _qrScanner.StartScanning();
+                    _qrScanner?.StartScanning();
                 });
         }
 
