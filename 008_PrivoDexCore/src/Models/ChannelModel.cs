@@ -74,7 +74,7 @@ namespace PrivoDex.Core.Models
                 var updatedChannels = UpdateChannels(channels);
                 var upsertedChannels = newChannels.Union(updatedChannels, new IdentifiableObjectComparer<Channel>()).ToList();
 
-                if (Channels.Any())
+                if (_channels.Any())
                 {
                     _channels.AddRange(newChannels);
                 }
@@ -143,7 +143,7 @@ namespace PrivoDex.Core.Models
 
         private IEnumerable<Channel> UpdateChannels(IEnumerable<Channel> source)
         {
-            var target = Channels;
+            var target = _channels;
 
             return source.Join(target, sourceItem => sourceItem.Id, targetItem => targetItem.Id,
                            (sourceItem, targetItem) => new { Source = sourceItem, Target = targetItem })
