@@ -118,7 +118,7 @@ namespace PrivoDex.Core.Models
 
         private IEnumerable<Comment> UpdateComments(IEnumerable<Comment> source)
         {
-            var target = Comments;
+            var target = _comments;
 
             return source.Join(target, sourceItem => sourceItem.Id, targetItem => targetItem.Id,
                           (sourceItem, targetItem) => new { Source = sourceItem, Target = targetItem })
