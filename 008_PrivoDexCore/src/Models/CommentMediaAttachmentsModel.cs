@@ -29,7 +29,7 @@ namespace PrivoDex.Core.Models
             {
                 var modifiedAttachments = attachments.Where(attachment => !_attachments.Contains(attachment, new IdentifiableObjectComparer())).ToList();
 
-                if (Attachments.Any())
+                if (_attachments.Any())
                 {
                     _attachments.AddRange(modifiedAttachments);
                 }
