@@ -52,7 +52,7 @@ namespace PrivoDex.Droid.Views.Renderers
 
         /// <summary>
         /// Guarded by _disposed so a second Dispose call returns at once. The badge fields are set
-        /// only in OnFinishInflate, so disposing before inflation finishes would reach null fields.
+        /// only in OnFinishInflate, so they may still be null when disposed.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -64,13 +64,13 @@ namespace PrivoDex.Droid.Views.Renderers
             {
                 // Badges are disposed and cleared before base.Dispose, so the managed wrappers are
                 // released while the Java peer still exists.
-                _postCount.Dispose();
+                _postCount?.Dispose();
                 _postCount = null;
 
-                _followerCount.Dispose();
+                _followerCount?.Dispose();
                 _followerCount = null;
 
-                _followingCount.Dispose();
+                _followingCount?.Dispose();
                 _followingCount = null;
 
                 // Clearing the binding context drops the bindings created in SetBindings.
