@@ -99,6 +99,7 @@ namespace PrivoDex.Droid.Views
             base.OnViewCreated(view, savedInstanceState);
 
             // Closing the sheet by dismissing it runs the same CloseCommand as the back button.
+            PageSheetFragment.DismissEvent -= PageSheetFragment_DismissEvent;
             PageSheetFragment.DismissEvent += PageSheetFragment_DismissEvent;
 
             ProgressBar spinner = FindViewById<ProgressBar>(Resource.Id.Spinner);
