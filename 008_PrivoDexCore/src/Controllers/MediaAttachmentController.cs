@@ -64,7 +64,7 @@ namespace PrivoDex.Core.Controllers
             if (attachment.UploadState == MediaAttachmentUploadState.Cancelled)
             {
                 _logger.Debug($"MediaAttachment LocalSourceUri: {attachment.LocalSourceUri} has been cancelled");
-                _platformServices.FileLoader.DeleteFile(attachment.LocalSourceUri.AbsolutePath);
+                _platformServices.FileLoader.DeleteFile(attachment.LocalSourceUri.LocalPath);
                 return;
             }
 
@@ -75,7 +75,7 @@ namespace PrivoDex.Core.Controllers
             }
 
             var uploaded = await UploadMediaAttachment(attachment, cancellationTokenSource.Token);
-            _platformServices.FileLoader.DeleteFile(attachment.LocalSourceUri.AbsolutePath);
+            _platformServices.FileLoader.DeleteFile(attachment.LocalSourceUri.LocalPath);
 
             if (attachment.UploadState == MediaAttachmentUploadState.Cancelled)
             {
@@ -129,7 +129,7 @@ namespace PrivoDex.Core.Controllers
             {
                 case MediaAttachmentType.Image:
                     var imageSource = await _mediaAttachmentService.CreateImageSource(
-                        attachment.LocalSourceUri.AbsolutePath,
+                        attachment.LocalSourceUri.LocalPath,
                         progress => { attachment.UploadProgress = progress; },
                         cancellationToken);
                     if (imageSource == null) return false;
@@ -137,7 +137,7 @@ namespace PrivoDex.Core.Controllers
                     return true;
                 case MediaAttachmentType.Video:
                     var videoSource = await _mediaAttachmentService.CreateVideoSource(
-                        attachment.LocalSourceUri.AbsolutePath,
+                        attachment.LocalSourceUri.LocalPath,
                         progress => { attachment.UploadProgress = progress; },
                         cancellationToken);
                     if (videoSource == null) return false;
