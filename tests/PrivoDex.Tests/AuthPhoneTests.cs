@@ -16,6 +16,8 @@ namespace PrivoDex.Tests
             Steps("tap button2", "pick BottomNavigationView 4", "pick ListView 12", "tap SignUpButton", "press Confirm",
                 "type FullNameEditText Cara New", "tap NextButton", "type EmailEditText cara.example.org");
             Assert.Contains("You must enter a valid email address", Step("tap NextButton"));
+            Step("type EmailEditText cara@privodex");
+            Assert.Contains("You must enter a valid email address", Step("tap NextButton"));
             Steps("type EmailEditText cara@privodex.test", "tap NextButton", "tap EmailButton",
                 "type PasswordEditText Cara1234!", "type ConfirmationPasswordEditText Cara1234!");
             Steps("type CodeEditText " + MailedCode("cara@privodex.test"), "tap NextButton");
