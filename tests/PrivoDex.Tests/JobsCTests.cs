@@ -20,13 +20,14 @@ namespace PrivoDex.Tests
         protected string Open(string term) => Steps("pick BottomNavigationView 4", "pick ListView 3", "type search_src_text " + term, "enter search_src_text", "pick ListView 0");
 
         /// <summary>The admin publishes a one-title page to a channel from the web console (outside the
-        /// app), with the console's flags (such as isForcedPopup=true); returns the page's id.</summary>
-        internal static string Publish(string title, string channel = "c0000000-0000-0000-0000-000000000002", string flags = "")
+        /// app), with the console's flags (such as isForcedPopup=true) and a second block if given; returns the page's id.</summary>
+        internal static string Publish(string title, string channel = "c0000000-0000-0000-0000-000000000002", string flags = "", object block = null)
         {
             using var http = SignedIn("admin@privodex.test", "Admin123!");
             string Post(string path, object body) => http.PostAsync(path, body == null ? null : new StringContent(JsonSerializer.Serialize(body)))
                 .Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
-            var page = Post("api/contentPages", new { title, blocks = new object[] { new { type = "titleBlock", orderIndex = 0, titleBlock = new { title } } } });
+            object head = new { type = "titleBlock", orderIndex = 0, titleBlock = new { title } };
+            var page = Post("api/contentPages", new { title, blocks = block == null ? new[] { head } : new[] { head, block } });
             var id = (string)JsonNode.Parse(page)["data"]["id"];
             Post($"api/channels/{channel}/contentPages/{id}?{flags}", null);
             return id;
@@ -133,6 +134,10 @@ namespace PrivoDex.Tests
             Steps("pick BottomNavigationView 0", "pick ListView 0", "pick ListView 1", "pick ListView 0");
             Assert.Contains("FileTitle TextView \"AGM agenda\"", Screen);
             Assert.Matches("\\(intent android.intent.action.VIEW content://[^ ]+/AGM_agenda.pdf", Step("tap FileTitle"));
+            var file = new { title = "Cup/League fixtures", extension = ".pdf", url = "http://127.0.0.1:5080/assets/files/agm-agenda.pdf" };
+            Publish("Fixtures", "c0000000-0000-0000-0000-000000000003", block: new { type = "fileBlock", orderIndex = 1, fileBlock = new { fileBlockSources = new[] { file } } });
+            Steps("back", "pull ListView", "pick ListView 0");
+            Assert.Matches("\\(intent android.intent.action.VIEW content://[^ ]+/Cup_League_fixtures.pdf", Step("tap FileTitle"));
         }
 
         [Fact]
