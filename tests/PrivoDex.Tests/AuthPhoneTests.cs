@@ -11,7 +11,7 @@ namespace PrivoDex.Tests
         string MailedCode(string email) => Regex.Match(Step("tap NextButton"), $@"\(mail to {Regex.Escape(email)}: code (\d{{6}})\)").Groups[1].Value;
 
         [Fact]
-        public void J11_ANewUserSignsUpWithTheMailedCodeAndIsSignedIn()
+        public void ANewUserSignsUpWithTheMailedCodeAndIsSignedIn()
         {
             Steps("tap button2", "pick BottomNavigationView 4", "pick ListView 12", "tap SignUpButton", "press Confirm",
                 "type FullNameEditText Cara New", "tap NextButton", "type EmailEditText cara.example.org");
@@ -26,7 +26,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J12_AForgottenPasswordIsResetWithTheMailedCodeAndSignsIn()
+        public void AForgottenPasswordIsResetWithTheMailedCodeAndSignsIn()
         {
             Steps("tap button2", "pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton", "tap ForgottenPasswordButton",
                 "type EmailEditText ben@privodex.test", "tap NextButton", "type PasswordEditText NewBen123!", "type ConfirmationPasswordEditText NewBen123!");

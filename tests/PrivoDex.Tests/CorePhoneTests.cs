@@ -14,7 +14,7 @@ namespace PrivoDex.Tests
         public CorePhoneTests() : base(Path.Combine(Path.GetTempPath(), "privodex-core-" + Guid.NewGuid().ToString("N"))) => Step("tap button2");
 
         [Fact]
-        public void J33_AnOpenedItemShowsItsContentAndStaysViewedAfterARefresh()
+        public void AnOpenedItemShowsItsContentAndStaysViewedAfterARefresh()
         {
             var screen = Steps("pick ListView 0", "pick ListView 0", "pick ListView 0");
             Assert.Contains("HtmlText HtmlTextView \"A late double sealed the derby win.\"", screen);
@@ -24,7 +24,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J07_ChannelTapsAndAnItemsViewingReachTheServersAnalyticsOnTheAppsTimer()
+        public void ChannelTapsAndAnItemsViewingReachTheServersAnalyticsOnTheAppsTimer()
         {
             Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "back");
             JsonArray Activities() => Server["Activities"].AsArray();
@@ -34,7 +34,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J44_ACommentWrittenAsAGuestIsListedOnceTheGuestSignsIn()
+        public void ACommentWrittenAsAGuestIsListedOnceTheGuestSignsIn()
         {
             Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "type CommentEditText Great game");
             Assert.Contains("Sign-in or create an account to add a comment!", Screen);
@@ -65,7 +65,7 @@ namespace PrivoDex.Tests
             "type PasswordEditText Staff1234!", "tap SignInButton", "pick BottomNavigationView 4");
 
         [Fact]
-        public void J82_TheCardPageShowsTheQrCodeStampsAndRedeemableCount()
+        public void TheCardPageShowsTheQrCodeStampsAndRedeemableCount()
         {
             Assert.Contains("[4] My Loyalty Card", Screen);
             var screen = Step("pick BottomNavigationView 4");
@@ -77,7 +77,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J83_StartAndPushRefreshTheCardWithoutItsPage()
+        public void StartAndPushRefreshTheCardWithoutItsPage()
         {
             const string push = "push {\"alert\":\"New stand\",\"notificationType\":\"newContent\",\"lordalixContentLibraryId\":\"11111111-1111-1111-1111-111111111111\","
                 + "\"lordalixChannelId\":\"c0000000-0000-0000-0000-000000000001\",\"lordalixRelatedIds\":\"d0000000-0000-0000-0000-000000000001\"}";
@@ -91,7 +91,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J84_AScannedCardOpensItsResultAndAnUnknownCodeAnAlert()
+        public void AScannedCardOpensItsResultAndAnUnknownCodeAnAlert()
         {
             Assert.Contains("Scan Loyalty Card", SignInAsStaff());
             Assert.Contains("could not be read as a loyalty card", Step("scan 123"));
@@ -103,7 +103,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J85_StaffIssueStampsFromTheResultPage()
+        public void StaffIssueStampsFromTheResultPage()
         {
             SignInAsStaff();
             Steps("scan " + Qr, "tap StampButton");
@@ -113,7 +113,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J86_StaffRedeemRewardsAndTheResultIsReRead()
+        public void StaffRedeemRewardsAndTheResultIsReRead()
         {
             StampAtTheTill(18);
             SignInAsStaff();

@@ -44,7 +44,7 @@ namespace PrivoDex.Tests
             .LoadFromAssemblyName(new AssemblyName("Mono.Android")).GetType("Android.Gms.Analytics.Tracker").GetProperty("SentHits").GetValue(null);
 
         [Fact]
-        public void J01_EachStartRunsTheStartChainOnceAndReachesTheChannels()
+        public void EachStartRunsTheStartChainOnceAndReachesTheChannels()
         {
             // The permission question stays open until it is answered, so every start asks it, once.
             var asked = new Regex("dialog AlertDialog \"" + Permission);
@@ -56,7 +56,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J05_TheAppSeesThePhoneGoOffLineAndComeBack()
+        public void TheAppSeesThePhoneGoOffLineAndComeBack()
         {
             const string offline = "_NetworkStatusBar TextView \"Cannot connect, some content may not update as it should.\"";
             bool Shown(string screen) => screen.Contains(offline + Environment.NewLine);
@@ -69,7 +69,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J08_TheFirstStartSendsOneCampaignHitFromTheInstallReferrer()
+        public void TheFirstStartSendsOneCampaignHitFromTheInstallReferrer()
         {
             Step(DontAllow);
             var hit = Assert.Single(Hits);
@@ -79,7 +79,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J72_PushPermissionIsAskedOnTheFirstStartOnly()
+        public void PushPermissionIsAskedOnTheFirstStartOnly()
         {
             Assert.Contains(Permission, Screen);
             Step(Allow);
@@ -88,7 +88,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J73_TheDeviceIsRegisteredOnceAndKeepsItsIdAfterARestart()
+        public void TheDeviceIsRegisteredOnceAndKeepsItsIdAfterARestart()
         {
             Step(DontAllow);
             var registered = ServerDevices.AsObject().Select(d => d.Key).ToList();
@@ -99,7 +99,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J74_AllowingPushRegistersTheDeviceWithThePushChannel()
+        public void AllowingPushRegistersTheDeviceWithThePushChannel()
         {
             Step(Allow);
             var push = JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "shared_prefs", "com.elnonix.json")));
@@ -109,7 +109,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J75_APushReceivedWhileAFeedIsShownBringsItsNewItemIntoTheFeed()
+        public void APushReceivedWhileAFeedIsShownBringsItsNewItemIntoTheFeed()
         {
             Steps(Allow, "pick ListView 0", "pick ListView 0");
             var id = JobsPhoneTest.Publish("Season tickets on sale");
@@ -119,7 +119,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J76_ATappedPushOpensItsItemWhetherTheAppRunsOrNot()
+        public void ATappedPushOpensItsItemWhetherTheAppRunsOrNot()
         {
             Step(Allow);
             Step(StandPush);
@@ -137,7 +137,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J77_AShareLinkOpensItsItemOnceAndOtherLinksGoToTheBrowser()
+        public void AShareLinkOpensItsItemOnceAndOtherLinksGoToTheBrowser()
         {
             Step(DontAllow);
             Assert.Contains("(the browser opens https://example.org/share/stand24)", Step("open https://example.org/share/stand24"));
@@ -152,7 +152,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J15_ASignedInUserIsSignedInSilentlyAfterARestart()
+        public void ASignedInUserIsSignedInSilentlyAfterARestart()
         {
             Step(DontAllow);
             SignIn("anna@privodex.test Member123!");
@@ -162,7 +162,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J32_TheFeedSeenBeforeARestartShowsOffLine()
+        public void TheFeedSeenBeforeARestartShowsOffLine()
         {
             Steps(DontAllow, "pick ListView 0", "pick ListView 0");
             Assert.Contains("Rovers 3 - 1 United", Screen);

@@ -30,7 +30,7 @@ namespace PrivoDex.Tests
         private int StatusBar => (int)Phone.Top.Window.StatusBarColor.ToArgb() & 0xFFFFFF;
 
         [Fact]
-        public void J03_ResumingTheAppRefreshesTheFeedUnlessADeepLinkIsOpening()
+        public void ResumingTheAppRefreshesTheFeedUnlessADeepLinkIsOpening()
         {
             Step("tap button2");
             var (resumes, refreshes) = Counts;
@@ -44,7 +44,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J06_AnErrorAndAnEventReachTheSyslogAndTheTrackers()
+        public void AnErrorAndAnEventReachTheSyslogAndTheTrackers()
         {
             Steps("tap button2", "pick BottomNavigationView 4", "pick ListView 12", "tap SignInButton", "tap ForgottenPasswordButton", "type EmailEditText ben@privodex.test",
                 "tap NextButton", "type PasswordEditText NewBen123!", "type ConfirmationPasswordEditText NewBen123!", "tap NextButton", "type CodeEditText 000000");
@@ -55,8 +55,8 @@ namespace PrivoDex.Tests
             Assert.Contains(events, e => e.Name == "[AUTH SIGNIN] Enter Email and Password");
         }
 
-        [Fact] // J04, J16, J20
-        public void J04_J16_J20_SigningInAndOutFromMoreChangesItsMenuAndTheTabsGoBackToTheChannels()
+        [Fact]
+        public void SigningInAndOutFromMoreChangesItsMenuAndTheTabsGoBackToTheChannels()
         {
             Assert.Contains("[4] (icon moretabicon25)", Step("tap button2"));
             SignIn("admin@privodex.test Admin123!");
@@ -70,8 +70,8 @@ namespace PrivoDex.Tests
             Assert.Contains("TabNavigationPage > MorePage", Step("back"));
         }
 
-        [Fact] // J02, J23
-        public void J02_J23_TheRemoteConfigBrandsTheAppThePrivacyStatementAndTheClubWebsiteOpenInTheBrowserAndTheVersionIsShown()
+        [Fact]
+        public void TheRemoteConfigBrandsTheAppThePrivacyStatementAndTheClubWebsiteOpenInTheBrowserAndTheVersionIsShown()
         {
             Step("tap button2");
             Assert.Equal(0x1E5AA8, StatusBar);

@@ -17,8 +17,8 @@ namespace PrivoDex.Tests
         /// <summary>Anna's record in the server stand-in's state.</summary>
         private JsonNode AnnaOnTheServer => Server["Users"]["a0000000-0000-0000-0000-000000000002"];
 
-        [Fact] // J09, J13, J60
-        public void J09_J60_AGuestIsAskedToSignInForAReasonMayDeclineAndSeesTheOpenPostsOnAUsersPage()
+        [Fact]
+        public void AGuestIsAskedToSignInForAReasonMayDeclineAndSeesTheOpenPostsOnAUsersPage()
         {
             Steps("pick ListView 0", "pick ListView 0", "pick ListView 0");
             Assert.Contains("DescriptionLabel TextView \"Sign-in or create an account to like this content!\"", Step("tap LikeButton"));
@@ -33,8 +33,8 @@ namespace PrivoDex.Tests
             Assert.DoesNotContain("Annual general meeting", screen);
         }
 
-        [Fact] // J54, J55, J56
-        public void J54_J55_J56_MyProfileShowsMeItsEditorSavesANameOnlyWhenOneIsGivenAndThePasswordChangeNeedsTheCurrentOne()
+        [Fact]
+        public void MyProfileShowsMeItsEditorSavesANameOnlyWhenOneIsGivenAndThePasswordChangeNeedsTheCurrentOne()
         {
             SignIn(Anna);
             var screen = Step("pick ListView 7");
@@ -55,8 +55,8 @@ namespace PrivoDex.Tests
             Assert.Equal("Anna5678!", (string)AnnaOnTheServer["password"]);
         }
 
-        [Fact] // J58, J59, J61
-        public void J58_J59_J61_AFollowedUsersPageShowsTheirPostsAndIsWhereTheyAreUnfollowedFollowedAndBlocked()
+        [Fact]
+        public void AFollowedUsersPageShowsTheirPostsAndIsWhereTheyAreUnfollowedFollowedAndBlocked()
         {
             Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "tap AuthorName", "back", "back");
             SignIn(Anna);

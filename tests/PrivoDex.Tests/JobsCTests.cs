@@ -38,7 +38,7 @@ namespace PrivoDex.Tests
     public class JobsCTests : JobsPhoneTest
     {
         [Fact]
-        public void J25_OpeningAChannelShowsItsSubChannelsItsFeedOrItsWebsite()
+        public void OpeningAChannelShowsItsSubChannelsItsFeedOrItsWebsite()
         {
             Assert.Contains("(opens https://www.clubsite.example/)", Step("pick ListView 1"));
             Assert.Contains("TabNavigationPage > ChannelsPage", Screen);
@@ -51,7 +51,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J26_AChannelFeedPromotesItsNewestItemAndPullToRefreshBringsNewOnes()
+        public void AChannelFeedPromotesItsNewestItemAndPullToRefreshBringsNewOnes()
         {
             Steps("pick ListView 0", "pick ListView 0");
             Publish("Season tickets on sale");
@@ -60,7 +60,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J30_AForcedPopupItemIsShownOnceAfterARefreshAndThenMarkedViewed()
+        public void AForcedPopupItemIsShownOnceAfterARefreshAndThenMarkedViewed()
         {
             Steps("pick ListView 0", "pick ListView 0");
             Publish("Pitch closed today", flags: "isForcedPopup=true");
@@ -72,7 +72,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J31_TheStartsScheduledRefreshFillsTheStoreBeforeAChannelIsOpened()
+        public void TheStartsScheduledRefreshFillsTheStoreBeforeAChannelIsOpened()
         {
             JsonArray Stored() => JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "files", "default.realm")))["objects"]["PrivoDex.Core.PersistentStore.ChannelFeedItemEntity"]?.AsArray();
             Until(_ => Stored()?.Count > 0);
@@ -80,7 +80,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J34_ItemActionsOfferReportToMembersAndEditOrUnpostToAuthorsAndAdmins()
+        public void ItemActionsOfferReportToMembersAndEditOrUnpostToAuthorsAndAdmins()
         {
             const string remove = "Button \"Remove from channel\"", report = "Button \"Report sent\"", edit = "Button \"Edit content\"";
             SignIn(Anna);
@@ -104,7 +104,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J37_BookmarkToggleSetsAndClearsTheBookmarkOnTheServer()
+        public void BookmarkToggleSetsAndClearsTheBookmarkOnTheServer()
         {
             SignIn(Anna);
             Open("stand");
@@ -116,7 +116,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J38_ReportingAnItemAsksToConfirmAndThenShowsItAsReported()
+        public void ReportingAnItemAsksToConfirmAndThenShowsItAsReported()
         {
             SignIn(Anna);
             Open("stand");
@@ -128,7 +128,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J41_AFileBlockOpensInTheDocumentViewer()
+        public void AFileBlockOpensInTheDocumentViewer()
         {
             SignIn(Anna);
             Steps("pick BottomNavigationView 0", "pick ListView 0", "pick ListView 1", "pick ListView 0");
@@ -141,7 +141,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J43_TheAuthorsNameOpensTheirFeed()
+        public void TheAuthorsNameOpensTheirFeed()
         {
             Open("stand");
             var screen = Step("tap AuthorName");

@@ -28,7 +28,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J45_CommentAttachmentIsPickedUploadedAndPostedWithTheComment()
+        public void CommentAttachmentIsPickedUploadedAndPostedWithTheComment()
         {
             SignIn(Anna);
             MatchReport();
@@ -39,7 +39,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J52_AFileThatIsNoImageIsReportedAndNotAttached()
+        public void AFileThatIsNoImageIsReportedAndNotAttached()
         {
             SignIn(Anna);
             MatchReport();
@@ -52,7 +52,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J53_AVideoIsUploadedThroughS3AndPostedOnceItsMediaSourceIsReady()
+        public void AVideoIsUploadedThroughS3AndPostedOnceItsMediaSourceIsReady()
         {
             SignIn(Anna);
             MatchReport();
@@ -64,7 +64,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J50_AuthorEditsHerPostAndTheItemShowsTheNewText()
+        public void AuthorEditsHerPostAndTheItemShowsTheNewText()
         {
             SignIn(Anna);
             Rota("Edit content");
@@ -76,7 +76,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J51_AuthorUnpostsHerPostAndItLeavesTheChannel()
+        public void AuthorUnpostsHerPostAndItLeavesTheChannel()
         {
             SignIn(Anna);
             Assert.Contains("dialog AlertDialog \"Unpost content\"", Rota("Remove from channel"));
@@ -99,14 +99,14 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J78_SaveForOfflineDownloadsTheItemAndItsAssets()
+        public void SaveForOfflineDownloadsTheItemAndItsAssets()
         {
             SaveMatchReport();
             Assert.Contains(Saved(), f => f.EndsWith("highlights-still.jpg"));
         }
 
         [Fact]
-        public void J79_RemoveOfflineCopyDeletesTheAssets()
+        public void RemoveOfflineCopyDeletesTheAssets()
         {
             SaveMatchReport();
             Step("tap OfflineButton");
@@ -115,7 +115,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J80_OfflineContentIsReadFromTheSavedCopy()
+        public void OfflineContentIsReadFromTheSavedCopy()
         {
             SaveMatchReport();
             Step("offline");

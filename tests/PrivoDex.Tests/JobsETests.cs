@@ -13,7 +13,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J69_AdminsAreListedAndAnotherUserIsMadeAdminButNotOneself()
+        public void AdminsAreListedAndAnotherUserIsMadeAdminButNotOneself()
         {
             SignIn(Admin);
             Steps("pick ListView 6", "tap AdminSelectorMenuItemTitle");
@@ -26,7 +26,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J71_ChannelNotificationsOptOutAndBackInOnTheServerAndMuteStays()
+        public void ChannelNotificationsOptOutAndBackInOnTheServerAndMuteStays()
         {
             Steps("pick BottomNavigationView 4", "pick ListView 5");
             Assert.Contains("[1] News | [on]", Screen);

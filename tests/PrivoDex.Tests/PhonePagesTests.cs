@@ -25,7 +25,7 @@ namespace PrivoDex.Tests
         string MatchReport() => Steps("pick BottomNavigationView 0", "pick ListView 0", "pick ListView 0", "pick ListView 0");
 
         [Fact]
-        public void J10_AWrongPasswordIsNamedOnTheSignInPageAndTheRightOneSignsIn()
+        public void AWrongPasswordIsNamedOnTheSignInPageAndTheRightOneSignsIn()
         {
             Assert.Contains("TextView \"Incorrect email or password\"", SignIn("admin@privodex.test Admin123?"));
             Step("type PasswordEditText Admin123!");
@@ -35,7 +35,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J22_ShareThisAppShowsTheInstallLinkAsAQrCodeCopiesAndSharesIt()
+        public void ShareThisAppShowsTheInstallLinkAsAQrCodeCopiesAndSharesIt()
         {
             var screen = Step("pick BottomNavigationView 3");
             Assert.Contains("QRImageView ImageView (QR code \"http://127.0.0.1:5080/install\")", screen);
@@ -49,7 +49,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J28_SearchCountsTheResultsForItsTermsAndOpensOne()
+        public void SearchCountsTheResultsForItsTermsAndOpensOne()
         {
             Steps("pick BottomNavigationView 4", "pick ListView 3", "type search_src_text offside");
             Assert.DoesNotContain("\"No Results Found\" [gone]", Step("enter search_src_text"));
@@ -60,7 +60,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J35_LikeAndUnlikeExcludeEachOther()
+        public void LikeAndUnlikeExcludeEachOther()
         {
             SignIn(Admin);
             MatchReport();
@@ -71,7 +71,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J36_WhoRespondedListsWhoLikedAndWhoDidNot()
+        public void WhoRespondedListsWhoLikedAndWhoDidNot()
         {
             SignIn(Admin);
             MatchReport();
@@ -86,7 +86,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J39_AMediaBlockPlaysItsVideoFullScreen()
+        public void AMediaBlockPlaysItsVideoFullScreen()
         {
             MatchReport();
             var screen = Step("tap PreviewStill");
@@ -97,7 +97,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J42_AButtonBlockOpensItsLink()
+        public void AButtonBlockOpensItsLink()
         {
             Steps("pick BottomNavigationView 4", "pick ListView 3", "type search_src_text stand", "enter search_src_text", "pick ListView 0");
             Assert.Contains("ActionButton Button \"Buy tickets\"", Screen);
@@ -105,7 +105,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J44_ACommentShowsItsTextWithoutMarkupOnTheItemAndInTheFeed()
+        public void ACommentShowsItsTextWithoutMarkupOnTheItemAndInTheFeed()
         {
             SignIn(Anna);
             MatchReport();
@@ -117,7 +117,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J46_AThreadOfThreeRepliesOffersAllOfThemOnItsOwnPage()
+        public void AThreadOfThreeRepliesOffersAllOfThemOnItsOwnPage()
         {
             SignIn(Anna);
             MatchReport();
@@ -133,7 +133,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J47_ANewPostFromTheChannelsFeedIsPublishedThere()
+        public void ANewPostFromTheChannelsFeedIsPublishedThere()
         {
             SignIn(Anna);
             Steps("pick BottomNavigationView 0", "pick ListView 1", "tap PostButton");
@@ -149,7 +149,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J49_APostSharedToTheLinkedPageReachesItAndItsInstagramAccountAndACancelledSignInLinksNothing()
+        public void APostSharedToTheLinkedPageReachesItAndItsInstagramAccountAndACancelledSignInLinksNothing()
         {
             SignIn(Anna);
             var png = Path.Combine(AppContext.BaseDirectory, "../../../../../002_PrivoDexDroid/Resources/drawable/backbutton.png");
@@ -168,7 +168,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J57_DeletingTheAccountAsksFirstThenSignsOutForGood()
+        public void DeletingTheAccountAsksFirstThenSignsOutForGood()
         {
             SignIn(Anna);
             Steps("pick BottomNavigationView 4", "pick ListView 7");
@@ -181,7 +181,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J62_TheChannelMenuTurnsOnEditModeWhereATapOpensTheChannelsSettings()
+        public void TheChannelMenuTurnsOnEditModeWhereATapOpensTheChannelsSettings()
         {
             Assert.DoesNotContain("morebuttonicon24", Screen);
             SignIn(Admin);
@@ -195,7 +195,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J63_ANewChannelUnderAParentNeedsANameAndThenShowsItsSettings()
+        public void ANewChannelUnderAParentNeedsANameAndThenShowsItsSettings()
         {
             SignIn(Admin);
             Steps("pick BottomNavigationView 0", "pick ListView 0", "press morebuttonicon24", "press Add channel");
@@ -209,7 +209,7 @@ namespace PrivoDex.Tests
         string Settings(int channel) => Steps("pick BottomNavigationView 0", "press morebuttonicon24", "press Edit channel", "pick ListView " + channel);
 
         [Fact]
-        public void J64_SettingsSaveNameAccessAndPublishers()
+        public void SettingsSaveNameAccessAndPublishers()
         {
             SignIn(Admin);
             Settings(1);
@@ -224,7 +224,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J65_AParticipantAddedOnThePickerIsSavedWithTheSettings()
+        public void AParticipantAddedOnThePickerIsSavedWithTheSettings()
         {
             SignIn(Admin);
             Settings(1);
@@ -236,7 +236,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J66_DeletingAChannelTakesItOffTheList()
+        public void DeletingAChannelTakesItOffTheList()
         {
             SignIn(Admin);
             Settings(1);
@@ -247,7 +247,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J67_AStockImageChosenForANewChannelBecomesItsIcon()
+        public void AStockImageChosenForANewChannelBecomesItsIcon()
         {
             SignIn(Admin);
             Steps("pick BottomNavigationView 0", "press morebuttonicon24", "press Add channel", "tap ChannelIconImageView");
@@ -258,7 +258,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J68_ReorderingTopLevelChannelsKeepsTheNewOrder()
+        public void ReorderingTopLevelChannelsKeepsTheNewOrder()
         {
             SignIn(Admin);
             Steps("pick BottomNavigationView 0", "press morebuttonicon24", "press Reorder channels", "drag ChannelsListView 2 0");
@@ -269,7 +269,7 @@ namespace PrivoDex.Tests
         }
 
         [Fact]
-        public void J70_TheAnalyticsReportShowsTheViewsAndUsersOfThePeriod()
+        public void TheAnalyticsReportShowsTheViewsAndUsersOfThePeriod()
         {
             // Three other phones upload views of the match report: Anna's (signed in) one, two guests' one and two.
             using var anna = SignedIn("anna@privodex.test", "Member123!");

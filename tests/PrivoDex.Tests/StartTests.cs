@@ -20,18 +20,18 @@ namespace PrivoDex.Tests
             {
                 Assert.Contains("SplashScreenPage", phone.Start());
 
-                // The first start asks for push notifications (J72); the answer lets the start go on.
+                // The first start asks for push notifications; the answer lets the start go on.
                 Assert.Contains("Allow push notifications", phone.Settle());
                 Assert.Contains("TabNavigationPage > ChannelsPage", phone.Step("tap button2"));
 
-                // J40: the match report's image opens full screen, and back returns to the item.
+                // The match report's image opens full screen, and back returns to the item.
                 phone.Step("pick ListView 0");
                 phone.Step("pick ListView 0");
                 Assert.Contains("ChannelFeedItemDetailPage", phone.Step("pick ListView 0"));
                 Assert.StartsWith("screen: ImagePreviewPage", phone.Step("tap ImageView"));
                 Assert.Contains("The winning goal", phone.Step("back"));
 
-                // J18: the switch-account tab lists this app's club; picking it says the app is already there.
+                // The switch-account tab lists this app's club; picking it says the app is already there.
                 phone.Step("back");
                 Assert.Contains("UniAppAccountSelectorPage", phone.Step("pick BottomNavigationView 1"));
                 Assert.Contains("You are already on your registered home account", phone.Step("pick ListView 0"));
