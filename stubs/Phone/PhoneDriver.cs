@@ -212,12 +212,12 @@ namespace PrivoDex.Phone
                 case "push" when words.Length >= 2:
                     // The app's process starts to take a push, as the push service wakes it on Android.
                     StartAppProcess();
-                    return ElnoNix.PushLibrary.Deliver(string.Join(" ", words.Skip(1)));
+                    return UrbanAirship.PushLibrary.Deliver(string.Join(" ", words.Skip(1)));
                 case "continue":
                     // Goes through the web sign-in page the app opened in the browser.
                     return Xamarin.Essentials.WebAuthenticator.Continue();
                 case "tap-push":
-                    return ElnoNix.PushLibrary.Tap();
+                    return UrbanAirship.PushLibrary.Tap();
                 case "open" when words.Length == 2 && Uri.IsWellFormedUriString(words[1], UriKind.Absolute):
                     var link = new Intent(Intent.ActionView, Android.Net.Uri.Parse(words[1])).AddCategory(Intent.CategoryBrowsable);
                     if (Resolve(link) == null) return "(the browser opens " + words[1] + ")";

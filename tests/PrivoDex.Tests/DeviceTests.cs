@@ -102,7 +102,7 @@ namespace PrivoDex.Tests
         public void AllowingPushRegistersTheDeviceWithThePushChannel()
         {
             Step(Allow);
-            var push = JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "shared_prefs", "com.elnonix.json")));
+            var push = JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "shared_prefs", "com.urbanairship.json")));
             var channel = (string)push["channel_id"]["v"];
             Assert.NotNull(channel);
             Assert.Equal(channel, (string)ServerDevices.AsObject().Single().Value["pnChannel"]);

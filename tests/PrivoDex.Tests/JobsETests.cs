@@ -35,7 +35,7 @@ namespace PrivoDex.Tests
             Assert.Contains("[1] News | [on]", Step("pick ChannelList 1"));
             Assert.Empty(Server["OptOuts"].AsArray());
 
-            bool Enabled() => (bool)JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "shared_prefs", "com.elnonix.json")))["user_notifications_enabled"]["v"];
+            bool Enabled() => (bool)JsonNode.Parse(File.ReadAllText(Path.Combine((string)Phone.DataFolder, "shared_prefs", "com.urbanairship.json")))["user_notifications_enabled"]["v"];
             Steps("tap MuteAllNotificationsCheckbox", "pick ChannelList 1");
             Assert.False(Enabled());
             Assert.Empty(Server["OptOuts"].AsArray());

@@ -14,7 +14,7 @@ using PrivoDex.Core.ApiLib.Utilities;
 using PrivoDex.Core.ApiLib.Utilities.Platform;
 using PrivoDex.Droid.Extensions;
 using MvvmCross;
-using Org.Quaverio.Htmltextview;
+using Org.Sufficientlysecure.Htmltextview;
 
 namespace PrivoDex.Droid.Controls
 {

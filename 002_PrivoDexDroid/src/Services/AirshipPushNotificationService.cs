@@ -28,10 +28,10 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ElnoNix;
-using ElnoNix.Channel;
-using ElnoNix.Push;
-using ElnoNix.Push.Notifications;
+using UrbanAirship;
+using UrbanAirship.Channel;
+using UrbanAirship.Push;
+using UrbanAirship.Push.Notifications;
 using Xamarin.Essentials;
 using Uri = Android.Net.Uri;
 
@@ -294,7 +294,7 @@ namespace PrivoDex.Droid.Services
 
         private void PushManager_NotificationPosted(object sender, NotificationPostedEventArgs e)
         {
-            ElnoNix.Logger.Debug("Notification received");
+            UrbanAirship.Logger.Debug("Notification received");
 
             var extras = GetPushNotificationMessageExtras(e.P0.Message);
 
@@ -305,7 +305,7 @@ namespace PrivoDex.Droid.Services
 
         private void PushManager_NotificationOpened(object sender, NotificationOpenedEventArgs e)
         {
-            ElnoNix.Logger.Debug("Notification opened");
+            UrbanAirship.Logger.Debug("Notification opened");
 
             var extras = GetPushNotificationMessageExtras(e.P0.Message);
 

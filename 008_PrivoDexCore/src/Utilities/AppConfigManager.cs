@@ -119,13 +119,13 @@ namespace PrivoDex.Core.Utilities
             var staticConfigFile = EmbededResourceLoader.GetFileAsString(staticConfigFilePath, staticConfigAssembly);
 
             var appStaticConfig = GetConfigValueObject<AppStaticConfig>(staticConfigFile, "config");
-            var elnoNixConfig = GetConfigValueObject<AirshipConfig>(staticConfigFile, "elnoNixConfig");
+            var urbanAirshipConfig = GetConfigValueObject<AirshipConfig>(staticConfigFile, "urbanAirshipConfig");
             var appCenterConfig = GetConfigValueObject<AppCenterConfigDTO>(staticConfigFile, "appCenterConfig");
             var syslogConfig = GetConfigValueObject<SyslogConfig>(staticConfigFile, "syslogConfig");
             var branchIoConfig = GetConfigValueObject<BranchIoConfig>(staticConfigFile, "branchIoConfig");
             var awsS3Config = GetConfigValueObject<AwsS3Config>(staticConfigFile, "awsS3Config");
 
-            appStaticConfig.Airship = elnoNixConfig;
+            appStaticConfig.Airship = urbanAirshipConfig;
             appStaticConfig.AppCenter = new AppCenterConfig(appCenterConfig);
             appStaticConfig.Syslog = syslogConfig;
             appStaticConfig.BranchIo = branchIoConfig;

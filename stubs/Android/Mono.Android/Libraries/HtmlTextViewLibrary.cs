@@ -1,4 +1,4 @@
-// Stand-in for the Java side of the org.quaverio.htmltextview library (bound by 003): the builder
+// Stand-in for the Java side of the org.sufficientlysecure.htmltextview library (bound by 003): the builder
 // keeps the HTML it is given, and formatHtml turns it into styled text: tags are dropped, line and
 // paragraph breaks become new lines, entities are decoded and each <a href> becomes a URLSpan.
 using System.Net;
@@ -9,11 +9,11 @@ using Android.Text;
 using Android.Text.Style;
 using Java.Interop;
 
-namespace Org.Quaverio.Htmltextview
+namespace Org.Sufficientlysecure.Htmltextview
 {
 	static unsafe class HtmlTextViewLibrary
 	{
-		const string BuilderType = "org/quaverio/htmltextview/HtmlFormatterBuilder";
+		const string BuilderType = "org/sufficientlysecure/htmltextview/HtmlFormatterBuilder";
 		static readonly ConditionalWeakTable<object, string> Html = new ConditionalWeakTable<object, string>();
 		static readonly Regex Token = new Regex(@"<a\s[^>]*href\s*=\s*[""']([^""']*)[""'][^>]*>|</a\s*>|<br\s*/?>|</p\s*>|</div\s*>|</li\s*>|<[^>]*>|[^<]+", RegexOptions.IgnoreCase);
 
@@ -24,7 +24,7 @@ namespace Org.Quaverio.Htmltextview
 				Html.AddOrUpdate(self, JNIEnv.GetString(JavaLibraries.Handle(args[0]), JniHandleOwnership.DoNotTransfer));
 				return (Java.Lang.Object)self;
 			});
-			JavaLibraries.Register("org/quaverio/htmltextview/HtmlFormatter", "formatHtml.(L" + BuilderType + ";)Landroid/text/Spanned;", (self, args) =>
+			JavaLibraries.Register("org/sufficientlysecure/htmltextview/HtmlFormatter", "formatHtml.(L" + BuilderType + ";)Landroid/text/Spanned;", (self, args) =>
 			{
 				var builder = Java.Lang.Object.GetObject<Java.Lang.Object>(JavaLibraries.Handle(args[0]), JniHandleOwnership.DoNotTransfer);
 				return Format(builder != null && Html.TryGetValue(builder, out var html) ? html : string.Empty);

@@ -1,4 +1,4 @@
-// Stand-in for the Java side of the push SDK that 001 binds (com.elnonix): take-off and its ready
+// Stand-in for the Java side of the push SDK that 001 binds (com.urbanairship): take-off and its ready
 // callback, the shared instance with its channel and push manager, channel creation (an id issued
 // here and reported to the channel listeners), the user-notifications-enabled setting, and the
 // notification listeners, which hear of a push that the phone stand-in delivers (Deliver) and of
@@ -18,11 +18,11 @@ using Android.OS;
 using Android.Runtime;
 using Java.Interop;
 
-namespace ElnoNix
+namespace UrbanAirship
 {
 	public static unsafe class PushLibrary
 	{
-		const string Airship = "com/elnonix/UAirship", Channel = "com/elnonix/channel/AirshipChannel", Push = "com/elnonix/push/PushManager";
+		const string Airship = "com/urbanairship/UAirship", Channel = "com/urbanairship/channel/AirshipChannel", Push = "com/urbanairship/push/PushManager";
 		const string ChannelIdKey = "channel_id", EnabledKey = "user_notifications_enabled";
 		static readonly List<Java.Lang.Object> ChannelListeners = new List<Java.Lang.Object>(), NotificationListeners = new List<Java.Lang.Object>();
 		static readonly ConditionalWeakTable<object, Java.Lang.Object> Messages = new ConditionalWeakTable<object, Java.Lang.Object>();
@@ -30,7 +30,7 @@ namespace ElnoNix
 		static Java.Lang.Object _airship, _channel, _push, _provider, _posted;
 		static bool _channelCreationEnabled;
 
-		static ISharedPreferences Settings => Application.Context.GetSharedPreferences("com.elnonix", FileCreationMode.Private);
+		static ISharedPreferences Settings => Application.Context.GetSharedPreferences("com.urbanairship", FileCreationMode.Private);
 
 		static string ChannelId => Settings.GetString(ChannelIdKey, null);
 
@@ -38,16 +38,16 @@ namespace ElnoNix
 
 		internal static void Register()
 		{
-			JavaLibraries.Register(Airship, "takeOff.(Landroid/app/Application;Lcom/elnonix/AirshipConfigOptions;Lcom/elnonix/UAirship$OnReadyCallback;)V", (self, args) =>
+			JavaLibraries.Register(Airship, "takeOff.(Landroid/app/Application;Lcom/urbanairship/AirshipConfigOptions;Lcom/urbanairship/UAirship$OnReadyCallback;)V", (self, args) =>
 			{
 				(_airship, _channel, _push) = (Peer(Airship), Peer(Channel), Peer(Push));
 				Call(Object(args[2]), "onAirshipReady", _airship);
 				return null;
 			});
 			JavaLibraries.Register(Airship, "isFlying.()Z", (self, args) => _airship != null);
-			JavaLibraries.Register(Airship, "shared.()Lcom/elnonix/UAirship;", (self, args) => _airship);
-			JavaLibraries.Register(Airship, "getChannel.()Lcom/elnonix/channel/AirshipChannel;", (self, args) => _channel);
-			JavaLibraries.Register(Airship, "getPushManager.()Lcom/elnonix/push/PushManager;", (self, args) => _push);
+			JavaLibraries.Register(Airship, "shared.()Lcom/urbanairship/UAirship;", (self, args) => _airship);
+			JavaLibraries.Register(Airship, "getChannel.()Lcom/urbanairship/channel/AirshipChannel;", (self, args) => _channel);
+			JavaLibraries.Register(Airship, "getPushManager.()Lcom/urbanairship/push/PushManager;", (self, args) => _push);
 
 			JavaLibraries.Register(Channel, "getId.()Ljava/lang/String;", (self, args) => ChannelId);
 			JavaLibraries.Register(Channel, "enableChannelCreation.()V", (self, args) => _channelCreationEnabled = true);
@@ -62,21 +62,21 @@ namespace ElnoNix
 					Task.Run(() => Notify(ChannelListeners, created ? "onChannelCreated" : "onChannelUpdated", id));
 				return null;
 			});
-			JavaLibraries.Register(Channel, "addChannelListener.(Lcom/elnonix/channel/AirshipChannelListener;)V", (self, args) => Listen(ChannelListeners, args[0], true));
-			JavaLibraries.Register(Channel, "removeChannelListener.(Lcom/elnonix/channel/AirshipChannelListener;)V", (self, args) => Listen(ChannelListeners, args[0], false));
+			JavaLibraries.Register(Channel, "addChannelListener.(Lcom/urbanairship/channel/AirshipChannelListener;)V", (self, args) => Listen(ChannelListeners, args[0], true));
+			JavaLibraries.Register(Channel, "removeChannelListener.(Lcom/urbanairship/channel/AirshipChannelListener;)V", (self, args) => Listen(ChannelListeners, args[0], false));
 
 			JavaLibraries.Register(Push, "getUserNotificationsEnabled.()Z", (self, args) => Enabled);
 			JavaLibraries.Register(Push, "setUserNotificationsEnabled.(Z)V", (self, args) => Settings.Edit().PutBoolean(EnabledKey, JavaLibraries.Handle(args[0]) != IntPtr.Zero).Commit());
-			JavaLibraries.Register(Push, "getNotificationProvider.()Lcom/elnonix/push/notifications/NotificationProvider;", (self, args)
-				=> _provider ??= Peer("com/elnonix/push/notifications/AirshipNotificationProvider"));
-			JavaLibraries.Register(Push, "addNotificationListener.(Lcom/elnonix/push/NotificationListener;)V", (self, args) => Listen(NotificationListeners, args[0], true));
-			JavaLibraries.Register(Push, "removeNotificationListener.(Lcom/elnonix/push/NotificationListener;)V", (self, args) => Listen(NotificationListeners, args[0], false));
+			JavaLibraries.Register(Push, "getNotificationProvider.()Lcom/urbanairship/push/notifications/NotificationProvider;", (self, args)
+				=> _provider ??= Peer("com/urbanairship/push/notifications/AirshipNotificationProvider"));
+			JavaLibraries.Register(Push, "addNotificationListener.(Lcom/urbanairship/push/NotificationListener;)V", (self, args) => Listen(NotificationListeners, args[0], true));
+			JavaLibraries.Register(Push, "removeNotificationListener.(Lcom/urbanairship/push/NotificationListener;)V", (self, args) => Listen(NotificationListeners, args[0], false));
 
-			JavaLibraries.Register("com/elnonix/push/NotificationInfo", "getMessage.()Lcom/elnonix/push/PushMessage;", (self, args)
+			JavaLibraries.Register("com/urbanairship/push/NotificationInfo", "getMessage.()Lcom/urbanairship/push/PushMessage;", (self, args)
 				=> Messages.TryGetValue(self, out var message) ? message : null);
-			JavaLibraries.Register("com/elnonix/push/PushMessage", "getPushBundle.()Landroid/os/Bundle;", (self, args)
+			JavaLibraries.Register("com/urbanairship/push/PushMessage", "getPushBundle.()Landroid/os/Bundle;", (self, args)
 				=> Payloads.TryGetValue(self, out var payload) ? new Bundle(payload) : null);
-			JavaLibraries.Register("com/elnonix/push/PushMessage", "getAlert.()Ljava/lang/String;", (self, args)
+			JavaLibraries.Register("com/urbanairship/push/PushMessage", "getAlert.()Ljava/lang/String;", (self, args)
 				=> Payloads.TryGetValue(self, out var payload) ? payload.GetString("alert") : null);
 		}
 
@@ -90,11 +90,11 @@ namespace ElnoNix
 				payload.PutString(field.Name, field.Value.ValueKind == JsonValueKind.String ? field.Value.GetString() : field.Value.GetRawText());
 			if (_airship == null || ChannelId == null)
 				return "(the push reaches no one: the app has no push channel)";
-			var message = Peer("com/elnonix/push/PushMessage");
+			var message = Peer("com/urbanairship/push/PushMessage");
 			Payloads.Add(message, payload);
 			if (!Enabled)
 				return "(the push is not shown: the app's notifications are off)";
-			var info = Peer("com/elnonix/push/NotificationInfo");
+			var info = Peer("com/urbanairship/push/NotificationInfo");
 			Messages.Add(info, message);
 			_posted = info;
 			Notify(NotificationListeners, "onNotificationPosted", info);

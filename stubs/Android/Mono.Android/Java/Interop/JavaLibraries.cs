@@ -14,8 +14,8 @@ namespace Java.Interop
 
 		static JavaLibraries()
 		{
-			Org.Quaverio.Htmltextview.HtmlTextViewLibrary.Register();
-			ElnoNix.PushLibrary.Register();
+			Org.Sufficientlysecure.Htmltextview.HtmlTextViewLibrary.Register();
+			UrbanAirship.PushLibrary.Register();
 		}
 
 		public static void Register(string jniType, string encodedMember, JavaMethod method)
