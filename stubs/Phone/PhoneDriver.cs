@@ -405,7 +405,7 @@ namespace PrivoDex.Phone
             new MainApplication().OnCreate();
         }
 
-        /// <summary>The app's activity whose intent filter in 004's manifest takes an intent that names
+        /// <summary>The app's activity whose intent filter in PrivoDex.BrandedApp.Droid's manifest takes an intent that names
         /// no component (its action, every category and, for a link, the scheme, host and port), or null.</summary>
         static Type Resolve(Intent intent)
         {

@@ -32,7 +32,7 @@ namespace PrivoDex.Tests
         {
             SignIn(Anna);
             MatchReport();
-            var png = Path.Combine(AppContext.BaseDirectory, "../../../../../002_PrivoDexDroid/Resources/drawable/backbutton.png");
+            var png = Path.Combine(AppContext.BaseDirectory, "../../../../../PrivoDex.Droid/Resources/drawable/backbutton.png");
             AttachAndPost(png, "Images", "tap button2", "Use camera");
             Assert.DoesNotContain("Attachments Not Ready", Screen);
             Assert.Matches("\"imageIds\":\\[\"[0-9a-f-]{36}\"\\]", Server["Pages"][Rovers]["comments"][0].ToJsonString());

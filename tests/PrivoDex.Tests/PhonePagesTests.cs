@@ -139,7 +139,7 @@ namespace PrivoDex.Tests
             Steps("pick BottomNavigationView 0", "pick ListView 1", "tap PostButton");
             Assert.Contains("SimplePostPage", Screen);
             Assert.Contains("\"Empty Post\"", Steps("type HtmlText Bring a flask", "tap DeleteButton", "press nextbuttonicon24"));
-            Steps("press Ok", "tap MoreButton", "tap AddImageBlockButton", "photo " + AppContext.BaseDirectory + "../../../../../002_PrivoDexDroid/Resources/drawable/backbutton.png", "press Choose from library");
+            Steps("press Ok", "tap MoreButton", "tap AddImageBlockButton", "photo " + AppContext.BaseDirectory + "../../../../../PrivoDex.Droid/Resources/drawable/backbutton.png", "press Choose from library");
             Assert.Contains("AlertDialog \"Replace Attachment\"", Step("tap Thumbnail"));
             Steps("press Cancel", "tap DeleteButton", "tap MoreButton", "tap AddTextBlockButton", "type HtmlText Bring a flask", "press nextbuttonicon24", "press postbuttonicon24", "press Post silently");
             Assert.Contains("[1] Members Area | 7 May 2024 | Volunteer rota for May", Screen);
@@ -152,7 +152,7 @@ namespace PrivoDex.Tests
         public void APostSharedToTheLinkedPageReachesItAndItsInstagramAccountAndACancelledSignInLinksNothing()
         {
             SignIn(Anna);
-            var png = Path.Combine(AppContext.BaseDirectory, "../../../../../002_PrivoDexDroid/Resources/drawable/backbutton.png");
+            var png = Path.Combine(AppContext.BaseDirectory, "../../../../../PrivoDex.Droid/Resources/drawable/backbutton.png");
             var images = Server["Images"].AsObject().Count;
             Steps("pick BottomNavigationView 0", "pick ListView 1", "tap PostButton", "photo " + png, "tap AddImageBlockButton", "press Choose from library");
             Until(_ => Server["Images"].AsObject().Count > images);

@@ -1,4 +1,4 @@
-// Stand-in for the Java side of the org.sufficientlysecure.htmltextview library (bound by 003): the builder
+// Stand-in for the Java side of the org.sufficientlysecure.htmltextview library (bound by Org.Sufficientlysecure.HtmlTextView): the builder
 // keeps the HTML it is given, and formatHtml turns it into styled text: tags are dropped, line and
 // paragraph breaks become new lines, entities are decoded and each <a href> becomes a URLSpan.
 using System.Net;

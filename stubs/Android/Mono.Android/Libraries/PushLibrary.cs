@@ -1,4 +1,4 @@
-// Stand-in for the Java side of the push SDK that 001 binds (com.urbanairship): take-off and its ready
+// Stand-in for the Java side of the push SDK that UrbanAirship binds (com.urbanairship): take-off and its ready
 // callback, the shared instance with its channel and push manager, channel creation (an id issued
 // here and reported to the channel listeners), the user-notifications-enabled setting, and the
 // notification listeners, which hear of a push that the phone stand-in delivers (Deliver) and of

@@ -12,7 +12,7 @@ namespace PrivoDex.LoyaltyCard.Android
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void RegisterResources()
         {
-            global::Android.Views.ResourceIdRegistry.Register(typeof(Resource), "009_PrivoDexLoyaltyCardAndroid/Resources");
+            global::Android.Views.ResourceIdRegistry.Register(typeof(Resource), "PrivoDex.LoyaltyCard.Android/Resources");
         }
 
         public static class Drawable

@@ -12,7 +12,7 @@ namespace PrivoDex.Droid
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void RegisterResources()
         {
-            global::Android.Views.ResourceIdRegistry.Register(typeof(Resource), "002_PrivoDexDroid/Resources");
+            global::Android.Views.ResourceIdRegistry.Register(typeof(Resource), "PrivoDex.Droid/Resources");
         }
 
         public static class Attribute

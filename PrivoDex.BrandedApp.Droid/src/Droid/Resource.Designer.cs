@@ -18,7 +18,7 @@ namespace PrivoDex.BrandedApp.Droid {
 		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void RegisterResources()
 		{
-			global::Android.Views.ResourceIdRegistry.Register(typeof(Resource), "004_PrivoDexBrandedApp/Resources");
+			global::Android.Views.ResourceIdRegistry.Register(typeof(Resource), "PrivoDex.BrandedApp.Droid/Resources");
 		}
 		
 		public partial class Id {
