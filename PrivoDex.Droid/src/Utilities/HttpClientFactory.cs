@@ -12,8 +12,7 @@ namespace PrivoDex.Droid.Utilities
         public HttpClient CreateHttpClient()
         {
             HttpMessageHandler messageHandler = new AndroidClientHandler();
-            var developmentClient = new HttpClient(messageHandler);
-            return developmentClient;
+            return new HttpClient(messageHandler);
         }
     }
 }
