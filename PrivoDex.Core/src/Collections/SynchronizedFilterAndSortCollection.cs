@@ -378,13 +378,10 @@ namespace PrivoDex.Core.Collections
                     insertIndex = itemBeforeInSourceIndex >= 0 ? _target.IndexOf(_source.ElementAt(itemBeforeInSourceIndex)) + 1 : 0;
                 }
 
-                if (LimitItems > 0)
+                items = TakeWithinLimit(items, insertIndex);
+                if (items.Count == 0)
                 {
-                    items = items.Take(Math.Max(0, LimitItems - insertIndex)).ToList();
-                    if (items.Count == 0)
-                    {
-                        return;
-                    }
+                    return;
                 }
 
                 int index = insertIndex;
@@ -469,13 +466,10 @@ namespace PrivoDex.Core.Collections
             int insertIndex = startingIndex;
             lock (SyncRoot)
             {
-                if (LimitItems > 0)
+                items = TakeWithinLimit(items, startingIndex);
+                if (items.Count == 0)
                 {
-                    items = items.Take(Math.Max(0, LimitItems - startingIndex)).ToList();
-                    if (items.Count == 0)
-                    {
-                        return;
-                    }
+                    return;
                 }
 
                 foreach (T item in items)
@@ -503,6 +497,14 @@ namespace PrivoDex.Core.Collections
             }
 
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, items));
+        }
+
+        /// <summary>
+        /// The part of a batch inserted at the view index that still fits within LimitItems.
+        /// </summary>
+        private List<T> TakeWithinLimit(List<T> items, int insertIndex)
+        {
+            return LimitItems > 0 ? items.Take(Math.Max(0, LimitItems - insertIndex)).ToList() : items;
         }
 
         /// <summary>
