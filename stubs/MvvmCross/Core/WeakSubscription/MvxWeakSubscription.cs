@@ -81,7 +81,6 @@ namespace MvvmCross.WeakSubscription
         public static MvxNotifyPropertyChangedEventSubscription WeakSubscribe(this INotifyPropertyChanged source, EventHandler<PropertyChangedEventArgs> eventHandler)
             => new MvxNotifyPropertyChangedEventSubscription(source, eventHandler);
 
-
         public static MvxWeakEventSubscription<TSource> WeakSubscribe<TSource>(this TSource source, string eventName, EventHandler eventHandler) where TSource : class
             => new MvxWeakEventSubscription<TSource>(source, eventName, eventHandler);
     }
