@@ -148,10 +148,14 @@ namespace PrivoDex.Core.ViewModels
 
         public void OnContentRenderingCompleted()
         {
+            // Only the first rendering starts the viewing session. The page renders again when the
+            // content arrives again or is edited, and ViewDestroy ends the one session.
+            var isFirstRendering = !IsContentInitialised;
             IsContentInitialised = true;
             RaisePropertyChanged(() => IsContentInitialised);
             CommentEditorState= AppConfigManager.Current.RemoteConfig.IsCommentingEnabled? CommentEditorStates.VisibleEnabled : CommentEditorStates.Hidden;
-            _analyticsController.RecordActivity(AnalyticsActivityType.StartViewingContent, SelectedFeedItem, DateTime.UtcNow);
+            if (isFirstRendering)
+                _analyticsController.RecordActivity(AnalyticsActivityType.StartViewingContent, SelectedFeedItem, DateTime.UtcNow);
         }
 
         public IMvxAsyncCommand OpenChannelFeedItemActionsCommand
