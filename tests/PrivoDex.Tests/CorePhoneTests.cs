@@ -26,8 +26,11 @@ namespace PrivoDex.Tests
         [Fact]
         public void ChannelTapsAndAnItemsViewingReachTheServersAnalyticsOnTheAppsTimer()
         {
-            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "back");
+            // The first upload, 30 s after the start, meets no network; its events wait for the next one.
+            Steps("pick ListView 0", "pick ListView 0", "pick ListView 0", "back", "offline");
+            System.Threading.Thread.Sleep(35000);
             JsonArray Activities() => Server["Activities"].AsArray();
+            Step("online");
             Until(_ => Activities().Count >= 3, 45);
             Assert.Equal(new[] { null, null, "d0000000-0000-0000-0000-000000000002" }, Activities().Select(a => (string)a["pageId"]).OrderBy(p => p));
             Assert.All(Activities(), a => Assert.Equal(Server["Devices"].AsObject().Single().Key, (string)a["deviceId"]));

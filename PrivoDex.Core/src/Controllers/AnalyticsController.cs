@@ -24,6 +24,7 @@ namespace PrivoDex.Core.Controllers
 	public class AnalyticsController : IAnalyticsController
 	{
 		private readonly Queue<AnalyticsActivityEvent> _currentViewingSessionEventQueue = new Queue<AnalyticsActivityEvent>();
+		private readonly List<AnalyticsActivityEvent> _eventsInUpload = new List<AnalyticsActivityEvent>();
 		private volatile bool _processingQueue;
 		private volatile bool _cancelRequested;
 
@@ -162,16 +163,32 @@ namespace PrivoDex.Core.Controllers
 
 				analyticsData.UserDeviceId = await _deviceRegistrationController.GetAppDeviceId();
 				analyticsData.SessionType = AnalyticsSessionType.Publish;
-				await _service.LogAnalyticsData(analyticsData);
+				if (!await _service.LogAnalyticsData(analyticsData))
+					RequeueEventsInUpload();
 			}
 			catch (Exception ex)
 			{
 				Logger.Error($"Exception while sending analytics data, {ex.Message}");
+				RequeueEventsInUpload();
 			}
 			finally
 			{
 				_processingQueue = false;
 			}
+		}
+
+		/// <summary>
+		/// Puts the events of a failed upload back ahead of those queued since, so the next run sends
+		/// them and each viewing session keeps its order.
+		/// </summary>
+		private void RequeueEventsInUpload()
+		{
+			var queued = new List<AnalyticsActivityEvent>();
+			while (!_eventQueue.IsEmpty)
+				queued.Add(_eventQueue.Dequeue());
+
+			foreach (var @event in _eventsInUpload.Concat(queued))
+				_eventQueue.Enqueue(@event);
 		}
 
 		private AnalyticsDataModelDTO GetAnalyticsData()
@@ -184,9 +201,11 @@ namespace PrivoDex.Core.Controllers
 			ViewingSessionModelDTO lastSession = null;
 
 
+			_eventsInUpload.Clear();
 			while (!_eventQueue.IsEmpty && !_cancelRequested)
 			{
 				var @event = _eventQueue.Dequeue();
+				_eventsInUpload.Add(@event);
 
 				if (@event.ActivityType != AnalyticsActivityType.ChannelClick)
 					eventHistory.Enqueue(@event);
@@ -324,6 +343,7 @@ namespace PrivoDex.Core.Controllers
 			}
 
 			//Re-enqueue events we have history for
+			_eventsInUpload.RemoveAll(eventHistory.Contains);
 			while (eventHistory.Count > 0)
 			{
 				_eventQueue.Enqueue(eventHistory.Dequeue());
