@@ -197,7 +197,7 @@ namespace PrivoDex.Core.ViewModels
                 }
             }
 
-            SetSecureAccessItem(SecureStorageFacebookEnabled, FacebookSharingEnabled ? "yes" : "");
+            await SetSecureAccessItem(SecureStorageFacebookEnabled, FacebookSharingEnabled ? "yes" : "");
         }
 
         private async Task EnableInstagramShareCommand_Handle()
@@ -217,7 +217,7 @@ namespace PrivoDex.Core.ViewModels
                 }
             }
 
-            SetSecureAccessItem(SecureStorageInstagramEnabled, InstagramSharingEnabled ? "yes" : "");
+            await SetSecureAccessItem(SecureStorageInstagramEnabled, InstagramSharingEnabled ? "yes" : "");
         }
 
         private async Task UnlinkCommand_Handle()
@@ -226,7 +226,7 @@ namespace PrivoDex.Core.ViewModels
                 "Tap Yes to sign out of Facebook / Instagram", "Yes", "No");
             if (result)
             {
-                DisconnectSession();
+                await DisconnectSession();
             }
         }
 
@@ -235,7 +235,7 @@ namespace PrivoDex.Core.ViewModels
             if (await CheckIsFacebookLinked())
             {
                 ConnectToFacebookButtonTitle = "Linked";
-                SetSecureAccessItem(SecureStorageForceNewAuthSession, "no");
+                await SetSecureAccessItem(SecureStorageForceNewAuthSession, "no");
             }
             else
             {
@@ -245,7 +245,7 @@ namespace PrivoDex.Core.ViewModels
             if (await CheckIsInstagramLinked())
             {
                 ConnectToInstagramButtonTitle = "Linked";
-                SetSecureAccessItem(SecureStorageForceNewAuthSession, "no");
+                await SetSecureAccessItem(SecureStorageForceNewAuthSession, "no");
             }
             else
             {
@@ -263,7 +263,7 @@ namespace PrivoDex.Core.ViewModels
             return !string.IsNullOrEmpty(await GetSecureAccessItem(SecureStorageInstagramBusinessId));
         }
 
-        private async void SetSecureAccessItem(string itemName, string itemValue)
+        private async Task SetSecureAccessItem(string itemName, string itemValue)
         {
             await SecureStorage.SetAsync(itemName, itemValue);
         }
@@ -276,18 +276,18 @@ namespace PrivoDex.Core.ViewModels
         /// <summary>
         /// Unlink the session, clearing cookies and access tokens
         /// </summary>
-        private void DisconnectSession()
+        private async Task DisconnectSession()
         {
-            SetSecureAccessItem(SecureStorageInstagramEnabled, "");
-            SetSecureAccessItem(SecureStorageFacebookEnabled, "");
-            SetSecureAccessItem(SecureStorageForceNewAuthSession, "yes");
-            SetSecureAccessItem(SecureStorageAppAccessToken, "");
-            SetSecureAccessItem(SecureStorageUserAccessToken, "");
-            SetSecureAccessItem(SecureStoragePageAccessToken, "");
-            SetSecureAccessItem(SecureStorageInstagramBusinessId, "");
-            SetSecureAccessItem(SecureStorageFBPageId, "");
-            SetSecureAccessItem(SecureStorageFBPageName, "");
-            SetSecureAccessItem(SecureStorageFBUserId, "");
+            await SetSecureAccessItem(SecureStorageInstagramEnabled, "");
+            await SetSecureAccessItem(SecureStorageFacebookEnabled, "");
+            await SetSecureAccessItem(SecureStorageForceNewAuthSession, "yes");
+            await SetSecureAccessItem(SecureStorageAppAccessToken, "");
+            await SetSecureAccessItem(SecureStorageUserAccessToken, "");
+            await SetSecureAccessItem(SecureStoragePageAccessToken, "");
+            await SetSecureAccessItem(SecureStorageInstagramBusinessId, "");
+            await SetSecureAccessItem(SecureStorageFBPageId, "");
+            await SetSecureAccessItem(SecureStorageFBPageName, "");
+            await SetSecureAccessItem(SecureStorageFBUserId, "");
             InstagramSharingEnabled = false;
             FacebookSharingEnabled = false;
             SetConnectButtonStates();
@@ -673,11 +673,11 @@ namespace PrivoDex.Core.ViewModels
             _trackEventManager.TrackSimplePostSocialSharingEvent("Successfully authenticated Facebook, User: " +
                                                                  _userModel.CurrentUser.Email + ", Account: " +
                                                                  _accountsModel.SelectedAccount.Name);
-            SetSecureAccessItem(SecureStorageUserAccessToken, accessToken);
+            await SetSecureAccessItem(SecureStorageUserAccessToken, accessToken);
             var requestUrl = GraphBaseUrl + "/me?fields=id&access_token=" + accessToken;
             var response = await DoRequest(requestUrl, "GET");
             var fbUserId = response["id"].ToString();
-            SetSecureAccessItem(SecureStorageFBUserId, fbUserId);
+            await SetSecureAccessItem(SecureStorageFBUserId, fbUserId);
             //Now lets get the page and page access token
             var userId = await GetSecureAccessItem(SecureStorageFBUserId);
             var pagesUrl = GraphBaseUrl + "/" + userId +
@@ -686,19 +686,19 @@ namespace PrivoDex.Core.ViewModels
             JArray data = (JArray)((JObject)(await DoRequest(pagesUrl, "GET")))["data"];
             if (data.Count > 0)
             {
-                SetSecureAccessItem(SecureStorageFBPageName, data[0]["name"].ToString());
-                SetSecureAccessItem(SecureStorageFBPageId, data[0]["id"].ToString());
-                SetSecureAccessItem(SecureStoragePageAccessToken, data[0]["access_token"].ToString());
-                SetSecureAccessItem(SecureStorageForceNewAuthSession, "yes");
+                await SetSecureAccessItem(SecureStorageFBPageName, data[0]["name"].ToString());
+                await SetSecureAccessItem(SecureStorageFBPageId, data[0]["id"].ToString());
+                await SetSecureAccessItem(SecureStoragePageAccessToken, data[0]["access_token"].ToString());
+                await SetSecureAccessItem(SecureStorageForceNewAuthSession, "yes");
                 FacebookSharingEnabled = true;
-                SetSecureAccessItem(SecureStorageFacebookEnabled, "yes");
+                await SetSecureAccessItem(SecureStorageFacebookEnabled, "yes");
 
                 //Lets check the permissions were granted
                 var userAccessToken2 = await GetSecureAccessItem(SecureStorageUserAccessToken);
                 var permissionsUrl = GraphBaseUrl + "/me/permissions?access_token=" + userAccessToken2;
                 JObject permissionsResp = await DoRequest(permissionsUrl, "GET");
 
-                SetSecureAccessItem(SecureStorageFacebookEnabled, "yes");
+                await SetSecureAccessItem(SecureStorageFacebookEnabled, "yes");
 
                 //Now lets check if instagram is linked to the selected Facebook page and store the IG business id
                 var igPerm = ((JArray)permissionsResp["data"]).ToObject<List<GraphPermission>>().FirstOrDefault(p =>
@@ -718,9 +718,9 @@ namespace PrivoDex.Core.ViewModels
                                 .ToString(); //Get the instagram business account of the page
                         if (!string.IsNullOrEmpty(instagramBusinessId))
                         {
-                            SetSecureAccessItem(SecureStorageInstagramBusinessId, instagramBusinessId);
+                            await SetSecureAccessItem(SecureStorageInstagramBusinessId, instagramBusinessId);
                             InstagramSharingEnabled = true;
-                            SetSecureAccessItem(SecureStorageInstagramEnabled, "yes");
+                            await SetSecureAccessItem(SecureStorageInstagramEnabled, "yes");
                             _trackEventManager.TrackSimplePostSocialSharingEvent(
                                 "Successfully authenticated Instagram, User: " + _userModel.CurrentUser.Email +
                                 ", Account: " +
@@ -735,7 +735,7 @@ namespace PrivoDex.Core.ViewModels
             }
             else
             {
-                SetSecureAccessItem(SecureStoragePageAccessToken, "");
+                await SetSecureAccessItem(SecureStoragePageAccessToken, "");
             }
 
             SetConnectButtonStates();
