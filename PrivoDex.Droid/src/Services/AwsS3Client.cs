@@ -53,7 +53,10 @@ namespace PrivoDex.Droid.Services
 				{
 					request.UploadProgressEvent += uploadProgressHandler;
 					return client.UploadAsync(request, cancelationToken).ContinueWith(task =>
-						request.UploadProgressEvent -= uploadProgressHandler);
+					{
+						request.UploadProgressEvent -= uploadProgressHandler;
+						task.GetAwaiter().GetResult();
+					});
 				}
 			}
 			catch (NotAuthorizedException e)
@@ -93,7 +96,10 @@ namespace PrivoDex.Droid.Services
 				{
 					request.WriteObjectProgressEvent += downloadProgressHandler;
 					return client.DownloadAsync(request, cancellationToken).ContinueWith(task =>
-						request.WriteObjectProgressEvent -= downloadProgressHandler);
+					{
+						request.WriteObjectProgressEvent -= downloadProgressHandler;
+						task.GetAwaiter().GetResult();
+					});
 				}
 			}
 			catch (NotAuthorizedException e)
