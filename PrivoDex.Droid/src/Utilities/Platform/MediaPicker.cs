@@ -502,11 +502,13 @@ namespace PrivoDex.Droid.Utilities.Platform
         /// <summary>
         /// If transcoding fails, the uncompressed copy is returned instead, so callers get a file
         /// that may not be compressed. The output file is deleted so only one of the two remains.
+        /// If the source cannot be copied, the error goes to the caller.
         /// </summary>
         private async Task<Uri> CompressVideoAsync(Android.Net.Uri videoUri, MediaPickerOptions options, Action<int, int> progressCallback)
         {
             var inputVideoFilePath = Path.Combine(_temporaryMediaPickerFolder, $"tempmediapickervideo{CurrentTimeStamp}.mp4");
             var outputVideoFilePath = Path.Combine(_temporaryMediaPickerFolder, $"tempmediapickercompressedvideo{CurrentTimeStamp}.mp4");
+            var inputVideoSaved = false;
 
             try
             {
@@ -518,6 +520,7 @@ namespace PrivoDex.Droid.Utilities.Platform
                         await inputStream.CopyToAsync(outputStream);
                     }
                 }
+                inputVideoSaved = true;
 
                 // Save compressed video to outputVideoFilePath
                 await VideoCompressionUtility.Transcode(inputVideoFilePath, outputVideoFilePath, options.CompressionLevel.ToTranscodeVideoCompressionLevel(), progressCallback);
@@ -537,6 +540,10 @@ namespace PrivoDex.Droid.Utilities.Platform
                 {
                     System.IO.File.Delete(outputVideoFilePath);
                 }
+
+                // Without a whole copy of the source there is no video to return.
+                if (!inputVideoSaved)
+                    throw;
 
                 // Return the original video as we don't have a valid compressed file.
                 return new Uri(inputVideoFilePath);
