@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.IoC;
@@ -60,6 +62,30 @@ namespace PrivoDex.Tests
             feed.SetFilter(i => i.Title != "item 0");
             feed.RequestUpdate();
             Assert.Equal(new[] { "item 1", "item 2" }, feed.Feed.Select(i => i.Title));
+        }
+
+        [Fact]
+        public void AnItemArrivingWhileAnotherThreadsChangeIsBeingShownIsAdded()
+        {
+            var source = new SynchronizedObservableCollection<ChannelFeedItem>();
+            var feed = new PromotedFeedManager { Source = source };
+            using var showing = new ManualResetEventSlim();
+            using var shown = new ManualResetEventSlim();
+            var calls = 0;
+            source.CollectionChanged += (sender, args) =>
+            {
+                if (Interlocked.Increment(ref calls) > 1) return;
+                showing.Set();
+                shown.Wait();
+            };
+
+            var first = Task.Run(() => source.Add(Item("first", 10)));
+            showing.Wait();
+            source.Add(Item("second", 5));
+            shown.Set();
+            first.Wait();
+            feed.RequestUpdate();
+            Assert.Equal(new[] { "second", "first" }, feed.Feed.Select(i => i.Title));
         }
     }
 }

@@ -48,8 +48,8 @@ namespace PrivoDex.Core.Collections
         }
 
         /// <summary>
-        /// Counts the CollectionChanged dispatches under way; CheckReentrancy reads it to spot a
-        /// change made from inside a handler.
+        /// Counts the CollectionChanged dispatches under way on each thread; CheckReentrancy reads it
+        /// to spot a change made from inside a handler.
         /// </summary>
         private readonly SimpleMonitor _monitor = new SimpleMonitor();
 
@@ -619,26 +619,27 @@ namespace PrivoDex.Core.Collections
         }
 
         /// <summary>
-        /// The count nests: each Enter adds one and each Dispose removes one, so IsBusy stays true
-        /// until every open dispatch has finished.
+        /// The count nests and is kept per thread: each Enter adds one and each Dispose removes one
+        /// on the calling thread, so IsBusy stays true there until every dispatch it opened has
+        /// finished, and a dispatch on another thread does not block a change on this one.
         /// </summary>
         private class SimpleMonitor : IDisposable
         {
-            private int _busyCount;
+            private readonly ThreadLocal<int> _busyCount = new ThreadLocal<int>();
 
             public void Enter()
             {
-                Interlocked.Increment(ref _busyCount);
+                _busyCount.Value++;
             }
 
             public void Dispose()
             {
-                Interlocked.Decrement(ref _busyCount);
+                _busyCount.Value--;
             }
 
             public bool IsBusy
             {
-                get { return Volatile.Read(ref _busyCount) > 0; }
+                get { return _busyCount.Value > 0; }
             }
         }
     }
