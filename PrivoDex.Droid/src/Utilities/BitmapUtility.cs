@@ -30,10 +30,10 @@ namespace PrivoDex.Droid.Utilities
 
             if (outWidth > width || outHeight > height)
             {
-                // Doubles the sample size while both scaled sides still reach the target, so it
-                // stops at the first power of two that takes a side below it. For example,
-                // 4000x3000 with a 1000x750 target goes 1, 2, 4, 8, giving about 500x375.
-                while ((outWidth / inSampleSize) >= width && (outHeight / inSampleSize) >= height)
+                // Doubles the sample size while both scaled sides are still above the target, so it
+                // stops at the first power of two that takes a side to or below it. For example,
+                // 4000x3000 with a 1000x750 target goes 1, 2, 4, giving 1000x750.
+                while ((outWidth / inSampleSize) > width && (outHeight / inSampleSize) > height)
                     inSampleSize *= 2;
             }
 
